@@ -1,0 +1,6 @@
+public enum AI_GENERATE
+{
+    NONE = 0,
+    COMMAND = 1,
+    END
+}

@@ -1,0 +1,7 @@
+public enum ZalmeviaUserType
+{
+    AccountTypeGuest = 0,
+    AccountTypeZalmevia,
+    AccountTypeFacebook,
+    AccountTypeGoogle,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BaiduLoginInfo 
+{
+	public string user_id;
+	public string token;
+	public string ouid;
+}

@@ -1,0 +1,13 @@
+public class ZalmeviaSDKDefines
+{
+	public delegate void OnLoginNotify(ZalmeviaLoginInfo loginInfo);
+	
+	
+	public delegate void OnExitGame ();
+	
+	
+	public enum PlatformType {
+		Android,
+		iOS,
+	}
+}

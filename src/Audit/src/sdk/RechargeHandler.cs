@@ -1,0 +1,4 @@
+public abstract class RechargeHandler
+{
+    public abstract void Recharge(int payIndex);
+}

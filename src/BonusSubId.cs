@@ -1,0 +1,5 @@
+public enum BonusSubId
+{ 
+	btReturn, 			//返回
+	Bonus,              //奖励 
+}

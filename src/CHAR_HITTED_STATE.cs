@@ -1,0 +1,5 @@
+public enum CHAR_HITTED_STATE
+{
+    IN = 0,
+    AFTER = 1
+}

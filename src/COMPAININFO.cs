@@ -1,0 +1,4 @@
+public enum COMPAININFO {
+    btReturn = 1,
+    btFight = 2
+}

@@ -1,0 +1,1 @@
+public delegate void ChangeNamePostion(UnityEngine.Transform ts,UnityEngine.GameObject goText);

@@ -1,0 +1,6 @@
+public enum QihooUserType
+{
+	AccountTypeGuest = 0,
+	AccountTypeGame321 = 1,
+	AccountTypeFacebook = 2,
+}

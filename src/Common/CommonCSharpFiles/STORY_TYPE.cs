@@ -1,0 +1,7 @@
+public enum STORY_TYPE
+{
+	DEFAULT,
+	ANNIE,
+	TIANLING,
+	YAO,
+};

@@ -1,0 +1,4 @@
+public enum SpecialItemType
+{
+	ArenaNo1Reward = 0,
+}

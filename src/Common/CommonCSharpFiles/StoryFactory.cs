@@ -1,0 +1,4 @@
+public interface StoryFactory
+{
+	StoryUnit BuildUnit(story_unit_data data);
+}

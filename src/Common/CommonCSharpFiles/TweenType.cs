@@ -1,0 +1,8 @@
+public enum TweenType
+{
+	None = 0,
+	Position,
+	Rotation,
+	Scale,
+	Alpha
+}

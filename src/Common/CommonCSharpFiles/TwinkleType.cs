@@ -1,0 +1,7 @@
+public enum TwinkleType
+{
+	NONE = 0,
+	SEQUENCE,
+	RANDOM,
+	END
+};

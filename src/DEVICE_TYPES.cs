@@ -1,0 +1,6 @@
+public enum DEVICE_TYPES
+{
+    pc         = 0,         //PC机
+    android    = 1,         //安卓
+    ios        = 2         //苹果
+}

@@ -1,0 +1,5 @@
+public enum ZM_ARENA_COMMAND
+{
+	GET_INFO,
+	END
+}

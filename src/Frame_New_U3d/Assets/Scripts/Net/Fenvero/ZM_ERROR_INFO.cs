@@ -1,0 +1,7 @@
+public enum ZM_ERROR_INFO
+{
+    ROLE_NAME_EXISTS,
+    ROLE_NAME_ILLEGAL,
+    SERVER_ERROR,
+    END,
+}

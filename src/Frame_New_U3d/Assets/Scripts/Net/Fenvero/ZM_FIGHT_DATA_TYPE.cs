@@ -1,0 +1,22 @@
+public enum ZM_FIGHT_DATA_TYPE
+{
+    None = -1,
+	NORMAL,
+	ELITE,
+	GOD,
+	ARENA,
+    GUARD,
+	ENDLESS,
+	FAST,
+	TEAMFIGHT,
+	PVP,
+    GUILDFIGHT,
+    GODDESS,
+	HORSE_ENDLESS,
+    QIN_GUARD,
+    CAR_ROB,
+    ARENA_PORTAL,
+    CARAVAN_PORTAL,	
+
+	END
+}

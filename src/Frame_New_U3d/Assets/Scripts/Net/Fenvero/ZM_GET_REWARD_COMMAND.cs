@@ -1,0 +1,19 @@
+public enum ZM_GET_REWARD_COMMAND
+{	
+	LOTTERY,	// 抽奖
+	REWARD_SYSTEM,	// 每日推荐奖品
+	GIFT_BY_ACTIVATION_CODE,	// 兌換獎品
+	ARENA_RANKING,	// 竞技场讨伐排名奖励
+	FIRST_CHARGE,	//first charging
+	GET_BIND_RMB,
+	GUILD_FIGHT,
+	MONTH_CARD,
+	CHARGE_BACK,
+	BACK_LOGIN,
+	VigorOverflowGetback,
+    GOD_SEAL_LOTTERY,
+    DAILY_MEAL,
+    DAILY_GUILD_PACKAGE,
+
+	END
+}

@@ -1,0 +1,8 @@
+public enum ZM_HORSE_UPGRAD_RESULE
+{
+	OK,
+	NORMAL,
+	FAIL,
+	SMALL_CRIT,
+	BIG_CRIT
+}

@@ -1,0 +1,9 @@
+public enum ZM_PLAYER_STATE
+{
+	NULL,
+	ONLINE,
+	OFFLINE,
+	INEXISTENCE,
+	
+	END
+}

@@ -1,0 +1,6 @@
+public enum ZM_SEARCH_COMMAND
+{
+	RMB_REFRESH,
+	SERACH,
+	GET_REWARD
+}

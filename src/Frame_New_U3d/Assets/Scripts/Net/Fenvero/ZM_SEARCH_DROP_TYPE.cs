@@ -1,0 +1,14 @@
+public enum ZM_SEARCH_DROP_TYPE
+{
+	NORMAL,
+	MONEY,
+	EXP,
+	VIGOR,
+	ExpPotion1,
+	FRIEND_POINT,
+	BOSS_LEVEL,
+	NORMAL_LEVEL,
+	ELITE_LEVEL,
+	DEMON_GODDESS,
+    Ingot,
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Login : MonoBehaviour
+{
+    void Start()
+    {
+        GameObject gameObject = Instantiate( csCommon.LoadObject( cs_asset_bundle.m_UiBundle, @"UI/Login/", "LoginUIRoot" ) ) as GameObject;
+        gameObject.name = "UIRoot";
+        gameObject.transform.localPosition = new Vector3( 0f, 500f, 0f );
+    }
+}
