@@ -1,0 +1,82 @@
+// The start's console: runs the player loop at its frame rate and reads typed commands between frames.
+//   click PATH        send a click to the object at that path
+//   type PATH TEXT    fill a UIInput
+//   key KEY           press a key (KeyCode name, e.g. Escape)
+//   frames N          wait N frames
+//   show              print the screen: the active objects with their labels' text
+//   quit              leave
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+namespace ZM.Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            GameHost host = new GameHost();
+            host.Start();
+            BlockingCollection<string> commands = new BlockingCollection<string>();
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null) commands.Add(line);
+                commands.Add("quit");
+            }) { IsBackground = true };
+            reader.Start();
+
+            Stopwatch clock = Stopwatch.StartNew();
+            long frame = 0;
+            int waitFrames = 0;
+            while (!PlayerLoop.QuitRequested)
+            {
+                string command;
+                while (waitFrames == 0 && commands.TryTake(out command))
+                {
+                    if (!Execute(host, command.Trim(), ref waitFrames)) return 0;
+                }
+                host.RunFrames(1);
+                frame++;
+                if (waitFrames > 0 && --waitFrames == 0) Console.WriteLine("[host] frame " + Time.frameCount);
+                long due = (long)(frame * PlayerLoop.FrameTime * 1000) - clock.ElapsedMilliseconds;
+                if (due > 0) Thread.Sleep((int)due);
+            }
+            Console.WriteLine("[host] the game quit");
+            return 0;
+        }
+
+        static bool Execute(GameHost host, string command, ref int waitFrames)
+        {
+            string[] words = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            switch (words[0])
+            {
+                case "quit":
+                    return false;
+                case "show":
+                    Console.Write(host.Show());
+                    break;
+                case "frames":
+                    waitFrames = words.Length > 1 ? int.Parse(words[1]) : 1;
+                    break;
+                case "click":
+                    if (words.Length > 1) host.Click(command.Substring(6).Trim());
+                    break;
+                case "type":
+                    if (words.Length > 1) host.Type(words[1], words.Length > 2 ? words[2] : "");
+                    break;
+                case "key":
+                    KeyCode key;
+                    if (words.Length > 1 && Enum.TryParse(words[1], out key)) Input.PressKey(key);
+                    break;
+                default:
+                    Console.WriteLine("[host] commands: click PATH, type PATH TEXT, key KEY, frames N, show, quit");
+                    break;
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Plain stand-in for NGUI: UICamera, the camera script that turns touches into events sent to the
+// objects under them. Nothing is touched here: the host or a test sends an event with Notify (as NGUI
+// does once it found the object), which sets the statics the game reads (the touch, over the UI while
+// the event is sent; the last hit) and sends the message to the object.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+    /// <summary>A touch (or the mouse): where it is and the object under it.</summary>
+    public class MouseOrTouch
+    {
+        public Vector2 pos;
+        public GameObject current;
+    }
+
+    /// <summary>The touch being handled while an event is sent, otherwise none.</summary>
+    public static MouseOrTouch currentTouch;
+    /// <summary>What the last event hit.</summary>
+    public static RaycastHit lastHit;
+    /// <summary>The camera the item tooltips are placed with (none: they follow the mouse).</summary>
+    public static Camera TipCamera;
+    /// <summary>The object whose tooltip is shown (none: the tooltip hides).</summary>
+    public static GameObject TipGameObj;
+
+    /// <summary>Whether a touch is on an object of the UI right now.</summary>
+    public static bool isOverUI { get { return currentTouch != null && currentTouch.current != null; } }
+
+    /// <summary>Sends an event (OnClick, OnPress with a bool, OnDrag with a Vector2, ...) to an active
+    /// object, as NGUI's camera does for the object under a touch.</summary>
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go == null || !go.activeInHierarchy) return;
+        MouseOrTouch before = currentTouch;
+        currentTouch = new MouseOrTouch { pos = Input.mousePosition, current = go };
+        lastHit = new RaycastHit { collider = go.GetComponent<Collider>(), point = go.transform.position };
+        try { go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver); }
+        finally { currentTouch = before; }
+    }
+}
