@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using TcpProto;
 
 #region FromCS_NET_NOTIFY_OVER_LIMIT
 

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
-using Game;
+using static Game;
 using UnityEngine;
-using UI;
+using TcpProto;
+using static UI;
 
 //所有打包给服务器的请求
 

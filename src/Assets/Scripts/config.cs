@@ -1,6 +1,7 @@
 using UnityEngine;
 using LitJson;
 using System;
+using TcpProto;
 
 
 public static class config

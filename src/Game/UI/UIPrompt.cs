@@ -1,8 +1,8 @@
 using UnityEngine;
 using System;
-using Debuger;
 using System.Collections;
 using System.Collections.Generic;
+using TcpProto;
 
 public class UIPrompt : MonoBehaviour
 {

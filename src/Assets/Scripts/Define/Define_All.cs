@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Debuger = Stackful.Debug;
 
 public enum GraphicState
 {

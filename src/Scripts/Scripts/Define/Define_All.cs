@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Debuger = Stackful.Debug;
 
 // UGUIEvent事件控制
 public enum GESTURES_TYPE

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
 
 public class SubRewardTip : MonoBehaviour
 {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
-using BladeDataCenter;
+using TcpProto;
 
 /// <summary>
 /// CS数据处理

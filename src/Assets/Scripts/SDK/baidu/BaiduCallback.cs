@@ -1,9 +1,8 @@
 using UnityEngine;
 using System;
 using LitJson;
-using Game;
+using static Game;
 
-using Return2LoginTypes = Game.CSStart.Return2LoginTypes;
 public class BaiduCallback : MonoBehaviour
 {
 	public static BaiduSDKDefines.OnLoginNotify onLogin = null;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TcpProto;
 
 public partial class cs_decode_packet
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using System;
 
-using SyteRel.Asset;
 
 public class csSceneControl {
     

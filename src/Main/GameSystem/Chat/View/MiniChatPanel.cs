@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameCmd;
-using UI;
+using static UI;
 
 /// <summary>
 /// mini chat panel

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ZhuxianClient;
 using LitJson;
 
 public class DailyAdventureItems: MonoBehaviour

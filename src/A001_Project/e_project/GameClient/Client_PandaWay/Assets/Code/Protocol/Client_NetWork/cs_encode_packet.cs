@@ -2,12 +2,9 @@ using System;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using Debuger = Game.Debug.Debuger;
 using System.Runtime.InteropServices;
-using Game.Framework;
-using Game;
+using static Game;
 using System.IO;
-using Manager;
 
 public class cs_encode_packet
 {

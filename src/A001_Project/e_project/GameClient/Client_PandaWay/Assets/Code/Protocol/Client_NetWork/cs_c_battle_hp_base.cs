@@ -1,0 +1,3 @@
+public class cs_c_battle_hp_base
+{
+}

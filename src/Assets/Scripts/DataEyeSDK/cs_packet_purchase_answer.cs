@@ -1,0 +1,3 @@
+public class cs_packet_purchase_answer
+{
+}

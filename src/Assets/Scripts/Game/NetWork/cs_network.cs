@@ -1,0 +1,9 @@
+public class cs_network
+{
+    public enum ConnectResult
+    {
+        Success,
+    }
+
+    public delegate void ConnectCallback(ConnectResult result);
+}

@@ -1,0 +1,10 @@
+public class UCSDKDefines
+{
+    public delegate void OnLoginNotify(UCLoginInfo loginInfo);
+
+    public enum PlatformType
+    {
+        Android,
+        iOS,
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class js_collide_config : MonoBehaviour
+{
+}

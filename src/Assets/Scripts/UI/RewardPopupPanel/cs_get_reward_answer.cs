@@ -1,0 +1,3 @@
+public class cs_get_reward_answer
+{
+}

@@ -1,0 +1,11 @@
+public enum emFriendShipGiftSubID
+{
+    emFriendShipGiftBaseInfo,
+    emFriendShipGiftFuncSet,
+    emFriendShipGiftGet,
+    emFriendShipGiftGetAll,
+    emFriendShipGiftSendToMe,
+    emFriendShipGiftSendToMeList,
+    emFriendShipGiftSendToOther,
+    emFriendShipGiftSendToOthersList
+}

@@ -1,0 +1,3 @@
+public class c_effect_store
+{
+}

@@ -1,0 +1,3 @@
+public class cs_packet_multi_frame_sync
+{
+}

@@ -1,0 +1,3 @@
+public class cs_campaign_guard_rank_base
+{
+}

@@ -1,0 +1,3 @@
+public class cs_union_member_info
+{
+}

@@ -1,0 +1,3 @@
+public class cs_osa_info_base_panel
+{
+}

@@ -1,0 +1,3 @@
+public class daily_adventure_base
+{
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class js_main_city_role : MonoBehaviour
+{
+}

@@ -1,0 +1,3 @@
+public class cs_player_name_info
+{
+}

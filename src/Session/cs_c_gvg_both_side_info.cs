@@ -1,0 +1,3 @@
+public class cs_c_gvg_both_side_info
+{
+}

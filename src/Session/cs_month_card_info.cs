@@ -1,0 +1,3 @@
+public class cs_month_card_info
+{
+}

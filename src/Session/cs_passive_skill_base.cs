@@ -1,0 +1,3 @@
+public class cs_passive_skill_base
+{
+}

@@ -1,0 +1,3 @@
+public class cs_reward_system_base
+{
+}

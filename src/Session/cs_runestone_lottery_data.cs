@@ -1,0 +1,3 @@
+public class cs_runestone_lottery_data
+{
+}

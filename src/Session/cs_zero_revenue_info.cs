@@ -1,0 +1,3 @@
+public class cs_zero_revenue_info
+{
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class js_ai_horse : MonoBehaviour
+{
+}
