@@ -30,4 +30,10 @@ public enum CHAR_STATE
     ROB_FLAG = 23,
 
     END        = 24 ,
+
+    // 骑乘时的子状态（m_pBaseAttr[4]）
+    HORSE_IDLE   = 0,
+    HORSE_RUN    = 1,
+    HORSE_ATTACK = 2,
+    HORSE_SKILL  = 5,
 };

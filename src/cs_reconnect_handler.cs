@@ -36,7 +36,7 @@ public class cs_reconnect_handler
         string disconnectTitle,
         string disconnectPromptMessage,
         string timeoutTitle,
-        string timeoutPromptMessage, int retryTotal, Modes mode)
+        string timeoutPromptMessage, int retryTotal = 0, Modes mode = Modes.Default)
     {
         mReconnectChecker = reconnectChecker;
         mCompleteCallback = completeCallback;

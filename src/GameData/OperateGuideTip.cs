@@ -423,7 +423,7 @@ public class OperateGuideTip
 					if ((1 << j & equip[i].EvolvePlacedFlag) == 0)
 					{
 						EvolveState matState = Game.PlayerData.CheckMaterial(equip[i].m_pu32MaterialId[j], null, null);
-						if (matState == EvolveState.CanNotEvolve || matState == EvolveState.CanEvolve || matState == EvolveState.CanCompose)
+						if (matState == EvolveState.CannotEvolve || matState == EvolveState.CanEvolve || matState == EvolveState.CanCompose)
 						{
 							return true;
 						}

@@ -196,6 +196,8 @@ public class cs_packet_horse_upgrad_material : cs_packet_event_base
 {
     public int m_i32UpdateFlag;
     public int[] m_pi32Current = new int[32];
+    public int[] m_pi32ExpireCount;
+    public int[] m_pi32ExpireDays;
 
 }
 

@@ -1,3 +1,5 @@
 public class cs_month_card_info
 {
+    public uint m_uiMonthCardTimes;
+    public uint m_uiLeftDays;
 }

@@ -1,3 +1,5 @@
 public class cs_zero_revenue_info
 {
+    public short NotifyType;
+    public uint ExpireTime;
 }

@@ -14,7 +14,7 @@ namespace LitJson
 {
     public enum JsonType { None, Object, Array, String, Int, Long, Double, Boolean }
 
-    public class JsonData : IEnumerable
+    public class JsonData : IDictionary
     {
         JsonType m_Type;
         object m_Value;
@@ -112,6 +112,33 @@ namespace LitJson
         {
             if (m_Type == JsonType.Object) { m_Object.Clear(); m_Keys.Clear(); }
             else if (m_Type == JsonType.Array) m_Array.Clear();
+        }
+
+        // IDictionary: an object's keys and values, in the order they were read.
+        ICollection IDictionary.Keys { get { MakeObject(); return m_Keys.ToArray(); } }
+        ICollection IDictionary.Values { get { MakeObject(); return m_Keys.ConvertAll(k => m_Object[k]); } }
+        object IDictionary.this[object key] { get { return this[(string)key]; } set { this[(string)key] = (JsonData)value; } }
+        bool IDictionary.Contains(object key) { return ContainsKey((string)key); }
+        void IDictionary.Add(object key, object value) { this[(string)key] = value as JsonData ?? FromObject(value); }
+        void IDictionary.Remove(object key)
+        {
+            MakeObject();
+            if (m_Object.Remove((string)key)) m_Keys.Remove((string)key);
+        }
+        bool IDictionary.IsFixedSize { get { return false; } }
+        bool IDictionary.IsReadOnly { get { return false; } }
+        IDictionaryEnumerator IDictionary.GetEnumerator()
+        {
+            MakeObject();
+            Hashtable ordered = new Hashtable();
+            foreach (string k in m_Keys) ordered[k] = m_Object[k];
+            return ordered.GetEnumerator();
+        }
+        object ICollection.SyncRoot { get { return this; } }
+        bool ICollection.IsSynchronized { get { return false; } }
+        void ICollection.CopyTo(Array array, int index)
+        {
+            foreach (object o in this) array.SetValue(o, index++);
         }
 
         public IEnumerator GetEnumerator()

@@ -209,8 +209,16 @@ namespace UnityEngine
             Sink(type, text);
             if (stack == null) stack = new System.Diagnostics.StackTrace(2, false).ToString();
             Application.LogCallback threaded = Application.s_ThreadedLogCallback, main = Application.s_LogCallback;
-            if (threaded != null) threaded(text, stack, type);
-            if (main != null && Thread.CurrentThread.ManagedThreadId == PlayerLoop.MainThreadId) main(text, stack, type);
+            try
+            {
+                if (threaded != null) threaded(text, stack, type);
+                if (main != null && Thread.CurrentThread.ManagedThreadId == PlayerLoop.MainThreadId) main(text, stack, type);
+            }
+            catch (Exception e)
+            {
+                // the engine keeps going when a log handler fails
+                Sink(LogType.Exception, "in a log callback: " + e.GetType().Name + ": " + e.Message);
+            }
         }
     }
 

@@ -23,7 +23,7 @@ public class NetworkRequest
 
     public void GMOperateInit()
     {
-        if (config.channel == EmChannel.EM_CHANEL_OFFICAL)
+        if (config.channel == CHANNEL_TYPES.develop)
         {
             if (m_kGMOperateTab == null)
             {
@@ -560,7 +560,7 @@ public class NetworkRequest
                 return;
             }
             //PC上用来批量调试用的指令
-            if(config.channel == EmChannel.EM_CHANEL_OFFICAL)
+            if(config.channel == CHANNEL_TYPES.develop)
             {
                 foreach(KeyValuePair<string, string> kValue in m_kGMOperateTab)
                 {
@@ -604,7 +604,7 @@ public class NetworkRequest
         {
             return;
         }
-        Game.PlayerData.m_kPlayerStateInfo.m_u16State = (ushort)EmCheckPlayerState.EM_CHECK_PLAYER_TYPE_INVALID;
+        Game.PlayerData.m_kPlayerStateInfo.m_u16State = (ushort)ZM_CHECK_ROLE_TYPE.ZM_CHECK_ROLE_TYPE_BYACCOUNT;
         Game.PlayerData.m_kPlayerStateInfo.m_u64PlayerID = 0;
         Game.PlayerData.m_kPlayerStateInfo.m_szName = null;
         Game.PlayerData.m_kPlayerStateInfo.m_u16CareerID = 0;
@@ -622,7 +622,7 @@ public class NetworkRequest
         {
             return;
         }
-        Game.PlayerData.m_kPlayerStateInfo.m_u16State = (ushort)EmCheckPlayerState.EM_CHECK_PLAYER_TYPE_NAME;
+        Game.PlayerData.m_kPlayerStateInfo.m_u16State = (ushort)ZM_CHECK_ROLE_TYPE.ZM_CHECK_ROLE_TYPE_BYNAME;
         Game.PlayerData.m_kPlayerStateInfo.m_u64PlayerID = 0;
         Game.PlayerData.m_kPlayerStateInfo.m_szName = roleName;
         Game.PlayerData.m_kPlayerStateInfo.m_u16CareerID = 0;
@@ -639,7 +639,7 @@ public class NetworkRequest
         {
             return;
         }
-        Game.PlayerData.m_kPlayerStateInfo.m_u16State = (ushort)EmCheckPlayerState.EM_CHECK_PLAYER_TYPE_NAME;
+        Game.PlayerData.m_kPlayerStateInfo.m_u16State = (ushort)ZM_CHECK_ROLE_TYPE.ZM_CHECK_ROLE_TYPE_BYROLEID;
         Game.PlayerData.m_kPlayerStateInfo.m_u64PlayerID = roleID;
         Game.PlayerData.m_kPlayerStateInfo.m_szName = null;
         Game.PlayerData.m_kPlayerStateInfo.m_u16CareerID = 0;
@@ -1264,7 +1264,7 @@ public class NetworkRequest
 
     public void RequestQQShareOperate(ZM_QQ_SHARE_OPERATE operate)
     {
-        if(operate == ZM_QQ_SHARE_OPERATE.GET_INVITE_URL)
+        if(operate == ZM_QQ_SHARE_OPERATE.ZM_QQ_SHARE_OPERATE_INVITE)
         {
             DataEyeSDK.InviteFriend();
         }

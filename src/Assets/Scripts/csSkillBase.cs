@@ -55,7 +55,7 @@ public class csSkillBase
     {
         csSkillBase obj = new csSkillBase();
         // Instantiate those public variable in the csSkillBase class
-        GameObject tObject = js_common.ObjectInstantiate(vSkillObject, vTransform.position, vTransform.rotation);
+        GameObject tObject = cCommon.ObjectInstantiate(vSkillObject, vTransform.position, vTransform.rotation);
         js_skill_base_config tComp = tObject.GetComponent<js_skill_base_config>();
         obj.m_MoveType = tComp.m_MoveType;
 	    obj.m_iFrameNum = tComp.m_iFrameNum;
@@ -152,7 +152,7 @@ public class csSkillBase
                 if(tTransform)
                 {
                     tTransform.gameObject.SetActive(false);
-                    m_pSubObject[i] = js_common.ObjectInstantiate(tTransform.gameObject, 0);
+                    m_pSubObject[i] = cCommon.ObjectInstantiate(tTransform.gameObject, 0);
                 }
                 else
                 {
@@ -418,7 +418,7 @@ public class csSkillBase
             return someScript.PullProcess(vChar, m_vTransform, m_fPullSpeed);
         }
 
-        js_script_random_manager tRandom = someScript.m_vjsSceneControl.m_Random;
+        csRandom tRandom = someScript.m_vjsSceneControl.m_Random;
         int actionIdx = tRandom.GetRandom(m_EnemyActionName.Length);
         int deadIdx = tRandom.GetRandom(m_EnemyDeadName.Length);
 

@@ -1,11 +1,12 @@
 public enum emFriendShipGiftSubID
 {
-    emFriendShipGiftBaseInfo,
-    emFriendShipGiftFuncSet,
-    emFriendShipGiftGet,
-    emFriendShipGiftGetAll,
-    emFriendShipGiftSendToMe,
-    emFriendShipGiftSendToMeList,
-    emFriendShipGiftSendToOther,
-    emFriendShipGiftSendToOthersList
+    emFriendShipGiftBaseInfo = 0,           //基础信息(是否拒绝, 已领/可领次数)
+    emFriendShipGiftFuncSet = 1,            //设置是否拒绝赠送
+    emFriendShipGiftGet = 2,                //领取某人赠送
+    emFriendShipGiftGetAll = 3,             //领取全部
+    emFriendShipGiftGetList = 4,            //可领取列表
+    emFriendShipGiftSendToMe = 5,           //有人赠送给我
+    emFriendShipGiftSendToMeList = 6,       //赠送给我的列表
+    emFriendShipGiftSendToOther = 7,        //赠送给某人
+    emFriendShipGiftSendToOthersList = 8,   //我已赠送的列表
 }

@@ -74,7 +74,7 @@ public partial class cAiState
 
         if (vFrames - m_iStartFrames > m_iMinFrames)
         {
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSE_IDLE01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSEIDLE01);
 
             this.InitAiState();
 
@@ -102,7 +102,7 @@ public partial class cAiState
         if (m_csAiCommand.m_FnHorseAttackEnable(0) != 0)
         {
             //Horse Attack
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSE_IDLE01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSEIDLE01);
 
             this.InitAiState();
 
@@ -118,7 +118,7 @@ public partial class cAiState
                  (m_csAiCommand.m_FnGetEnemyTotalNum(16.0f) > 0))
         {
             //Run
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_RUN01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSERUN01);
             
             this.UpdateDest();
 
@@ -153,7 +153,7 @@ public partial class cAiState
             (vFrames - m_iStartFrames <= m_iMinFrames) &&
             (m_csAiCommand.m_FnGetEnemyTotalNum(16.0f) > 0))
         {
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_RUN01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSERUN01);
 
             this.UpdateDest();
 
@@ -185,7 +185,7 @@ public partial class cAiState
 
         if (vFrames - m_iStartFrames > m_iMinFrames)
         {
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSE_IDLE01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSEIDLE01);
 
             this.InitAiState();
 
@@ -220,7 +220,7 @@ public partial class cAiState
 
         if (vFrames - m_iStartFrames > m_iMinFrames)
         {
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSE_IDLE01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSEIDLE01);
 
             this.InitAiState();
 
@@ -383,7 +383,7 @@ public partial class cAiState
         {
             if (m_csAiCommand.m_FnHorseUpEnable(0) != 0)
             {
-                m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_IDLE01);
+                m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSEIDLE01);
             }
             else
             {
@@ -495,7 +495,7 @@ public partial class cAiState
                 {
                     m_i32LastSkillEnableFrame = vFrames;
                     m_csAiCommand.m_FnLookatEnemy();
-                    m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_SPECIAL_ATTACK01);
+                    m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_SPECIALATTACK01);
                     this.InitAiState();
                     return m_pFnGenerator(vFrames);
                 }
@@ -530,7 +530,7 @@ public partial class cAiState
                 }
                 else if (m_csAiCommand.m_FnIsRunStopRange() != 0)
                 {
-                    m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_RUN_AFTER01);
+                    m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_RUNAFTER01);
                     this.InitAiState();
                     return m_pFnGenerator(vFrames);
                 }
@@ -632,7 +632,7 @@ public partial class cAiState
         {
             m_i32LastSkillEnableFrame = vFrames;
             m_csAiCommand.m_FnLookatEnemy();
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_SPECIAL_ATTACK01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_SPECIALATTACK01);
             this.InitAiState();
             return m_pFnGenerator(vFrames);
         }
@@ -815,7 +815,7 @@ public partial class cAiState
 
         if (vFrames - m_iStartFrames > m_iMinFrames)
         {
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_RUN01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSERUN01);
 
             this.InitAiState();
 
@@ -850,7 +850,7 @@ public partial class cAiState
 
         if (vFrames - m_iStartFrames > m_iMinFrames)
         {
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_RUN01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSERUN01);
 
             this.InitAiState();
 
@@ -885,7 +885,7 @@ public partial class cAiState
 
         if (vFrames - m_iStartFrames > m_iMinFrames)
         {
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_RUN01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSERUN01);
 
             this.InitAiState();
 
@@ -919,7 +919,7 @@ public partial class cAiState
             else if ((vFrames - m_iStartFrames <= m_iMinFrames) &&
                      (m_csAiCommand.m_FnGetEnemyTotalNum(16.0f) > 0))
             {
-                m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_RUN01);
+                m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSERUN01);
                 this.UpdateDest();
                 this.InitAiState();
                 return m_pFnGenerator(vFrames);
@@ -950,7 +950,7 @@ public partial class cAiState
                 (m_csAiCommand.m_ID == AI_COMMAND_GENERATOR_ID.ROLE_MANUAL))
             {
                 {
-                    m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSE_IDLE01);
+                    m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.RM_HORSEIDLE01);
                     this.UpdateDest();
                     this.InitAiState();
                     return m_pFnGenerator(vFrames);
@@ -963,7 +963,7 @@ public partial class cAiState
                     if (m_csAiCommand.m_FnHorseAttackEnable(0) != 0)
                     {
                         //Horse Attack
-                        m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_RUN01);
+                        m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSERUN01);
                         this.UpdateDest();
                         this.InitAiState();
                         return m_pFnGenerator(vFrames);
@@ -977,7 +977,7 @@ public partial class cAiState
                             (m_csAiCommand.m_FnGetHorseSkillFrames(1) != 0))
                         {
                             m_i32LastSkillEnableFrame = vFrames;
-                            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_SKILL02);
+                            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSESKILL02);
                             this.InitAiState();
                             return m_pFnGenerator(vFrames);
                         }
@@ -985,7 +985,7 @@ public partial class cAiState
                                  (m_csAiCommand.m_FnGetHorseSkillFrames(0) != 0))
                         {
                             m_i32LastSkillEnableFrame = vFrames;
-                            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_SKILL01);
+                            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSESKILL01);
                             this.InitAiState();
                             return m_pFnGenerator(vFrames);
                         }
@@ -993,7 +993,7 @@ public partial class cAiState
 
 
                     //Run
-                    m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSE_RUN01);
+                    m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_HORSERUN01);
                     this.UpdateDest();
                     this.InitAiState();
                     return m_pFnGenerator(vFrames);
@@ -1037,7 +1037,7 @@ public partial class cAiState
 
         if (m_csAiCommand.m_FnCastSpecialAttackEnable(m_AiCommand.m_Index) != 0)
         {
-            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_SPECIAL_ATTACK01);
+            m_AiStateMachineId.Set((Int32)AI_STATE_MACHINE_ID.FR_SPECIALATTACK01);
             this.InitAiState();
             return m_pFnGenerator(vFrames);
         }

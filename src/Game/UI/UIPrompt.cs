@@ -90,7 +90,7 @@ public class UIPrompt : MonoBehaviour
         }
     }
 
-    public bool ShowNewItem(uint itemID,int itemIndex,uint itemNum,float delay)
+    public bool ShowNewItem(uint itemID,int itemIndex,uint itemNum,float delay = 0)
     {
         if (Game.PlayerData.GetItemType(itemID) == ZM_ITEM_TYPE.FASHION)
         {
@@ -578,7 +578,7 @@ public class UIPrompt : MonoBehaviour
     }
 
     //创建面板
-    public PopupPanel ShowPopupPanel(string title, string content, Callback confirmFun, Callback cancelFun, string leftBtnName, string rightBtnName, int leftBtnCD, int rightBtnCD, UIWidget.Pivot pivot)
+    public PopupPanel ShowPopupPanel(string title, string content, Callback confirmFun, Callback cancelFun = null, string leftBtnName = null, string rightBtnName = null, int leftBtnCD = 0, int rightBtnCD = 0, UIWidget.Pivot pivot = UIWidget.Pivot.Center)
     {
         GameObject obj = (GameObject)GameObject.Instantiate(csCommon.LoadObject(cs_asset_bundle.m_UiBundle, "UI/Common/PopPanel/", "PopupPanel"));
         obj.name = "PopupPanel";
@@ -956,10 +956,10 @@ public class UIPrompt : MonoBehaviour
                 }
                 
                 cs_packet_purchase_info purchaseInfo = Game.PlayerData.GetPurchasePanel();
-                if (purchaseInfo.ExpPotionLeftTimes[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.Exp_Potion_Minor] > 0)
+                if (purchaseInfo.ExpPotionLeftTimes[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.ExpPotion1] > 0)
                 {
                     szLeftBtnName = Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.common_confirm);
-                    szContent = Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.purchase_exp_potion_tips, purchaseInfo.ExpPotionConsumes[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.Exp_Potion_Minor].ToString(),purchaseInfo.ExpPotionCounts[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.Exp_Potion_Minor].ToString(), table.GetEquipMaterialExp((uint)((int)potionIndex-(int)ZM_PURCHASE_COMMAND.Exp_Potion_Minor)).ToString(), table.GetEmallItemName((uint)(int)potionIndex),purchaseInfo.ExpPotionLeftTimes[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.Exp_Potion_Minor].ToString());
+                    szContent = Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.string_2, purchaseInfo.ExpPotionConsumes[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.ExpPotion1].ToString(),purchaseInfo.ExpPotionCounts[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.ExpPotion1].ToString(), table.GetEquipMaterialExp((uint)((int)potionIndex-(int)ZM_PURCHASE_COMMAND.ExpPotion1)).ToString(), table.GetEmallItemName((uint)(int)potionIndex),purchaseInfo.ExpPotionLeftTimes[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.ExpPotion1].ToString());
                     cbPopupType = PopupPanelTextType.common_confirm;
                 }
                 else if (Game.PlayerData.m_i32VipLevel < Game.PlayerData.VipPrerogative.Prerogatives.GetLength(0) - 1)
@@ -983,7 +983,7 @@ public class UIPrompt : MonoBehaviour
                             GameUI.OpenPanel("recharge");
                             break;
                         case PopupPanelTextType.common_confirm:
-                            if (Game.PlayerData.m_i32RMB < purchaseInfo.ExpPotionConsumes[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.Exp_Potion_Minor])
+                            if (Game.PlayerData.m_i32RMB < purchaseInfo.ExpPotionConsumes[(int)potionIndex-(int)ZM_PURCHASE_COMMAND.ExpPotion1])
                             {
                                 ShowPopupPanel(PopupType.GOLD_INGOT_LACK);
                             }
@@ -1015,7 +1015,7 @@ public class UIPrompt : MonoBehaviour
                 if (purchaseInfo.FashionEssenceLeftTimes[0] > 0)
                 {
                     szLeftBtnName = Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.common_confirm);
-                    szContent = Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.string_8, purchaseInfo.FashionEssenceConsumes[(int)essenceIndex-(int)ZM_PURCHASE_COMMAND.Fashion_Essence].ToString(),purchaseInfo.FashionEssenceCounts[(int)essenceIndex-(int)ZM_PURCHASE_COMMAND.Fashion_Essence].ToString(), table.GetEmallItemName((uint)(int)essenceIndex),purchaseInfo.FashionEssenceLeftTimes[(int)essenceIndex-(int)ZM_PURCHASE_COMMAND.Fashion_Essence].ToString());
+                    szContent = Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.string_8, purchaseInfo.FashionEssenceConsumes[(int)essenceIndex-(int)ZM_PURCHASE_COMMAND.FashionEssence1].ToString(),purchaseInfo.FashionEssenceCounts[(int)essenceIndex-(int)ZM_PURCHASE_COMMAND.FashionEssence1].ToString(), table.GetEmallItemName((uint)(int)essenceIndex),purchaseInfo.FashionEssenceLeftTimes[(int)essenceIndex-(int)ZM_PURCHASE_COMMAND.FashionEssence1].ToString());
                     cbPopupType = PopupPanelTextType.common_confirm;
                 }
                 else if (Game.PlayerData.m_i32VipLevel < Game.PlayerData.VipPrerogative.Prerogatives.GetLength(0) - 1)
@@ -1039,7 +1039,7 @@ public class UIPrompt : MonoBehaviour
                             GameUI.OpenPanel("recharge");
                             break;
                         case PopupPanelTextType.common_confirm:
-                            if (Game.PlayerData.m_i32RMB < purchaseInfo.FashionEssenceConsumes[(int)essenceIndex-(int)ZM_PURCHASE_COMMAND.Fashion_Essence])
+                            if (Game.PlayerData.m_i32RMB < purchaseInfo.FashionEssenceConsumes[(int)essenceIndex-(int)ZM_PURCHASE_COMMAND.FashionEssence1])
                             {
                                 ShowPopupPanel(PopupType.GOLD_INGOT_LACK);
                             }

@@ -935,7 +935,7 @@ public class js_ai_role
         	//角色的判断
         	iIndex = 0;
 		if ((m_Char.m_pBaseAttr[2] == 4)
-			&& (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIAL_ATTACK)
+			&& (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIALATTACK)
 			&& (m_pcsFashionSkill != null)
 			&& (m_pcsFashionSkill.Length > iIndex))
 		{
@@ -982,7 +982,7 @@ public class js_ai_role
         				return iResult;
         			}
         		}
-        		else if (  (m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.SPECIAL_ATTACK)
+        		else if (  (m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.SPECIALATTACK)
         			|| (m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.ROB_FLAG))
         		{
         			return iResult;
@@ -1198,7 +1198,7 @@ public class js_ai_role
         {
             return iResult;
         }
-	if ((m_BattleOperate != null) && (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIAL_ATTACK))
+	if ((m_BattleOperate != null) && (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIALATTACK))
 	{
 		m_BattleOperate.m_pu32CallSkillNum[2]++;
 	}
@@ -1206,7 +1206,7 @@ public class js_ai_role
 	{
 	    iIndex = 0;
         if ((m_Char.m_pBaseAttr[2] == 4)
-			&& (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIAL_ATTACK))
+			&& (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIALATTACK))
 		{
 			m_Char.ModifyMp(-m_pcsFashionSkill[iIndex].m_i32MpCost.Get());
 	        
@@ -1215,7 +1215,7 @@ public class js_ai_role
 	        m_i32CastFashionSkillIndex = iIndex;
 		}
 	}
-        m_Char.m_pBaseAttr[3] = (int)CHAR_STATE.SPECIAL_ATTACK;
+        m_Char.m_pBaseAttr[3] = (int)CHAR_STATE.SPECIALATTACK;
 
         m_cSpecialAttackCombSystem.SetMoveCurve(m_cCurve, m_cRotationCurve, m_iFrames);
         AnimationStop();
@@ -1872,7 +1872,7 @@ public class js_ai_role
 				m_AiInput.m_DestPos.z = m_vTransform.position.z + fDirX/ fLength *4;
 			}
 			if ((m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.SKILL)
-				|| (m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.SPECIAL_ATTACK))
+				|| (m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.SPECIALATTACK))
 			{
 				
 				Vector3 vDirPos;
@@ -2133,7 +2133,7 @@ public class js_ai_role
 		}
 		iIndex = 0;
 		m_AiInput.m_AiCommandID = AI_COMMAND.SPECIALATTACK;
-		if (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIAL_ATTACK)
+		if (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIALATTACK)
 		{
 			m_cSpecialAttackCombSystem.SkillCombSyetemStop();
 			
@@ -2547,7 +2547,7 @@ public class js_ai_role
 	}
 	private int fnAiIsBeCatched()
 	{
-		if  ((m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.BEATTACKED) && (m_vSkillCombType == SKILL_COMB_TYPE.CATCH))
+		if  ((m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.HITTED) && (m_vSkillCombType == SKILL_COMB_TYPE.CATCH))
 		{
 		    return 1;
 		}
@@ -2592,7 +2592,7 @@ public class js_ai_role
 		{
 			if (m_MeshBraker != null || m_vTransformBip001 != null)
 			{
-				if ((m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.BEATTACKED) && (m_vSkillCombType == SKILL_COMB_TYPE.CATCH))
+				if ((m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.HITTED) && (m_vSkillCombType == SKILL_COMB_TYPE.CATCH))
 				{
 					UpdateCatchPosition(m_vTransform, m_vTransform);
 				}
@@ -2841,7 +2841,7 @@ public class js_ai_role
 
 		if (m_jsRoleConfig.m_SkillSetDirEffect)
 		{
-		    m_SkillSetDirEffect = js_common.ObjectInstantiate(m_jsRoleConfig.m_SkillSetDirEffect, 0);
+		    m_SkillSetDirEffect = cCommon.ObjectInstantiate(m_jsRoleConfig.m_SkillSetDirEffect, 0);
 		}
         //走路速度
 
@@ -3064,7 +3064,7 @@ public class js_ai_role
 			    }
 			}
 
-		m_Char.PassiveSkillOnEvent((int)PASSIVE_SKILL_EVENT.FIGHT_STATE_ITEM_EFFECT_UPDATE, m_iFrames);
+		m_Char.PassiveSkillOnEvent((int)PASSIVE_SKILL_EVENT.ENTER_NORMAL_LEVEL, m_iFrames);
 		}
 		}
 		break;
@@ -3940,11 +3940,11 @@ public class js_ai_role
 	            break;
             //暴气珠攻击
 
-            case (int)CHAR_STATE.SPECIAL_ATTACK:
+            case (int)CHAR_STATE.SPECIALATTACK:
                 m_cSpecialAttackCombSystem.SetMoveCurve(m_cCurve, m_cRotationCurve, m_iFrames);
                 break;
 	        //得到运动状态当前的角色运动
-	        case (int)CHAR_STATE.BEATTACKED:
+	        case (int)CHAR_STATE.HITTED:
 	            if (m_iHittedIndex == m_jsRoleConfig.m_HittedNameList.Length)
 	            {
 	                m_cCurve.Start(0, m_iFrames);
@@ -3963,7 +3963,7 @@ public class js_ai_role
 	            m_cCurve.Start(m_jsRoleConfig.m_fRoleChargeMoveStep, m_jsRoleConfig.m_fRoleChargeMoveStep.Length, AnimationGetDuration(m_Char.CharGetAnimationString()), 1.0f, AnimationGetFrames(m_Char.CharGetAnimationString()), m_iFrames);
 	            m_cRotationCurve.Start(0, m_iFrames);
                 break;
-		case (int)CHAR_STATE.RUN_AFTER:
+		case (int)CHAR_STATE.RUNAFTER:
 	            m_cCurve.Start(m_jsRoleConfig.m_fRoleRunAfterMoveStep, m_jsRoleConfig.m_fRoleRunAfterMoveStep.Length, AnimationGetDuration(m_Char.CharGetAnimationString()), 1.0f, AnimationGetFrames(m_Char.CharGetAnimationString()), m_iFrames);
 	            m_cRotationCurve.Start(0, m_iFrames);
                 break;
@@ -4062,7 +4062,7 @@ public class js_ai_role
         
 		if (blMove != 0)
 		{
-		    if (m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.STATE] == (int)CHAR_STATE.BEATTACKED)
+		    if (m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.STATE] == (int)CHAR_STATE.HITTED)
 		    {
 		        if (m_vSkillCombType == SKILL_COMB_TYPE.CATCH)
 		        {
@@ -4444,7 +4444,7 @@ public class js_ai_role
                 i32ResultId = -1;
 
                 i32Temp = 0;
-                if ((m_AiId == AI_ID.MONSTER_GOD) && (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.BEATTACKED))
+                if ((m_AiId == AI_ID.MONSTER_GOD) && (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.HITTED))
                 {
 	                if ((vHittedActionName == "shouji2") || (vHittedActionName == "shouji3"))
 	                {
@@ -5119,10 +5119,10 @@ public class js_ai_role
 		        case AI_COMMAND.RUNAFTER:
 		            m_DestPos = pAiCommand.m_DestPos;
 		            m_blEnablePosNew = 0;
-		            if (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.RUN_AFTER)
+		            if (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.RUNAFTER)
 		            {
 		                AnimationStop();
-		               m_Char.m_pBaseAttr[3] = (int)CHAR_STATE.RUN_AFTER;
+		               m_Char.m_pBaseAttr[3] = (int)CHAR_STATE.RUNAFTER;
 		                AnimationSetWrapMode(m_Char.CharGetAnimationString(), WrapMode.Once);
                         m_pacCurrent = m_jsRoleConfig.m_pacRunAfter;
                         m_pi32acStartFrameCurrent = m_jsRoleConfig.m_pi32acStartFrameRunAfter;
@@ -5143,7 +5143,7 @@ public class js_ai_role
 		                i32DisplayState = CommandCastAttack(pAiCommand.m_Index, vAiArray);
 		                if (i32DisplayState != 0)
 		                {
-		                    m_Char.PassiveSkillOnEvent((int)PASSIVE_SKILL_EVENT.ON_ATTACK, m_iFrames);
+		                    m_Char.PassiveSkillOnEvent((int)PASSIVE_SKILL_EVENT.ATTACK, m_iFrames);
 		               	  if (m_BattleOperate != null)
 		              		{
 								m_BattleOperate.m_NormalAttack.m_u32PlayerAttackCountTotal++;
@@ -5161,7 +5161,7 @@ public class js_ai_role
 		            {
 		            	bool blStartState = false;
 		                m_DestPos = pAiCommand.m_DestPos;
-		                if (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIAL_ATTACK)
+		                if (m_Char.m_pBaseAttr[3] != (int)CHAR_STATE.SPECIALATTACK)
 		                {
 		                	blStartState = true;
 		                }
@@ -5352,7 +5352,7 @@ public class js_ai_role
 						m_HorseWeapon.SetActive(false);
 					}
 				}
-		            m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.STATE] = (int)CHAR_STATE.WIN;
+		            m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.STATE] = (int)CHAR_STATE.VICTORY;
 		            AnimationStop();
 		            AnimationSetWrapMode(m_Char.CharGetAnimationString(), WrapMode.Once);
                     m_pacCurrent = m_jsRoleConfig.m_pacWin;
@@ -5431,7 +5431,7 @@ public class js_ai_role
 		    {
 		        if (m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.STATE] == (int)CHAR_STATE.RUN ||
 		            (m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.STATE] == (int)CHAR_STATE.ATTACK && fnAiAttackNewPosEnable(0) != 0) ||
-		            (m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.STATE] == (int)CHAR_STATE.SPECIAL_ATTACK && fnAiSpecialAttackNewPosEnable(0) != 0))
+		            (m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.STATE] == (int)CHAR_STATE.SPECIALATTACK && fnAiSpecialAttackNewPosEnable(0) != 0))
 		        {
                     m_vTransform.LookAt(m_DestPosNew);
                     m_DestPos = m_DestPosNew;

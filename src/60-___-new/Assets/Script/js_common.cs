@@ -578,6 +578,31 @@ internal class cCommon
         }
     }
 
+    public static GameObject ObjectInstantiate(GameObject vObject, Vector3 vPos, Quaternion vRotation)
+    {   //  在指定位置、朝向复制一个物体
+        return UnityEngine.Object.Instantiate(vObject, vPos, vRotation) as GameObject;
+    }
+
+    public static GameObject ObjectInstantiate(GameObject vObject, int blActive)
+    {   //  复制一个物体，blActive 为 0 时复制出来的物体不显示
+        GameObject vInst = UnityEngine.Object.Instantiate(vObject) as GameObject;
+        vInst.SetActive(blActive != 0);
+        return vInst;
+    }
+
+    public static void DestroyArray(System.Collections.ArrayList pArray)
+    {   //  销毁数组里的物体并清空数组
+        for (int i = 0; i < pArray.Count; i++)
+        {
+            UnityEngine.Object vObject = pArray[i] as UnityEngine.Object;
+            if (vObject != null)
+            {
+                UnityEngine.Object.Destroy(vObject);
+            }
+        }
+        pArray.Clear();
+    }
+
     public static void RoleUpdate(scene_role vOtherRole, Vector3 vPos, Quaternion vRotation, float fRoleSpeed, float fHorseSpeed, bool vblUpdateSpeed, bool vblAudio,bool vblAddNavMeshAgent)
     {
         js_main_city_role   roleScript = null;
@@ -624,20 +649,20 @@ internal class cCommon
             vOtherRole.m_Role = csCommon.LoadObject(cs_asset_bundle.m_RoleBundle, vPrefabPath, vszDressName + "-city") as GameObject;
             if(vOtherRole.m_Role)
             {
-                vOtherRole.m_Role = js_common.ObjectInstantiate(vOtherRole.m_Role, vPos, vRotation);
+                vOtherRole.m_Role = cCommon.ObjectInstantiate(vOtherRole.m_Role, vPos, vRotation);
             }
 
             vPrefabPath     = "prefabs/char/common/role"+iIndex+"/";
             vOtherRole.m_RoleWeapon = csCommon.LoadObject(cs_asset_bundle.m_WeaponBundle, vPrefabPath, vszWeaponName) as GameObject;
             if (vOtherRole.m_RoleWeapon)
             {
-                vOtherRole.m_RoleWeapon = js_common.ObjectInstantiate(vOtherRole.m_RoleWeapon, vPos, vRotation);
+                vOtherRole.m_RoleWeapon = cCommon.ObjectInstantiate(vOtherRole.m_RoleWeapon, vPos, vRotation);
             }
 
             vOtherRole.m_RoleWeapon1 = csCommon.LoadObject(cs_asset_bundle.m_WeaponBundle, vPrefabPath, vszWeaponName + "_1") as GameObject;
             if (vOtherRole.m_RoleWeapon1)
             {
-                vOtherRole.m_RoleWeapon1 = js_common.ObjectInstantiate(vOtherRole.m_RoleWeapon1, vPos, vRotation);
+                vOtherRole.m_RoleWeapon1 = cCommon.ObjectInstantiate(vOtherRole.m_RoleWeapon1, vPos, vRotation);
             }
 
             if (!string.IsNullOrEmpty(vszHorseSkinName))
@@ -645,7 +670,7 @@ internal class cCommon
                 vOtherRole.m_RoleHorseWeapon = csCommon.LoadObject(cs_asset_bundle.m_WeaponBundle, "prefabs/char/common/horse_weapon/", dbc.m_Table.GetHolyWeaponPrefabName(vu32HorseWeapon)) as GameObject;
                 if (null != vOtherRole.m_RoleHorseWeapon)
                 {
-                    vOtherRole.m_RoleHorseWeapon = js_common.ObjectInstantiate(vOtherRole.m_RoleHorseWeapon, vPos, vRotation);
+                    vOtherRole.m_RoleHorseWeapon = cCommon.ObjectInstantiate(vOtherRole.m_RoleHorseWeapon, vPos, vRotation);
                 }
             }
             CombRole(vOtherRole.m_Role, vOtherRole.m_RoleWeapon, vOtherRole.m_RoleWeapon1, vOtherRole.m_RoleHorseWeapon, null);
@@ -710,7 +735,7 @@ internal class cCommon
             if (vOtherRole.m_Horse == null)
             {
                 vOtherRole.m_Horse                  = csCommon.LoadObject(cs_asset_bundle.m_HorseBundle, "prefabs/char/city/horse/", vszHorseSkinName+ "-city") as GameObject;
-				vOtherRole.m_Horse                  = js_common.ObjectInstantiate(vOtherRole.m_Horse, vOtherRole.m_Role.transform.position, vOtherRole.m_Role.transform.rotation);
+				vOtherRole.m_Horse                  = cCommon.ObjectInstantiate(vOtherRole.m_Horse, vOtherRole.m_Role.transform.position, vOtherRole.m_Role.transform.rotation);
                 vOtherRole.m_Horse.name				= vu32RoleName+"_Horse";
 				GameObject		 Object				= GameObject.Find("MainCity_City");
 				if (null != Object)

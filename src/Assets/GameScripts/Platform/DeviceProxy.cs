@@ -71,7 +71,7 @@ public static class DeviceProxy {
                 break;
         }
     }
-    public static void ShowAlertDialog(string title, string content, string positiveButtonName, string negativeButtonName, SdkCommonCallback.ShowAlertDialogCallback positiveCallback, SdkCommonCallback.ShowAlertDialogCallback negativeCallback) {
+    public static void ShowAlertDialog(string title, string content, string positiveButtonName, string negativeButtonName, SdkCommonCallback.ShowAlertDialogCallback positiveCallback, SdkCommonCallback.ShowAlertDialogCallback negativeCallback = null) {
         switch (mPlatformType) {
             case DEVICE_TYPES.android:
                 AndroidMediator.ShowAlertDialog(title, content, positiveButtonName, negativeButtonName, positiveCallback, negativeCallback);

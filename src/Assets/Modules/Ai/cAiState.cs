@@ -2,326 +2,326 @@ public partial class cAiState
 {
     private static void NMS_1s_InitAiStateWalk04(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorWalk04, cAiState.AI_COMMAND.WALK, 0, 60);
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorWalk04, AI_COMMAND.WALK, 0, 60);
     }
 
     private static void NMS_1s_InitAiStateWalk05(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorWalk05, cAiState.AI_COMMAND.WALK, 0, 15);
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorWalk05, AI_COMMAND.WALK, 0, 15);
     }
 
     private static void NMS_1s_InitAiStateWalk06(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorWalk06, cAiState.AI_COMMAND.WALK, 0, 60);
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorWalk06, AI_COMMAND.WALK, 0, 60);
     }
 
     private static void NMS_1s_InitAiStateWalk07(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorWalk07, cAiState.AI_COMMAND.WALK, 0, 15);
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorWalk07, AI_COMMAND.WALK, 0, 15);
     }
 
     private static void NMS_1s_InitAiStateSkill01(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill01, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill01, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void NMS_1s_InitAiStateSkill02(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill02, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill02, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void NMS_1s_InitAiStateSkill03(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill03, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill03, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void NMS_1s_InitAiStateSkill04(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill04, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill04, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void NMS_1s_InitAiStateSkill05(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill05, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill05, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void NMS_1s_InitAiStateSkill06(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill06, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill06, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void NMS_1s_InitAiStateSkill07(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill07, cAiState.AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_1GeneratorSkill07, AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
     }
 
     private static void NMS_2s_InitAiStateBossInto01(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorBossInto01, cAiState.AI_COMMAND.INTO, 0, vAiState.m_csAiCommand.m_FnGetIntoFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorBossInto01, AI_COMMAND.INTO, 0, vAiState.m_csAiCommand.m_FnGetIntoFrames(0));
     }
 
     private static void NMS_2s_InitAiStateWalk01(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk01, cAiState.AI_COMMAND.WALK, 0, 60);
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk01, AI_COMMAND.WALK, 0, 60);
     }
 
     private static void NMS_2s_InitAiStateWalk02(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk02, cAiState.AI_COMMAND.WALK, 0, 30);
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk02, AI_COMMAND.WALK, 0, 30);
     }
 
     private static void NMS_2s_InitAiStateWalk03(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk03, cAiState.AI_COMMAND.WALK, 0, 15);
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk03, AI_COMMAND.WALK, 0, 15);
     }
 
     private static void NMS_2s_InitAiStateWalk04(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk04, cAiState.AI_COMMAND.WALK, 0, 30);
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk04, AI_COMMAND.WALK, 0, 30);
     }
 
     private static void NMS_2s_InitAiStateWalk05(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk05, cAiState.AI_COMMAND.WALK, 0, 15);
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorWalk05, AI_COMMAND.WALK, 0, 15);
     }
 
     private static void NMS_2s_InitAiStateSkill01(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill01, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill01, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void NMS_2s_InitAiStateSkill02(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill02, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill02, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void NMS_2s_InitAiStateSkill03(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill03, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill03, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void NMS_2s_InitAiStateSkill04(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill04, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill04, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void NMS_2s_InitAiStateSkill05(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill05, cAiState.AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill05, AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
     }
 
     private static void NMS_2s_InitAiStateSkill06(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill06, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill06, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void NMS_2s_InitAiStateSkill07(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill07, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill07, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void NMS_2s_InitAiStateSkill08(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill08, cAiState.AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
+        s_InitAiStateCommon(vAiState, vAiState.NMS_2GeneratorSkill08, AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
     }
 
     private static void MS2_s_InitAiStateBossInto01(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorBossInto01, cAiState.AI_COMMAND.INTO, 0, vAiState.m_csAiCommand.m_FnGetIntoFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorBossInto01, AI_COMMAND.INTO, 0, vAiState.m_csAiCommand.m_FnGetIntoFrames(0));
     }
 
     private static void MS2_s_InitAiStateWalk01(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk01, cAiState.AI_COMMAND.WALK, 0, 60);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk01, AI_COMMAND.WALK, 0, 60);
     }
 
     private static void MS2_s_InitAiStateWalk02(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk02, cAiState.AI_COMMAND.WALK, 0, 60);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk02, AI_COMMAND.WALK, 0, 60);
     }
 
     private static void MS2_s_InitAiStateWalk03(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk03, cAiState.AI_COMMAND.WALK, 0, 30);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk03, AI_COMMAND.WALK, 0, 30);
     }
 
     private static void MS2_s_InitAiStateWalk04(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk04, cAiState.AI_COMMAND.WALK, 0, 10);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk04, AI_COMMAND.WALK, 0, 10);
     }
 
     private static void MS2_s_InitAiStateWalk05(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk05, cAiState.AI_COMMAND.WALK, 0, 60);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk05, AI_COMMAND.WALK, 0, 60);
     }
 
     private static void MS2_s_InitAiStateWalk06(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk06, cAiState.AI_COMMAND.WALK, 0, 60);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk06, AI_COMMAND.WALK, 0, 60);
     }
 
     private static void MS2_s_InitAiStateWalk07(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk07, cAiState.AI_COMMAND.WALK, 0, 60);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk07, AI_COMMAND.WALK, 0, 60);
     }
 
     private static void MS2_s_InitAiStateWalk08(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk08, cAiState.AI_COMMAND.WALK, 0, 10);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorWalk08, AI_COMMAND.WALK, 0, 10);
     }
 
 
     private static void MS2_s_InitAiStateSkill01(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill01, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill01, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void MS2_s_InitAiStateSkill02(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill02, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill02, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_s_InitAiStateSkill03(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill03, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill03, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void MS2_s_InitAiStateSkill04(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill04, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill04, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_s_InitAiStateSkill05(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill05, cAiState.AI_COMMAND.CAST_SKILL, 4, vAiState.m_csAiCommand.m_FnGetSkillFrames(4));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill05, AI_COMMAND.CAST_SKILL, 4, vAiState.m_csAiCommand.m_FnGetSkillFrames(4));
     }
 
     private static void MS2_s_InitAiStateSkill06(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill06, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill06, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_s_InitAiStateSkill07(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill07, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill07, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void MS2_s_InitAiStateSkill08(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill08, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill08, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_s_InitAiStateSkill09(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill09, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill09, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void MS2_s_InitAiStateSkill10(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill10, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill10, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_s_InitAiStateSkill11(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill11, cAiState.AI_COMMAND.CAST_SKILL, 3, vAiState.m_csAiCommand.m_FnGetSkillFrames(3));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill11, AI_COMMAND.CAST_SKILL, 3, vAiState.m_csAiCommand.m_FnGetSkillFrames(3));
     }
 
     private static void MS2_s_InitAiStateSkill12(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill12, cAiState.AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_GeneratorSkill12, AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
     }
 
 
     private static void MS2_1s_InitAiStateWalk01(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk01, cAiState.AI_COMMAND.WALK, 0, 90);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk01, AI_COMMAND.WALK, 0, 90);
     }
 
     private static void MS2_1s_InitAiStateWalk02(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk02, cAiState.AI_COMMAND.WALK, 0, 90);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk02, AI_COMMAND.WALK, 0, 90);
     }
 
     private static void MS2_1s_InitAiStateWalk03(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk03, cAiState.AI_COMMAND.WALK, 0, 90);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk03, AI_COMMAND.WALK, 0, 90);
     }
 
     private static void MS2_1s_InitAiStateWalk04(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk04, cAiState.AI_COMMAND.WALK, 0, 90);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk04, AI_COMMAND.WALK, 0, 90);
     }
 
     private static void MS2_1s_InitAiStateWalk05(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk05, cAiState.AI_COMMAND.WALK, 0, 90);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk05, AI_COMMAND.WALK, 0, 90);
     }
 
     private static void MS2_1s_InitAiStateWalk06(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk06, cAiState.AI_COMMAND.WALK, 0, 90);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk06, AI_COMMAND.WALK, 0, 90);
     }
 
     private static void MS2_1s_InitAiStateWalk07(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk07, cAiState.AI_COMMAND.WALK, 0, 30);
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorWalk07, AI_COMMAND.WALK, 0, 30);
     }
 
 
 
     private static void MS2_1s_InitAiStateSkill01(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill01, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill01, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void MS2_1s_InitAiStateSkill02(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill02, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill02, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_1s_InitAiStateSkill03(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill03, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill03, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void MS2_1s_InitAiStateSkill04(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill04, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill04, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_1s_InitAiStateSkill05(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill05, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill05, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_1s_InitAiStateSkill06(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill06, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill06, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void MS2_1s_InitAiStateSkill07(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill07, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill07, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_1s_InitAiStateSkill08(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill08, cAiState.AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill08, AI_COMMAND.CAST_SKILL, 0, vAiState.m_csAiCommand.m_FnGetSkillFrames(0));
     }
 
     private static void MS2_1s_InitAiStateSkill09(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill09, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill09, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_1s_InitAiStateSkill10(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill10, cAiState.AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill10, AI_COMMAND.CAST_SKILL, 1, vAiState.m_csAiCommand.m_FnGetSkillFrames(1));
     }
 
     private static void MS2_1s_InitAiStateSkill11(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill11, cAiState.AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
+        s_InitAiStateCommon(vAiState, vAiState.MS2_1GeneratorSkill11, AI_COMMAND.CAST_SKILL, 2, vAiState.m_csAiCommand.m_FnGetSkillFrames(2));
     }
 
     void UpdateNextState(int i32Index)
@@ -449,7 +449,7 @@ public partial class cAiState
                     return null;
                 }
 
-                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.NEXT_SKILL_POINT);
+                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.BC_SKILL);
                 this.m_i32AiBaseIndex = i32Index + 1;
                 break;
 
@@ -459,22 +459,22 @@ public partial class cAiState
                     return null;
                 }
 
-                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.NEXT_IDLE_POINT);
+                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.BC_IDLE);
                 this.m_i32AiBaseIndex = i32Index + 1;
                 break;
 
             case AI_ACTION_TYPE.WEAK:
-                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.WEAK_POINT);
+                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.BC_WEAK);
                 this.m_i32AiBaseIndex = i32Index + 1;
                 break;
 
             case AI_ACTION_TYPE.NEXT_STATE:
-                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.NEXT_CONFIG_POINT);
+                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.BC_WALK);
                 UpdateNextState(i32Index);
                 break;
 
             case AI_ACTION_TYPE.CURR_STATE:
-                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.NEXT_CONFIG_POINT);
+                this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.BC_WALK);
                 UpdateCurrState(i32Index);
                 break;
 
@@ -559,7 +559,7 @@ public partial class cAiState
 
         if (vFrames - this.m_iStartFrames > this.m_iMinFrames)
         {
-            this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.NEXT_WEAK_OUT);
+            this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.BC_WEAKOUT);
             InitAiState();
 
             this.m_iMinFrames = this.m_csAiCommand.m_FnGetWeakOutFrames(0);
@@ -637,7 +637,7 @@ public partial class cAiState
 
         if (vFrames - this.m_iStartFrames > this.m_iMinFrames)
         {
-            this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.NEXT_CONFIG_POINT);
+            this.m_AiStateMachineId.Set((int)AI_STATE_MACHINE_ID.BC_WALK);
             InitAiState();
 
             return this.m_pFnGenerator(vFrames);
@@ -749,51 +749,51 @@ public partial class cAiState
 
     static void s_InitAiStateBcWalk(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcWalk, cAiState.AI_COMMAND.WALK, 0, 0);
+        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcWalk, AI_COMMAND.WALK, 0, 0);
     }
 
     static void s_InitAiStateBcWalkOut(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcWalk, cAiState.AI_COMMAND.WALKOUT, 0, 0);
+        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcWalk, AI_COMMAND.WALKOUT, 0, 0);
 
     }
 
     static void s_InitAiStateBcSkill(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcSkill, cAiState.AI_COMMAND.CAST_SKILL, 0, 0);
+        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcSkill, AI_COMMAND.CAST_SKILL, 0, 0);
 
     }
 
     static void s_InitAiStateBcIdle(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcIdle, cAiState.AI_COMMAND.IDLE, 0, 0);
+        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcIdle, AI_COMMAND.IDLE, 0, 0);
     }
 
     static void s_InitAiStateBcWeak(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcWeak, cAiState.AI_COMMAND.WEAK, 0, 0);
+        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcWeak, AI_COMMAND.WEAK, 0, 0);
     }
 
     static void s_InitAiStateBcWeakOut(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcWeakOut, cAiState.AI_COMMAND.WEAKOUT, 0, 0);
+        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcWeakOut, AI_COMMAND.WEAKOUT, 0, 0);
     }
 
     static void s_InitAiStateBcInto(cAiState vAiState)
     {
-        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcInto, cAiState.AI_COMMAND.INTO, 0, 0);
+        s_InitAiStateCommon(vAiState, vAiState.GeneratorBcInto, AI_COMMAND.INTO, 0, 0);
 
     }
 
     static void s_InitAiStateFrJumpin01(cAiState vAiState)
     {
 
-        s_InitAiStateCommon(vAiState, vAiState.GeneratorFrJumpin01, cAiState.AI_COMMAND.JUMPIN, 0, vAiState.m_csAiCommand.m_FnGetJumpinFrames(0));
+        s_InitAiStateCommon(vAiState, vAiState.GeneratorFrJumpin01, AI_COMMAND.JUMPIN, 0, vAiState.m_csAiCommand.m_FnGetJumpinFrames(0));
     }
 
     static void s_InitAiStateFrJumpout01(cAiState vAiState)
     {
 
-        s_InitAiStateCommon(vAiState, vAiState.GeneratorFrJumpout01, cAiState.AI_COMMAND.JUMPOUT, 0, 0x7FFFFFFF);
+        s_InitAiStateCommon(vAiState, vAiState.GeneratorFrJumpout01, AI_COMMAND.JUMPOUT, 0, 0x7FFFFFFF);
     }
 }

@@ -92,7 +92,7 @@ public class csSkill
 	{
 		csSkill vcSkill = new csSkill();
 		
-		GameObject vGameObject = js_common.ObjectInstantiate(vSkillObject,vTransform.position,vTransform.rotation) as GameObject;
+		GameObject vGameObject = cCommon.ObjectInstantiate(vSkillObject,vTransform.position,vTransform.rotation) as GameObject;
 		
 		js_skill_config vSkillConfig = vGameObject.GetComponent<js_skill_config>();
 		
@@ -153,7 +153,7 @@ public class csSkill
 				csSkillBase vcSkillBase = m_pEffectArray[i] as csSkillBase;
 				vcSkillBase.UnInit();	
 			}
-			js_common.DestroyArray(m_pEffectArray);
+			cCommon.DestroyArray(m_pEffectArray);
 			m_pEffectArray = null;
 		}
 		m_cMoveCurve = null;
@@ -365,7 +365,7 @@ public class csSkill
 						continue;
 					}
 				
-					if(m_cSkillCombSystem.m_SkillCombType == SKILL_COMB_TYPE.COMMON)
+					if(m_cSkillCombSystem.m_SkillCombType == SKILL_COMB_TYPE.NORMAL_ATTACK)
 					{
 						vTransform.LookAt(vjsAiRoleTemp.m_HittedTransform);
 					}

@@ -6,6 +6,12 @@ using LitJson;
 
 public class cs_table//拷贝表格
 {
+	//物品属性的编号 (index into an item's attribute array)
+	public enum ATTR_NAME
+	{
+		ATTR_COMBAT = 22,	//战力
+	}
+
 	//装备表
 	public cs_table_list m_csTableEquip = null;
 

@@ -51,7 +51,7 @@ public class ReconnectController : SceneController
 	void RequestLogin()
 	{
 		//跳转过来的，不是玩家主动操作的
-		if (config.channel == CHANNEL_TYPES.Net)
+		if (config.channel == CHANNEL_TYPES.develop)
 		{
 			Game.NetworkRequest.RequestLogin(Game.CSStart.m_uid, "1");
 		}

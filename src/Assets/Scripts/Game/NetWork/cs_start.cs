@@ -47,9 +47,9 @@ public class cs_start : MonoBehaviour
 
     public long roleEnumTime = 0;
     public bool IsInBattle = false;
-    public Return2LoginTypes m_return2LoginType = Return2LoginTypes.DEFAULT;
+    public Return2LoginTypes m_return2LoginType = Return2LoginTypes.None;
 
-    private LOGIN_STEP m_loginStep = LOGIN_STEP.LOGIN_STEP_NSDK_LOGIN;
+    private LOGIN_STEP m_loginStep = LOGIN_STEP.NONE;
 
     private bool m_isPreloading = false;
 
@@ -374,32 +374,32 @@ public class cs_start : MonoBehaviour
     #region 初始化服务器事件
     private void InitFnEvent()
     {
-        pOnEvent = new FNOnEvent[(int)ZM_SPID.ZM_SID_MAX];
-        for (int i = 0; i < (int)ZM_SPID.ZM_SID_MAX; i++)
+        pOnEvent = new FNOnEvent[(int)ZM_SPID.ZM_SID_END];
+        for (int i = 0; i < (int)ZM_SPID.ZM_SID_END; i++)
         {
             pOnEvent[i] = null;
         }
         pOnEvent[(int)ZM_SPID.ZM_SID_AUTH_SESSION] = OnEventAuthSession;
         pOnEvent[(int)ZM_SPID.ZM_SID_CREATE_ROLE] = OnEventCreateRole;
-        pOnEvent[(int)ZM_SPID.ZM_SID_ROLE_BASE_ATTR] = OnEventRoleBaseAttr;
-        pOnEvent[(int)ZM_SPID.ZM_SID_SYNC_BEGIN] = OnEventSync;
+        pOnEvent[(int)ZM_SPID.ZM_SID_ROLE_BASEATTR] = OnEventRoleBaseAttr;
+        pOnEvent[(int)ZM_SPID.ZM_SID_SYNC_START] = OnEventSync;
         pOnEvent[(int)ZM_SPID.ZM_SID_SYNC_END] = OnEventSync;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CHAR] = OnEventChar;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CHAR_EQUIP] = OnEventCharEquip;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CHAR_FABAO] = OnEventCharFabao;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CHAR_EQUIP_SET] = OnEventCharEquipSet;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CHAR_SKILL] = OnEventCharSkill;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CHAR_BASE_BATTLE_ATTR] = OnEventCharBaseBattleAttr;
-        pOnEvent[(int)ZM_SPID.ZM_SID_ITEM] = OnEventItem;
-        pOnEvent[(int)ZM_SPID.ZM_SID_FABAO] = OnEventFabao;
-        pOnEvent[(int)ZM_SPID.ZM_SID_FRIEND] = OnEventChatInfo;
-        pOnEvent[(int)ZM_SPID.ZM_SID_BATTLE_ATTR] = OnEventBaseBattleAttr;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_CHAR] = OnEventChar;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKET_CHAR_EQUIP] = OnEventCharEquip;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKET_CHAR_FABAO] = OnEventCharFabao;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKET_CHAR_EQUIP_SET] = OnEventCharEquipSet;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKET_CHAR_SKILL] = OnEventCharSkill;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKET_CHAR_BASE_BATTLE_ATTR] = OnEventCharBaseBattleAttr;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_ITEM] = OnEventItem;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_FABAO] = OnEventFabao;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_CHAT_INFO] = OnEventChatInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKET_BATTLE_ATTR] = OnEventBaseBattleAttr;
         pOnEvent[(int)ZM_SPID.ZM_SID_OPERATE_ANSWER] = OnEventOperateAnswer;
         pOnEvent[(int)ZM_SPID.ZM_SID_RESULT_ANSWER] = OnEventResultAnswer;
         pOnEvent[(int)ZM_SPID.ZM_SID_CONFIG] = OnEventConfig;
-        pOnEvent[(int)ZM_SPID.ZM_SID_ROLE_ATTR] = OnEventRoleAttr;
+        pOnEvent[(int)ZM_SPID.ZM_SID_ROLEATTR] = OnEventRoleAttr;
         pOnEvent[(int)ZM_SPID.ZM_SID_RECOVER] = OnEventRecover;
-        pOnEvent[(int)ZM_SPID.ZM_SID_EQUIP_FRAGMENT] = OnEventEquipFragment;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_EQUIP_FRAGMENT] = OnEventEquipFragment;
         pOnEvent[(int)ZM_SPID.ZM_SID_EQUIP_LEVELUP_ANSWER] = OnEventEquipLevelupAnswer;
         pOnEvent[(int)ZM_SPID.ZM_SID_EQUIP_DECOMPOSE] = OnEventEquipDecompose;
         pOnEvent[(int)ZM_SPID.ZM_SID_EQUIP_DECOMPOSE_ANSWER] = OnEventEquipDecomposeAnswer;
@@ -412,15 +412,15 @@ public class cs_start : MonoBehaviour
         pOnEvent[(int)ZM_SPID.ZM_SID_SEARCH_DROP] = OnEventSearchDrop;
         pOnEvent[(int)ZM_SPID.ZM_SID_FIGHT_DATA] = OnEventFightData;
         pOnEvent[(int)ZM_SPID.ZM_SID_EQUIP_SKILL_LEVELUP_TABLE] = OnEventEquipSkillLevelupTable;
-        pOnEvent[(int)ZM_SPID.ZM_SID_EQUIP_FRAGMENT_ATTR] = OnEventEquipFragmentAttr;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_EQUIP_FRAGMENT_ATTR] = OnEventEquipFragmentAttr;
         pOnEvent[(int)ZM_SPID.ZM_SID_HORSE_UPGRAD_MATERIAL] = OnEventHorseUpgradMaterial;
         pOnEvent[(int)ZM_SPID.ZM_SID_HORSE] = OnEventHorse;
         pOnEvent[(int)ZM_SPID.ZM_SID_HORSE_OPERATE_ANSWER] = OnEventHorseOperateAnswer;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CHAR_LEVELUP] = OnEventCharLevelupInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CHAR_LEVELUP_INFO] = OnEventCharLevelupInfo;
         pOnEvent[(int)ZM_SPID.ZM_SID_PURCHASE_INFO] = OnEventPurchaseInfo;
-        pOnEvent[(int)ZM_SPID.ZM_SID_FIGHT_FRIEND_INFO] = OnEventFightFriendInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_FIGHT_FRIEND_LIST] = OnEventFightFriendInfo;
         pOnEvent[(int)ZM_SPID.ZM_SID_MESSAGE] = OnEventFightMessage;
-        pOnEvent[(int)ZM_SPID.ZM_SID_GOD_LEVEL_INFO_PUSH] = OnEventGodLevelInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_GOD_LEVEL_INFO] = OnEventGodLevelInfo;
         pOnEvent[(int)ZM_SPID.ZM_SID_FIGHT_GOD_RESULT] = OnEventFightGodResult;
         pOnEvent[(int)ZM_SPID.ZM_SID_PURCHASE_ANSWER] = OnEventPurchaseAnswer;
         pOnEvent[(int)ZM_SPID.ZM_SID_LOTTERY_INFO] = OnEventLotteryInfo;
@@ -429,15 +429,15 @@ public class cs_start : MonoBehaviour
         pOnEvent[(int)ZM_SPID.ZM_SID_ARENA_INFO] = OnEventArenaInfo;
         pOnEvent[(int)ZM_SPID.ZM_SID_DATA] = OnEventData;
         pOnEvent[(int)ZM_SPID.ZM_SID_DISCONNECT] = OnEventDisconnect;
-        pOnEvent[(int)ZM_SPID.ZM_SID_ENTER_WORLD] = OnEventEnterWorld;
-        pOnEvent[(int)ZM_SPID.ZM_SID_ENTER_WORLD_SCENES] = OnEventOtherRoleEnterWorldScenes;
-        pOnEvent[(int)ZM_SPID.ZM_SID_LEAVE_WORLD_SCENES] = OnEventOtherRoleLeaveWorldScenes;
-        pOnEvent[(int)ZM_SPID.ZM_SID_OTHER_ROLE_MOVE] = OnEventOtherRoleMove;
-        pOnEvent[(int)ZM_SPID.ZM_SID_ROLE_LIST] = OnEventOtherRoleList;
-        pOnEvent[(int)ZM_SPID.ZM_SID_NPC_LIST] = OnEventNpcList;
-        pOnEvent[(int)ZM_SPID.ZM_SID_TASK_LIST] = OnEventTaskInfo;
-        pOnEvent[(int)ZM_SPID.ZM_SID_OTHER_ROLE_INFO] = OnEventOtherRoleUpdate;
-        pOnEvent[(int)ZM_SPID.ZM_SID_OSA_INFO] = OnEventOsaInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_ENTERWORLD] = OnEventEnterWorld;
+        pOnEvent[(int)ZM_SPID.ZM_SID_OTHER_ROLE_ENTERWORLDSCENES] = OnEventOtherRoleEnterWorldScenes;
+        pOnEvent[(int)ZM_SPID.ZM_SID_OTHER_ROLE_LEAVEWORLDSCENES] = OnEventOtherRoleLeaveWorldScenes;
+        pOnEvent[(int)ZM_SPID.ZM_SID_ROLE_MOVE] = OnEventOtherRoleMove;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_ROLELIST] = OnEventOtherRoleList;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_NPC] = OnEventNpcList;
+        pOnEvent[(int)ZM_SPID.ZM_SID_TASK_INFO] = OnEventTaskInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_OTHER_ROLE_UPDATE] = OnEventOtherRoleUpdate;
+        pOnEvent[(int)ZM_SPID.ZM_SID_OPEN_SERVER_ACTIVITY_INFO] = OnEventOsaInfo;
         pOnEvent[(int)ZM_SPID.ZM_SID_RANKING_INFO] = OnEventRankingInfo;
         pOnEvent[(int)ZM_SPID.ZM_SID_SYSTEM_SCREEN_NOTIFY] = OnEventSystemScreenNotify;
         pOnEvent[(int)ZM_SPID.ZM_SID_INVEST_INFO] = OnEventInvestInfo;
@@ -451,60 +451,60 @@ public class cs_start : MonoBehaviour
         pOnEvent[(int)ZM_SPID.ZM_SID_CAMPAIGN_ENDLESS_RANK] = OnEventCampaignEndlessRank;
         pOnEvent[(int)ZM_SPID.ZM_SID_FAST_REWARD_UPDATE] = OnEventFastRewardUpdate;
         pOnEvent[(int)ZM_SPID.ZM_SID_FAST_REWARD_RESP] = OnEventFastRewardResp;
-        pOnEvent[(int)ZM_SPID.ZM_SID_UNION_LIST] = OnEventUnionList;
-        pOnEvent[(int)ZM_SPID.ZM_SID_UNION_OPERATE_ANSWER] = OnEventUnionOperate;
-        pOnEvent[(int)ZM_SPID.ZM_SID_UNION_INFO] = OnEventUnionInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_GUILD_BASE_INFO] = OnEventUnionList;
+        pOnEvent[(int)ZM_SPID.ZM_SID_GUILD_OPERATE_ANSWER] = OnEventUnionOperate;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PACKAGE_GUILD_INFO] = OnEventUnionInfo;
         pOnEvent[(int)ZM_SPID.ZM_SID_CONTROL_COMMAND] = OnEventControlCommand;
-        pOnEvent[(int)ZM_SPID.ZM_SID_MULTI_FRAME_SYNC] = OnEventMultiPlayerFrameSync;
-        pOnEvent[(int)ZM_SPID.ZM_SID_ROLE_LIST_INFO] = OnEventRoles;
+        pOnEvent[(int)ZM_SPID.ZM_SID_MULTI_PLAYER_FRAME_SYNC] = OnEventMultiPlayerFrameSync;
+        pOnEvent[(int)ZM_SPID.ZM_SID_MY_ROLES] = OnEventRoles;
         pOnEvent[(int)ZM_SPID.ZM_SID_TEAM_OPERATE_ANSWER] = OnEventTeamOperateAnswer;
         pOnEvent[(int)ZM_SPID.ZM_SID_TEAM_LIST_ANSWER] = OnEventTeamListAnswer;
         pOnEvent[(int)ZM_SPID.ZM_SID_TEAM_INFO_ANSWER] = OnEventTeamInfoAnswer;
-        pOnEvent[(int)ZM_SPID.ZM_SID_TEAM_ACTIVITY_INFO] = OnEventTeamCampaignInfo;
-        pOnEvent[(int)ZM_SPID.ZM_SID_UNION_SYSTEM_MSG] = OnEventUnionMsg;
+        pOnEvent[(int)ZM_SPID.ZM_SID_TEAM_CAMPAIGN_INFO] = OnEventTeamCampaignInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_UNION_MSG] = OnEventUnionMsg;
         pOnEvent[(int)ZM_SPID.ZM_SID_EQUIP_RECOMMEND] = OnEventEquipRecommend;
-        pOnEvent[(int)ZM_SPID.ZM_SID_GVG_INFO] = OnEventGVGInfo;
-        pOnEvent[(int)ZM_SPID.ZM_SID_PLAYER_STATE] = OnEventPlayerState;
-        pOnEvent[(int)ZM_SPID.ZM_SID_DAILY_GIFT_EQUIP] = OnEventDailyGiftEquip;
+        pOnEvent[(int)ZM_SPID.ZM_SID_ACTIVITY_GUILD_FIGHT_INFO] = OnEventGVGInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CHECK_ROLE] = OnEventPlayerState;
+        pOnEvent[(int)ZM_SPID.ZM_SID_OSA_ONLINE_EQUIP] = OnEventDailyGiftEquip;
         pOnEvent[(int)ZM_SPID.ZM_SID_FASHION_UPGRADE] = OnEventFashionUpgrade;
-        pOnEvent[(int)ZM_SPID.ZM_SID_GM_PRIVILEGE_NOTIFY] = OnEventGMNotify;
-        pOnEvent[(int)ZM_SPID.ZM_SID_PARTY_INVITING_STATE] = OnEventPartyInviteState;
-        pOnEvent[(int)ZM_SPID.ZM_SID_PLAYER_CHARACTER_INFO] = OnEventLoginNotify;
+        pOnEvent[(int)ZM_SPID.ZM_SID_GM_NOTIFY] = OnEventGMNotify;
+        pOnEvent[(int)ZM_SPID.ZM_SID_GUILD_TB_CALLING] = OnEventPartyInviteState;
+        pOnEvent[(int)ZM_SPID.ZM_SID_LOGIN_NOTIFY] = OnEventLoginNotify;
         pOnEvent[(int)ZM_SPID.ZM_SID_VIP_INFO] = OnEventVIPPrerogative;
-        pOnEvent[(int)ZM_SPID.ZM_SID_GAME_RECHARGE] = OnEventGameRecharge;
-        pOnEvent[(int)ZM_SPID.ZM_SID_MONTH_CARD_UPDATE] = OnEventMonthCardInfo;
-        pOnEvent[(int)ZM_SPID.ZM_SID_REQUEST_CD_INFO] = OnEventCDInfo;
-        pOnEvent[(int)ZM_SPID.ZM_SID_RECHARGE_COMPENSATE] = OnEventRechargeCompensate;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CHARGE_LIST] = OnEventGameRecharge;
+        pOnEvent[(int)ZM_SPID.ZM_SID_MONTHCARD_INFO] = OnEventMonthCardInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CD_INFO] = OnEventCDInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CHAGRE_BACK_REWARD] = OnEventRechargeCompensate;
         pOnEvent[(int)ZM_SPID.ZM_SID_MULTI_PLAYER_DATA] = OnEventMultiPlayerData;
         pOnEvent[(int)ZM_SPID.ZM_SID_MULTI_PLAYER_ADD] = OnEventMultiPlayerAdd;
-        pOnEvent[(int)ZM_SPID.ZM_SID_RUNESTONE_ITEM] = OnEventRunestoneItem;
-        pOnEvent[(int)ZM_SPID.ZM_SID_RUNESTONE_OPERATE_ANSWER] = OnEventRunestoneOperate;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CAMPAIGN_MOUNT_FIGHT] = OnEventCampaignMountFight;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CAMPAIGN_QIN_NA] = OnEventCampaignQinNa;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CAMPAIGN_MOUNT_FIGHT_RANK] = OnEventCampaignMountFightRank;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CARAVAN_OPERATE_ANSWER] = OnEventCaravanOperate;
-        pOnEvent[(int)ZM_SPID.ZM_SID_CARAVAN_EVENT] = OnEventCaravanEvent;
-        pOnEvent[(int)ZM_SPID.ZM_SID_PLAYER_RETURN_REWARD] = OnEventPlayerReturnReward;
-        pOnEvent[(int)ZM_SPID.ZM_SID_UPDATE_VIGOR_OVERFLOW_RETURN] = OnEventUpdateVigorOverflowGetback;
-        pOnEvent[(int)ZM_SPID.ZM_SID_RECHARGE_RETURN] = OnEventRechargeMask;
-        pOnEvent[(int)ZM_SPID.ZM_SID_RUNESTONE_LOTTERY] = OnEventRunestoneLottery;
-        pOnEvent[(int)ZM_SPID.ZM_SID_ITEM_LIMITED_TIME] = OnEventSpecialItem;
-        pOnEvent[(int)ZM_SPID.ZM_SID_PARTY_LOOT_CONFIG] = OnEventPartyLootConfig;
-        pOnEvent[(int)ZM_SPID.ZM_SID_PARTY_NOTIFY] = OnEventDailyAdventureInfo;
-        pOnEvent[(int)ZM_SPID.ZM_SID_PARTY_RESULT] = OnEventDailyAdventure;
+        pOnEvent[(int)ZM_SPID.ZM_SID_GOD_SEAL_PACKAGE_EVENT] = OnEventRunestoneItem;
+        pOnEvent[(int)ZM_SPID.ZM_SID_GOD_SEAL_OPERATE_RESULT] = OnEventRunestoneOperate;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CAMPAIGN_HORSE_ENDLESS] = OnEventCampaignMountFight;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CAMPAIGN_QIN_GUARD] = OnEventCampaignQinNa;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CAMPAIGN_HORSEENDLESS_RANK] = OnEventCampaignMountFightRank;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CAR_OPERATE_RESULT] = OnEventCaravanOperate;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CAR_SYS_EVENT] = OnEventCaravanEvent;
+        pOnEvent[(int)ZM_SPID.ZM_SID_BACK_LOGIN_REWARD] = OnEventPlayerReturnReward;
+        pOnEvent[(int)ZM_SPID.ZM_SID_VIGOR_TO_EXP] = OnEventUpdateVigorOverflowGetback;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CHARGE_RECORD_VAL] = OnEventRechargeMask;
+        pOnEvent[(int)ZM_SPID.ZM_SID_RUNESTONE_LOTTERY_UPDATE] = OnEventRunestoneLottery;
+        pOnEvent[(int)ZM_SPID.ZM_SID_SPECIAL_ITEM] = OnEventSpecialItem;
+        pOnEvent[(int)ZM_SPID.ZM_SID_CAMPAIGN_TEAM_CONFIG] = OnEventPartyLootConfig;
+        pOnEvent[(int)ZM_SPID.ZM_SID_DAILY_ADVENTURE_INFO] = OnEventDailyAdventureInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_DAILY_ADVENTURE] = OnEventDailyAdventure;
         pOnEvent[(int)ZM_SPID.ZM_SID_TSS_DATA] = OnEventTssData;
-        pOnEvent[(int)ZM_SPID.ZM_SID_DAILY_LOGIN_REWARD] = OnEventDailyLoginReward;
-        pOnEvent[(int)ZM_SPID.ZM_SID_STATE_NOTIFY] = OnEventZeroRevenueInfo;
-        pOnEvent[(int)ZM_SPID.ZM_SID_EQUIP_MATERIAL_UPDATE] = OnEventEquipMaterial;
-        pOnEvent[(int)ZM_SPID.ZM_SID_RMB_BUY_RESULT] = OnEventArenaShopResult;
-        pOnEvent[(int)ZM_SPID.ZM_SID_FRIENDSHIP_GIFT_UPDATE] = OnFriendShipGift;
-        pOnEvent[(int)ZM_SPID.ZM_SID_MEAL_GIFT_FLAG] = OnEventMealGiftFlag;
+        pOnEvent[(int)ZM_SPID.ZM_SID_SHOW_GET_RMB_DAILY] = OnEventDailyLoginReward;
+        pOnEvent[(int)ZM_SPID.ZM_SID_ZERO_INCOME] = OnEventZeroRevenueInfo;
+        pOnEvent[(int)ZM_SPID.ZM_SID_EQUIP_MATERIAL] = OnEventEquipMaterial;
+        pOnEvent[(int)ZM_SPID.ZM_SID_ARENA_SHOP_BUY] = OnEventArenaShopResult;
+        pOnEvent[(int)ZM_SPID.ZM_SID_FRIENDSHIP_GIFT] = OnFriendShipGift;
+        pOnEvent[(int)ZM_SPID.ZM_SID_DAILY_MEAL] = OnEventMealGiftFlag;
         pOnEvent[(int)ZM_SPID.ZM_SID_RMB_QUERY] = OnEventRmbQuery;
-        pOnEvent[(int)ZM_SPID.ZM_SID_PLATFORM_VIP_QUERY] = OnEventPlatformVipQuery;
-        pOnEvent[(int)ZM_SPID.ZM_SID_EMAIL_LIST_UPDATE] = OnEventAddMail;
-        pOnEvent[(int)ZM_SPID.ZM_SID_EMAIL_OPERATE_ANSWER] = OnEventReadMail;
-        pOnEvent[(int)ZM_SPID.ZM_SID_GUILD_SPELL] = OnEventGuildSpell;
-        pOnEvent[(int)ZM_SPID.ZM_SID_RESET_NORMAL_LEVEL_INFO] = OnEventResetNormalLevelTimes;
+        pOnEvent[(int)ZM_SPID.ZM_SID_PLATFORM_VIP] = OnEventPlatformVipQuery;
+        pOnEvent[(int)ZM_SPID.ZM_SID_MAIL_ADD] = OnEventAddMail;
+        pOnEvent[(int)ZM_SPID.ZM_SID_MAIL_READ] = OnEventReadMail;
+        pOnEvent[(int)ZM_SPID.ZM_SID_GUILD_SKILL_INFO] = OnEventGuildSpell;
+        pOnEvent[(int)ZM_SPID.ZM_SID_RESET_LEVEL_COUNT] = OnEventResetNormalLevelTimes;
     }
     #endregion
 
@@ -656,7 +656,7 @@ public class cs_start : MonoBehaviour
         cs_packet_event_sync Sync = (cs_packet_event_sync)EventBase;
         ZM_ERRORCODE err = ZM_ERRORCODE.OK;
 
-        if (Sync.m_u32PacketID == (uint)ZM_SPID.ZM_SID_SYNC_BEGIN)
+        if (Sync.m_u32PacketID == (uint)ZM_SPID.ZM_SID_SYNC_START)
         {
             //开始同步数据
             m_i32SyncType = (int)Sync.m_u32SyncId;
@@ -2056,7 +2056,7 @@ public class cs_start : MonoBehaviour
     private ZM_ERRORCODE OnFriendShipGift(cs_packet_event_base EventBase)
     {
         cs_packet_friendship_gift_result data = (cs_packet_friendship_gift_result)EventBase;
-        if (data.Result != FriendshipGiftErrorCode.ZM_ERROR_OBJ_OK)
+        if (data.Result != FriendshipGiftErrorCode.ZM_ERROR_OK)
         {
             switch (data.Result)
             {
@@ -2279,7 +2279,7 @@ public class cs_start : MonoBehaviour
                     case ZM_GET_REWARD_TYPE.ZM_REWARD_TYPE_DAILY_MEAL:
                         if (rewardAnswer.m_puiIconInfoID.Length > 0)
                         {
-                            DynamicTextType mealText = m_PlayerData.GetMealType() == 0 ? DynamicTextType.cs_start_lunch : DynamicTextType.cs_start_dinner;
+                            DynamicTextType mealText = m_PlayerData.GetMealType() == 0 ? DynamicTextType.RewardPopupPanel_20 : DynamicTextType.RewardPopupPanel_21;
                             PublicTipPanel.ShowTipsInfo(Singleton<LanguageWrapper>.Instance.ChangeDynamicText(mealText, dbc.m_Table.GetEmallItemName(0), rewardAnswer.m_piIconInfoCount[0].ToString()));
                         }
                         break;

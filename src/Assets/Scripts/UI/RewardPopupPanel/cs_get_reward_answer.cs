@@ -1,3 +1,30 @@
 public class cs_get_reward_answer
 {
+    public ZM_GET_REWARD_TYPE m_u32RewardType;
+    public int m_i32ErrorCode;
+    public int m_i32QQVIPMoney;
+    public int m_i32QQVIPArenaCoin;
+    public int m_i32GuildFightRank;
+    public int m_i32NextGuildFightVie;
+    public int m_i32ExpLevelup;
+    public int m_i32ExpOld;
+    public bool m_bMopUp;
+    public int m_i32OsaID;
+    public int m_i32Value;
+    public uint m_u32SkillId;
+    public uint m_u32SkillId1;
+    public uint m_u32HorseId;
+    public string m_szFunction;
+    public string m_szFunctionDesc;
+    public int m_iPreMajorGod;
+    public int m_iCurMajorGod;
+    public uint[] m_puiEquipID;
+    public int[] m_piEquipIndex;
+    public uint[] m_puiIconInfoID;
+    public int[] m_piIconInfoCount;
+    public uint[] m_puiOtherID;
+    public int[] m_piOtherCount;
+    public uint[] m_puiEquipID1;
+    public int[] m_piEquipIndex1;
+    public int[] m_piEquipStar1;
 }

@@ -7,6 +7,8 @@ public class MSDKProxy
 	private static LockScreenRoutine mLockScreen = null;
 	private static LockScreenRoutine mUnlockScreen;
 	private static MSDKDefines.PlatformType mPlatformType;
+	private static MSDK_LOGIN_TYPE mUserType = MSDK_LOGIN_TYPE.GUEST;
+	private static string mPayUrl = string.Empty;
 	
 	public static MSDKDefines.PlatformType Platform {
 		get {
@@ -24,6 +26,21 @@ public class MSDKProxy
 		if (mPlatformType == MSDKDefines.PlatformType.iOS) {
 			MSDKiOS.Init();
 		}
+	}
+	
+	// 当前登录方式
+	public static MSDK_LOGIN_TYPE UserType {
+		get {
+			return mUserType;
+		}
+	}
+
+	// 以某种方式登录前初始化, payUrl 为支付服务器
+	public static void Init(MSDK_LOGIN_TYPE loginType, string payUrl, LockScreenRoutine lockScreen, LockScreenRoutine unlockScreen)
+	{
+		mUserType = loginType;
+		mPayUrl = payUrl;
+		Init(lockScreen, unlockScreen);
 	}
 	
 	public static void LockScreen(bool lockScreen) {
@@ -244,6 +261,175 @@ public class MSDKProxy
 	{
 		if (mPlatformType == MSDKDefines.PlatformType.Android) {
 			MSDKAndroid.QQOpenService(openId, tokenPay, pf, pfKey, zoneId, title, forSuperUser);
+		}
+	}
+
+	// 以当前方式登录
+	public static void Login(MSDKDefines.OnLoginNotify callback)
+	{
+		MSDKCallback.onLogin = callback;
+		if (mPlatformType == MSDKDefines.PlatformType.Android) {
+			switch (mUserType) {
+			case MSDK_LOGIN_TYPE.QQ:
+				MSDKAndroid.QQLogin();
+				break;
+			case MSDK_LOGIN_TYPE.WX:
+				MSDKAndroid.WXLogin();
+				break;
+			default:
+				//Android 没有游客登录
+				MSDKCallback.onLogin = null;
+				callback(MSDKDefines.LoginResult.Failure, null);
+				break;
+			}
+		}
+		else {
+			MSDKiOS.Login(mUserType);
+		}
+	}
+	
+	// 用本地保存的票据登录
+	public static void CheckToken(MSDKDefines.OnLoginNotify callback)
+	{
+		MSDKCallback.onLogin = callback;
+		if (mPlatformType == MSDKDefines.PlatformType.Android) {
+			MSDKAndroid.CheckToken(mUserType);
+		}
+		else {
+			MSDKiOS.CheckToken(mUserType);
+		}
+	}
+	
+	public static void Logout()
+	{
+		if (mPlatformType == MSDKDefines.PlatformType.Android) {
+			MSDKAndroid.Logout();
+		}
+		else {
+			MSDKiOS.Logout();
+		}
+	}
+	
+	// 查询自己的昵称和性别
+	public static void GetMyInfo(MSDKDefines.OnRelationNotify callback)
+	{
+		MSDKCallback.onRelation = callback;
+		if (mUserType == MSDK_LOGIN_TYPE.GUEST) {
+			//游客没有平台资料
+			MSDKCallback.onRelation = null;
+			callback(MSDKDefines.RelationResult.Failure, null);
+			return;
+		}
+		if (mPlatformType == MSDKDefines.PlatformType.Android) {
+			if (mUserType == MSDK_LOGIN_TYPE.WX) {
+				MSDKAndroid.WXGetMyInfo();
+			}
+			else {
+				MSDKAndroid.QQGetMyInfo();
+			}
+		}
+		else {
+			MSDKiOS.GetMyInfo(mUserType);
+		}
+	}
+	
+	// 支付的分区: 服务器_角色
+	public static string GetZoneId(int serverId, ulong roleId)
+	{
+		return serverId + "_" + roleId;
+	}
+	
+	// 支付, productId 为 iOS 的商品
+	public static void Pay(MsdkLoginInfo loginInfo, string saveValue, string zoneId, string productId, MSDKDefines.OnPayNotify callback)
+	{
+		MSDKCallback.onPay = callback;
+		if (mPlatformType == MSDKDefines.PlatformType.Android) {
+			if (mUserType == MSDK_LOGIN_TYPE.WX) {
+				MSDKAndroid.WXPay(loginInfo.open_id, loginInfo.token_access, loginInfo.pf, loginInfo.pf_key, saveValue, zoneId);
+			}
+			else {
+				MSDKAndroid.QQPay(loginInfo.open_id, loginInfo.token_pay, loginInfo.pf, loginInfo.pf_key, saveValue, zoneId);
+			}
+		}
+		else {
+			string token = mUserType == MSDK_LOGIN_TYPE.WX ? loginInfo.token_access : loginInfo.token_pay;
+			MSDKiOS.Pay(loginInfo.open_id, token, loginInfo.pf, loginInfo.pf_key, saveValue, zoneId, productId, mPayUrl);
+		}
+	}
+	
+	// 开通QQ会员/超级会员
+	public static void OpenService(MsdkLoginInfo loginInfo, string zoneId, string title, bool forSuperUser, MSDKDefines.OnOpenServiceNotify callback)
+	{
+		MSDKCallback.onOpenService = callback;
+		if (mPlatformType == MSDKDefines.PlatformType.Android) {
+			MSDKAndroid.QQOpenService(loginInfo.open_id, loginInfo.token_pay, loginInfo.pf, loginInfo.pf_key, zoneId, title, forSuperUser);
+		}
+		else {
+			MSDKiOS.OpenService(loginInfo.open_id, loginInfo.token_pay, loginInfo.pf, loginInfo.pf_key, zoneId, title, forSuperUser);
+		}
+	}
+	
+	// 游戏服务器查询QQ会员信息要用的登录票据
+	public static string GetQQVipQueryJson(MsdkLoginInfo loginInfo)
+	{
+		LitJson.JsonData json = new LitJson.JsonData();
+		json["open_id"] = loginInfo.open_id;
+		json["token_access"] = loginInfo.token_access;
+		json["token_pay"] = loginInfo.token_pay;
+		json["pf"] = loginInfo.pf;
+		json["pf_key"] = loginInfo.pf_key;
+		return json.ToJson();
+	}
+	
+	// 本机IP, 登录验证时带给验证服务器
+	public static string GetUserIp()
+	{
+		try {
+			foreach (System.Net.IPAddress address in System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName())) {
+				if (address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork) {
+					return address.ToString();
+				}
+			}
+		}
+		catch (Exception ex) {
+			Debuger.LogWarning("MSDKProxy.GetUserIp failed, error:" + ex.Message);
+		}
+		return "127.0.0.1";
+	}
+	
+	// 带缩略图分享给好友(toSession)或者朋友圈/空间; 微信要先下载缩略图
+	public static void ThumbShare(MonoBehaviour owner, bool toSession, string title, string desc, string thumbUrl, MSDKDefines.OnShareNotify callback)
+	{
+		MSDKCallback.onShare = callback;
+		if (mUserType == MSDK_LOGIN_TYPE.QQ) {
+			if (mPlatformType == MSDKDefines.PlatformType.Android) {
+				MSDKAndroid.QQThumbShare(toSession, title, desc, thumbUrl, thumbUrl);
+			}
+			else {
+				MSDKiOS.ThumbShare(mUserType, toSession, title, desc, thumbUrl, null);
+			}
+		}
+		else if (mUserType == MSDK_LOGIN_TYPE.WX) {
+			owner.StartCoroutine(WXThumbShare(toSession, title, desc, thumbUrl));
+		}
+		else {
+			//游客不能分享
+			MSDKCallback.onShare = null;
+			callback(MSDKDefines.ShareResult.Failure);
+		}
+	}
+	
+	private static System.Collections.IEnumerator WXThumbShare(bool toSession, string title, string desc, string thumbUrl)
+	{
+		WWW www = new WWW(thumbUrl);
+		yield return www;
+		
+		byte[] thumbData = string.IsNullOrEmpty(www.error) ? www.bytes : new byte[0];
+		if (mPlatformType == MSDKDefines.PlatformType.Android) {
+			MSDKAndroid.WXThumbShare(title, desc, thumbUrl, thumbData);
+		}
+		else {
+			MSDKiOS.ThumbShare(mUserType, toSession, title, desc, thumbUrl, thumbData);
 		}
 	}
 }

@@ -974,7 +974,7 @@ public class csSceneControl {
 
         private void DoChickSkill(int iIndex) {
             if (m_blByNet != 0) {
-                m_csStart.m_PlayerData.m_ControlOperate.m_u32CommandId = (ZM_CONTROL_COMMAND)(ZM_CONTROL_COMMAND.CLICK_SKILL1 + iIndex);
+                m_csStart.m_PlayerData.m_ControlOperate.m_u32CommandId = (ZM_CONTROL_COMMAND)(ZM_CONTROL_COMMAND.CAST_SKILL01 + iIndex);
                 m_csStart.m_csPlayer.SendPacket(ZM_CPID.ZM_CID_CONTROL_COMMAND);
             } else {
                 if (m_jsRoleAI != null) {
@@ -3229,7 +3229,7 @@ public class csSceneControl {
                     } else {
                         jsRoleAI = m_jsMultiPlayerRoleAI[i32PlayerIndex];
                     }
-                    if (jsRoleAI == null && vOp.m_u32CommandId != (uint)ZM_CONTROL_COMMAND.CREATE_ROLE) {
+                    if (jsRoleAI == null && vOp.m_u32CommandId != (uint)ZM_CONTROL_COMMAND.PLAYER_ENTER) {
                         continue;
                     }
                     switch (vOp.m_u32CommandId) {
@@ -3242,19 +3242,19 @@ public class csSceneControl {
                         case (uint)ZM_CONTROL_COMMAND.AUTO_FIGHT:
                             jsRoleAI.ClickHandlerAutoFight();
                             break;
-                        case (uint)ZM_CONTROL_COMMAND.CLICK_SKILL1:
+                        case (uint)ZM_CONTROL_COMMAND.CAST_SKILL01:
                             jsRoleAI.ClickHandlerSkill(0);
                             break;
-                        case (uint)ZM_CONTROL_COMMAND.CLICK_SKILL2:
+                        case (uint)ZM_CONTROL_COMMAND.CAST_SKILL02:
                             jsRoleAI.ClickHandlerSkill(1);
                             break;
-                        case (uint)ZM_CONTROL_COMMAND.CLICK_SKILL3:
+                        case (uint)ZM_CONTROL_COMMAND.CAST_SKILL03:
                             jsRoleAI.ClickHandlerSkill(2);
                             break;
                         case (uint)ZM_CONTROL_COMMAND.SWIPE:
                             jsRoleAI.OnFingerSwipe(0, vOp.m_i32Param1, vOp.m_i32Param2);
                             break;
-                        case (uint)ZM_CONTROL_COMMAND.MOVED:
+                        case (uint)ZM_CONTROL_COMMAND.SET_POS:
                             vDist.x = (float)vOp.m_i32Param1 / 65536.0f;
                             vDist.z = (float)vOp.m_i32Param2 / 65536.0f;
                             jsRoleAI.OnFingerTap(0, vDist, 1);
@@ -3272,10 +3272,10 @@ public class csSceneControl {
                             }
                             
                             break;
-                        case (uint)ZM_CONTROL_COMMAND.DISCONNECT:
+                        case (uint)ZM_CONTROL_COMMAND.PLAYER_LEAVE:
                             jsRoleAI.Disconnect();
                             break;
-                        case (uint)ZM_CONTROL_COMMAND.CREATE_ROLE:
+                        case (uint)ZM_CONTROL_COMMAND.PLAYER_ENTER:
                             UpdateMultiPlayerRole(vMultiFrameSync.m_ControlCommand[j].m_i32PlayerIndex, m_csStart.m_PlayerData.m_csFightData);
                             break;
                     }
@@ -3380,7 +3380,7 @@ public class csSceneControl {
                     multiFrameSync.m_ControlCommand[i].m_u32CommandId = (uint)DecodePacketU8();
                     switch (multiFrameSync.m_ControlCommand[i].m_u32CommandId) {
                         case (uint)ZM_CONTROL_COMMAND.SWIPE:
-                        case (uint)ZM_CONTROL_COMMAND.MOVED:
+                        case (uint)ZM_CONTROL_COMMAND.SET_POS:
                         case (uint)ZM_CONTROL_COMMAND.DOUBLE_CLICK:
                         case (uint)ZM_CONTROL_COMMAND.ROB_FLAG:
                             multiFrameSync.m_ControlCommand[i].m_i32Param1 = (int)DecodePacketU32();

@@ -11,8 +11,13 @@ public class cs_table_list
     public Int32 m_i32Pos;		//解压计数器，可计算所有已读块的总长度，总是指向下次要读的段落
     //loads and decodes a table from cs_asset_bundle.m_DbcBundle
     public cs_table_list(string path, ZM_TABLE_TYPE TableType)
+        : this(csCommon.LoadText(cs_asset_bundle.m_DbcBundle, "", path) as TextAsset, TableType, path)
     {
-        TextAsset lTextAsset = csCommon.LoadText(cs_asset_bundle.m_DbcBundle, "", path) as TextAsset;
+    }
+
+    //decodes a table already loaded
+    public cs_table_list(TextAsset lTextAsset, ZM_TABLE_TYPE TableType, string path = "")
+    {
 
         if (null == lTextAsset)
         {

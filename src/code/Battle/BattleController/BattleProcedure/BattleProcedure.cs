@@ -373,7 +373,7 @@ public class BattleProcedureBattle : BattleProcedure
 
     bool InitBattleGuide()
     {
-        if (BattleDataInfo.battledata == null || BattleDataInfo.battledata.m_i32BattleGuideID == 0 || Game.Battle.type != Network.Protocol.ZM_BATTLE_TYPE.ZM_BTYPE_CAMPAIGN)
+        if (BattleDataInfo.battledata == null || BattleDataInfo.battledata.m_i32BattleGuideID == 0 || Game.Battle.type != ZM_FIGHT_DATA_TYPE.NORMAL)
             return false;
 
         cs_battle_guide guide = dbc.m_battleGuide.GetByGuideId(BattleDataInfo.battledata.m_i32BattleGuideID);

@@ -579,46 +579,46 @@ public class PublicTipPanel
     {
         switch (iErrCode)
         {
-            case (int)PartyErrorCode.TEAM_IS_FULL:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_FULL:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.team_full_cannot_join));
                 break;
-            case (int)PartyErrorCode.TEAM_CREATE_FAILURE:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_FAILED:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.team_create_failure));
                 break;
-            case (int)PartyErrorCode.TEAM_NOT_EXIST:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_TEAM_NOT_EXIST:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.team_no_exist));
                 break;
-            case (int)PartyErrorCode.NOT_IN_TEAM:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_NOT_IN_TEAM:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.no_in_team));
                 break;
-            case (int)PartyErrorCode.ALREADY_IN_TEAM:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_HAS_TEAM:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.have_team));
                 break;
-            case (int)PartyErrorCode.STUDENT_NOT_EXIST:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_MEMBER_NULL:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.team_member_no_exist));
                 break;
-            case (int)PartyErrorCode.NOT_GROUP_LEADER:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_NOT_LEADER:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.not_leader));
                 break;
-            case (int)PartyErrorCode.NO_UNION:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_NOT_IN_GUILD:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.not_join_guild));
                 break;
-            case (int)PartyErrorCode.DIFF_UNION:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_GUILD_DIFFIENT:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.different_guild));
                 break;
-            case (int)PartyErrorCode.POP_IS_IN_SUFFICIENT:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_MEMBER_MIN:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.population_lack));
                 break;
-            case (int)PartyErrorCode.PARTNER_COMMAND_LEVEL_ERROR:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_TEAM_CAMPAIGN_PROCESS:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.progress_no_open));
                 break;
-            case (int)PartyErrorCode.MULTI_GET_TEAMLIST_UP_THREE:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_TEAM_NULL_FOR_ME:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.no_suitable_team));
                 break;
-            case (int)PartyErrorCode.CONFIG_DATA_ERROR:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_CONFIG:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.config_error));
                 break;
-            case (int)PartyErrorCode.TEAM_STATE_CANNOT_JOIN:
+            case (int)PartyErrorCode.ZM_TEAM_ERR_IN_BATTLE:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.cannot_join_fighting_team));
                 break;
             default:
@@ -634,7 +634,7 @@ public class PublicTipPanel
 	{
 		switch (iErrCode)
 		{		
-			case (int)GuildErrorCode.NOT_FIND_TARGET:
+			case (int)GuildErrorCode.ZM_ERROR_NOT_EXISTS:
 			     if(Game.PlayerData.m_CUnionOperateAnswer.u32CommandID == (int)GuildCommand.SEND_GIFT)
 			     {
 			     	UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.cannot_find_info));	
@@ -644,19 +644,19 @@ public class PublicTipPanel
 			 	 	UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.guild_member_no_exist));
 			     }
 				break;
-			case (int)GuildErrorCode.SAME_UNIONNAME_EXIST:
+			case (int)GuildErrorCode.ZM_ERROR_GUILD_CREATE_SAME_NAME:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.guild_name_exist));
 				break;
-			case (int)GuildErrorCode.NOT_JURISDICTION:
+			case (int)GuildErrorCode.ZM_ERROR_GUILD_NOT_VICE_CHAIRMAN:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.no_jurisdiction_do_this));
 				break;
-			case (int)GuildErrorCode.RESET_LEADER_ERROR:
+			case (int)GuildErrorCode.ZM_ERROR_OPERATE_NOT_ALLOW:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.only_transfer_vice_president));
 				break;
-			case (int)GuildErrorCode.RESET_LEADER_TARGET:
+			case (int)GuildErrorCode.ZM_ERROR_GUILD_CREATE_MEMBER:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.you_have_enter_other_guild));
 				break;
-			case (int)GuildErrorCode.REQUEST_EXIST_UNION:
+			case (int)GuildErrorCode.ZM_ERROR_GUILD_MEMBER_ALREADY:
 				if(Game.PlayerData.m_CUnionOperateAnswer.u32CommandID == (int)GuildCommand.MGR_JOIN)
 			    {
 			    	UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.target_enter_other_guild));
@@ -666,34 +666,34 @@ public class PublicTipPanel
 					UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.you_have_enter_other_guild));
 				}
 				break;
-            case (int)GuildErrorCode.REQ_EXIST_UNION_MEMBER:
+            case (int)GuildErrorCode.ZM_ERROR_GUILD_OTHER_MEMBER_ALREADY:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.already_guild_member));
                 break;			
-			case (int)GuildErrorCode.UNION_USER_NOT_FULL:
+			case (int)GuildErrorCode.ZM_ERROR_GUILD_MEMBER_MAX:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.guild_member_full_2));
 				break;
-            case (int)GuildErrorCode.UNION_VICEPREZ_AREADY_FULL:
+            case (int)GuildErrorCode.ZM_ERROR_GUILD_VICE_PRESIDENT_ALREADY:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.target_already_vice_president));
                 break;
-            case (int)GuildErrorCode.NOT_FIND_INVITE_UNION:
+            case (int)GuildErrorCode.ZM_ERROR_GUILD_NOT_MEMBER:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.cannot_get_guild_info));
                 break;
-			case (int)GuildErrorCode.UNIONNAME_ILLEGAL:
+			case (int)GuildErrorCode.ZM_ERROR_GUILD_NAME_ILLEGAL:
 				ShowTipsInfo( Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.guild_name_illegal));
 				break;		
-			case (int)GuildErrorCode.FREQUENT_APPLY_JOIN:
+			case (int)GuildErrorCode.ZM_ERROR_GUILD_JOIN_ALREADY:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.already_join_guild));
 				break;
-			case (int)GuildErrorCode.REQ_JOIN_GUILD_FIGHT_RUNNING:
+			case (int)GuildErrorCode.ZM_ERROR_GUILD_FIGHTING:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.guild_fighting_cannot_operate));
 				break;
-			case (int)GuildErrorCode.STUDY_LEVEL_TOO_LOW:
+			case (int)GuildErrorCode.ZM_ERROR_GUILD_SKILL:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.lv_lack_upgrade_spell_failure));
 				break;	
-			case (int)GuildErrorCode.VICEPREZ_ALREADY_FULL:
+			case (int)GuildErrorCode.ZM_ERROR_OUT_OF_VICE_PRESIDENT_NUM:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.vice_president_full));
 				break;
-			case (int)GuildErrorCode.RESP_OUT_TODAY_LIMIT:
+			case (int)GuildErrorCode.ZM_ERROR_OVERFLOW:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.apply_number_full));
 				break;
             default:

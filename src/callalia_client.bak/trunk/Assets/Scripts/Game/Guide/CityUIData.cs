@@ -1,12 +1,5 @@
 using System.Collections.Generic;
-using Data;
 using UnityEngine;
-
-public enum CITY_SWITCHER_STATUSES
-{
-    CSS_DEFAULT,
-    CSS_DECORATE
-}
 
 public class CityUIData
 {

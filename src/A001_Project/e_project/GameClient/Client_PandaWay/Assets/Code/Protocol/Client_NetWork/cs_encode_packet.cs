@@ -31,69 +31,69 @@ public class cs_encode_packet
             pOnEncodePacket[i] = null;
         }
 #region HandleRegion
-        pOnEncodePacket[(uint)ZM_CPID.AUTH_SESSION] = AuthSession;
-        pOnEncodePacket[(uint)ZM_CPID.AUTH_SESSION2] = AuthSession2;
-        pOnEncodePacket[(uint)ZM_CPID.CREATE_NEW_ROLE] = CreateNewRole;
-        pOnEncodePacket[(uint)ZM_CPID.LOGIN] = Login;
-        pOnEncodePacket[(uint)ZM_CPID.PACKAGE_OBJECT_USE] = PackageObjectUse;
-        pOnEncodePacket[(uint)ZM_CPID.OBJECT_DECOMPOSE] = PackageObjectUse;
-        pOnEncodePacket[(uint)ZM_CPID.OBJECT_DESTORY] = PackageObjectUse;
-        pOnEncodePacket[(uint)ZM_CPID.EQUIP_DECOMPOSE] = EquipDecomposeOperate;
-        pOnEncodePacket[(uint)ZM_CPID.ITEM_UPGRADE] = EncodePacketItemUpgrade;
-        pOnEncodePacket[(uint)ZM_CPID.ITEM_EVOLVE] = EncodePacketItemEvolve;
-        pOnEncodePacket[(uint)ZM_CPID.ITEM_SELL] = ItemSell;
-        pOnEncodePacket[(uint)ZM_CPID.EQUIP_COMPOSE] = EquipFragmentCompose;
-        pOnEncodePacket[(uint)ZM_CPID.CAMPAIGN_FIGHT] = CampaignFight;
-        pOnEncodePacket[(uint)ZM_CPID.CAMPAIGN_FIGHT_ANSWER] = CampaignFightGetReward;
-        pOnEncodePacket[(uint)ZM_CPID.SEARCH] = Search;
-        pOnEncodePacket[(uint)ZM_CPID.HORSE] = HorseOperate;
-        pOnEncodePacket[(uint)ZM_CPID.PURCHASE] = Purchase;
-        pOnEncodePacket[(uint)ZM_CPID.CHAT_OPERATE] = ChatOperate;
-        pOnEncodePacket[(uint)ZM_CPID.MESSAGE_OPERATE] = MessageOperate;
-        pOnEncodePacket[(uint)ZM_CPID.FIGHTGOD_INVITEFRIEND] = FightGodInviteFriend;
-        pOnEncodePacket[(uint)ZM_CPID.GET_REWARD] = GetReward;
-        pOnEncodePacket[(uint)ZM_CPID.ARENA_OPERATE] = ArenaOperate;
-        pOnEncodePacket[(uint)ZM_CPID.DATA] = Data;
-        pOnEncodePacket[(uint)ZM_CPID.OTHER_ROLE_INFO] = OtherRoleInfo;
-        pOnEncodePacket[(uint)ZM_CPID.EQUIP_INFO] = GetEquipInfo;
-        pOnEncodePacket[(uint)ZM_CPID.ROLE_MOVE] = RoleMove;
-        pOnEncodePacket[(uint)ZM_CPID.TASK_OPERATE] = TaskOperate;
-        pOnEncodePacket[(uint)ZM_CPID.OSA_REWARD] = GetOsaReward;
-        pOnEncodePacket[(uint)ZM_CPID.RANKING_OPERATE] = GetRanking;
-        pOnEncodePacket[(uint)ZM_CPID.BOSS_RANK] = FastRank;
-        pOnEncodePacket[(uint)ZM_CPID.TOWER_RANK] = FastRank;
-        pOnEncodePacket[(uint)ZM_CPID.FAGHTGOD] = FastRank;
-        pOnEncodePacket[(uint)ZM_CPID.IDEOGRAPH_QUEST] = FastRank;
-        pOnEncodePacket[(uint)ZM_CPID.FASHION_OPERATE] = FashionOperate;
-        pOnEncodePacket[(uint)ZM_CPID.UNION_OPERATE] = UnionOperate;
-        pOnEncodePacket[(uint)ZM_CPID.CTL_COMMAND] = ControlCommand;
-        pOnEncodePacket[(uint)ZM_CPID.CTL_REQUEST_ROLES] = ControlRequestRoles;
-        pOnEncodePacket[(uint)ZM_CPID.LOGIN2] = Login2;
-        pOnEncodePacket[(uint)ZM_CPID.TEAM_OPERATE] = TeamOperate;
-        pOnEncodePacket[(uint)ZM_CPID.MONITOR_GVG_INFO] = EncodePacketGVGInfo;
-        pOnEncodePacket[(uint)ZM_CPID.CHECK_ROLE_INFO] = EncodePacketPlayerState;
-        pOnEncodePacket[(uint)ZM_CPID.RAPIDSNATCH_RANKREPLACE] = EncodePacketRapidSnatchRankRepalce;
-        pOnEncodePacket[(uint)ZM_CPID.EQUIP_TAKEGIFT_OPERATOR] = EncodePacketVIPPrerogative;
-        pOnEncodePacket[(uint)ZM_CPID.RECHARGE_OPERATOR] = EncodePacketGameRecharge;
-        pOnEncodePacket[(uint)ZM_CPID.CLEAR_CD_OPERATOR] = EncodePacketClearCD;
-        pOnEncodePacket[(uint)ZM_CPID.QQSHARE_OPERATOR] = EncodePacketQQShareOperate;
-        pOnEncodePacket[(uint)ZM_CPID.PRIOR_UNIVERSAL_FRAG] = EncodePacketPriorUniversalFrag;
-        pOnEncodePacket[(uint)ZM_CPID.RUNESTONE_OPERATR] = EncodePacketRunestoneOperate;
-        pOnEncodePacket[(uint)ZM_CPID.ARENASINGLE_RANK] = FastRank;
-        pOnEncodePacket[(uint)ZM_CPID.CARAVAN_OPERATU] = EncodePacketCaravanOperate;
-        pOnEncodePacket[(uint)ZM_CPID.LOTTERY_OPERATE] = EncodePacketLottery;
-        pOnEncodePacket[(uint)ZM_CPID.TSS_DATA] = EncodePacketTssData;
-        pOnEncodePacket[(uint)ZM_CPID.CAROUSALMANSION_RANK] = FastRank;
-        pOnEncodePacket[(uint)ZM_CPID.RAPID_SNATCH_OPERATE] = EncodePacketRapidSnatchRankRepalce;
-        pOnEncodePacket[(uint)ZM_CPID.FRIENDSHIP_GIFT] = EncodePacketFriendshipGift;
-        pOnEncodePacket[(uint)ZM_CPID.SET_POINT] = EncodePacketSetPoint;
-        pOnEncodePacket[(uint)ZM_CPID.MSDK_BALAUNE] = EncodeQueryRmb;
-        pOnEncodePacket[(uint)ZM_CPID.PLATFORM_VIP] = EncodePlatformVipQuery;
-        pOnEncodePacket[(uint)ZM_CPID.EQUIP_RAISE] = EncodePacketItemRaiseStar;
-        pOnEncodePacket[(uint)ZM_CPID.EQUIP_WEAR] = EncodePacketItemPlace;
-        pOnEncodePacket[(uint)ZM_CPID.MATERIAL_EVOLUTE] = EncodePacketMaterialEvolve;
-        pOnEncodePacket[(uint)ZM_CPID.MAIL_READ] = EncodePacketReadMail;
-        pOnEncodePacket[(uint)ZM_CPID.MAIL_GET] = EncodePacketGetMail;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_AUTH_SESSION] = AuthSession;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_AUTH_SESSION_2] = AuthSession2;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CREATE_ROLE] = CreateNewRole;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_LOGIN] = Login;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_PACKAGE_OBJECT_USE] = PackageObjectUse;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_PACKAGE_OBJECT_MOVE] = PackageObjectUse;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_PACKAGE_OBJECT_RECRUIT] = PackageObjectUse;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_EQUIP_DECOMPOSE_OPERATE] = EquipDecomposeOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_EQUIP_LEVELUP] = EncodePacketItemUpgrade;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_EQUIP_EVOLUTION] = EncodePacketItemEvolve;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_ITEM_SELL] = ItemSell;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_EQUIP_COMPOSE] = EquipFragmentCompose;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CAMPAIGN_FIGHT] = CampaignFight;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CAMPAIGN_FIGHT_GET_REWARD] = CampaignFightGetReward;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_SEARCH] = Search;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_HORSE_OPERATE] = HorseOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_PURCHASE] = Purchase;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CHAT_OPERATE] = ChatOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_MESSAGE] = MessageOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_FIGHT_GOD_OPERATE] = FightGodInviteFriend;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GET_REWARD] = GetReward;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_ARENA_OPERATE] = ArenaOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_DATA] = Data;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_OTHER_ROLE_INFO] = OtherRoleInfo;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GET_EQUIP_INFO] = GetEquipInfo;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_ROLE_MOVE] = RoleMove;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_TASK_OPERATE] = TaskOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GET_OPEN_SERVER_ACTIVITY_PACKAGE] = GetOsaReward;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GET_RANKING] = GetRanking;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GET_FAST_RANK] = FastRank;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GET_ENDLESS_RANK] = FastRank;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CLEAR_PUASH_GOD_INVITE] = FastRank;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_STAR_POS_OPERATE] = FastRank;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_FASHION_OPERATE] = FashionOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_UNION_OPERATE] = UnionOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CONTROL_COMMAND] = ControlCommand;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_REQUEST_ROLES] = ControlRequestRoles;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_LOGIN2] = Login2;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_TEAM_OPERATE] = TeamOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GUILD_FIGHT_OPERATE] = EncodePacketGVGInfo;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CHECK_ROLE] = EncodePacketPlayerState;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_FAST_RANKING_CHANGING] = EncodePacketRapidSnatchRankRepalce;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_VIP_CONFIG] = EncodePacketVIPPrerogative;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CHARGE_LIST] = EncodePacketGameRecharge;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CLEAR_CD] = EncodePacketClearCD;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_QQ_SHARE_OPERATE] = EncodePacketQQShareOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_USE_FRAGMENT_FIRST] = EncodePacketPriorUniversalFrag;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GOD_SEAL_OPERATE] = EncodePacketRunestoneOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GET_GUARD_RANK] = FastRank;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_CAR_OPERATE] = EncodePacketCaravanOperate;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_LOTTERY] = EncodePacketLottery;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_TSS_DATA] = EncodePacketTssData;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_GET_HORSE_ENDLESS_RANK] = FastRank;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_ARENA_SHOP_BUY] = EncodePacketRapidSnatchRankRepalce;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_FRIENDSHIP_GIFT] = EncodePacketFriendshipGift;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_SET_POINT] = EncodePacketSetPoint;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_RMB_QUERY] = EncodeQueryRmb;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_PLATFORM_VIP_QUERY] = EncodePlatformVipQuery;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_EQUIP_STAR_UP] = EncodePacketItemRaiseStar;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_INLAY] = EncodePacketItemPlace;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_MATERIAL_MAKE] = EncodePacketMaterialEvolve;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_MAIL_READ] = EncodePacketReadMail;
+        pOnEncodePacket[(uint)ZM_CPID.ZM_CID_MAIL_GET] = EncodePacketGetMail;
 #endregion
     }
 
@@ -508,7 +508,7 @@ public class cs_encode_packet
         PacketU16((UInt16)m_PlayerData.m_EquipLevelup.m_i32DstPackageID);
         PacketU16((UInt16)m_PlayerData.m_EquipLevelup.m_i32DstObjIndex);
         PacketU8((UInt16)m_PlayerData.m_EquipLevelup.m_i32GetEvolutionDst);
-        if (m_PlayerData.m_EquipLevelup.m_i32DstPackageID == ZM_PACKAGE_TYPE.EQUIP ||
+        if (m_PlayerData.m_EquipLevelup.m_i32DstPackageID == ZM_PACKAGE_TYPE.ITEM ||
             m_PlayerData.m_EquipLevelup.m_i32DstPackageID == ZM_PACKAGE_TYPE.CHAR_EQUIP)
         {
             PacketU32((UInt32)m_PlayerData.m_EquipLevelup.m_i32SrcObjNum);
@@ -1488,7 +1488,7 @@ public class cs_encode_packet
     private ZM_ERRORCODE EncodePacketLottery()
     {
         PacketU8((UInt16)m_PlayerData.mLotteryOperate.lotteryCategory);
-        if (m_PlayerData.mLotteryOperate.lotteryCategory == ZM_LOTTERY_CATEGORY.NORMAL)
+        if (m_PlayerData.mLotteryOperate.lotteryCategory == LotteryCategory.RUNESTONE_LOTTERY)
         {
             if (m_PlayerData.mLotteryOperate.u16LotteryType == 0)
             {

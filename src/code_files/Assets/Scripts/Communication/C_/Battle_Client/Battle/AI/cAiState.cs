@@ -10,6 +10,17 @@ public partial class cAiState
         END,
     }
 
+    public enum AI_CONDITION_TYPE : int
+    {
+        UNLIMIT,
+        SELF_AREA,
+        OTHER_AREA,
+        MORE_1000,
+        LESS_1000,
+        STATE,
+        END,
+    }
+
     public delegate cAiCommand FnGenerator(int vFrames);
     private delegate void FnInitAiState(cAiState vAiState);
 

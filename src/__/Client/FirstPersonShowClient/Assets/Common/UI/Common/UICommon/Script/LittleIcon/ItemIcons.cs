@@ -66,7 +66,7 @@ public class ItemIcons : MonoBehaviour
 	}
 	
 	// 图标信息
-	public void IconInfoInit(uint itemID, bool showName, bool showStack, uint count, bool tooltip)
+	public void IconInfoInit(uint itemID, bool showName, bool showStack = false, uint count = 0, bool tooltip = false)
 	{
 		Clear();
 		
@@ -94,8 +94,8 @@ public class ItemIcons : MonoBehaviour
 	}
 	
 	// 完整装备
-	public void ItemInit(cs_item_data itemData, bool showName, uint count,
-		string arrowMark, string typeName, string valid, bool tooltip)
+	public void ItemInit(cs_item_data itemData, bool showName = false, uint count = 0,
+		string arrowMark = null, string typeName = null, string valid = null, bool tooltip = false)
 	{
 		Clear();
 		
@@ -138,7 +138,7 @@ public class ItemIcons : MonoBehaviour
 	}
 	
 	// 装备数据
-	public void BaseItemInit(uint itemID, bool showName, uint count, int starLevel, string valid, int[] itemAttrs, bool tooltip)
+	public void BaseItemInit(uint itemID, bool showName = false, uint count = 0, int starLevel = 0, string valid = null, int[] itemAttrs = null, bool tooltip = false)
 	{
 		Clear();
 		
@@ -179,8 +179,8 @@ public class ItemIcons : MonoBehaviour
 	}
 
     //装备碎片表
-    public void MaterialFragInit(uint itemID, bool showName, bool showStack, uint count,
-		    string valid, bool tooltip)
+    public void MaterialFragInit(uint itemID, bool showName = false, bool showStack = false, uint count = 0,
+		    string valid = null, bool tooltip = false)
 	{
 		Clear();
 		
@@ -219,7 +219,7 @@ public class ItemIcons : MonoBehaviour
 	}
 
     //时装精华表
-    public void FashionEssenceInit(uint itemID, bool showName, bool showStack, uint count, bool tooltip)
+    public void FashionEssenceInit(uint itemID, bool showName, bool showStack = false, uint count = 0, bool tooltip = false)
     {
         Clear();
 
@@ -250,7 +250,7 @@ public class ItemIcons : MonoBehaviour
     }
 
 	//坐骑丹药表
-	public void MountAdvancePillInit(uint itemID, bool showName, bool showStack, uint count, bool tooltip)
+	public void MountAdvancePillInit(uint itemID, bool showName = false, bool showStack = false, uint count = 0, bool tooltip = false)
 	{
 		Clear();
 		
@@ -281,8 +281,8 @@ public class ItemIcons : MonoBehaviour
 	}
 	
 	// 完整符石
-	public void RunestoneItemInit(cs_runestone_item itemData, bool showName,
-		string arrowMark, bool tooltip)
+	public void RunestoneItemInit(cs_runestone_item itemData, bool showName = false,
+		string arrowMark = null, bool tooltip = false)
 	{
 		Clear();
 		
@@ -316,7 +316,7 @@ public class ItemIcons : MonoBehaviour
 	}
 	
 	// 符石数据
-	public void BaseRunestoneInit(uint itemID, bool showName, uint count, bool tooltip)
+	public void BaseRunestoneInit(uint itemID, bool showName = false, uint count = 0, bool tooltip = false)
 	{
 		Clear();
 		
@@ -349,8 +349,8 @@ public class ItemIcons : MonoBehaviour
 	}
 	
 	// 完整法宝
-	public void SoulItemInit(cs_fabao_data itemData, bool showName,
-		string arrowMark, string typeName, string valid, bool tooltip)
+	public void SoulItemInit(cs_fabao_data itemData, bool showName = false,
+		string arrowMark = null, string typeName = null, string valid = null, bool tooltip = false)
 	{
 		Clear();
 		
@@ -386,7 +386,7 @@ public class ItemIcons : MonoBehaviour
 	}
 	
 	// 法宝数据
-	public void BaseSoulItemInit(uint itemID, bool showName, uint count, bool tooltip)
+	public void BaseSoulItemInit(uint itemID, bool showName, uint count = 0, bool tooltip = false)
 	{
 		Clear();
 		
@@ -422,15 +422,15 @@ public class ItemIcons : MonoBehaviour
 	}
 	
 	// 位置灰度
-	public void StarPosInit(cs_fabao_data itemData, bool showName, string arrowMark, string typeName,
-		string valid, bool showMask)
+	public void StarPosInit(cs_fabao_data itemData, bool showName, string arrowMark, string typeName = null,
+		string valid = null, bool showMask = false)
 	{
 		SoulItemInit(itemData, showName, arrowMark, typeName, valid, true);
 		GameUITool.SetActive(itemMask, showMask);
 	}
 	
 	// 装备材料
-	public void EquipMaterialInit(uint itemID, bool showName, bool showStack, uint count, string valid, bool tooltip)
+	public void EquipMaterialInit(uint itemID, bool showName = false, bool showStack = false, uint count = 0, string valid = null, bool tooltip = false)
 	{
 		Clear();
 		

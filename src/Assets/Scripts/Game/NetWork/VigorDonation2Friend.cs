@@ -1,0 +1,4 @@
+public class VigorDonation2Friend
+{
+    public ulong RoleId;
+}

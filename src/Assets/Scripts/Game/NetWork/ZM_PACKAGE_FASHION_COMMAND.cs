@@ -1,0 +1,5 @@
+public enum ZM_PACKAGE_FASHION_COMMAND
+{
+    UPGRADE_SUCCESS = 0,
+    UPGRADE_FAIL = 1,
+}

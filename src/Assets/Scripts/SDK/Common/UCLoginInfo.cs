@@ -1,0 +1,4 @@
+public class UCLoginInfo
+{
+    public string token;
+}

@@ -1,0 +1,4 @@
+public class NGamePayCallbackInfo
+{
+    public bool isSuccess;
+}

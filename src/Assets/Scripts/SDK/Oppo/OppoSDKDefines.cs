@@ -1,0 +1,10 @@
+public class OppoSDKDefines
+{
+    public delegate void OnLoginNotify(OppoLoginInfo loginInfo);
+
+    public enum PlatformType
+    {
+        PLATFORM_ANDROID,
+        PLATFORM_IOS,
+    }
+}

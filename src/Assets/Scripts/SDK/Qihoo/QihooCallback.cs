@@ -1,0 +1,42 @@
+using UnityEngine;
+using LitJson;
+
+// Receives the 360 SDK's answers (UnitySendMessage from the native side).
+public class QihooCallback : MonoBehaviour
+{
+    public static QihooSDKDefines.OnLoginNotify onLogin = null;
+    // call from native
+    public static bool isLogin = false;
+
+    public void OnLogin(string ret)
+    {
+        QihooLoginInfo login_info = ReadQihooLoginInfo(ret);
+        CallLoginCallback(login_info);
+    }
+
+    QihooLoginInfo ReadQihooLoginInfo(string json_ret)
+    {
+        QihooLoginInfo login_info = new QihooLoginInfo();
+
+        try
+        {
+            JsonData jd_ret = JsonMapper.ToObject(json_ret);
+
+            login_info.token = (string)jd_ret["token"];
+        }
+        catch (System.Exception e)
+        {
+            Debuger.LogWarning("ReadQihooLoginInfo has exception, parse login info failed, msg:" + e.Message);
+        }
+        return login_info;
+    }
+
+    void CallLoginCallback(QihooLoginInfo info)
+    {
+        isLogin = false;
+        QihooSDKDefines.OnLoginNotify callback = QihooCallback.onLogin;
+        QihooCallback.onLogin = null;
+        if (callback != null)
+            callback(info);
+    }
+}

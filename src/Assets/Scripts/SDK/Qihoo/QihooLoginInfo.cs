@@ -1,0 +1,4 @@
+public class QihooLoginInfo
+{
+    public string token;
+}

@@ -1,0 +1,10 @@
+public class QihooSDKDefines
+{
+    public delegate void OnLoginNotify(QihooLoginInfo loginInfo);
+
+    public enum PlatformType
+    {
+        PLATFORM_ANDROID,
+        PLATFORM_IOS,
+    }
+}

@@ -1,0 +1,5 @@
+public class TaiwanLoginInfo
+{
+    public string user_id;
+    public string token;
+}

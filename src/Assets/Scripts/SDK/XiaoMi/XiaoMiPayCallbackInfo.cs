@@ -1,0 +1,4 @@
+public class XiaoMiPayCallbackInfo
+{
+    public bool isSuccess;
+}

@@ -1,0 +1,11 @@
+public class cs_packet_event_operate_answer : cs_packet_event_base
+{
+    public uint m_u32CID;
+    public int m_i32ErrorCode;
+    public int m_i32SrcPackageID;
+    public int m_i32SrcObjIndex;
+    public int m_i32DstPackageID;
+    public int m_i32DstObjIndex;
+    public int m_i32Fragment;
+    public int m_i32Money;
+}

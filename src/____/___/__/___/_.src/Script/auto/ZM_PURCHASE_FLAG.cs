@@ -1,0 +1,28 @@
+public enum ZM_PURCHASE_FLAG : ulong
+{
+    RESTORE_MONEY = 1UL << 0,
+    RESTORE_VIGOR = 1UL << 1,
+    RESTORE_ARENA = 1UL << 2,
+    RESTORE_FRIEND = 1UL << 3,
+    RESTORE_PACKAGE_GRID = 1UL << 4,
+    BUY_EQUIP = 1UL << 5,
+    REFRESH_EQUIP = 1UL << 6,
+    CAMPAIGN_GUARD = 1UL << 7,
+    CAMPAIGN_GUARD_FRIEND = 1UL << 8,
+    ENDLESS = 1UL << 9,
+    FAST = 1UL << 10,
+    OPEN_EXP_POTION_1 = 1UL << 11,          //经验药水1~4: 11~14位
+    OPEN_FASHION_ESSENCE_1 = 1UL << 15,     //时装精华1~5: 15~19位
+    RESTORE_MOUNTPOINT = 1UL << 20,
+    REVIVE = 1UL << 21,
+    FABAO = 1UL << 22,
+    DAILY_ADVENTIRE_DROP = 1UL << 23,
+    BUY_ESCORT = 1UL << 24,
+    BUY_ASSIST = 1UL << 25,
+    BUY_ROB = 1UL << 26,
+    BUY_EQUIP_TEN = 1UL << 27,
+    OPEN_SEARCH_TOKEN = 1UL << 28,
+    OPEN_ESCORT_TOKEN = 1UL << 29,
+    OPEN_MEAL_MULTI = 1UL << 30,
+    VIP_BUY_EQUIP_TEN = 1UL << 31,
+}

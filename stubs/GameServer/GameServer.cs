@@ -1,0 +1,171 @@
+// Plain stand-in for the game's servers, on 127.0.0.1: the HTTP pages the client reads (config,
+// version, asset lists and files, bug reports) answer from the request and from the data they serve.
+// Not the game's server: a small replacement so that the client's own code can run.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+namespace ZM.GameServer
+{
+    public class StandInServer : IDisposable
+    {
+        readonly HttpListener mListener = new HttpListener();
+        Thread mThread;
+
+        public int HttpPort { get; private set; }
+        /// <summary>Folder of the assets the version pages serve (asset_version.json, categories of files).</summary>
+        public string AssetsPath { get; set; }
+        /// <summary>The program version the version page announces (a newer one makes clients update).</summary>
+        public string ProgramVersion { get; set; }
+        /// <summary>Answer the pages at all (false: as if the server were down).</summary>
+        public volatile bool Reachable = true;
+        /// <summary>Bug reports received, each the query's parameters.</summary>
+        public readonly List<Dictionary<string, string>> BugReports = new List<Dictionary<string, string>>();
+        public Action<string> Log = Console.WriteLine;
+
+        readonly JsonObject mData;
+
+        public StandInServer(string dataFile, string assetsPath)
+        {
+            mData = JsonNode.Parse(File.ReadAllText(dataFile)).AsObject();
+            ProgramVersion = (string)mData["program_version"];
+            AssetsPath = assetsPath;
+        }
+
+        public void Start(int httpPort)
+        {
+            HttpPort = httpPort;
+            mListener.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
+            mListener.Start();
+            mThread = new Thread(Serve) { IsBackground = true, Name = "stand-in http" };
+            mThread.Start();
+            Log("[server] http on 127.0.0.1:" + httpPort);
+        }
+
+        public void Dispose()
+        {
+            try { mListener.Stop(); mListener.Close(); } catch (ObjectDisposedException) { }
+        }
+
+        void Serve()
+        {
+            while (mListener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = mListener.GetContext(); }
+                catch (Exception) { return; }
+                ThreadPool.QueueUserWorkItem(_ => Answer(ctx));
+            }
+        }
+
+        void Answer(HttpListenerContext ctx)
+        {
+            string path = ctx.Request.Url.AbsolutePath;
+            byte[] body;
+            int status = 200;
+            try
+            {
+                if (!Reachable) { ctx.Response.Abort(); return; }
+                body = Page(path, ctx.Request, ref status);
+            }
+            catch (Exception e)
+            {
+                status = 500;
+                body = Encoding.UTF8.GetBytes(e.Message);
+            }
+            Log("[server] " + ctx.Request.HttpMethod + " " + path + " -> " + status);
+            ctx.Response.StatusCode = status;
+            ctx.Response.ContentLength64 = body.Length;
+            ctx.Response.OutputStream.Write(body, 0, body.Length);
+            ctx.Response.Close();
+        }
+
+        static byte[] Text(string s) { return Encoding.UTF8.GetBytes(s); }
+
+        byte[] Page(string path, HttpListenerRequest req, ref int status)
+        {
+            string self = "http://127.0.0.1:" + HttpPort;
+            switch (path)
+            {
+                case "/get_config.php":
+                    return Text(ConfigPage(req.QueryString["ver"], req.QueryString["dev"], self));
+                case "/version/version.json":
+                    return Text(new JsonObject
+                    {
+                        ["program_version"] = ProgramVersion,
+                        ["program_name"] = (string)mData["program_name"],
+                        ["asset_version"] = AssetVersion(),
+                        ["asset_url"] = self + "/assets",
+                        ["gonggao_url"] = self + "/notice.html",
+                    }.ToJsonString());
+                case "/assets/asset_list.json":
+                    return Text(AssetList());
+                case "/exception_report.php":
+                    Dictionary<string, string> report = req.QueryString.AllKeys.Where(k => k != null).ToDictionary(k => k, k => req.QueryString[k]);
+                    lock (BugReports) BugReports.Add(report);
+                    Log("[server] bug report: " + (report.ContainsKey("category") ? report["category"] : "") + " " + (report.ContainsKey("desc") ? report["desc"] : ""));
+                    return Text("ok");
+            }
+            if (path.StartsWith("/assets/"))
+            {
+                string file = AssetFile(path.Substring("/assets/".Length));
+                if (file != null) return File.ReadAllBytes(file);
+            }
+            status = 404;
+            return Text("not found");
+        }
+
+        /// <summary>The server config for a client version and device: ret 1 with the config (its URLs
+        /// pointing at this server), ret 0 for a device the server keeps no config for.</summary>
+        string ConfigPage(string version, string device, string self)
+        {
+            JsonObject configs = mData["configs"].AsObject();
+            if (string.IsNullOrEmpty(device) || !configs.ContainsKey(device))
+                return new JsonObject { ["ret"] = 0 }.ToJsonString();
+            string data = configs[device].ToJsonString().Replace("{server}", self);
+            return new JsonObject { ["ret"] = 1, ["data"] = data }.ToJsonString();
+        }
+
+        string AssetVersion()
+        {
+            string file = Path.Combine(AssetsPath, "asset_version.json");
+            return File.Exists(file) ? (string)JsonNode.Parse(File.ReadAllText(file))["version"] : "0.0.0";
+        }
+
+        /// <summary>Every file of every category folder, with its real MD5 and size.</summary>
+        string AssetList()
+        {
+            JsonObject list = new JsonObject();
+            foreach (string dir in Directory.GetDirectories(AssetsPath).OrderBy(d => d))
+            {
+                JsonArray files = new JsonArray();
+                foreach (string f in Directory.GetFiles(dir).OrderBy(f => f))
+                {
+                    byte[] bytes = File.ReadAllBytes(f);
+                    files.Add(new JsonObject
+                    {
+                        ["name"] = Path.GetFileName(f),
+                        ["md5"] = Convert.ToHexString(MD5.HashData(bytes)).ToLowerInvariant(),
+                        ["size"] = bytes.Length,
+                    });
+                }
+                list[Path.GetFileName(dir)] = files;
+            }
+            return list.ToJsonString();
+        }
+
+        string AssetFile(string relative)
+        {
+            string full = Path.GetFullPath(Path.Combine(AssetsPath, relative));
+            string root = Path.GetFullPath(AssetsPath) + Path.DirectorySeparatorChar;
+            return full.StartsWith(root) && File.Exists(full) ? full : null;
+        }
+    }
+}

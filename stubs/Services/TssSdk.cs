@@ -1,0 +1,86 @@
+// Plain stand-in for Tencent's TSS anti-cheat SDK (the Unity plug-in "TssSdk" over the native library).
+// Nothing is scanned or sent: the calls are recorded (state, user info, data received from the server)
+// and the SDK never has report data of its own, so tss_get_report_data gives IntPtr.Zero.
+using System;
+using System.Runtime.InteropServices;
+
+public static class TssSdk
+{
+	public enum EENTRYID
+	{
+		ENTRY_ID_QZONE = 1,
+		ENTRY_ID_MM = 2,
+		ENTRY_ID_OTHERS = 3,
+	}
+
+	public enum EGAMESTATUS
+	{
+		GAME_STATUS_FRONTEND = 1,
+		GAME_STATUS_BACKEND = 2,
+	}
+
+	/// <summary>The report data layout: a length and a pointer to the bytes.</summary>
+	[StructLayout(LayoutKind.Sequential)]
+	public class AntiDataInfo
+	{
+		public ushort anti_data_len;
+		public IntPtr anti_data;
+	}
+
+	// What the stand-in was told (read by tests).
+	public static uint GameId { get; private set; }
+	public static bool Initialized { get; private set; }
+	public static EGAMESTATUS GameStatus { get; private set; }
+	public static EENTRYID EntryId { get; private set; }
+	public static string OpenId { get; private set; }
+	public static string AppId { get; private set; }
+	public static uint WorldId { get; private set; }
+	public static string RoleId { get; private set; }
+	public static int AntiDataReceived { get; private set; }
+
+	/// <summary>Starts the SDK for a game id; 0 = success.</summary>
+	public static uint TssSdkInit(uint gameId)
+	{
+		GameId = gameId;
+		Initialized = true;
+		GameStatus = EGAMESTATUS.GAME_STATUS_FRONTEND;
+		Console.WriteLine("[TssSdk] init, game id " + gameId);
+		return 0;
+	}
+
+	public static void TssSdkSetGameStatus(EGAMESTATUS gameStatus)
+	{
+		GameStatus = gameStatus;
+	}
+
+	public static void TssSdkSetUserInfoEx(EENTRYID entryId, string openId, string appId, uint worldId, string roleId)
+	{
+		EntryId = entryId;
+		OpenId = openId;
+		AppId = appId;
+		WorldId = worldId;
+		RoleId = roleId;
+		Console.WriteLine("[TssSdk] user " + entryId + " " + openId + ", world " + worldId + ", role " + roleId);
+	}
+
+	/// <summary>Anti-cheat data the game server sent for the SDK.</summary>
+	public static void TssSdkRcvAntiData(byte[] data, ushort length)
+	{
+		AntiDataReceived += length;
+	}
+
+	public static bool Is64bit()
+	{
+		return IntPtr.Size == 8;
+	}
+
+	/// <summary>The SDK's pending report (an AntiDataInfo in native memory); the stand-in has none.</summary>
+	public static IntPtr tss_get_report_data()
+	{
+		return IntPtr.Zero;
+	}
+
+	public static void tss_del_report_data(IntPtr info)
+	{
+	}
+}
