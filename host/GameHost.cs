@@ -18,6 +18,7 @@ namespace ZM.Host
         public static readonly Dictionary<string, string> SceneTable = new Dictionary<string, string>
         {
             { "Start", "Scenes/Start.scene.json" },
+            { "Login", "Scenes/Login.scene.json" },
         };
 
         public string Root { get; private set; }
@@ -97,13 +98,16 @@ namespace ZM.Host
             }
         }
 
-        /// <summary>Runs frames until the condition holds; false if it never did within maxFrames.</summary>
-        public bool RunUntil(Func<bool> condition, int maxFrames)
+        /// <summary>Runs frames, a millisecond apart so that network answers can arrive, until the condition
+        /// holds; false if it never did within the seconds given (wall-clock).</summary>
+        public bool RunUntil(Func<bool> condition, double seconds)
         {
-            for (int i = 0; i < maxFrames && !PlayerLoop.QuitRequested; i++)
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < seconds && !PlayerLoop.QuitRequested)
             {
                 if (condition()) return true;
                 RunFrames(1);
+                System.Threading.Thread.Sleep(1);
             }
             return condition();
         }
