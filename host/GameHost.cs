@@ -19,6 +19,9 @@ namespace ZM.Host
         {
             { "Start", "Scenes/Start.scene.json" },
             { "Login", "Scenes/Login.scene.json" },
+            { "Role", "Scenes/Role.scene.json" },
+            { "City", "Scenes/City.scene.json" },
+            { "reconnect", "Scenes/reconnect.scene.json" },
         };
 
         public string Root { get; private set; }
@@ -77,6 +80,8 @@ namespace ZM.Host
             Resources.Roots = roots.ToArray();
             foreach (KeyValuePair<string, string> scene in SceneTable)
                 PlayerLoop.RegisterScene(scene.Key, Path.Combine(Root, "src", scene.Value));
+            // the phone's native side, which the game reaches through its Java bridge
+            ZM.Services.Activity.Install(Settings);
             PlayerLoop.LoadScene(Settings["start_scene"]);
             Report("scene " + Application.loadedLevelName + " loaded");
             mLastLevel = Application.loadedLevelName;
@@ -152,10 +157,12 @@ namespace ZM.Host
             return true;
         }
 
-        /// <summary>The screen: the active objects, with their labels' text.</summary>
+        /// <summary>The screen: the active objects, with their labels' text (and a native alert dialog on top).</summary>
         public string Show()
         {
             StringBuilder sb = new StringBuilder();
+            string[] alert = ZM.Services.Device.Alert;
+            if (alert != null) sb.AppendLine("[alert] " + alert[0] + ": " + alert[1] + " [ok: " + alert[2] + "] [cancel: " + alert[3] + "]");
             foreach (GameObject root in PlayerLoop.Roots())
                 if (root.activeInHierarchy) Show(root.transform, 0, sb);
             return sb.ToString();

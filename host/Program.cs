@@ -2,6 +2,8 @@
 //   click PATH        send a click to the object at that path
 //   type PATH TEXT    fill a UIInput
 //   key KEY           press a key (KeyCode name, e.g. Escape)
+//   tap X Y           tap the screen at pixel X, Y (from the bottom left), as a finger on the scene
+//   alert ok|cancel   press a button of the phone's alert dialog
 //   frames N          wait N frames
 //   show              print the screen: the active objects with their labels' text
 //   quit              leave
@@ -68,12 +70,20 @@ namespace ZM.Host
                 case "type":
                     if (words.Length > 1) host.Type(words[1], words.Length > 2 ? words[2] : "");
                     break;
+                case "alert":
+                    ZM.Services.Device.AnswerAlert(words.Length > 1 && words[1] == "ok");
+                    break;
+                case "tap":
+                    string[] xy = command.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    float x, y;
+                    if (xy.Length > 2 && float.TryParse(xy[1], out x) && float.TryParse(xy[2], out y)) Input.Tap(0, new Vector3(x, y, 0));
+                    break;
                 case "key":
                     KeyCode key;
                     if (words.Length > 1 && Enum.TryParse(words[1], out key)) Input.PressKey(key);
                     break;
                 default:
-                    Console.WriteLine("[host] commands: click PATH, type PATH TEXT, key KEY, frames N, show, quit");
+                    Console.WriteLine("[host] commands: click PATH, type PATH TEXT, key KEY, tap X Y, alert ok|cancel, frames N, show, quit");
                     break;
             }
             return true;

@@ -52,6 +52,10 @@ public enum BigOsaID
     arena_score_redeem = 42,
     activity_guild_fight_score = 43,
     activity_vip_level_reward = 44,
+    activity_sit_lottery = 45,                  //坐享其成抽奖
+    activity_item_progress_down = 46,           //道具进度(起)
+    activity_item_progress_right_now = 47,      //道具进度(止)
+    activity_seven_day_login_reward = 48,       //七日登录奖励
     
     end
 }

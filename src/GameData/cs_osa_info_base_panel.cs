@@ -18,4 +18,27 @@ public class cs_osa_info_base_panel
         }
         return (OsaInfoBase.CanReceiveFlag & ~OsaInfoBase.ReceivedFlag) != 0;
     }
+
+    public uint OsaID
+    {
+        get { return OsaInfoBase != null ? OsaInfoBase.m_u32OsaID : 0; }
+    }
+
+    //第一个可领取但未领取的奖励的序号, -1为没有
+    public int GetFirstReward()
+    {
+        if (!OsaEnabled())
+        {
+            return -1;
+        }
+        int flags = OsaInfoBase.CanReceiveFlag & ~OsaInfoBase.ReceivedFlag;
+        for (int i = 0; i < 32; i++)
+        {
+            if ((flags & (1 << i)) != 0)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
 }

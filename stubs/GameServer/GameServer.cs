@@ -16,16 +16,26 @@ namespace ZM.GameServer
 {
     public class StandInServer : IDisposable
     {
-        readonly HttpListener mListener = new HttpListener();
-        Thread mThread;
+        HttpListener mListener;
 
         public int HttpPort { get; private set; }
         /// <summary>Folder of the assets the version pages serve (asset_version.json, categories of files).</summary>
         public string AssetsPath { get; set; }
         /// <summary>The program version the version page announces (a newer one makes clients update).</summary>
         public string ProgramVersion { get; set; }
-        /// <summary>Answer the pages at all (false: as if the server were down).</summary>
-        public volatile bool Reachable = true;
+        /// <summary>Listening at all (false: the server is down and connections are refused).</summary>
+        public bool Reachable
+        {
+            get { return mListener != null && mListener.IsListening; }
+            set
+            {
+                if (value == Reachable) return;
+                if (value) Listen();
+                else { mListener.Close(); mListener = null; }
+            }
+        }
+        /// <summary>Pages that answer this text instead of their own (a misbehaving server, for tests).</summary>
+        public readonly Dictionary<string, string> Broken = new Dictionary<string, string>();
         /// <summary>Bug reports received, each the query's parameters.</summary>
         public readonly List<Dictionary<string, string>> BugReports = new List<Dictionary<string, string>>();
         public Action<string> Log = Console.WriteLine;
@@ -42,24 +52,30 @@ namespace ZM.GameServer
         public void Start(int httpPort)
         {
             HttpPort = httpPort;
-            mListener.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
-            mListener.Start();
-            mThread = new Thread(Serve) { IsBackground = true, Name = "stand-in http" };
-            mThread.Start();
+            Listen();
             Log("[server] http on 127.0.0.1:" + httpPort);
+        }
+
+        void Listen()
+        {
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + HttpPort + "/");
+            listener.Start();
+            mListener = listener;
+            new Thread(() => Serve(listener)) { IsBackground = true, Name = "stand-in http" }.Start();
         }
 
         public void Dispose()
         {
-            try { mListener.Stop(); mListener.Close(); } catch (ObjectDisposedException) { }
+            Reachable = false;
         }
 
-        void Serve()
+        void Serve(HttpListener listener)
         {
-            while (mListener.IsListening)
+            while (listener.IsListening)
             {
                 HttpListenerContext ctx;
-                try { ctx = mListener.GetContext(); }
+                try { ctx = listener.GetContext(); }
                 catch (Exception) { return; }
                 ThreadPool.QueueUserWorkItem(_ => Answer(ctx));
             }
@@ -72,7 +88,6 @@ namespace ZM.GameServer
             int status = 200;
             try
             {
-                if (!Reachable) { ctx.Response.Abort(); return; }
                 body = Page(path, ctx.Request, ref status);
             }
             catch (Exception e)
@@ -92,6 +107,9 @@ namespace ZM.GameServer
         byte[] Page(string path, HttpListenerRequest req, ref int status)
         {
             string self = "http://127.0.0.1:" + HttpPort;
+            string broken;
+            lock (Broken)
+                if (Broken.TryGetValue(path, out broken)) return Text(broken);
             switch (path)
             {
                 case "/get_config.php":
@@ -113,6 +131,8 @@ namespace ZM.GameServer
                     Log("[server] bug report: " + (report.ContainsKey("category") ? report["category"] : "") + " " + (report.ContainsKey("desc") ? report["desc"] : ""));
                     return Text("ok");
             }
+            if (path == "/assets/" + (string)mData["program_name"])
+                return Text("the game's program, version " + ProgramVersion);
             if (path.StartsWith("/assets/"))
             {
                 string file = AssetFile(path.Substring("/assets/".Length));

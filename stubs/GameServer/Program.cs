@@ -15,10 +15,13 @@ namespace ZM.GameServer
             string root = Environment.GetEnvironmentVariable("ZM_ROOT") ?? Directory.GetCurrentDirectory();
             JsonElement host = JsonDocument.Parse(File.ReadAllText(Path.Combine(root, "src", "Resources", "config.json"))).RootElement.GetProperty("host");
             int httpPort = int.Parse(Environment.GetEnvironmentVariable("ZM_HTTP_PORT") ?? host.GetProperty("http_port").GetString());
+            int gamePort = int.Parse(Environment.GetEnvironmentVariable("ZM_GAME_PORT") ?? host.GetProperty("game_port").GetString());
             using (StandInServer server = new StandInServer(Path.Combine(AppContext.BaseDirectory, "data", "server.json"),
                 Path.Combine(root, "src", "StreamingAssets", "assets")))
+            using (GameTcpServer game = new GameTcpServer(Path.Combine(AppContext.BaseDirectory, "data", "game.json")))
             {
                 server.Start(httpPort);
+                game.Start(gamePort);
                 Thread.Sleep(Timeout.Infinite);
             }
             return 0;

@@ -1,6 +1,8 @@
 // Plain stand-in for Tencent's TSS anti-cheat SDK (the Unity plug-in "TssSdk" over the native library).
-// Nothing is scanned or sent: the calls are recorded (state, user info, data received from the server)
-// and the SDK never has report data of its own, so tss_get_report_data gives IntPtr.Zero.
+// Nothing is scanned: the calls are recorded (state, user info, data received from the server). Once it
+// knows its user and the game is in front, each tss_get_report_data gives a report for the game to relay to
+// the game server (a short text naming the user, the role and the reports so far), in native memory laid
+// out as the game reads it: u16 length, then the data pointer at byte 2.
 using System;
 using System.Runtime.InteropServices;
 
@@ -44,6 +46,11 @@ public static class TssSdk
 		GameId = gameId;
 		Initialized = true;
 		GameStatus = EGAMESTATUS.GAME_STATUS_FRONTEND;
+		// a fresh SDK: no user yet, nothing given or received
+		OpenId = AppId = RoleId = null;
+		WorldId = 0;
+		ReportsGiven = AntiDataReceived = 0;
+		LastAntiData = null;
 		Console.WriteLine("[TssSdk] init, game id " + gameId);
 		return 0;
 	}
@@ -63,10 +70,14 @@ public static class TssSdk
 		Console.WriteLine("[TssSdk] user " + entryId + " " + openId + ", world " + worldId + ", role " + roleId);
 	}
 
+	public static int ReportsGiven { get; private set; }
+	public static byte[] LastAntiData { get; private set; }
+
 	/// <summary>Anti-cheat data the game server sent for the SDK.</summary>
 	public static void TssSdkRcvAntiData(byte[] data, ushort length)
 	{
 		AntiDataReceived += length;
+		LastAntiData = data;
 	}
 
 	public static bool Is64bit()
@@ -74,13 +85,32 @@ public static class TssSdk
 		return IntPtr.Size == 8;
 	}
 
-	/// <summary>The SDK's pending report (an AntiDataInfo in native memory); the stand-in has none.</summary>
+	/// <summary>The SDK's pending report (an AntiDataInfo in native memory), IntPtr.Zero when it has none:
+	/// before it knows its user or while the game is in the background.</summary>
 	public static IntPtr tss_get_report_data()
 	{
-		return IntPtr.Zero;
+		if (RoleId == null || GameStatus != EGAMESTATUS.GAME_STATUS_FRONTEND)
+		{
+			return IntPtr.Zero;
+		}
+		ReportsGiven++;
+		byte[] report = System.Text.Encoding.UTF8.GetBytes("tss report " + ReportsGiven + " " + OpenId + " " + RoleId);
+		IntPtr data = Marshal.AllocHGlobal(report.Length);
+		Marshal.Copy(report, 0, data, report.Length);
+		IntPtr info = Marshal.AllocHGlobal(sizeof(ushort) + IntPtr.Size);
+		Marshal.WriteInt16(info, 0, (short)report.Length);
+		Marshal.WriteIntPtr(info, sizeof(ushort), data);
+		return info;
 	}
 
+	/// <summary>Frees a report given by tss_get_report_data.</summary>
 	public static void tss_del_report_data(IntPtr info)
 	{
+		if (info == IntPtr.Zero)
+		{
+			return;
+		}
+		Marshal.FreeHGlobal(Marshal.ReadIntPtr(info, sizeof(ushort)));
+		Marshal.FreeHGlobal(info);
 	}
 }

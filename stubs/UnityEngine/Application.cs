@@ -206,7 +206,7 @@ namespace UnityEngine
 
         static void Write(LogType type, string text, string stack)
         {
-            Sink(type, text);
+            Sink(type, type == LogType.Exception && stack != null ? text + "\n" + stack : text);
             if (stack == null) stack = new System.Diagnostics.StackTrace(2, false).ToString();
             Application.LogCallback threaded = Application.s_ThreadedLogCallback, main = Application.s_LogCallback;
             try

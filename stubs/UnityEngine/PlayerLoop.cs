@@ -49,12 +49,25 @@ namespace UnityEngine
         internal static void AddRoot(GameObject go) { if (!s_Roots.Contains(go)) s_Roots.Add(go); }
         internal static void RemoveRoot(GameObject go) { s_Roots.Remove(go); }
 
+        static readonly Queue<Action> s_Posted = new Queue<Action>();
+
+        /// <summary>Runs an action on the main thread at the start of the next frame (how messages from the
+        /// native side, UnitySendMessage, reach the game).</summary>
+        public static void Post(Action action) { lock (s_Posted) s_Posted.Enqueue(action); }
+
         /// <summary>Runs one frame of the engine, as Unity's player loop does.</summary>
         public static void RunFrame()
         {
             MainThreadId = Thread.CurrentThread.ManagedThreadId;
             Time.Advance(FrameTime);
             Input.BeginFrame();
+            Action[] posted;
+            lock (s_Posted) { posted = s_Posted.ToArray(); s_Posted.Clear(); }
+            foreach (Action a in posted)
+            {
+                try { a(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
 
             MonoBehaviour[] all = s_Behaviours.ToArray();
             foreach (MonoBehaviour mb in all)
@@ -86,6 +99,7 @@ namespace UnityEngine
             s_PendingDestroy.Clear();
             s_PendingScene = null;
             s_PendingOperation = null;
+            lock (s_Posted) s_Posted.Clear();
             QuitRequested = false;
             Time.ResetClock();
             Application.ResetState();

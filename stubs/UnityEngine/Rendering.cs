@@ -117,6 +117,7 @@ namespace UnityEngine
         public Texture GetTexture(string name) { object v; return m_Props.TryGetValue(name, out v) ? (Texture)v : null; }
         public void SetTextureOffset(string name, Vector2 v) { m_Props[name + "_ST"] = v; }
         public Vector2 GetTextureOffset(string name) { object v; return m_Props.TryGetValue(name + "_ST", out v) ? (Vector2)v : Vector2.zero; }
+        public void SetTextureScale(string name, Vector2 v) { m_Props[name + "_Scale"] = v; }
     }
 
     public class Renderer : Component
@@ -306,12 +307,55 @@ namespace UnityEngine
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
-    /// <summary>No physics is simulated: rays hit nothing.</summary>
+    /// <summary>No physics is simulated; rays hit the enabled box colliders of active objects (as boxes
+    /// aligned with the world axes), nearest first, skipping the "Ignore Raycast" layer (2) as Unity does.</summary>
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, -1); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, -1); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
+        {
+            hit = new RaycastHit();
+            bool found = false;
+            foreach (GameObject root in PlayerLoop.Roots())
+                foreach (BoxCollider box in root.GetComponentsInChildren<BoxCollider>(false))
+                {
+                    GameObject go = box.gameObject;
+                    if (!box.enabled || go.layer == 2 || (layerMask & (1 << go.layer)) == 0) continue;
+                    Vector3 scale = box.transform.lossyScale;
+                    Vector3 centre = box.transform.position + Vector3.Scale(scale, box.center);
+                    Vector3 half = Vector3.Scale(scale, box.size) * 0.5f;
+                    float d;
+                    if (!HitBox(ray, centre, new Vector3(Mathf.Abs(half.x), Mathf.Abs(half.y), Mathf.Abs(half.z)), out d) || d > distance) continue;
+                    if (found && d >= hit.distance) continue;
+                    hit = new RaycastHit { collider = box, distance = d, point = ray.GetPoint(d) };
+                    found = true;
+                }
+            return found;
+        }
+
+        /// <summary>The slab test: where the ray enters the box (or starts, inside it).</summary>
+        static bool HitBox(Ray ray, Vector3 centre, Vector3 half, out float distance)
+        {
+            float near = 0f, far = float.PositiveInfinity;
+            distance = 0f;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                float o = ray.origin[axis], dir = ray.direction[axis], min = centre[axis] - half[axis], max = centre[axis] + half[axis];
+                if (Mathf.Abs(dir) < 1e-9f)
+                {
+                    if (o < min || o > max) return false;
+                    continue;
+                }
+                float t1 = (min - o) / dir, t2 = (max - o) / dir;
+                if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+                near = Mathf.Max(near, t1);
+                far = Mathf.Min(far, t2);
+                if (near > far) return false;
+            }
+            distance = near;
+            return true;
+        }
     }
 
     public struct CharacterInfo

@@ -15,11 +15,14 @@ namespace GameTests
     {
         public readonly ZM.Host.GameHost Host;
         public readonly StandInServer Server;
+        /// <summary>The TCP game server; the client reaches it at config.server_ip and this server's Port.</summary>
+        public readonly GameTcpServer GameServer;
         public readonly List<string> Log = new List<string>();
         public readonly string Persistent;
 
         public Harness(Dictionary<string, string> settings = null, Func<string, string> editConfig = null)
         {
+            GameStatics.Reset();
             string root = FindRoot();
             Persistent = Path.Combine(Path.GetTempPath(), "zm-tests", Path.GetRandomFileName());
             string overlay = Path.Combine(Persistent, "overlay");
@@ -27,6 +30,8 @@ namespace GameTests
             Server = new StandInServer(Path.Combine(AppContext.BaseDirectory, "data", "server.json"),
                 Path.Combine(root, "src", "StreamingAssets", "assets")) { Log = Record };
             Server.Start(FreePort());
+            GameServer = new GameTcpServer(Path.Combine(AppContext.BaseDirectory, "data", "game.json")) { Log = Record };
+            GameServer.Start(FreePort());
             string config = File.ReadAllText(Path.Combine(root, "src", "Resources", "config.json"));
             config = Regex.Replace(config, @"127\.0\.0\.1:18080", "127.0.0.1:" + Server.HttpPort);
             if (editConfig != null) config = editConfig(config);
@@ -68,6 +73,7 @@ namespace GameTests
         {
             PlayerLoop.Reset();
             Server.Dispose();
+            GameServer.Dispose();
         }
     }
 }

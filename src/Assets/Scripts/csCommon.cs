@@ -143,6 +143,44 @@ public class csCommon
 		return role;
 	}
 
+	// a role model for show in its dress with its weapon (RoleFashionCreate without a fashion weapon); null without a model
+	public static GameObject RoleCreate(Vector3 vPos, Quaternion vRotation, bool blHighPoly, uint u32Career, string vszSkin, string vszWeapon, bool blCity)
+	{
+		return RoleFashionCreate(vPos, vRotation, blHighPoly, u32Career, vszSkin, vszWeapon, null, blCity);
+	}
+
+	// a shown role's idle animations, switched when the one playing ends (cCommon.RoleAnimationSwitch); the state
+	// stays as it is while there is no model
+	public static string RoleAnimationSwitch(GameObject vObject, string vState)
+	{
+		if (vObject == null)
+		{
+			return vState;
+		}
+		return cCommon.RoleAnimationSwitch(vObject, vState);
+	}
+
+	// a shown mount's idle animations: the breathing idle and the random one (idle1) take turns, each played once;
+	// the state stays as it is while there is no model
+	public static string HorseAnimationSwitch(GameObject vObject, string vState)
+	{
+		if (vObject == null || vObject.animation == null)
+		{
+			return vState;
+		}
+		if (string.IsNullOrEmpty(vState) || !vObject.animation.IsPlaying(vState))
+		{
+			vState = vState == "idle" ? "idle1" : "idle";
+			if (!vObject.animation[vState])
+			{
+				vState = "idle";
+			}
+			vObject.animation.Play(vState);
+			vObject.animation[vState].wrapMode = WrapMode.Once;
+		}
+		return vState;
+	}
+
 	// a mount model for show, wearing vszSkin; null without a model
 	public static GameObject HorseCreate(Vector3 vPos, Quaternion vRotation, string vszSkin)
 	{

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using TcpProto;
 
 public class CityTopRightH : MonoBehaviourEx
 {
@@ -431,7 +432,7 @@ public class CityTopRightH : MonoBehaviourEx
 
     void OnQuestUpdate(ZM_TASK_TYPE questType)
     {
-        if (ZM_TASK_TYPE.ZTT_MAIN != questType)
+        if (ZM_TASK_TYPE.MAIN != questType)
         {
             return;
         }

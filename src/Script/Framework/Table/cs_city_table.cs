@@ -8,10 +8,13 @@ using UnityEngine;
 //dbc_city_function: u16 row count, u32 first id, then per row:
 //  u16 functionId, u16 layoutId, u32 questProgress, u16 progressPosition,
 //  string prefabName, string spriteName, string title, string openDesc
+//dbc_city_small_function: u16 row count, u32 first id, then per row:
+//  u16 flowFunctionId, u32 questProgress, string spriteName, string title, string openDesc
 public class cs_city_table
 {
     private Dictionary<uint, cs_city_layout> m_Layouts = new Dictionary<uint, cs_city_layout>();
     private Dictionary<int, cs_city_function_base> m_Functions = new Dictionary<int, cs_city_function_base>();
+    private List<cs_city_small_function_base> m_SmallFunctions = new List<cs_city_small_function_base>();
 
     public cs_city_table()
     {
@@ -48,6 +51,59 @@ public class cs_city_table
             data.openDesc = pDataTable.DecodePacketString();
             m_Functions[data.functionId] = data;
         }
+
+        cs_dbc_decoder pSmallTable = new cs_dbc_decoder("dbc_city_small_function");
+
+        UInt32 uiSmallRow = pSmallTable.DecodePacketU16();
+        pSmallTable.DecodePacketU32();
+
+        for (UInt32 i = 0; i < uiSmallRow; i++)
+        {
+            cs_city_small_function_base data = new cs_city_small_function_base();
+            data.flowFunctionId = pSmallTable.DecodePacketU16();
+            data.questProgress = (int)pSmallTable.DecodePacketU32();
+            data.spriteName = pSmallTable.DecodePacketString();
+            data.title = pSmallTable.DecodePacketString();
+            data.openDesc = pSmallTable.DecodePacketString();
+            m_SmallFunctions.Add(data);
+        }
+    }
+
+    //the bar with that id, null when there is none
+    public cs_city_layout GetLayout(uint u32LayoutId)
+    {
+        cs_city_layout layout;
+        if (!m_Layouts.TryGetValue(u32LayoutId, out layout))
+        {
+            return null;
+        }
+        return layout;
+    }
+
+    //the function that the main task progress opens (a new button), null when that progress opens none
+    public cs_city_function_base GetFunctionByProgress(int i32Progress)
+    {
+        foreach (cs_city_function_base data in m_Functions.Values)
+        {
+            if (data.questProgress > 0 && data.questProgress == i32Progress)
+            {
+                return data;
+            }
+        }
+        return null;
+    }
+
+    //the small function that the main task progress opens (a new part of a function), null when it opens none
+    public cs_city_small_function_base GetSmallFunctionByProgress(int i32Progress)
+    {
+        for (int i = 0; i < m_SmallFunctions.Count; i++)
+        {
+            if (m_SmallFunctions[i].questProgress == i32Progress)
+            {
+                return m_SmallFunctions[i];
+            }
+        }
+        return null;
     }
 
     public Dictionary<uint, cs_city_layout> GetAllLayout()

@@ -24,6 +24,9 @@ public static class dbc
     //随机名字
     public static cs_table_random_name m_TableRandomName = null;
 
+    //剧情
+    public static cs_story_table m_storyTable = null;
+
     //文本 (the start texts from the start language asset, and the game's texts)
     public static cs_table_text m_TableText = new cs_table_text(null);
 
@@ -43,5 +46,6 @@ public static class dbc
         m_TableNpc = new cs_table_npc();
         m_TableAi = new cs_table_ai();
         m_TableRandomName = new cs_table_random_name();
+        m_storyTable = new cs_story_table();
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using TcpProto;
 
 
 
@@ -59,7 +60,7 @@ public class RoleController : SceneController
 	public void RequestLogin()
 	{
 		//跳转过来的，不是玩家主动操作的
-		if (config.channel == CHANNEL_TYPES.Net)
+		if (config.channel == CHANNEL_TYPES.develop)
 		{
 			Game.NetworkRequest.RequestLogin(Game.CSStart.m_uid, "1");
 		}

@@ -211,22 +211,22 @@ public class CityBottomRightH : MonoBehaviourEx
 
         switch (button.FunctionID)
         {
-            case (uint)EModuleID.Equip: //装备
+            case (int)EModuleID.Equip: //装备
                 bActive = OperateGuideTip.EquipTip();
                 break;
-            case (uint)EModuleID.Fashion: //时装强化
+            case (int)EModuleID.Fashion: //时装强化
                 bActive = OperateGuideTip.FashionUpgradeTip();
                 break;
-            case (uint)EModuleID.Mount: //坐骑进阶
+            case (int)EModuleID.Mount: //坐骑进阶
                 bActive = OperateGuideTip.MountAdvanceTip();
                 break;
-            case (uint)EModuleID.HoroscopePve: //占星
+            case (int)EModuleID.HoroscopePve: //占星
                 bActive = OperateGuideTip.HoroscopeTip();
                 break;
-            case (uint)EModuleID.Friend: //好友
+            case (int)EModuleID.Friend: //好友
                 bActive = OperateGuideTip.FriendTip();
                 break;
-            case (uint)EModuleID.Guild: //公会
+            case (int)EModuleID.Guild: //公会
                 bActive = OperateGuideTip.GuildTip();
                 break;
             default:

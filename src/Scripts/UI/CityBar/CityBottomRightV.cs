@@ -238,10 +238,10 @@ public class CityBottomRightV : MonoBehaviourEx
 
         switch (button.FunctionID)
         {
-            case (uint)EModuleID.EquipLottery: //转盘
+            case (int)EModuleID.EquipLottery: //转盘
                 bActive = OperateGuideTip.EquipLotteryTip();
                 break;
-            case (uint)EModuleID.EmailSystem: //邮件
+            case (int)EModuleID.EmailSystem: //邮件
                 bActive = OperateGuideTip.EmailSystemTip();
                 break;
             default:

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
+using TcpProto;
 
 public class CityController : SceneController
 {
@@ -378,7 +379,7 @@ public class CityController : SceneController
 
     void OnQuestUpdate(ZM_TASK_TYPE questType)
     {
-        if (questType != ZM_TASK_TYPE.TASK_MAINLINE)
+        if (questType != ZM_TASK_TYPE.MAIN)
         {
             return;
         }
@@ -438,7 +439,7 @@ public class CityController : SceneController
     void OnCheckOsaNotice()
     {
         int type = (int)BigOsaID.activity_first_top_up;
-        for (; type < (int)BigOsaID.activity_total; type++)
+        for (; type < (int)BigOsaID.end; type++)
         {
             if (type == (int)BigOsaID.activity_first_top_up
                 || (type >= (int)BigOsaID.activity_god_bless && type <= (int)BigOsaID.activity_sit_lottery)
@@ -1030,7 +1031,7 @@ public class CityController : SceneController
     /// <param name="result"></param>
     void SendSuccessToSrv(MSDKDefines.ShareResult result)
     {
-        if (result == MSDKDefines.ShareResult.eSR_OK)
+        if (result == MSDKDefines.ShareResult.Success)
         {
             Game.NetworkRequest.RequestQQShareOperate(ZM_QQ_SHARE_OPERATE.ZM_QQ_SHARE_OPERATE_INVITE);
         }

@@ -528,6 +528,8 @@ public partial class cs_table_text
 	new DynamicTextInfo() { Key=DynamicTextType.luxury_meal_bottom_desc, TextFormat="离午餐结束还有：", },
 	new DynamicTextInfo() { Key=DynamicTextType.luxury_meal_bottom_desc1, TextFormat="离晚餐结束还有：", },
 	new DynamicTextInfo() { Key=DynamicTextType.luxury_meal_bottom_note, TextFormat="VIP$开启加菜功能", },
+	new DynamicTextInfo() { Key=DynamicTextType.luxury_lunch_time_range, TextFormat="午餐时间: $", },
+	new DynamicTextInfo() { Key=DynamicTextType.luxury_dinner_time_range, TextFormat="晚餐时间: $", },
 	new DynamicTextInfo() { Key=DynamicTextType.equipment_to_wear, TextFormat="装备穿戴", },
 	new DynamicTextInfo() { Key=DynamicTextType.equipment_to_evolution, TextFormat="装备进化", },
 	new DynamicTextInfo() { Key=DynamicTextType.equipment_to_upgrade, TextFormat="装备升级", },

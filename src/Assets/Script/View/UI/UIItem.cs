@@ -77,7 +77,7 @@ public class PathItem : MonoBehaviour
                         isEliteTabOpen = false;
                     }
                 }
-                pathNameLabel.text = (isEliteTabOpen ? "[00ff00]" : "[ff0000]") + Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.PathItem_0, (Game.PlayerData.InstanceLevelIndex(type, area, currentLV) + 1).ToString(), dbc.m_Table.m_csTableLevelElite.GetName((uint)pathID));
+                pathNameLabel.text = (isEliteTabOpen ? "[00ff00]" : "[ff0000]") + Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.PathItem_2, (Game.PlayerData.InstanceLevelIndex(type, area, currentLV) + 1).ToString(), dbc.m_Table.m_csTableLevelElite.GetName((uint)pathID));
 
                 break;
             case 7:

@@ -766,4 +766,6 @@ public enum DynamicTextType
     auto_fight_open_after_clear,
     first_charge_desc,
     first_charge_desc1,
+    luxury_lunch_time_range,
+    luxury_dinner_time_range,
 }

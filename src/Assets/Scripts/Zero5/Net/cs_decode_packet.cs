@@ -485,7 +485,7 @@ public partial class cs_decode_packet
 		i32RemainSize = i32BufferSize;
 		m_pReciveBuffer = pReciveBuffer;
 		m_i32Pos = 0;
-		while (i32RemainSize > 4)
+		while (i32RemainSize >= 4)
 		{
 			uint packetSize = DecodePacketU16();
 			uint packetId = DecodePacketU16();

@@ -132,6 +132,31 @@ public partial class cs_decode_packet
 		pOnDecodePacket[(int)ZM_SPID.ZM_SID_MAIL_READ] = DecodePacketReadMail;
 		pOnDecodePacket[(int)ZM_SPID.ZM_SID_GUILD_SKILL_INFO] = DecodePacketGuildSpell;
 		pOnDecodePacket[(int)ZM_SPID.ZM_SID_RESET_LEVEL_COUNT] = DecodePacketResetNormalLevelTimes;
+
+		//cs_decode_packet_sync.cs
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_AUTH_SESSION] = DecodePacketAuthSession;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_CREATE_ROLE] = DecodePacketCreateRole;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_ROLE_BASEATTR] = DecodePacketRoleBaseAttr;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_SYNC_START] = DecodePacketSync;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_SYNC_END] = DecodePacketSync;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKAGE_ITEM] = DecodePacketItem;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKAGE_FABAO] = DecodePacketFabao;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKAGE_CHAR] = DecodePacketChar;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKET_CHAR_EQUIP] = DecodePacketCharEquip;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKET_CHAR_FABAO] = DecodePacketCharFabao;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKET_CHAR_SKILL] = DecodePacketCharSkill;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKET_CHAR_BASE_BATTLE_ATTR] = DecodePacketBattleAttr;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKET_BATTLE_ATTR] = DecodePacketBattleAttr;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKET_CHAR_EQUIP_SET] = DecodePacketCharEquipSet;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_CHAR_LEVELUP_INFO] = DecodePacketCharLevelupInfo;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_SEARCH_UPDATE] = DecodePacketSearchUpdate;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_SEARCH_DROP] = DecodePacketSearchDrop;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_FIGHT_DATA] = DecodePacketFightData;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_EQUIP_SKILL_LEVELUP_TABLE] = DecodePacketEquipSkillLevelupTable;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_PACKAGE_EQUIP_FRAGMENT_ATTR] = DecodePacketEquipFragmentAttr;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_HORSE] = DecodePacketHorse;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_HORSE_OPERATE_ANSWER] = DecodePacketHorseOperateAnswer;
+		pOnDecodePacket[(int)ZM_SPID.ZM_SID_HORSE_UPGRAD_MATERIAL] = DecodePacketHorseUpgradMaterial;
 	}
 
 	private uint DecodePacketU8()

@@ -243,6 +243,7 @@ public class StartProcedureLoadConfig : StartProcedure {
 		
 		SaveLog("StartProcedureLoadConfig::OnGetRemoteVersion, error:"+error );
 		
+		Controller.LoadContext.RemoteAssetVersion = null;
 		if (string.IsNullOrEmpty (error) && !string.IsNullOrEmpty (content)) {
 			Controller.LoadContext.RemoteAssetVersion = ReadVersionJson( content );
 		}

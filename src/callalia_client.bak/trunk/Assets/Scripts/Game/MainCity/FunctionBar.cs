@@ -116,14 +116,14 @@ public class FunctionBar : MonoBehaviourEx
 
             case 116:
                 {
-                    GameUITool.SetLabel(m_kLabelName1, Singleton<LanguageWrapper>.Instance.ChangeDynamicText(Data.DynamicTextType.GVG_today) + Game.PlayerData.m_LotteryPanel.LotteryHint());
+                    GameUITool.SetLabel(m_kLabelName1, Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.GVG_today) + Game.PlayerData.m_LotteryPanel.LotteryHint());
                 }
                 break;
             case 114:
                 GameUITool.SetLabel(m_kLabelName1, string.Empty);
                 break;
             case 14:
-                GameUITool.SetLabel(m_kLabelName, Game.PlayerData.GetMealType() == 0 ? Singleton<LanguageWrapper>.Instance.ChangeDynamicText(Data.DynamicTextType.luxury_lunch) : Singleton<LanguageWrapper>.Instance.ChangeDynamicText(Data.DynamicTextType.luxury_dinner));
+                GameUITool.SetLabel(m_kLabelName, Game.PlayerData.GetMealType() == 0 ? Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.luxury_lunch) : Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.luxury_dinner));
                 GameUITool.SetLabel(m_kLabelName1, string.Empty);
                 break;
         }

@@ -1,0 +1,109 @@
+// Plain stand-in for the game's servers: the game server's in-memory state (accounts, their roles, the
+// roles' bags), seeded from data/game.json. Only what the handlers read and change; later handlers add
+// what they need. Every change goes through GameTcpServer's handlers, which hold its lock.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace ZM.GameServer
+{
+    public class GameState
+    {
+        /// <summary>Clients older than this get the authentication answer 3 (version too low).</summary>
+        [JsonPropertyName("min_version")] public string MinVersion { get; set; } = "0";
+        /// <summary>Grids of a new role's item bag (open ones / the most it can have).</summary>
+        [JsonPropertyName("bag_grids")] public int BagGrids { get; set; } = 30;
+        [JsonPropertyName("bag_max_grids")] public int BagMaxGrids { get; set; } = 100;
+        /// <summary>Where a role enters the world when it has no place yet.</summary>
+        [JsonPropertyName("start_map")] public int StartMap { get; set; } = 1;
+        [JsonPropertyName("start_pos")] public float[] StartPos { get; set; } = new float[3];
+        /// <summary>The money a new role starts with.</summary>
+        [JsonPropertyName("start_money")] public uint StartMoney { get; set; } = 1000;
+        /// <summary>The game rules the client gets at login (ZM_SID_CONFIG).</summary>
+        [JsonPropertyName("config")] public ServerConfig Config { get; set; } = new ServerConfig();
+        [JsonPropertyName("accounts")] public List<Account> Accounts { get; set; } = new List<Account>();
+
+        public static GameState Load(string file)
+        {
+            GameState state = JsonSerializer.Deserialize<GameState>(File.ReadAllText(file), new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip });
+            foreach (Account a in state.Accounts)
+                foreach (Role r in a.Roles) r.Account = a;
+            return state;
+        }
+
+        /// <summary>The account with this uid, made on its first login (a new player).</summary>
+        public Account Account(string uid)
+        {
+            Account a = Accounts.FirstOrDefault(x => x.Uid == uid);
+            if (a == null)
+            {
+                a = new Account { Uid = uid, Created = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+                Accounts.Add(a);
+            }
+            return a;
+        }
+
+        public Role FindRole(ulong id)
+        {
+            return Accounts.SelectMany(a => a.Roles).FirstOrDefault(r => r.Id == id);
+        }
+
+        /// <summary>Compares dotted versions number by number ("1.0.10" &gt; "1.0.9").</summary>
+        public static int CompareVersions(string a, string b)
+        {
+            string[] pa = a.Split('.'), pb = b.Split('.');
+            for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+            {
+                long x = i < pa.Length ? long.Parse(pa[i]) : 0, y = i < pb.Length ? long.Parse(pb[i]) : 0;
+                if (x != y) return x.CompareTo(y);
+            }
+            return 0;
+        }
+    }
+
+    public class Account
+    {
+        [JsonPropertyName("uid")] public string Uid { get; set; }
+        /// <summary>When the account was registered (UTC seconds; the role list tells the client).</summary>
+        [JsonPropertyName("created")] public uint Created { get; set; }
+        [JsonPropertyName("roles")] public List<Role> Roles { get; set; } = new List<Role>();
+        /// <summary>The data-statistics points the client set (ZM_CID_SET_POINT), in order.</summary>
+        [JsonIgnore] public List<uint> SetPoints = new List<uint>();
+    }
+
+    public class Role
+    {
+        [JsonIgnore] public Account Account;
+        [JsonPropertyName("id")] public ulong Id { get; set; }
+        [JsonPropertyName("name")] public string Name { get; set; }
+        [JsonPropertyName("career")] public int Career { get; set; }
+        [JsonPropertyName("level")] public int Level { get; set; } = 1;
+        [JsonPropertyName("exp")] public int Exp { get; set; }
+        [JsonPropertyName("levelup_exp")] public int LevelUpExp { get; set; } = 100;
+        [JsonPropertyName("vip_level")] public int VipLevel { get; set; }
+        [JsonPropertyName("recharge_rmb")] public uint RechargeRmb { get; set; }
+        [JsonPropertyName("money")] public uint Money { get; set; }
+        [JsonPropertyName("rmb")] public int Rmb { get; set; }
+        [JsonPropertyName("vigor")] public int Vigor { get; set; }
+        [JsonPropertyName("weapon")] public string Weapon { get; set; } = "";
+        [JsonPropertyName("dress")] public string Dress { get; set; } = "";
+        [JsonPropertyName("fashion_weapon")] public string FashionWeapon { get; set; } = "";
+        [JsonPropertyName("map")] public int Map { get; set; }
+        [JsonPropertyName("pos")] public float[] Pos { get; set; }
+        [JsonPropertyName("bag_grids")] public int BagGrids { get; set; }
+        [JsonPropertyName("items")] public List<Item> Items { get; set; } = new List<Item>();
+    }
+
+    /// <summary>An item in a bag grid.</summary>
+    public class Item
+    {
+        [JsonPropertyName("index")] public int Index { get; set; }
+        [JsonPropertyName("id")] public uint Id { get; set; }
+        [JsonPropertyName("count")] public int Count { get; set; } = 1;
+        [JsonPropertyName("max_count")] public int MaxCount { get; set; } = 1;
+        [JsonPropertyName("level")] public int Level { get; set; } = 1;
+    }
+}

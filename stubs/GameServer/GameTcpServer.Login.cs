@@ -1,0 +1,172 @@
+// Plain stand-in for the game's servers: the game server's answers to logging in (account and session
+// authentication), the role list, entering the world with a role (the role's data synchronised first)
+// and the anti-cheat relay.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace ZM.GameServer
+{
+    public partial class GameTcpServer
+    {
+        /// <summary>ZM_SYNC_TYPE.MY_ROLE: the data that follows is the player's own role.</summary>
+        const uint SyncMyRole = 0;
+        /// <summary>Authentication answers the client knows: 0 accepted, 3 client version too low.</summary>
+        const uint AuthOk = 0, AuthFailed = 1, AuthVersionTooLow = 3;
+        /// <summary>The result code of a request for something that doesn't exist.</summary>
+        const int ErrorNotExists = 5;
+
+        /// <summary>Account login (cs_encode_packet.AuthSession): account and password, each u8 length + bytes.</summary>
+        [Handles(Cid.ZM_CID_AUTH_SESSION)]
+        void OnAuthSession(GameSession session, PacketReader request)
+        {
+            string account = request.Str();
+            request.Str();  // password: the stand-in keeps none
+            uint answer = AuthFailed;
+            if (account.Length > 0)
+            {
+                session.Account = State.Account(account);
+                answer = AuthOk;
+            }
+            session.Send(new PacketWriter(Sid.ZM_SID_AUTH_SESSION).U16(answer));
+        }
+
+        /// <summary>Session login (cs_encode_packet.AuthSession2): u8 count + u32 version numbers, the uid,
+        /// session UTC and sign from the auth page, device id, u8 platform (1 Android), u32 server id.</summary>
+        [Handles(Cid.ZM_CID_AUTH_SESSION_2)]
+        void OnAuthSession2(GameSession session, PacketReader request)
+        {
+            int parts = request.U8();
+            List<string> version = new List<string>();
+            for (int i = 0; i < parts; i++) version.Add(request.U32().ToString());
+            session.Version = string.Join(".", version);
+            string uid = request.Str();
+            session.SessionUtc = request.Str();
+            session.Sign = request.Str();
+            session.DeviceId = request.Str();
+            session.Platform = request.U8();
+            session.ServerId = (int)request.U32();
+
+            uint answer;
+            if (GameState.CompareVersions(session.Version, State.MinVersion) < 0) answer = AuthVersionTooLow;
+            else if (uid.Length == 0) answer = AuthFailed;
+            else
+            {
+                session.Account = State.Account(uid);
+                answer = AuthOk;
+            }
+            session.Send(new PacketWriter(Sid.ZM_SID_AUTH_SESSION2).U16(answer));
+        }
+
+        /// <summary>The account's roles (ZM_SID_MY_ROLES): u8 count, u32 registration time, then each role.</summary>
+        [Handles(Cid.ZM_CID_REQUEST_ROLES)]
+        void OnRequestRoles(GameSession session, PacketReader request)
+        {
+            if (session.Account == null)
+            {
+                Log("[game] session " + session.Id + " asked for roles before logging in: ignored");
+                return;
+            }
+            List<Role> roles = session.Account.Roles;
+            session.Send(new PacketWriter(Sid.ZM_SID_MY_ROLES)
+                .U8((uint)roles.Count)
+                .U32(session.Account.Created)
+                .Each(roles, (w, r) => w.Str(r.Name).U16((uint)r.Career).U16((uint)r.Level).U64(r.Id)
+                    .Str(r.Weapon).Str(r.Dress).Str(r.FashionWeapon)));
+        }
+
+        /// <summary>Enter the world with a role (cs_encode_packet.Login2: u64 role id, then the device's
+        /// facts for the server's logs): the role's data in a sync, then where it enters.</summary>
+        [Handles(Cid.ZM_CID_LOGIN2)]
+        void OnLogin2(GameSession session, PacketReader request)
+        {
+            ulong roleId = request.U64();
+            Role role = session.Account == null ? null : session.Account.Roles.FirstOrDefault(r => r.Id == roleId);
+            if (role == null)
+            {
+                session.Send(new PacketWriter(Sid.ZM_SID_RESULT_ANSWER).U16((uint)Cid.ZM_CID_LOGIN2).I32(ErrorNotExists).U16(0));
+                return;
+            }
+            session.Role = role;
+            if (role.Pos == null)
+            {
+                role.Map = State.StartMap;
+                role.Pos = (float[])State.StartPos.Clone();
+            }
+            List<PacketWriter> answer = new List<PacketWriter>();
+            answer.Add(ConfigPacket());
+            answer.Add(new PacketWriter(Sid.ZM_SID_SYNC_START).U32(SyncMyRole));
+            answer.AddRange(RoleSync(session, role));
+            answer.Add(new PacketWriter(Sid.ZM_SID_SYNC_END).U32(SyncMyRole));
+            answer.Add(new PacketWriter(Sid.ZM_SID_ENTERWORLD).I32(role.Map)
+                .I32(Fixed(role.Pos[0])).I32(Fixed(role.Pos[1])).I32(Fixed(role.Pos[2])));
+            session.Send(answer.ToArray());
+        }
+
+        /// <summary>The client's positions are 16.16 fixed point.</summary>
+        static int Fixed(float v) { return (int)Math.Round(v * 65536); }
+
+        /// <summary>A role's data as the client reads it between SYNC_START and SYNC_END.</summary>
+        List<PacketWriter> RoleSync(GameSession session, Role role)
+        {
+            return new List<PacketWriter>
+            {
+                new PacketWriter(Sid.ZM_SID_ROLE_BASEATTR).Str(role.Name).U64(role.Id).U16((uint)role.Career)
+                    .U32(0)                                 // horse
+                    .I32(role.VipLevel).U32(role.RechargeRmb)
+                    .U32(session.Id)                        // the role's session id in the world
+                    .I32(0)                                 // arena ranking
+                    .Str("").U16(0)                         // guild, rank in it
+                    .I32(0),                                // QQ VIP type
+                RoleAttrPacket(role),
+                new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(role.Career).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
+                    .Str(role.Dress).Str(role.Weapon)
+                    .I32(0).I32(0)                          // star positions open, equipment set level
+                    .I32(0),                                // weight limit
+                BagPacket(role),
+            };
+        }
+
+        /// <summary>The item bag (ZM_SID_PACKAGE_ITEM): grids, then the indexes and records of its items.</summary>
+        PacketWriter BagPacket(Role role)
+        {
+            return new PacketWriter(Sid.ZM_SID_PACKAGE_ITEM)
+                .I32(State.BagMaxGrids).I32(role.BagGrids > 0 ? role.BagGrids : State.BagGrids)
+                .I32(role.Items.Count)
+                .Each(role.Items, (w, i) => w.I32(i.Index))
+                .Each(role.Items, WriteItem);
+        }
+
+        /// <summary>An item record (cs_item_data without its battle attributes) as the client's DecodeItemData reads it.</summary>
+        static void WriteItem(PacketWriter w, Item item)
+        {
+            w.I32(item.Index).U32(item.Id).I32(item.Count).I32(item.MaxCount).I32(item.Level)
+                .I32(0).I32(0).I32(0)       // exp, exp in this level, exp to the top level
+                .I32(0)                     // equipment's top level
+                .U32(0).U32(0)              // colour, equipment slot
+                .I32(-1)                    // career: any
+                .U32(0).U32(0)              // evolution, quality
+                .I32(0).I32(0)              // god seal, stars
+                .U16(0).U16(0)              // most stars, runestone
+                .I32(0).I32(0).I32(0)       // combat power, sell price, weight
+                .U32(0)                     // diamonds
+                .I32(0)                     // evolution materials (none follow)
+                .I32(0)                     // materials placed
+                .U32(0).I32(0).I32(0)       // skill, its level and top level
+                .I32(0).I32(0)              // fragment index and count
+                .I32(0).I32(0).I32(0).I32(0).I32(0);  // sort orders: level up, sell, decompose, upgrade, wear
+        }
+
+        /// <summary>Anti-cheat relay (cs_encode_packet.EncodePacketTssData: u16 length + the SDK's report):
+        /// the server's anti-cheat answers the SDK through ZM_SID_TSS_DATA (u16 length + data).</summary>
+        [Handles(Cid.ZM_CID_TSS_DATA)]
+        void OnTssData(GameSession session, PacketReader request)
+        {
+            byte[] report = request.Bytes(request.U16());
+            session.TssReports.Add(report);
+            byte[] answer = Encoding.UTF8.GetBytes("tss ack " + session.TssReports.Count + " " + report.Length);
+            session.Send(new PacketWriter(Sid.ZM_SID_TSS_DATA).Bin(answer));
+        }
+    }
+}
