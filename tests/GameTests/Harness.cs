@@ -32,6 +32,7 @@ namespace GameTests
             Server.Start(FreePort());
             GameServer = new GameTcpServer(Path.Combine(AppContext.BaseDirectory, "data", "game.json")) { Log = Record };
             GameServer.Start(FreePort());
+            Server.Login.GamePort = GameServer.Port;
             string config = File.ReadAllText(Path.Combine(root, "src", "Resources", "config.json"));
             config = Regex.Replace(config, @"127\.0\.0\.1:18080", "127.0.0.1:" + Server.HttpPort);
             if (editConfig != null) config = editConfig(config);
@@ -71,6 +72,8 @@ namespace GameTests
 
         public void Dispose()
         {
+            // the game's own connection goes first, so that its threads don't report into the next test
+            if (Game.CSStart != null && Game.CSStart.m_network != null) Game.CSStart.m_network.Close();
             PlayerLoop.Reset();
             Server.Dispose();
             GameServer.Dispose();

@@ -18,11 +18,11 @@ namespace GameTests
 
         /// <summary>The program at the Login scene with a player session and the prompt layer, as the login
         /// procedures leave it before connecting; short network timeouts in the shipped config.</summary>
-        static Harness AtLogin(string device = "pc")
+        static Harness AtLogin(string device = "pc", int requestTimeoutMs = 15000)
         {
             Harness h = new Harness(editConfig: c =>
             {
-                c = Regex.Replace(c, "\"request_timeout_ms\": \\d+", "\"request_timeout_ms\": 500");
+                c = Regex.Replace(c, "\"request_timeout_ms\": \\d+", "\"request_timeout_ms\": " + requestTimeoutMs);
                 c = Regex.Replace(c, "\"network_retry_interval_ms\": \\d+", "\"network_retry_interval_ms\": 0");
                 c = Regex.Replace(c, "\"connect_timeout_ms\": \\d+", "\"connect_timeout_ms\": 2000");
                 return c.Replace("\"device\": \"pc\"", "\"device\": \"" + device + "\"");
@@ -161,7 +161,7 @@ namespace GameTests
         [Fact]
         public void AnUnansweredRequestTimesOutIntoTheReconnectHandlersPopup()
         {
-            using (Harness h = AtLogin())
+            using (Harness h = AtLogin(requestTimeoutMs: 500))
             {
                 Connect(h);
                 LogIn(h);
@@ -238,13 +238,15 @@ namespace GameTests
                 Assert.Equal(RoleId.ToString(), TssSdk.RoleId);
 
                 GameSession s = Session(h);
-                Assert.True(h.Host.RunUntil(() => s.TssReports.Count == 1, 10), Logged(h));
+                Assert.True(h.Host.RunUntil(() => TssSdk.ReportsGiven == 1, 10), Logged(h));
                 int first = Time.frameCount;
+                Assert.True(h.Host.RunUntil(() => s.TssReports.Count == 1, 10), Logged(h));
                 Assert.Equal("tss report 1 qq-open-id " + RoleId, Encoding.UTF8.GetString(s.TssReports[0]));
                 Assert.True(h.Host.RunUntil(() => TssSdk.LastAntiData != null, 10), Logged(h));
                 Assert.Equal("tss ack 1 " + s.TssReports[0].Length, Encoding.UTF8.GetString(TssSdk.LastAntiData));
+                Assert.True(h.Host.RunUntil(() => TssSdk.ReportsGiven == 2, 10));
+                Assert.InRange(Time.frameCount - first, 90, 92);
                 Assert.True(h.Host.RunUntil(() => s.TssReports.Count == 2, 10));
-                Assert.InRange(Time.frameCount - first, 89, 93);
             }
         }
 
