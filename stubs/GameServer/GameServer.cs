@@ -1,5 +1,6 @@
 // Plain stand-in for the game's servers, on 127.0.0.1: the HTTP pages the client reads (config,
-// version, asset lists and files, bug reports) answer from the request and from the data they serve.
+// version, asset lists and files, bug reports; server lists and auth: LoginPages.cs) answer from the
+// request and from the data they serve.
 // Not the game's server: a small replacement so that the client's own code can run.
 using System;
 using System.Collections.Generic;
@@ -39,12 +40,15 @@ namespace ZM.GameServer
         /// <summary>Bug reports received, each the query's parameters.</summary>
         public readonly List<Dictionary<string, string>> BugReports = new List<Dictionary<string, string>>();
         public Action<string> Log = Console.WriteLine;
+        /// <summary>The server-list and auth pages (LoginPages.cs).</summary>
+        public readonly LoginPages Login;
 
         readonly JsonObject mData;
 
         public StandInServer(string dataFile, string assetsPath)
         {
             mData = JsonNode.Parse(File.ReadAllText(dataFile)).AsObject();
+            Login = new LoginPages(mData, s => Log(s));
             ProgramVersion = (string)mData["program_version"];
             AssetsPath = assetsPath;
         }
@@ -110,6 +114,8 @@ namespace ZM.GameServer
             string broken;
             lock (Broken)
                 if (Broken.TryGetValue(path, out broken)) return Text(broken);
+            string login = Login.Answer(path, req.QueryString);
+            if (login != null) return Text(login);
             switch (path)
             {
                 case "/get_config.php":

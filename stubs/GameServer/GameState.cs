@@ -24,6 +24,8 @@ namespace ZM.GameServer
         [JsonPropertyName("start_money")] public uint StartMoney { get; set; } = 1000;
         /// <summary>The game rules the client gets at login (ZM_SID_CONFIG).</summary>
         [JsonPropertyName("config")] public ServerConfig Config { get; set; } = new ServerConfig();
+        /// <summary>The city's rules: its NPCs, the VIP levels, the meals and the HUD rewards (GameTcpServer.City.cs).</summary>
+        [JsonPropertyName("city")] public CityRules City { get; set; } = new CityRules();
         [JsonPropertyName("accounts")] public List<Account> Accounts { get; set; } = new List<Account>();
 
         public static GameState Load(string file)
@@ -95,6 +97,8 @@ namespace ZM.GameServer
         [JsonPropertyName("pos")] public float[] Pos { get; set; }
         [JsonPropertyName("bag_grids")] public int BagGrids { get; set; }
         [JsonPropertyName("items")] public List<Item> Items { get; set; } = new List<Item>();
+        /// <summary>The role's city state: main task, month card, rebate, today's meals (GameTcpServer.City.cs).</summary>
+        [JsonPropertyName("city")] public RoleCity City { get; set; } = new RoleCity();
     }
 
     /// <summary>An item in a bag grid.</summary>

@@ -98,6 +98,7 @@ namespace ZM.GameServer
             answer.Add(ConfigPacket());
             answer.Add(new PacketWriter(Sid.ZM_SID_SYNC_START).U32(SyncMyRole));
             answer.AddRange(RoleSync(session, role));
+            answer.AddRange(CitySync(session, role));
             answer.Add(new PacketWriter(Sid.ZM_SID_SYNC_END).U32(SyncMyRole));
             answer.Add(new PacketWriter(Sid.ZM_SID_ENTERWORLD).I32(role.Map)
                 .I32(Fixed(role.Pos[0])).I32(Fixed(role.Pos[1])).I32(Fixed(role.Pos[2])));

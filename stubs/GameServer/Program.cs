@@ -22,6 +22,7 @@ namespace ZM.GameServer
             {
                 server.Start(httpPort);
                 game.Start(gamePort);
+                server.Login.GamePort = gamePort;
                 Thread.Sleep(Timeout.Infinite);
             }
             return 0;

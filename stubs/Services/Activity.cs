@@ -27,6 +27,7 @@ namespace ZM.Services
             lock (Records) Records.Clear();
             AndroidJavaObject.ActivityBridge = Call;
             Device.Register();
+            SignIn.Register();
         }
 
         static object Call(string method, object[] args)

@@ -201,6 +201,10 @@ namespace UnityEngine
     public class Animation : Behaviour, IEnumerable
     {
         readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+        /// <summary>The model's clips and their lengths in seconds, as the editor stores them with the model
+        /// (a view sets them: "m_ClipNames": [...], "m_ClipLengths": [...]).</summary>
+        [SerializeField] string[] m_ClipNames = new string[0];
+        [SerializeField] float[] m_ClipLengths = new float[0];
         public AnimationClip clip { get; set; }
         public WrapMode wrapMode { get; set; }
         public bool playAutomatically { get; set; }
@@ -210,7 +214,16 @@ namespace UnityEngine
             get
             {
                 AnimationState s;
-                if (!m_States.TryGetValue(name, out s)) m_States[name] = s = new AnimationState { name = name };
+                if (!m_States.TryGetValue(name, out s))
+                {
+                    m_States[name] = s = new AnimationState { name = name };
+                    int i = Array.IndexOf(m_ClipNames, name);
+                    if (i >= 0 && i < m_ClipLengths.Length)
+                    {
+                        s.length = m_ClipLengths[i];
+                        s.clip = new AnimationClip { name = name, length = s.length };
+                    }
+                }
                 return s;
             }
         }

@@ -7,7 +7,9 @@
 // A field of an object type takes a path inside the view ("" is the root, "A/B" a child) or
 // "res:Path" (Resources.Load). Public or [SerializeField] object fields still null afterwards get blank
 // placeholders (a child named after the field holding that component), as the editor would have wired
-// them; serialized strings, arrays and lists are never null, as in Unity.
+// them; serialized strings, arrays and lists are never null, as in Unity. An NGUI callback entry (EventDelegate,
+// e.g. in UIButton.onClick or a tween's onFinished) is { "target": path, "method": "Name" }: the component of the
+// object at the path that has the method Name() is called, as NGUI's serialized callbacks are.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -156,7 +158,41 @@ namespace UnityEngine
                 foreach (JsonElement e in v.EnumerateArray()) list.Add(Convert(e, type.GetGenericArguments()[0], root));
                 return list;
             }
+            // a serializable class whose every key is one of its serialized fields (an NGUI EventDelegate:
+            // {"mTarget": "path", "mMethodName": "Name"}) is built as the editor stores it, references as paths
+            if (v.ValueKind == JsonValueKind.Object && type.IsClass && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                List<KeyValuePair<FieldInfo, JsonElement>> set = new List<KeyValuePair<FieldInfo, JsonElement>>();
+                foreach (JsonProperty p in v.EnumerateObject())
+                {
+                    FieldInfo f = FindField(type, p.Name);
+                    if (f == null || !IsSerialized(f)) { set = null; break; }
+                    set.Add(new KeyValuePair<FieldInfo, JsonElement>(f, p.Value));
+                }
+                if (set != null && set.Count > 0)
+                {
+                    object o = Activator.CreateInstance(type);
+                    foreach (KeyValuePair<FieldInfo, JsonElement> f in set) f.Key.SetValue(o, Convert(f.Value, f.Key.FieldType, root));
+                    return o;
+                }
+            }
+            JsonElement method;
+            if (type.Name == "EventDelegate" && v.ValueKind == JsonValueKind.Object && v.TryGetProperty("method", out method))
+                return Callback(v, method.GetString(), type, root);
             return JsonSerializer.Deserialize(v.GetRawText(), type, new JsonSerializerOptions { IncludeFields = true });
+        }
+
+        /// <summary>An NGUI EventDelegate calling Name() on the component at "target" (the root if none) that has it.</summary>
+        static object Callback(JsonElement v, string method, Type type, GameObject root)
+        {
+            JsonElement t;
+            GameObject target = (GameObject)Reference(v.TryGetProperty("target", out t) ? t.GetString() : "", typeof(GameObject), root);
+            MonoBehaviour owner = target.GetComponents<MonoBehaviour>().FirstOrDefault(c => PlayerLoop.FindMethod(c.GetType(), method, 0) != null);
+            if (owner == null) throw new ArgumentException("no component of " + target.name + " has " + method + "()");
+            object callback = Activator.CreateInstance(type);
+            type.GetField("mTarget", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(callback, owner);
+            type.GetField("mMethodName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(callback, method);
+            return callback;
         }
 
         static object Reference(string path, Type type, GameObject root)
@@ -274,6 +310,12 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Views.SerializedFields(src.GetType()))
                 f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, 0));
+            // an engine component's settings (a collider's size, a camera's projection, ...) are its properties
+            if (src.GetType().Assembly == typeof(Object).Assembly)
+                for (Type t = src.GetType(); t != null && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
+                            f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, 0));
         }
 
         static object CopyValue(object v, Type type, Dictionary<Object, Object> map, int depth)

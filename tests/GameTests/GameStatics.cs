@@ -33,11 +33,24 @@ namespace GameTests
             }
             foreach (var p in s_Initial)
             {
+                // a field that started as `= new X()` gets a new X, as its initializer would give it
+                if (!p.Key.IsInitOnly && p.Value != null && IsFresh(p.Value))
+                {
+                    p.Key.SetValue(null, Activator.CreateInstance(p.Value.GetType()));
+                    continue;
+                }
                 if (!p.Key.IsInitOnly) p.Key.SetValue(null, p.Value);
                 object[] contents;
                 if (p.Value != null && s_Contents.TryGetValue(p.Value, out contents)) Refill(p.Value, contents);
             }
             foreach (Type s in s_Singletons) s.GetField("instance", Statics).SetValue(null, null);
+        }
+
+        static bool IsFresh(object value)
+        {
+            Type t = value.GetType();
+            return t.IsClass && !(value is string) && !(value is Delegate) && !(value is Array) && !(value is UnityEngine.Object)
+                && t.GetConstructor(Type.EmptyTypes) != null && (!(value is ICollection) || ((ICollection)value).Count == 0);
         }
 
         static void Refill(object collection, object[] contents)

@@ -224,6 +224,7 @@ namespace GameTests
             using (Harness h = AtLogin())
             {
                 // TSS runs in the msdk channel once a QQ or WeChat player has entered the world
+                Assert.True(h.Host.RunUntil(() => h.Host.Find("UIRoot/DevelopLoginPanel") != null && h.Host.Find("UIRoot/DevelopLoginPanel").activeInHierarchy, 10));
                 config.channel = CHANNEL_TYPES.msdk;
                 Game.CSStart.m_msdkUserInfo.loginInfo = new MsdkLoginInfo { open_id = "qq-open-id" };
                 Connect(h);

@@ -403,7 +403,7 @@ internal class GameUITool
 	/// 创建角色
 	/// </summary>
 	public static GameObject CreateRoleModel(Transform parent, uint career, string skin, string weapon,
-		bool highPoly, bool isCity, string animation)
+		bool highPoly = true, bool isCity = true, string animation = null)
 	{
 		return CreateFashionModel(parent, career, skin, weapon, null, highPoly, isCity, animation);
 	}
@@ -450,7 +450,7 @@ internal class GameUITool
 	/// 创建物品ItemModel
 	/// </summary>
 	/// <param name="parent">父对象</param>
-	public static GameObject CreateItemModel(Transform parent, string prefab, string subName, int coordX)
+	public static GameObject CreateItemModel(Transform parent, string prefab, string subName, int coordX = 0)
 	{
 		UnityEngine.Object obj = csCommon.LoadObject(cs_asset_bundle.m_UiBundle, "UI/Prefab/EquipModel/", prefab);
 		if (null == obj)
@@ -529,7 +529,7 @@ internal class GameUITool
 	/// <param name="parent">父对象</param>
 	/// <param name="effectType">效果类型</param>
 	/// <param name="coordX">相对偏移量X</param>
-	public static GameObject CreateItemEffect(Transform parent, uint effectType, int coordX)
+	public static GameObject CreateItemEffect(Transform parent, uint effectType, int coordX = 0)
 	{
 		if (effectType > 0 && effectType < 3)
 		{

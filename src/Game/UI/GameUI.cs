@@ -148,7 +148,7 @@ public static class GameUI
         UnityEngine.Object view = csCommon.LoadObject(cs_asset_bundle.m_UiBundle, PANEL_VIEW_PATH, panelName);
         if (view == null)
         {
-            Debug.LogError("GameUI: no view for panel " + panelName);
+            Debug.LogError("GameUI: no panel " + panelName + " (no view)");
             return null;
         }
 
@@ -161,7 +161,7 @@ public static class GameUI
         panel = obj.GetComponent<GamePanel>();
         if (panel == null)
         {
-            Debug.LogError("GameUI: view of panel " + panelName + " has no GamePanel");
+            Debug.LogError("GameUI: no panel " + panelName + " (its view has no GamePanel)");
             UnityEngine.Object.Destroy(obj);
             return null;
         }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// 按钮可带倒计时(毫秒), 倒计时结束前按钮不可点.
 /// 由UIPrompt.ShowPopupPanel创建, 点按钮后关闭.
 /// </summary>
-public class PopupPanel : MonoBehaviour
+public class PopupPanel : public_tip.PopupPanelPromptUI
 {
     public UILabel m_kTitle;
     public UILabel m_kContent;

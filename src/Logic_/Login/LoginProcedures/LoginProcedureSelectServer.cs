@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
+using TcpProto;
 
 public class LoginProcedureSelectServer : LoginProcedure
 {

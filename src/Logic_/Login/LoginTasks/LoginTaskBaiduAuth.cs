@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using TcpProto;
 
 public class LoginTaskBaiduAuth : LoginTask
 {

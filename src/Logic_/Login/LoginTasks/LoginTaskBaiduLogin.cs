@@ -9,7 +9,7 @@ public class LoginTaskBaiduLogin : LoginTask
 
     public override void StartTask()
     {
-        BaiduSDKProxy.Platform = config.device == DEVICE_TYPES.ios ? BaiduSDKDefines.PlatformType.IOS : BaiduSDKDefines.PlatformType.Android;
+        BaiduSDKProxy.Platform = config.device == DEVICE_TYPES.ios ? BaiduSDKDefines.PlatformType.iOS : BaiduSDKDefines.PlatformType.Android;
         mController.loginPanel.SetActive(false);
         mController.developLoginPanel.SetActive(false);
         mController.cameraScene.enabled = true;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using LitJson;
-using UI;
+using static UI;
+using TcpProto;
 
 public class LoginTaskDevelopLogin : LoginTask
 {

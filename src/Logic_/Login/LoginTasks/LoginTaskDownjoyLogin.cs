@@ -9,7 +9,7 @@ public class LoginTaskDownjoyLogin : LoginTask
 
     public override void StartTask()
     {
-        DownjoySDKProxy.Platform = config.device == DEVICE_TYPES.ios ? DownjoySDKDefines.PlatformType.IOS : DownjoySDKDefines.PlatformType.Android;
+        DownjoySDKProxy.Platform = config.device == DEVICE_TYPES.ios ? DownjoySDKDefines.PlatformType.iOS : DownjoySDKDefines.PlatformType.Android;
         mController.loginPanel.SetActive(false);
         mController.developLoginPanel.SetActive(false);
         mController.cameraScene.enabled = true;

@@ -12,7 +12,7 @@ public class LoginTaskWandoujiaLogin : LoginTask
 	
 	public override void StartTask()
 	{
-		WandoujiaSDKProxy.Platform = (config.device == DEVICE_TYPES.ios) ? (WandoujiaSDKDefines.PlatformType.IOS) : (WandoujiaSDKDefines.PlatformType.Android);
+		WandoujiaSDKProxy.Platform = (config.device == DEVICE_TYPES.ios) ? (WandoujiaSDKDefines.PlatformType.iOS) : (WandoujiaSDKDefines.PlatformType.Android);
 		
 		mController.loginPanel.SetActive(false);
 		mController.developLoginPanel.SetActive(false);

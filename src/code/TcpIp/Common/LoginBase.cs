@@ -12,6 +12,7 @@ namespace TcpProto
         none,
         normal,
         show_hide,
+        register,
     }
 
     public enum GameZoneStatuses

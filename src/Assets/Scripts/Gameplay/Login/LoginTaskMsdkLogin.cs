@@ -165,7 +165,7 @@ public class LoginTaskMsdkLogin : LoginTask
 
     void OnLogin(MSDKDefines.LoginResult result, MsdkLoginInfo loginInfo)
     {
-        if (result == MSDKDefines.LoginResult.Sucess)
+        if (result == MSDKDefines.LoginResult.Success)
         {
             OnLoginSuccess(loginInfo);
             return;
@@ -180,7 +180,7 @@ public class LoginTaskMsdkLogin : LoginTask
 
     void OnCheckToken(MSDKDefines.LoginResult result, MsdkLoginInfo loginInfo)
     {
-        if (result == MSDKDefines.LoginResult.Sucess)
+        if (result == MSDKDefines.LoginResult.Success)
         {
             OnLoginSuccess(loginInfo);
             return;
@@ -203,7 +203,7 @@ public class LoginTaskMsdkLogin : LoginTask
 
     void OnGetMyInfo(MSDKDefines.RelationResult result, List<MsdkRelationInfo> relationList)
     {
-        if (result == MSDKDefines.RelationResult.Sucess)
+        if (result == MSDKDefines.RelationResult.Success)
         {
             MsdkRelationInfo myself = relationList[0];
 
@@ -227,7 +227,7 @@ public class LoginTaskMsdkLogin : LoginTask
         {
             case MSDK_LOGIN_TYPE.GUEST:
                 pp = UI.PromptUI.ShowPopupPanel(
-                        Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.guest_mode_explain), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.guest_mode_explain_content),
+                        Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.guest_mode_explain), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.guest_mode_explain_content),
                         () =>
                         {
                             StartLogin(loginType);
@@ -240,7 +240,7 @@ public class LoginTaskMsdkLogin : LoginTask
                 {
                     PlayerPrefs.SetInt("QQDataNotInterwork", 1);
                     pp = UI.PromptUI.ShowPopupPanel(
-                            Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.account_data_explain), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.account_data_explain_content),
+                            Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.account_data_explain), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.account_data_explain_content),
                             () =>
                             {
                                 StartLogin(loginType);
@@ -254,7 +254,7 @@ public class LoginTaskMsdkLogin : LoginTask
                 {
                     PlayerPrefs.SetInt("WeChatDataNotInterwork", 1);
                     pp = UI.PromptUI.ShowPopupPanel(
-                            Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.account_data_explain), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.account_data_explain_content),
+                            Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.account_data_explain), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.account_data_explain_content),
                             () =>
                             {
                                 StartLogin(loginType);
@@ -266,7 +266,7 @@ public class LoginTaskMsdkLogin : LoginTask
 
         if (null != pp)
         {
-            pp.Footnote.text = Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.LoginTaskMsdkLogin_1);
+            pp.Footnote.text = Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.LoginTaskMsdkLogin_1);
             return true;
         }
         return false;

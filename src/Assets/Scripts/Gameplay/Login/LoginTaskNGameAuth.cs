@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using LitJson;
+using TcpProto;
 
 /// <summary>
 /// 第三方服务器登录验证任务
@@ -25,7 +26,7 @@ public class LoginTaskNGameAuth : LoginTask
         if (www.error != null)  // 错误弹窗
         {
             public_tip.PopupPanelPromptUI ui = UI.PromptUI.ShowPopupPanel(
-                                  Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.reconnect_11), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.reconnect_21),
+                                  Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_11), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_21),
                                   () =>
                                   {
                                       StartRequest();
@@ -34,7 +35,7 @@ public class LoginTaskNGameAuth : LoginTask
                                   {
                                       Utils.GameQuit();
                                   },
-                                  Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.reconnect_1), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.reconnect_2), config.network_retry_interval_ms, 0);
+                                  Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_1), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_2), config.network_retry_interval_ms, 0);
 
             return;
         }
@@ -67,7 +68,7 @@ public class LoginTaskNGameAuth : LoginTask
         else
         {
             public_tip.PopupPanelPromptUI ui = UI.PromptUI.ShowPopupPanel(
-                                  Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.reconnect_22), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.reconnect_23),
+                                  Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_22), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_23),
                                   () =>
                                   {
                                       StartRequest();
@@ -76,7 +77,7 @@ public class LoginTaskNGameAuth : LoginTask
                                   {
                                       Utils.GameQuit();
                                   },
-                                  Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.reconnect_1), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(public_tip.PopupPanelTextType.reconnect_2), config.network_retry_interval_ms, 0);
+                                  Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_1), Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_2), config.network_retry_interval_ms, 0);
         }
     }
 

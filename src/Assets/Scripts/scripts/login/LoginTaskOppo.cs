@@ -1,3 +1,5 @@
+using TcpProto;
+
 public class LoginTaskOppoAuth : LoginTask {
     private LoginController mController;
     private HttpRetry httpRequest = new HttpRetry();

@@ -1,3 +1,5 @@
+using TcpProto;
+
 public class LoginTaskTaiwanAuth : LoginTask {
     private LoginController mController;
     private HttpRetry httpRequest = new HttpRetry();

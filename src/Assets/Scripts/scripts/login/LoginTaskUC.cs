@@ -1,3 +1,5 @@
+using TcpProto;
+
 public class LoginTaskUCAuth : LoginTask {
     private LoginController mController;
     private HttpRetry httpRequest = new HttpRetry();
@@ -70,8 +72,8 @@ public class LoginTaskUCLogin : LoginTask {
 
     public override void StartTask() {
         UCSDKProxy.Platform = (config.device == DEVICE_TYPES.ios)
-            ? UCSDKDefines.PlatformType.PLATFORM_IOS
-            : UCSDKDefines.PlatformType.PLATFORM_ANDROID;
+            ? UCSDKDefines.PlatformType.iOS
+            : UCSDKDefines.PlatformType.Android;
 
         mController.loginPanel.SetActive(false);
         mController.developLoginPanel.SetActive(false);

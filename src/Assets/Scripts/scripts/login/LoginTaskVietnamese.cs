@@ -1,3 +1,5 @@
+using TcpProto;
+
 public class LoginTaskVietnameseAuth : LoginTask {
     private LoginController mController;
     private HttpRetry httpRequest = new HttpRetry();
@@ -65,8 +67,8 @@ public class LoginTaskVietnameseLogin : LoginTask {
 
     public override void StartTask() {
         VietnameseSDKProxy.Platform = (config.device == DEVICE_TYPES.ios)
-            ? VietnameseSDKDefines.PlatformType.PLATFORM_IOS
-            : VietnameseSDKDefines.PlatformType.PLATFORM_ANDROID;
+            ? VietnameseSDKDefines.PlatformType.iOS
+            : VietnameseSDKDefines.PlatformType.Android;
         if (Game.CSStart.m_return2LoginType == Return2LoginTypes.SdkLogin) {
             ReLogin();
         } else {

@@ -1,3 +1,5 @@
+using TcpProto;
+
 public class LoginTaskVivoAuth : LoginTask {
     private LoginController mController;
     private HttpRetry httpRequest = new HttpRetry();
@@ -65,7 +67,7 @@ public class LoginTaskVivoLogin : LoginTask {
     }
 
     public override void StartTask() {
-        VivoSDKProxy.Platform = config.device == DEVICE_TYPES.ios ? VivoSDKDefines.PlatformType.PLATFORM_IOS : VivoSDKDefines.PlatformType.PLATFORM_ANDROID;
+        VivoSDKProxy.Platform = config.device == DEVICE_TYPES.ios ? VivoSDKDefines.PlatformType.iOS : VivoSDKDefines.PlatformType.Android;
         mController.loginPanel.SetActive(false);
         mController.developLoginPanel.SetActive(false);
         mController.cameraScene.enabled = true;

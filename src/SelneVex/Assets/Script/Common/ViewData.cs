@@ -22,6 +22,11 @@ public class ViewData
     public string ReconnectLevelName;
 
     /// <summary>
+    /// 服务器列表(登录场景下载, 选服时用)
+    /// </summary>
+    public GameZoneDetail GameZoneDetail;
+
+    /// <summary>
     /// 功能跳转前打开的面板栈, 跳转的功能结束后重新打开
     /// </summary>
     public List<GameUICache.NodeData> FunctionJumplist

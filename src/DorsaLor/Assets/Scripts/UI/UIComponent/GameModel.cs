@@ -349,7 +349,7 @@ public class GameModel : MonoBehaviour
         CreateRoleModel(career, skin, null, fashionWeapon, highPoly, isCity, false, anim, playAnim);
     }
 
-    public void CreateRoleModel(uint career, string skin, string weapon, bool highPoly, bool isCity, bool isRotated, string anim, bool playAnim)
+    public void CreateRoleModel(uint career, string skin, string weapon, bool highPoly, bool isCity, bool isRotated, string anim, bool playAnim = true)
     {
         CreateRoleModel(career, skin, weapon, null, highPoly, isCity, isRotated, anim, playAnim);
     }

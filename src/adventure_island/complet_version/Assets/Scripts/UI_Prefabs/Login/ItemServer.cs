@@ -1,4 +1,5 @@
 using UnityEngine;
+using TcpProto;
 
 public class ItemServer : MonoBehaviour
 {
