@@ -179,6 +179,19 @@ namespace UnityEngine
             JsonElement method;
             if (type.Name == "EventDelegate" && v.ValueKind == JsonValueKind.Object && v.TryGetProperty("method", out method))
                 return Callback(v, method.GetString(), type, root);
+            // a serializable class of the game's: its fields one by one (so that object references inside it resolve)
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && v.ValueKind == JsonValueKind.Object
+                && type.GetConstructor(Type.EmptyTypes) != null && type.Assembly != typeof(Object).Assembly)
+            {
+                object value = Activator.CreateInstance(type);
+                foreach (JsonProperty p in v.EnumerateObject())
+                {
+                    FieldInfo f = FindField(type, p.Name);
+                    if (f == null) throw new ArgumentException(type.Name + " has no field " + p.Name);
+                    f.SetValue(value, Convert(p.Value, f.FieldType, root));
+                }
+                return value;
+            }
             return JsonSerializer.Deserialize(v.GetRawText(), type, new JsonSerializerOptions { IncludeFields = true });
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using ZM.GameServer;
@@ -22,9 +21,9 @@ namespace GameTests
         /// <summary>The program in the city with the account's first role: at Login, connected and logged in as the
         /// develop channel does, the role's login (LOGIN2 → sync → ENTERWORLD → ENTER_MAIN_UI), then "City" as the
         /// role scene loads it. <paramref name="prepare"/> changes the server's state of the role first.</summary>
-        static Harness InCity(Action<GameState, Role> prepare = null, Func<string, string> editConfig = null)
+        static Harness InCity(Action<GameState, Role> prepare = null)
         {
-            Harness h = new Harness(editConfig: editConfig);
+            Harness h = new Harness();
             h.Host.Start();
             Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "Login", 30), Logged(h));
             Role role = h.GameServer.State.FindRole(RoleId);
@@ -89,7 +88,7 @@ namespace GameTests
             s.Config.TimeZoneOffset = secondOfDay - (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() % 86400);
         }
 
-        const int Lunch = 45000, Afternoon = 55000;
+        const int Lunch = 45000;
         const string Hud = "UIRoot/UICamera/MainUI/";
         const string Panels = "UIRoot/UICamera/PanelRoot/";
 
