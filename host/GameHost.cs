@@ -22,6 +22,9 @@ namespace ZM.Host
             { "Role", "Scenes/Role.scene.json" },
             { "City", "Scenes/City.scene.json" },
             { "reconnect", "Scenes/reconnect.scene.json" },
+            { "level_1_1", "Scenes/level_1_1.scene.json" },
+            { "level_1_2", "Scenes/level_1_2.scene.json" },
+            { "level_1_3", "Scenes/level_1_3.scene.json" },
         };
 
         public string Root { get; private set; }

@@ -27,6 +27,9 @@ namespace ZM.GameServer
         /// <summary>The city's rules: its NPCs, the VIP levels, the meals and the HUD rewards (GameTcpServer.City.cs).</summary>
         [JsonPropertyName("city")] public CityRules City { get; set; } = new CityRules();
         [JsonPropertyName("accounts")] public List<Account> Accounts { get; set; } = new List<Account>();
+        /// <summary>The campaign levels' fights and how each career fights (GameTcpServer.Battle.cs).</summary>
+        [JsonPropertyName("levels")] public List<BattleLevel> Levels { get; set; } = new List<BattleLevel>();
+        [JsonPropertyName("fight_careers")] public List<FightCareer> FightCareers { get; set; } = new List<FightCareer>();
 
         public static GameState Load(string file)
         {
@@ -97,6 +100,8 @@ namespace ZM.GameServer
         [JsonPropertyName("pos")] public float[] Pos { get; set; }
         [JsonPropertyName("bag_grids")] public int BagGrids { get; set; }
         [JsonPropertyName("items")] public List<Item> Items { get; set; } = new List<Item>();
+        /// <summary>Levels of the first normal chapter won.</summary>
+        [JsonPropertyName("campaign_progress")] public int CampaignProgress { get; set; }
         /// <summary>The role's city state: main task, month card, rebate, today's meals (GameTcpServer.City.cs).</summary>
         [JsonPropertyName("city")] public RoleCity City { get; set; } = new RoleCity();
     }

@@ -126,6 +126,7 @@ namespace ZM.GameServer
                     .I32(0).I32(0)                          // star positions open, equipment set level
                     .I32(0),                                // weight limit
                 BagPacket(role),
+                CharSkillPacket(role),
             };
         }
 

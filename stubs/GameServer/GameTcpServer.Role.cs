@@ -97,7 +97,7 @@ namespace ZM.GameServer
                 .U32(0).U32(0).U32(0).U32(0).U32(0).U32(0)  // equipment exp money, guild costs, exchanges, instance level
                 .U32(0).U32(0).U32(0).U32(0)                // guild instance times (start, length) x2
                 .U8(0)                                      // party instances a day
-                .U8(0)                                      // fight probabilities (none)
+                .U8((uint)c.FightProb.Count).Each(c.FightProb, (x, p) => x.U32(p))  // fight probabilities by level
                 .U32(0).U8(0);                              // guild fight: level, days after opening
             for (int i = 0; i < 9; i++) w.U32(0);           // guild fight times
             for (int i = 0; i < 7; i++) w.U8(0);            // guild fight days of the week
@@ -143,5 +143,7 @@ namespace ZM.GameServer
         [JsonPropertyName("time_zone_offset")] public int TimeZoneOffset { get; set; } = 28800;
         /// <summary>The role level from which the features the server opens are open.</summary>
         [JsonPropertyName("open_level")] public int OpenLevel { get; set; } = 1;
+        /// <summary>By level (0-100): the fight constant of the damage and crit formulas (cCharacter.CharAttack).</summary>
+        [JsonPropertyName("fight_prob")] public List<uint> FightProb { get; set; } = Enumerable.Range(0, 101).Select(l => (uint)(100 + 10 * l)).ToList();
     }
 }

@@ -166,6 +166,17 @@ namespace UnityEngine
                 s_Queued.Enqueue(() => { s_MouseHeld[button] = false; s_MouseUp[button] = true; });
             }
         }
+        /// <summary>Host: a mouse button goes down at the next frame (at <paramref name="from"/>), is held while the
+        /// pointer moves to <paramref name="to"/> the frame after, and goes up there the frame after that.</summary>
+        public static void Swipe(int button, Vector3 from, Vector3 to)
+        {
+            lock (s_Queued)
+            {
+                s_Queued.Enqueue(() => { mousePosition = from; s_MouseDown[button] = s_MouseHeld[button] = true; });
+                s_Queued.Enqueue(() => { mousePosition = to; });
+                s_Queued.Enqueue(() => { s_MouseHeld[button] = false; s_MouseUp[button] = true; });
+            }
+        }
         internal static void BeginFrame()
         {
             lock (s_Queued) if (s_Queued.Count > 0) s_Queued.Dequeue()();

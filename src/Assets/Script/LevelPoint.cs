@@ -1,8 +1,5 @@
-using vars;
 using UnityEngine;
-using Protocol;
 
-public delegate GameObject CreateName(int ct,int idx,int smallIdx,string nm, Transform parent);
 public class LevelPoint : MonoBehaviour
 {
 

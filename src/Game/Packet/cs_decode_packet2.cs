@@ -675,7 +675,7 @@ public partial class cs_decode_packet
         scpb.m_u32PacketID = u32PacketID;
         scpb.u32CID = (int)DecodePacketU16();
         scpb.i32ErrorCode = (int)DecodePacketU16();
-        scpb.u32CommandID = (int)DecodePacketU16();
+        scpb.u32CommandID = DecodePacketU16();
         scpb.i32RankingStart = (int)DecodePacketU16();
         scpb.i32Num = (int)DecodePacketU16();
 

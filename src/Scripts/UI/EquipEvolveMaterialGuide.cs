@@ -2,9 +2,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using ZM_DATA;
 
-using ProtobufCs;
 
 public class EquipEvolveMaterialGuide : GamePanel
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Message;
 using LitJson;
 
 public class PanelRunestoneCultivate : GamePanel

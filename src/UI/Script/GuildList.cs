@@ -380,7 +380,7 @@ public class GuildList : GamePanel
 			break;
 		    case 1:
 		    {
-				if(Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)PlayerVipPrerogativeType.CreateGuildFaction] < 0)
+				if(Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.CreateGuildOpenLevel] < 0)
 				{
 					UI.PromptUI.ShowPopupPanel(PopupType.CreateGuildVipLack);
 					return;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ZM_CPID = cs_common.code_protocol.ZM_CPID;
 
 public class GuildSpellPanel : GamePanel
 {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using cs_common.code_protocol;
-using ZM_CPID = cs_common.code_protocol.ZM_CPID;
 
 public class HoroscopeItem:MonoBehaviour
 {

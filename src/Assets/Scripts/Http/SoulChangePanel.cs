@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using cs_common.code_protocol;
-using ZM_PACKAGE_TYPE = cs_common.code_protocol.ZM_PACKAGE_TYPE;
 
 public class SoulChangePanel : GamePanel
 {

@@ -24,6 +24,12 @@ public static class dbc
     //随机名字
     public static cs_table_random_name m_TableRandomName = null;
 
+    //战斗剧情触发器
+    public static cs_story_battle_trigger_table m_storyBattleTriggerTable = null;
+
+    //战斗指引
+    public static cs_battle_guide_table m_battleGuide = null;
+
     //剧情
     public static cs_story_table m_storyTable = null;
 
@@ -46,6 +52,8 @@ public static class dbc
         m_TableNpc = new cs_table_npc();
         m_TableAi = new cs_table_ai();
         m_TableRandomName = new cs_table_random_name();
+        m_storyBattleTriggerTable = new cs_story_battle_trigger_table();
+        m_battleGuide = new cs_battle_guide_table();
         m_storyTable = new cs_story_table();
     }
 }

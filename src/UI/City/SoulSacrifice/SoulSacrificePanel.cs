@@ -1,7 +1,5 @@
 using UnityEngine;
 using Games.GlobeDefine;
-using proto.common;
-using proto.fabao;
 
 public class SoulSacrificePanel : GamePanel
 {

@@ -445,7 +445,7 @@ public partial class cs_decode_packet
 		fight.m_szStatusPoint = DecodePacketString();
 
 		fight.m_i32EnemyRoleDataNum = (int)DecodePacketU32();
-		fight.m_pcsEnemyFightRole = DecodeFightRoleList(fight.m_i32EnemyRoleDataNum, i32RandomSeed);
+		fight.m_pcsEnemyFightRole = fight.m_i32EnemyRoleDataNum > 0 ? DecodeFightRoleList(fight.m_i32EnemyRoleDataNum, i32RandomSeed) : null;
 
 		fight.m_pcsFightMonster = DecodeFightMonsterList(fight.m_i32MonsterDataNum, i32RandomSeed);
 		fight.m_i32MonsterDropNum = (int)DecodePacketU32();

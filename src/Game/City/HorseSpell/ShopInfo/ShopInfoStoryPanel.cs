@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum STORY_TYPE
-{
-    ANNIE,
-    TIANLING,
-    YAO,
-}
-
 public class ShopInfoStoryPanel
 {
     public GameObject panelbg;

@@ -1,7 +1,6 @@
 #region
 
 using UnityEngine;
-using Utilities;
 
 #endregion
 
@@ -126,7 +125,7 @@ public class HorseAdvancePanel : GamePanel
         {
             if (Game.PlayerData.m_HorseOperateAnswer.m_u32CID == 0)
             {
-                if (Game.PlayerData.m_HorseOperateAnswer.m_u32UpgradResult == ZM_HORSE_UPGRAD_RESULE.SUCCESS)
+                if (Game.PlayerData.m_HorseOperateAnswer.m_u32UpgradResult == ZM_HORSE_UPGRAD_RESULE.OK)
                 {
                     Debuger.Log("++++AdvanceSuccess");
 

@@ -163,7 +163,7 @@ public abstract class BattleProcedure : SceneProcedure
     {
         if (BattleDataInfo.battledata == null || BattleDataInfo.battledata.m_i32StoryTiggerID == 0)
             return;
-        var group = dbc.m_storyBattleTriggerTable.GetTriggerGroup(BattleDataInfo.battledata.m_i32StoryTiggerID);
+        var group = dbc.m_storyBattleTriggerTable.GetTriggerGroup((uint)BattleDataInfo.battledata.m_i32StoryTiggerID);
         for (int i = 0; i < group.GetCount(); ++i)
         {
             var info = group.GetTriggerInfo(i);

@@ -1,5 +1,4 @@
 using Games.GlobeDefine;
-using GameCmd;
 using UnityEngine;
 
 public class MsdkRechargeHandler : RechargeHandler

@@ -318,7 +318,7 @@ public class BattleResultPanel : GamePanel {
                 lso.positionIndex = i;
                 lso.m_bState = true;
                 lso.sortFirst = -(configData.m_u16GVGKillPlayerOneTimesScore * statisticsData.m_pi32KillNum[i] - configData.m_u16GVGBeKiledlOneTimesScore * statisticsData.m_pi32DeadNum[i]);
-                lso.sortSecond = -fightData.m_pcsFightRole[i].m_pi32BattleAttrBack[(int)ZM_ATTR.FIGHTING_CAPACITY];
+                lso.sortSecond = -fightData.m_pcsFightRole[i].m_pi32BattleAttrBack[(int)ZM_BATTLE_ATTR.ZMBAI_COMBAT_POWER];
                 tmpList.Add(lso);
             }
             if ( fightData.m_pcsEnemyFightRole != null ) {
@@ -330,7 +330,7 @@ public class BattleResultPanel : GamePanel {
                     lso.positionIndex = i;
                     lso.m_bState = false;
                     lso.sortFirst = -(configData.m_u16GVGKillPlayerOneTimesScore * statisticsData.m_pi32KillNum[i + fightData.m_pcsFightRole.Length] - configData.m_u16GVGBeKiledlOneTimesScore * statisticsData.m_pi32DeadNum[i + fightData.m_pcsFightRole.Length]);
-                    lso.sortSecond = -fightData.m_pcsEnemyFightRole[i].m_pi32BattleAttrBack[(int)ZM_ATTR.FIGHTING_CAPACITY];
+                    lso.sortSecond = -fightData.m_pcsEnemyFightRole[i].m_pi32BattleAttrBack[(int)ZM_BATTLE_ATTR.ZMBAI_COMBAT_POWER];
                     tmpList.Add(lso);
                 }
             }
