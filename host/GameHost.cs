@@ -25,6 +25,7 @@ namespace ZM.Host
             { "level_1_1", "Scenes/level_1_1.scene.json" },
             { "level_1_2", "Scenes/level_1_2.scene.json" },
             { "level_1_3", "Scenes/level_1_3.scene.json" },
+            { "level_caravan", "Scenes/level_caravan.scene.json" },
         };
 
         public string Root { get; private set; }
@@ -157,6 +158,17 @@ namespace ZM.Host
             UIInput input = go == null ? null : go.GetComponent<UIInput>();
             if (input == null) { Report("no input at " + path); return false; }
             input.value = text;
+            return true;
+        }
+
+        /// <summary>Drags the scroll view at the path (or the one a list item there drags) by DX, DY pixels.</summary>
+        public bool Drag(string path, float dx, float dy)
+        {
+            GameObject go = Find(path);
+            UIDragScrollView item = go == null ? null : go.GetComponent<UIDragScrollView>();
+            UIScrollView view = item != null ? item.scrollView : go == null ? null : go.GetComponentInParent<UIScrollView>();
+            if (view == null) { Report("no scroll view at " + path); return false; }
+            view.MoveRelative(new Vector3(dx, dy, 0f));
             return true;
         }
 

@@ -3,6 +3,7 @@
 //   type PATH TEXT    fill a UIInput
 //   key KEY           press a key (KeyCode name, e.g. Escape)
 //   tap X Y           tap the screen at pixel X, Y (from the bottom left), as a finger on the scene
+//   drag PATH DX DY   drag the scroll view at PATH (or holding the list item there) by DX, DY pixels
 //   alert ok|cancel   press a button of the phone's alert dialog
 //   frames N          wait N frames
 //   show              print the screen: the active objects with their labels' text
@@ -78,12 +79,18 @@ namespace ZM.Host
                     float x, y;
                     if (xy.Length > 2 && float.TryParse(xy[1], out x) && float.TryParse(xy[2], out y)) Input.Tap(0, new Vector3(x, y, 0));
                     break;
+                case "drag":
+                    string[] drag = command.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    float dx, dy;
+                    if (drag.Length > 3 && float.TryParse(drag[drag.Length - 2], out dx) && float.TryParse(drag[drag.Length - 1], out dy))
+                        host.Drag(string.Join(" ", drag, 1, drag.Length - 3), dx, dy);
+                    break;
                 case "key":
                     KeyCode key;
                     if (words.Length > 1 && Enum.TryParse(words[1], out key)) Input.PressKey(key);
                     break;
                 default:
-                    Console.WriteLine("[host] commands: click PATH, type PATH TEXT, key KEY, tap X Y, alert ok|cancel, frames N, show, quit");
+                    Console.WriteLine("[host] commands: click PATH, type PATH TEXT, key KEY, tap X Y, drag PATH DX DY, alert ok|cancel, frames N, show, quit");
                     break;
             }
             return true;

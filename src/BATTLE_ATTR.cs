@@ -21,6 +21,8 @@ public enum BATTLE_ATTR
     CATCHSPCOST         = 18,
     CATCHHPRECOVERPROB  = 19,
     ROLLSPCOST          = 20,
+    SPIRIT              = 10,   // the last attribute shown as a plain value (server layout: 0..10 values, 11..20 percentages)
+    POWER               = 20,   // the last attribute a fashion adds
     LUCKY               = 21,
     END
 }

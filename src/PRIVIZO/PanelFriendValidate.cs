@@ -2,8 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using UI;
-using Message;
+using static UI;
 
 public class PanelFriendValidate : GamePanel
 {

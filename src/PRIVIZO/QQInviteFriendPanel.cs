@@ -1,12 +1,9 @@
 using UnityEngine;
 using System;
-using UI;
+using static UI;
 using System.Collections;
 using System.Collections.Generic;
-using Message;
-using CoroutineTasks;
-using common;
-using MSDKDefines;
+using static MSDKDefines;
 
 public class QQInviteFriendPanel : GamePanel
 {
@@ -303,7 +300,7 @@ public class QQInviteFriendPanel : GamePanel
 
     private void SendSuccessToSrv(ShareResult result)
     {
-        if (result == ShareResult.ShareResult_SUCC)
+        if (result == ShareResult.Success)
         {
             Game.NetworkRequest.RequestQQShareOperate(ZM_QQ_SHARE_OPERATE.ZM_QQ_SHARE_OPERATE_INVITE);
         }

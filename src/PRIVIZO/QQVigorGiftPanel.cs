@@ -1,12 +1,8 @@
 using UnityEngine;
 using System;
-using UI;
+using static UI;
 using System.Collections;
 using System.Collections.Generic;
-using Message;
-using CoroutineTasks;
-using common;
-using MSDKDefines;
 
 public class QQVigorGiftPanel : GamePanel
 {

@@ -20,6 +20,23 @@ public class VipPrerogativeInfo
         return -1;
     }
 
+    //次数类特权(次数>0)开放的最低VIP等级, 没有开放返回-1
+    public int GetTimesOpenLevel(VIPPrerogativeDesc eDesc)
+    {
+        if (Prerogatives == null)
+        {
+            return -1;
+        }
+        for (int i = 0; i < Prerogatives.GetLength(0); i++)
+        {
+            if (Prerogatives[i, (int)eDesc] > 0)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
+
     //当前VIP等级的体力上限 = 基础上限 + VIP提升点数, 数据未到时返回0
     public int VigorUpperLimit()
     {

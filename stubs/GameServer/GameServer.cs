@@ -42,6 +42,8 @@ namespace ZM.GameServer
         public Action<string> Log = Console.WriteLine;
         /// <summary>The server-list and auth pages (LoginPages.cs).</summary>
         public readonly LoginPages Login;
+        /// <summary>The pay page the SDKs' servers report payments to (PayPages.cs).</summary>
+        public readonly PayPages Pay = new PayPages();
 
         readonly JsonObject mData;
 
@@ -49,6 +51,7 @@ namespace ZM.GameServer
         {
             mData = JsonNode.Parse(File.ReadAllText(dataFile)).AsObject();
             Login = new LoginPages(mData, s => Log(s));
+            Pay.Log = s => Log(s);
             ProgramVersion = (string)mData["program_version"];
             AssetsPath = assetsPath;
         }
@@ -116,6 +119,8 @@ namespace ZM.GameServer
                 if (Broken.TryGetValue(path, out broken)) return Text(broken);
             string login = Login.Answer(path, req.QueryString);
             if (login != null) return Text(login);
+            string pay = Pay.Answer(path, req.QueryString);
+            if (pay != null) return Text(pay);
             switch (path)
             {
                 case "/get_config.php":

@@ -26,10 +26,21 @@ namespace ZM.GameServer
         [JsonPropertyName("config")] public ServerConfig Config { get; set; } = new ServerConfig();
         /// <summary>The city's rules: its NPCs, the VIP levels, the meals and the HUD rewards (GameTcpServer.City.cs).</summary>
         [JsonPropertyName("city")] public CityRules City { get; set; } = new CityRules();
+        /// <summary>The shop's rules: charge list, lotteries, mall, activities (GameTcpServer.Shop.cs).</summary>
+        [JsonPropertyName("shop")] public ShopRules Shop { get; set; } = new ShopRules();
         [JsonPropertyName("accounts")] public List<Account> Accounts { get; set; } = new List<Account>();
         /// <summary>The campaign levels' fights and how each career fights (GameTcpServer.Battle.cs).</summary>
         [JsonPropertyName("levels")] public List<BattleLevel> Levels { get; set; } = new List<BattleLevel>();
         [JsonPropertyName("fight_careers")] public List<FightCareer> FightCareers { get; set; } = new List<FightCareer>();
+        /// <summary>The guilds' rules and the guilds (GameTcpServer.Guild.cs).</summary>
+        [JsonPropertyName("guild")] public GuildRules Guild { get; set; } = new GuildRules();
+        [JsonPropertyName("guilds")] public List<GuildData> Guilds { get; set; } = new List<GuildData>();
+        /// <summary>The mop-up, the demon gods and the caravan scene (GameTcpServer.Campaign.cs).</summary>
+        [JsonPropertyName("campaign")] public CampaignRules Campaign { get; set; } = new CampaignRules();
+        /// <summary>Mail paging and the vigor gifts between friends (GameTcpServer.Social.cs).</summary>
+        [JsonPropertyName("social")] public SocialRules Social { get; set; } = new SocialRules();
+        /// <summary>The horse grades, souls, sacrifice gods, fashions and runestone cultivation (GameTcpServer.Growth.cs).</summary>
+        [JsonPropertyName("growth")] public GrowthRules Growth { get; set; } = new GrowthRules();
 
         public static GameState Load(string file)
         {
@@ -102,8 +113,24 @@ namespace ZM.GameServer
         [JsonPropertyName("items")] public List<Item> Items { get; set; } = new List<Item>();
         /// <summary>Levels of the first normal chapter won.</summary>
         [JsonPropertyName("campaign_progress")] public int CampaignProgress { get; set; }
+        /// <summary>The elite progress and the levels' stars (GameTcpServer.Campaign.cs).</summary>
+        [JsonPropertyName("campaign")] public RoleCampaign Campaign { get; set; } = new RoleCampaign();
+        /// <summary>Friend points (the role's counters): the demon gods' rewards and fights cost them.</summary>
+        [JsonPropertyName("friend_points")] public int FriendPoints { get; set; }
         /// <summary>The role's city state: main task, month card, rebate, today's meals (GameTcpServer.City.cs).</summary>
         [JsonPropertyName("city")] public RoleCity City { get; set; } = new RoleCity();
+        /// <summary>The role's worn equipment, material store and decomposition (GameTcpServer.Equip.cs).</summary>
+        [JsonPropertyName("equip")] public RoleEquip Equip { get; set; } = new RoleEquip();
+        /// <summary>The role's guild medals, spell points, guild spells and today's level gifts (GameTcpServer.Guild.cs).</summary>
+        [JsonPropertyName("guild")] public RoleGuild Guild { get; set; } = new RoleGuild();
+        /// <summary>The role's friends, friend requests, vigor gifts and mail (GameTcpServer.Social.cs).</summary>
+        [JsonPropertyName("social")] public RoleSocial Social { get; set; } = new RoleSocial();
+        /// <summary>The role's horse, star positions and souls, fashions (GameTcpServer.Growth.cs).</summary>
+        [JsonPropertyName("growth")] public RoleGrowth Growth { get; set; } = new RoleGrowth();
+        /// <summary>The role's runestone bag (GameTcpServer.Growth.cs writes it; inlaying sets Inlayed).</summary>
+        [JsonPropertyName("runestones")] public List<Runestone> Runestones { get; set; } = new List<Runestone>();
+        /// <summary>The role's lotteries, mall purchases, charges and activity rewards (GameTcpServer.Shop.cs).</summary>
+        [JsonPropertyName("shop")] public RoleShop Shop { get; set; } = new RoleShop();
     }
 
     /// <summary>An item in a bag grid.</summary>
@@ -114,5 +141,11 @@ namespace ZM.GameServer
         [JsonPropertyName("count")] public int Count { get; set; } = 1;
         [JsonPropertyName("max_count")] public int MaxCount { get; set; } = 1;
         [JsonPropertyName("level")] public int Level { get; set; } = 1;
+        /// <summary>An equipment's exp (from level 1), stars, inlaid runestone (its grid + 1, 0 none) and evolve
+        /// materials placed (a bit per place) (GameTcpServer.Equip.cs).</summary>
+        [JsonPropertyName("exp")] public int Exp { get; set; }
+        [JsonPropertyName("stars")] public int Stars { get; set; }
+        [JsonPropertyName("runestone")] public int Runestone { get; set; }
+        [JsonPropertyName("placed")] public int Placed { get; set; }
     }
 }

@@ -23,6 +23,8 @@ namespace ZM.GameServer
         /// <summary>Fights a day (0: no limit).</summary>
         [JsonPropertyName("times")] public int Times { get; set; }
         [JsonPropertyName("free_revives")] public int FreeRevives { get; set; }
+        /// <summary>The vigor a fight (or a mop-up) of the level costs (GameTcpServer.Campaign.cs).</summary>
+        [JsonPropertyName("vigor")] public int Vigor { get; set; }
         /// <summary>Stars: won within time1 seconds 3, within time2 2, else 1; the HUD's time limit.</summary>
         [JsonPropertyName("time1")] public int Time1 { get; set; }
         [JsonPropertyName("time2")] public int Time2 { get; set; }
@@ -102,8 +104,10 @@ namespace ZM.GameServer
     {
         /// <summary>ZM_FIGHT_DATA_TYPE / ZM_GET_REWARD_TYPE / ZM_PURCHASE_COMMAND values used here.</summary>
         const uint FightNormal = 0, FightElite = 1;
-        const uint RewardLevelNormal = 0, RewardLevelElite = 1;
-        const uint PurchaseRevive = 28;
+        const uint RewardLevelNormal = 0, RewardLevelElite = 1, RewardTeamCampaign = 19;
+        /// <summary>ZM_CAMPAIGN_FIGHT_COMMAND.TEAM (ZM_FIGHT_DATA_TYPE.TEAMFIGHT): a party instance, played by several.</summary>
+        const uint FightTeam = 7;
+        const uint PurchaseRevive = 25;
         /// <summary>ZM_ITEM_TYPE.IconInfo ids: money and experience shown as reward lines.</summary>
         const uint IconMoney = 1000, IconExp = 1013;
         /// <summary>The ingots a revive costs when the level's free revives are used up.</summary>
@@ -142,15 +146,17 @@ namespace ZM.GameServer
             uint command = request.U8();
             int campaign = request.U8();
             int index = request.U8();
-            if (command == FightNormal || command == FightElite) request.U8();
-            request.Str();
+            uint mopUp = command == FightNormal || command == FightElite ? request.U8() : 0u;
+            string friend = request.Str();
             request.U32();
+            if (CampaignRequest(session, command, campaign, index, mopUp, friend)) return;   // mop-up, god fight
 
             Role role = session.Role;
             BattleLevel level = State.Levels.FirstOrDefault(l => l.Type == command && l.Campaign == campaign && l.Index == index);
             int error = 0;
             if (role == null || level == null) error = ErrorNotExists;
             else if (role.Level < level.RoleLevel || (level.Times > 0 && FightNum(role, level) >= level.Times)) error = ErrorFightRefused;
+            else if (role.Vigor < level.Vigor) error = ErrorLack;
             PacketWriter answer = new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(command).U16((uint)error).U8((uint)campaign).U8((uint)index).U8(0);
             if (error != 0)
             {
@@ -160,9 +166,11 @@ namespace ZM.GameServer
 
             Fight fight = new Fight { Level = level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), FreeRevives = level.FreeRevives };
             mFights[role.Id] = fight;
+            if (level.MultiPlayer) StartFrames(session, role, fight);     // GameTcpServer.BattleFrames.cs
             int fights = FightNum(role, level);
             mFightNums[role.Id][level.Id] = fights + 1;
-            session.Send(FightData(role, level, fight.Seed), answer);
+            role.Vigor -= level.Vigor;
+            session.Send(FightData(role, level, fight.Seed), answer, RoleAttrPacket(role));
         }
 
         int FightNum(Role role, BattleLevel level)
@@ -174,20 +182,22 @@ namespace ZM.GameServer
         }
 
         /// <summary>ZM_SID_FIGHT_DATA as cs_decode_packet.DecodePacketFightData reads it.</summary>
-        PacketWriter FightData(Role role, BattleLevel level, uint seed)
+        PacketWriter FightData(Role role, BattleLevel level, uint seed, DemonGod god = null)
         {
             PacketWriter w = new PacketWriter(Sid.ZM_SID_FIGHT_DATA)
                 .U32((uint)level.Type).U32(level.MultiPlayer ? 1u : 0u)
                 .U32(0)                                     // collision config: none
                 .U32(seed)
-                .Str("").I32(0).I32(0).I32(0).I32(0)         // god fight: finder, level, hp, end times
+                .Str(god == null ? "" : god.Finder).I32(god == null ? 0 : god.Level).I32(god == null ? 0 : god.Hp)   // god fight: finder, level, hp,
+                .I32(god == null ? 0 : (int)god.End).I32(god == null ? 0 : (int)god.End)                             // end times (GameTcpServer.Campaign.cs)
                 .I32(level.Time1).I32(level.Time2)
                 .I32(0)                                     // endless: first wave
                 .Str(level.LeftTop).Str(level.RightBottom);
             List<Role> players = level.MultiPlayer ? PlayersOf(role) : new List<Role> { role };
-            w.U32((uint)players.Count).Each(players, (x, r) => WriteFightRole(x, r, level.MultiPlayer ? level.RolePoint : level.RolePoint));
+            // each player at its born point: the level's, then the scene's <point>_1, <point>_2, ...
+            w.U32((uint)players.Count).Each(players, (x, r) => WriteFightRole(x, r, players.IndexOf(r) == 0 ? level.RolePoint : level.RolePoint + "_" + players.IndexOf(r)));
             w.U32(0).U32(0).U32(0)                          // team monsters, their drops and waves
-                .Str("").Str("")                            // arena level, status point
+                .Str(god == null ? "" : god.Scene).Str("")  // arena level (a god's scene), status point
                 .U32(0);                                    // enemy roles
             w.U32((uint)level.Monsters.Count).Each(level.Monsters, (x, m) => x.U32(m.Id).Str(m.Name).Str(m.Ai).U32(m.Type).I32(m.Level).Each(Attrs(m.Attrs), (y, a) => y.I32(a)));
             w.U32((uint)level.Drops.Count).Each(level.Drops, (x, d) => x.U32(0).I32(d.HpBalls).I32(d.Hp).I32(d.MpBalls).I32(d.Mp));
@@ -265,7 +275,7 @@ namespace ZM.GameServer
         /// <summary>cs_encode_packet.CampaignFightGetReward: u8 result, u32 combo, hitted, damage, wave, frames,
         /// checksum, cheat flags, client UTC, version, chapter * 65536 + level, then the fight's statistics.
         /// A won fight earns the level's experience, money and items; the answer is the reward answer, then
-        /// the role's new level and bag and the chapter's progress.</summary>
+        /// the role's new level, money and bag and the chapter's progress.</summary>
         [Handles(Cid.ZM_CID_CAMPAIGN_FIGHT_GET_REWARD)]
         void OnCampaignFightGetReward(GameSession session, PacketReader request)
         {
@@ -277,7 +287,7 @@ namespace ZM.GameServer
 
             Role role = session.Role;
             Fight fight = FightOf(role);
-            uint type = fight == null || fight.Level.Type == 0 ? RewardLevelNormal : RewardLevelElite;
+            uint type = fight == null || fight.Level.Type == 0 ? RewardLevelNormal : fight.Level.Type == FightTeam ? RewardTeamCampaign : RewardLevelElite;
             PacketWriter answer = new PacketWriter(Sid.ZM_SID_GET_REWARD_ANSWER).U8(type);
             if (fight == null)
             {
@@ -309,8 +319,10 @@ namespace ZM.GameServer
                 }
                 foreach (Item it in level.Items) items.Add(AddToBag(role, it.Id, it.Count));
                 if (level.Type == 0 && level.Campaign == 0 && level.Index == role.CampaignProgress) role.CampaignProgress++;
+                else if (level.Type == 1 && CampaignLevels(1).IndexOf(level) == role.Campaign.EliteProgress) role.Campaign.EliteProgress++;   // GameTcpServer.Campaign.cs
             }
-            answer.I32(0).I32(levelUps).I32(expOld).U8(0);
+            answer.I32(0);
+            if (type != RewardTeamCampaign) answer.I32(levelUps).I32(expOld).U8(0);    // the levels' reward: experience, not a mop-up
             List<KeyValuePair<uint, int>> lines = new List<KeyValuePair<uint, int>>();
             if (won)
             {
@@ -324,6 +336,7 @@ namespace ZM.GameServer
             {
                 packets.Add(new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(role.Career).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
                     .Str(role.Dress).Str(role.Weapon).I32(0).I32(0).I32(0));
+                packets.Add(RoleAttrPacket(role));
                 packets.Add(BagPacket(role));
                 packets.Add(ChapterPacket(role, level));
             }
@@ -348,13 +361,7 @@ namespace ZM.GameServer
         /// <summary>ZM_SID_CAMPAIGN_NORMAL (cs_decode_packet.DecodePacketCampaignNormal) for the level's chapter.</summary>
         PacketWriter ChapterPacket(Role role, BattleLevel level)
         {
-            List<BattleLevel> chapter = State.Levels.Where(l => l.Type == 0 && l.Campaign == level.Campaign).OrderBy(l => l.Index).ToList();
-            int progress = Math.Min(role.CampaignProgress, chapter.Count);
-            return new PacketWriter(Sid.ZM_SID_CAMPAIGN_NORMAL)
-                .U8((uint)(progress >= chapter.Count ? level.Campaign + 1 : level.Campaign)).U8((uint)level.Campaign)
-                .U8((uint)chapter.Count).U8((uint)progress).U8((uint)chapter.Count).U8(0)
-                .Each(chapter, (w, l) => w.U8(l.Index < progress ? 3u : 0u).U8(0).U8((uint)l.RoleLevel).U16((uint)l.CombMin)
-                    .U8((uint)l.HittedMax).U16((uint)l.TimeMax).U8((uint)FightNum(role, l)).U8((uint)l.FreeRevives));
+            return CampaignPacket(role, level.Type, level.Campaign);    // GameTcpServer.Campaign.cs
         }
 
         /// <summary>The two anti-cheat flags of cs_encode_packet.PacketFlag (the data-modified flag, then the hook

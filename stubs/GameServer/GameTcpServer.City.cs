@@ -69,10 +69,11 @@ namespace ZM.GameServer
         PacketWriter TaskInfo(Role role)
         {
             PacketWriter w = new PacketWriter(Sid.ZM_SID_TASK_INFO).U16((uint)role.City.MainTaskProgress);
-            if (role.City.MainTaskProgress < State.City.MainTasks)
-                w.U8(1).U32(MainTaskFirstId + (uint)role.City.MainTaskProgress).U8((uint)role.City.TaskState).U16(0).U16(0);
-            else
-                w.U8(0);
+            List<uint[]> fashionTasks = FashionTasks(role);     // the daily gift's fashion tasks (GameTcpServer.Shop.cs)
+            bool main = role.City.MainTaskProgress < State.City.MainTasks;
+            w.U8((uint)((main ? 1 : 0) + fashionTasks.Count));
+            if (main) w.U32(MainTaskFirstId + (uint)role.City.MainTaskProgress).U8((uint)role.City.TaskState).U16(0).U16(0);
+            foreach (uint[] task in fashionTasks) w.U32(task[0]).U8(task[1]).U16(0).U16(0);
             return w.U32(0);
         }
 
@@ -84,12 +85,20 @@ namespace ZM.GameServer
             PacketWriter w = new PacketWriter(Sid.ZM_SID_VIP_INFO);
             foreach (int desc in order) w.U8((uint)(byte)VipOpenLevel(desc));
             w.U8((uint)State.City.VipRecharge.Count);
-            foreach (uint rmb in State.City.VipRecharge)
+            int[] counted = { 0, 1, 6, 7, 8, 9, 10, 2, 3, 4, 5, 11, 12, 13, 19, 14, 15, 16, 17, 18, 20, 21 };
+            for (int level = 0; level < State.City.VipRecharge.Count; level++)
             {
-                w.U32(rmb);
-                for (int i = 0; i < 22; i++) w.U16(0);
+                w.U32(State.City.VipRecharge[level]);
+                foreach (int desc in counted) w.U16((uint)VipCount(level, desc));
             }
             return w;
+        }
+
+        /// <summary>How many times a VIP level allows a counted prerogative (VIPPrerogativeDesc 0-21) a day.</summary>
+        int VipCount(int level, int desc)
+        {
+            List<int> counts = level >= 0 && level < State.City.VipCounts.Count ? State.City.VipCounts[level] : null;
+            return counts != null && desc < counts.Count ? counts[desc] : 0;
         }
 
         /// <summary>The VIP level that opens a prerogative (VIPPrerogativeDesc), -1 never.</summary>
@@ -166,6 +175,7 @@ namespace ZM.GameServer
             uint taskId = request.U32();
             Role role = session.Role;
             if (role == null) return;
+            if (FashionTaskOperate(session, command, taskId)) return;  // the daily gift's fashion tasks (GameTcpServer.Shop.cs)
             RoleCity city = role.City;
             bool current = city.MainTaskProgress < State.City.MainTasks && taskId == MainTaskFirstId + (uint)city.MainTaskProgress;
             if (current && command == TaskCommandAccept && city.TaskState < TaskAccepted)
@@ -178,7 +188,7 @@ namespace ZM.GameServer
                 city.MainTaskProgress++;
                 city.TaskState = (int)TaskAccepted;
                 role.Money += State.City.TaskMoney;
-                session.Send(TaskInfo(role), RoleAttrPacket(role), RewardAnswer(RewardTypeMainTask, ItemCoin, State.City.TaskMoney));
+                session.Send(new[] { TaskInfo(role), RoleAttrPacket(role) }.Concat(MainTaskReward(role, city.MainTaskProgress - 1, ItemCoin, State.City.TaskMoney)).ToArray());   // GameTcpServer.Equip.cs: the task's equipment
             }
             else
                 session.Send(Refusal(Cid.ZM_CID_TASK_OPERATE, ErrorNotExists, command));
@@ -223,6 +233,9 @@ namespace ZM.GameServer
                     city.MealsTaken |= 1 << meal;
                     role.Vigor += vigor;
                     session.Send(MealInfo(role), RoleAttrPacket(role), RewardAnswer(RewardTypeDailyMeal, ItemVigor, (uint)vigor));
+                    return;
+                case RewardCommandDailyGuild:
+                    OnGetGuildGift(session, role);  // GameTcpServer.Guild.cs
                     return;
             }
             session.Send(Refusal(Cid.ZM_CID_GET_REWARD, ErrorNotExists, command));
@@ -272,10 +285,12 @@ namespace ZM.GameServer
         [JsonPropertyName("task_money")] public uint TaskMoney { get; set; } = 500;
         /// <summary>The recharge (ingots) each VIP level needs, from VIP 0.</summary>
         [JsonPropertyName("vip_recharge")] public List<uint> VipRecharge { get; set; } = new List<uint> { 0, 10, 100, 500, 1000, 2000, 5000, 10000, 20000, 50000, 100000 };
-        /// <summary>The VIP level that opens each prerogative from VIPPrerogativeDesc 22 on (-1 never): index 21 is
-        /// the meal's extra snack (43).</summary>
+        /// <summary>The VIP level that opens each prerogative from VIPPrerogativeDesc 22 on (-1 never): index 7 is
+        /// the guild's ingot donation (29), 15 creating a guild (37), 18 universal fragments for missing ones (40), 21 the meal's extra snack (43).</summary>
         [JsonPropertyName("vip_open_levels")] public List<int> VipOpenLevels { get; set; } = new List<int>
-            { -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, 2 };
+            { -1, -1, -1, -1, -1, -1, -1, 3, -1, -1, -1, -1, -1, -1, -1, 2, -1, -1, 3, -1, -1, 2 };
+        /// <summary>By VIP level, the times a day each counted prerogative (VIPPrerogativeDesc 0-21) is allowed (none listed: 0).</summary>
+        [JsonPropertyName("vip_counts")] public List<List<int>> VipCounts { get; set; } = new List<List<int>>();
         /// <summary>The meals of a day (0 lunch, 1 dinner) as the client's meal table has them.</summary>
         [JsonPropertyName("meals")] public List<Meal> Meals { get; set; } = new List<Meal>
             { new Meal { Start = 43200, End = 50400, Vigor = 30 }, new Meal { Start = 64800, End = 72000, Vigor = 30 } };

@@ -99,6 +99,12 @@ namespace ZM.GameServer
             answer.Add(new PacketWriter(Sid.ZM_SID_SYNC_START).U32(SyncMyRole));
             answer.AddRange(RoleSync(session, role));
             answer.AddRange(CitySync(session, role));
+            answer.AddRange(GuildSync(session, role));
+            answer.AddRange(CampaignSync(role));
+            answer.AddRange(SocialSync(session, role));
+            answer.AddRange(GrowthSync(session, role));
+            answer.AddRange(EquipSync(session, role));
+            answer.AddRange(ShopSync(session, role));
             answer.Add(new PacketWriter(Sid.ZM_SID_SYNC_END).U32(SyncMyRole));
             answer.Add(new PacketWriter(Sid.ZM_SID_ENTERWORLD).I32(role.Map)
                 .I32(Fixed(role.Pos[0])).I32(Fixed(role.Pos[1])).I32(Fixed(role.Pos[2])));
@@ -118,7 +124,7 @@ namespace ZM.GameServer
                     .I32(role.VipLevel).U32(role.RechargeRmb)
                     .U32(session.Id)                        // the role's session id in the world
                     .I32(0)                                 // arena ranking
-                    .Str("").U16(0)                         // guild, rank in it
+                    .Str(GuildName(role)).U16((uint)GuildRank(role))  // guild, place in it
                     .I32(0),                                // QQ VIP type
                 RoleAttrPacket(role),
                 new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(role.Career).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
@@ -140,24 +146,36 @@ namespace ZM.GameServer
                 .Each(role.Items, WriteItem);
         }
 
-        /// <summary>An item record (cs_item_data without its battle attributes) as the client's DecodeItemData reads it.</summary>
+        /// <summary>An item record (cs_item_data without its battle attributes) as the client's DecodeItemData reads it;
+        /// an equipment's from EquipRules (GameTcpServer.Equip.cs), anything else has slot 10 (no equipment slot).</summary>
         static void WriteItem(PacketWriter w, Item item)
         {
-            w.I32(item.Index).U32(item.Id).I32(item.Count).I32(item.MaxCount).I32(item.Level)
-                .I32(0).I32(0).I32(0)       // exp, exp in this level, exp to the top level
-                .I32(0)                     // equipment's top level
-                .U32(0).U32(0)              // colour, equipment slot
-                .I32(-1)                    // career: any
-                .U32(0).U32(0)              // evolution, quality
-                .I32(0).I32(0)              // god seal, stars
-                .U16(0).U16(0)              // most stars, runestone
-                .I32(0).I32(0).I32(0)       // combat power, sell price, weight
-                .U32(0)                     // diamonds
-                .I32(0)                     // evolution materials (none follow)
-                .I32(0)                     // materials placed
-                .U32(0).I32(0).I32(0)       // skill, its level and top level
-                .I32(0).I32(0)              // fragment index and count
-                .I32(0).I32(0).I32(0).I32(0).I32(0);  // sort orders: level up, sell, decompose, upgrade, wear
+            EquipRule e = EquipRules.Item(item.Id);
+            if (e == null)
+            {
+                w.I32(item.Index).U32(item.Id).I32(item.Count).I32(item.MaxCount).I32(item.Level)
+                    .I32(0).I32(0).I32(0).I32(0).U32(0).U32(EquipRules.Slots).I32(-1).U32(0).U32(0).I32(0).I32(0).U16(0).U16(0)
+                    .I32(0).I32(EquipRules.SellPrice(item)).I32(0).U32(0).I32(0).I32(0).U32(0).I32(0).I32(0).I32(0).I32(0)
+                    .I32(0).I32(0).I32(0).I32(0).I32(0);
+                return;
+            }
+            int level = Math.Max(1, item.Level);
+            bool evolves = e.Materials.Count > 0 || item.Stars < e.MaxStars;
+            w.I32(item.Index).U32(item.Id).I32(1).I32(1).I32(level)
+                .I32(EquipRules.ExpOf(item)).I32(EquipRules.ExpToLevel(Math.Min(level + 1, e.MaxLevel))).I32(EquipRules.ExpToLevel(e.MaxLevel))
+                .I32(e.MaxLevel)
+                .U32((uint)e.Color).U32((uint)e.Slot)
+                .I32(e.Career)
+                .U32(e.EvolveTo).U32((uint)e.Color)                 // evolution, quality
+                .I32(e.GodSeal).I32(item.Stars)
+                .U16((uint)e.MaxStars).U16((uint)item.Runestone)
+                .I32(EquipRules.Attrs(item)[EquipRules.AttrCombatPower]).I32(e.SellPrice).I32(0)  // combat power, sell price, weight
+                .U32(0)                                              // diamonds
+                .I32(e.Materials.Count).Each(e.Materials, (x, m) => x.U32(m))
+                .I32(item.Placed)
+                .U32(0).I32(0).I32(0)                                // skill, its level and top level
+                .I32(EquipRules.UniversalFragment).I32(e.DecomposeNum)   // the fragments decomposing it gives
+                .I32(level < e.MaxLevel ? 1 : 0).I32(0).I32(1).I32(evolves ? 1 : 0).I32(0);  // sort orders: level up, sell, decompose, upgrade, wear
         }
 
         /// <summary>Anti-cheat relay (cs_encode_packet.EncodePacketTssData: u16 length + the SDK's report):

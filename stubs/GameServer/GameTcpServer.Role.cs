@@ -76,38 +76,42 @@ namespace ZM.GameServer
             uint open = (uint)c.OpenLevel;
             PacketWriter w = new PacketWriter(Sid.ZM_SID_CONFIG)
                 .U16((uint)c.EquipFragmentMax).U16((uint)c.VigorMax);
-            for (int i = 0; i < 3; i++) w.U16(0).U8(0);     // equipment decomposition: money, ingots
+            for (int i = 0; i < 3; i++) w.U16((uint)EquipRules.DecomposeMoney[i]).U8(EquipRules.CardRmb);   // equipment decomposition: money, ingots
             w.U8((uint)c.CampaignNormal).U8((uint)c.CampaignElite)
                 .U8(0).U16(0).U8(0).U8(0).U8(0).U8(0)       // SP: catch, its HP rate, roll, recover, spurt, normal level
-                .U32(0).U32(0).U32(0).U32(0).U32(0);        // example equipment, fragment, material, fashion, essence ids
-            for (int i = 0; i < 5; i++) w.U16(0);           // mount skill exp
+                .U32(0).U32(0).U32(0).U32(0).U32(FashionEssenceFirstId);    // example equipment, fragment, material, fashion, essence ids
+            for (int i = 0; i < 5; i++) w.U16((uint)Attr(State.Growth.HorseSkillExp, i));     // mount skill exp
             for (int i = 0; i < 3; i++) w.U16(0);           // mount material money
             for (int i = 0; i < 10; i++) w.U32(0);          // mount skill ids
             w.U16(0)                                        // quick sell sort
                 .U8((uint)c.FriendMax)
-                .U8(0).U8(0).U8(0).U8(0).U8(0).U8(0)        // friend point and god fight costs and limits
+                .U8((uint)State.Campaign.RewardFriendPoints).U8((uint)State.Campaign.FightAgainFriendPoints)  // demon god costs (GameTcpServer.Campaign.cs)
+                .U8(0).U8(0).U8(0).U8((uint)State.Campaign.InviteMax)  // goddess ingots and progress, reward days, friends invited
                 .U8(0).U8(0)                                // search cost, reward system count
                 .U32((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).I32(c.TimeZoneOffset)
                 .U16(100).U16(100).U16(100);                // friend point scale, arena HP %, mount time scale
             for (int i = 0; i < 23; i++) w.U8(open);        // elite, search, god, arena, ... refight: open from
             w.U8(0);                                        // QQ friend invite task limit
             for (int i = 0; i < 8; i++) w.U8(open);         // inlay, runestones, (quality), mount fight, ... world chat
-            w.U8(0).U8(0)                                   // decomposition and mount skill exp probabilities (none)
+            w.U8(0)                                         // decomposition probabilities (none)
+                .U8((uint)State.Growth.HorseSkillExpProb.Count).Each(State.Growth.HorseSkillExpProb, (x, p) => x.U16((uint)p))  // mount skill exp multiples
                 .U16(0).U16(0).U16(0).U16(0)                // charge and spending rankings
-                .U32(0).U32(0).U32(0).U32(0).U32(0).U32(0)  // equipment exp money, guild costs, exchanges, instance level
+                .U32(EquipRules.ExpMoney).U32((uint)State.Guild.CreateRmb).U32((uint)State.Guild.MedalExp).U32((uint)State.Guild.MedalPoints)  // equipment exp money, guild cost and medal exchanges (GameTcpServer.Guild.cs)
+                .U32(0).U32((uint)State.Guild.DonateRmb)    // guild instance level, ingot donation
                 .U32(0).U32(0).U32(0).U32(0)                // guild instance times (start, length) x2
                 .U8(0)                                      // party instances a day
                 .U8((uint)c.FightProb.Count).Each(c.FightProb, (x, p) => x.U32(p))  // fight probabilities by level
                 .U32(0).U8(0);                              // guild fight: level, days after opening
             for (int i = 0; i < 9; i++) w.U32(0);           // guild fight times
             for (int i = 0; i < 7; i++) w.U8(0);            // guild fight days of the week
-            w.U32(0).U32(0).U32(0).U32(0)                   // offline alert, sacrifice limits, marquee speed
+            w.U32((uint)State.Guild.OfflineAlertDays).U32(0).U32(0).U32(0)  // offline alert (days, GameTcpServer.Guild.cs), sacrifice limits, marquee speed
                 .U16(0).U16(0).U16(0).U16(0).U16(0).U16(0)  // guild and invitation weights
                 .Str("").Str("")                            // QQ and WeChat invite urls
-                .U16(0).U16(0).U8(0).U16(0).U8(0).U16(0).U8(0)  // QinNa SP, cultivation, runestone draws
+                .U16(0).U16((uint)State.Growth.CultivateRmb)  // QinNa SP, cultivation
+                .U8((uint)State.Shop.RuneOneFree).U16((uint)State.Shop.RuneOneRmb).U8((uint)State.Shop.RuneTenFree).U16((uint)State.Shop.RuneTenRmb).U8(1)  // runestone draws (free, ingots), lottery open
                 .U8(0).U8(0).U8(0).U8(0).U8(0).U8(0).U8(0)  // caravan times and limits
-                .Str("").Str("").Str("").Str("")            // caravan level, camera corners, born point
-                .U16(0).U32(0).U32(0).U8(0).U8(0)           // mop-up cost, arena settlement, guild fight reward and scores
+                .Str(State.Campaign.CaravanLevel).Str("").Str("").Str("")  // caravan level, camera corners, born point
+                .U16((uint)State.Campaign.MopUpRmb).U32(0).U32(0).U8(0).U8(0)  // mop-up cost, arena settlement, guild fight reward and scores
                 .U16(0).U8(0).U8(0).U8(0).U8(0)             // vigor get-back cost, QQ VIP bonuses
                 .U32(0).Str("").Str("")                     // weekly event start, share urls
                 .U8(0);                                     // weekly event notice images (none)
@@ -121,11 +125,11 @@ namespace ZM.GameServer
                 .U32(role.Money).I32(role.Rmb)
                 .I32(0)                                     // lottery ingots
                 .I32(role.Vigor)
-                .I32(0).I32(0).I32(0)                       // reputation, friend points and their top
-                .I32(0).I32(0).I32(0).I32(0).I32(0).I32(0)  // mount points, escort tokens, recruit level, soul power, coupons, arena coins
+                .I32(0).I32(role.FriendPoints).I32(0)       // reputation, friend points and their top
+                .I32(role.Growth.MountPoint).I32(0).I32(0).I32(role.Growth.SoulPower).I32(0).I32(0)  // mount points, escort tokens, recruit level, soul power, coupons, arena coins
                 .I32(0)                                     // best combat power
-                .U8(0)                                      // free recruits
-                .I32(0).I32(0).I32(0).I32(0)                // search tokens, guild gift flag, medals, spell points
+                .U8((uint)role.Growth.FreeRecruits)         // free recruits
+                .I32(0).I32(role.Guild.GiftFlag).I32(role.Guild.Medals).I32(role.Guild.SpellPoints)  // search tokens, guild gift flag, medals, spell points
                 .U32(0);                                    // ingots spent
         }
     }

@@ -23,6 +23,7 @@ namespace ZM.GameServer
                 server.Start(httpPort);
                 game.Start(gamePort);
                 server.Login.GamePort = gamePort;
+                server.Pay.Game = game;
                 Thread.Sleep(Timeout.Infinite);
             }
             return 0;

@@ -57,6 +57,20 @@ public class UIScrollView : MonoBehaviour
 
     /// <summary>Stops the spring that would pull the content back in view: there is none to stop.</summary>
     public void DisableSpring() { }
+
+    /// <summary>Moves the content by an offset, as a drag does: the panel moves and its clip offset the other way.</summary>
+    public void MoveRelative(Vector3 relative)
+    {
+        KeepStart();
+        transform.localPosition += relative;
+        if (panel != null)
+        {
+            Vector2 offset = panel.clipOffset;
+            offset.x -= relative.x;
+            offset.y -= relative.y;
+            panel.clipOffset = offset;
+        }
+    }
 }
 
 public class UIDragScrollView : MonoBehaviour

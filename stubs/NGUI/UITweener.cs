@@ -90,6 +90,9 @@ public abstract class UITweener : MonoBehaviour
 
     protected abstract void OnUpdate(float factor, bool isFinished);
 
+    /// <summary>As NGUI: a tween that stopped (finished or disabled) waits out its delay again when played next.</summary>
+    void OnDisable() { mStarted = false; }
+
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
 

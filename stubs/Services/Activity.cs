@@ -28,6 +28,7 @@ namespace ZM.Services
             AndroidJavaObject.ActivityBridge = Call;
             Device.Register();
             SignIn.Register();
+            Billing.Register();
         }
 
         static object Call(string method, object[] args)

@@ -36,6 +36,10 @@ namespace ZM.Services
                     Activity.Register("Logout", a => { Told("Logout"); File.Delete(MsdkTicket); return null; });
                     Activity.Register("QQGetMyInfo", a => MsdkMyInfo());
                     Activity.Register("WXGetMyInfo", a => MsdkMyInfo());
+                    Activity.Register("QQGetFriendsInfo", a => MsdkFriends("QQGetFriendsInfo"));
+                    Activity.Register("WXGetFriendsInfo", a => MsdkFriends("WXGetFriendsInfo"));
+                    Activity.Register("QQThumbShare", a => MsdkShare("QQThumbShare", a));
+                    Activity.Register("WXThumbShare", a => MsdkShare("WXThumbShare", a));
                     break;
                 case "baidu":
                     Login("login", "BaiduCallback", "user_id", "original_uid", "token");
@@ -186,6 +190,25 @@ namespace ZM.Services
             {
                 new Dictionary<string, string> { { "open_id", Account }, { "nick_name", Account }, { "gender", "1" } },
             });
+        }
+
+        /// <summary>The signed-in account's platform friends who play the game: the accounts of the "msdk_friends"
+        /// setting (comma-separated), each its own nickname.</summary>
+        static object MsdkFriends(string method)
+        {
+            string[] friends = Activity.Setting("msdk_friends", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
+            foreach (string friend in friends)
+                list.Add(new Dictionary<string, string> { { "open_id", friend.Trim() }, { "nick_name", friend.Trim() }, { "gender", "1" } });
+            return Answer(method, "MSDKCallback", "OnQueryRelation", list);
+        }
+
+        /// <summary>A share with a thumbnail (title, description, url, ...): the player sends it at once; the SDK
+        /// tells the game it went out.</summary>
+        static object MsdkShare(string method, object[] args)
+        {
+            int title = args.Length > 0 && args[0] is bool ? 1 : 0;
+            return Answer(method + " " + args[title], "MSDKCallback", "OnShareNotify", new Dictionary<string, object> { { "result", true } });
         }
     }
 }

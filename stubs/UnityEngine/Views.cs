@@ -3,6 +3,7 @@
 //   { "name": "Root", "active": true, "layer": 5, "tag": "x", "position": [x,y,z], "scale": [x,y,z],
 //     "euler": [x,y,z], "view": "UI/Other" (this node is an instance of another view),
 //     "components": [ "TypeName", { "type": "TypeName", "enabled": false, "fields": { "name": value } } ],
+//     (a type listed twice gives the node two such components),
 //     "children": [ ...nodes... ] }
 // A field of an object type takes a path inside the view ("" is the root, "A/B" a child) or
 // "res:Path" (Resources.Load). Public or [SerializeField] object fields still null afterwards get blank
@@ -81,12 +82,19 @@ namespace UnityEngine
             if (node.TryGetProperty("euler", out v)) go.transform.localEulerAngles = (Vector3)Convert(v, typeof(Vector3), root);
             if (node.TryGetProperty("active", out v) && !v.GetBoolean()) go.SetActive(false);
             if (node.TryGetProperty("components", out v))
+            {
+                // a type listed n times: the node has n components of it (GetComponents<T>()[i] is the i-th listed)
+                Dictionary<Type, int> listed = new Dictionary<Type, int>();
                 foreach (JsonElement c in v.EnumerateArray())
                 {
                     string typeName = c.ValueKind == JsonValueKind.String ? c.GetString() : c.GetProperty("type").GetString();
                     Type type = PlayerLoop.FindType(typeName);
                     if (type == null) { Debug.LogError("view " + go.name + ": no component type " + typeName); continue; }
-                    Component comp = go.GetComponent(type) ?? go.AddComponent(type);
+                    int nth;
+                    listed.TryGetValue(type, out nth);
+                    listed[type] = nth + 1;
+                    Component[] have = go.GetComponents(type);
+                    Component comp = nth < have.Length ? have[nth] : go.AddComponent(type);
                     JsonElement e;
                     if (c.ValueKind == JsonValueKind.Object && c.TryGetProperty("enabled", out e) && comp is Behaviour)
                         ((Behaviour)comp).enabled = e.GetBoolean();
@@ -94,6 +102,7 @@ namespace UnityEngine
                     if (c.ValueKind == JsonValueKind.Object) c.TryGetProperty("fields", out fields);
                     pending.Add(new Pending { Comp = comp, Fields = fields.ValueKind == JsonValueKind.Object ? fields.Clone() : default(JsonElement), Root = root });
                 }
+            }
             if (node.TryGetProperty("children", out v))
                 foreach (JsonElement child in v.EnumerateArray()) BuildNode(child, go.transform, pending, root);
             return go;

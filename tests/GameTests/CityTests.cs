@@ -20,10 +20,11 @@ namespace GameTests
 
         /// <summary>The program in the city with the account's first role: at Login, connected and logged in as the
         /// develop channel does, the role's login (LOGIN2 → sync → ENTERWORLD → ENTER_MAIN_UI), then "City" as the
-        /// role scene loads it. <paramref name="prepare"/> changes the server's state of the role first.</summary>
-        static Harness InCity(Action<GameState, Role> prepare = null)
+        /// role scene loads it. <paramref name="prepare"/> changes the server's state of the role first;
+        /// <paramref name="editConfig"/> the shipped config (e.g. its channel).</summary>
+        internal static Harness InCity(Action<GameState, Role> prepare = null, Func<string, string> editConfig = null)
         {
-            Harness h = new Harness();
+            Harness h = new Harness(editConfig: editConfig);
             h.Host.Start();
             Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "Login", 30), Logged(h));
             Role role = h.GameServer.State.FindRole(RoleId);
@@ -277,7 +278,7 @@ namespace GameTests
                 Assert.Equal(Vector3.zero, warning.transform.localPosition);
                 Assert.True(h.Host.RunUntil(() => warning.transform.localPosition.x == 10000f, 5));
 
-                // the guild fight without a guild: the popup of its PopupType, one button, which leads to a panel no class stands behind
+                // the guild fight without a guild: the popup of its PopupType, one button, which leads to the guilds to join
                 Assert.True(h.Host.Click(Hud + "TopRightV/Buttons/FunctionButton23"));
                 GameObject popup = h.Host.Find("PromptUIRoot/PopupPanel");
                 Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.string_33), Label(h, "PromptUIRoot/PopupPanel/Title"));
@@ -285,7 +286,7 @@ namespace GameTests
                 Assert.False(h.Host.Find("PromptUIRoot/PopupPanel/BtnRight").activeSelf);
                 Assert.True(h.Host.Click("PromptUIRoot/PopupPanel/BtnLeft"));
                 Assert.Null(h.Host.Find("PromptUIRoot/PopupPanel"));
-                Assert.True(h.Logged("GameUI: no panel guilds"));
+                Assert.True(h.Host.Find(Panels + "guilds").activeInHierarchy);
                 NoExceptions(h);
             }
         }

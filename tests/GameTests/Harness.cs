@@ -33,6 +33,7 @@ namespace GameTests
             GameServer = new GameTcpServer(Path.Combine(AppContext.BaseDirectory, "data", "game.json")) { Log = Record };
             GameServer.Start(FreePort());
             Server.Login.GamePort = GameServer.Port;
+            Server.Pay.Game = GameServer;
             string config = File.ReadAllText(Path.Combine(root, "src", "Resources", "config.json"));
             config = Regex.Replace(config, @"127\.0\.0\.1:18080", "127.0.0.1:" + Server.HttpPort);
             if (editConfig != null) config = editConfig(config);
@@ -41,6 +42,7 @@ namespace GameTests
             {
                 { "persistent_data_path", Path.Combine(Persistent, "data") },
                 { "resources_overlay", overlay },
+                { "pay_notify_url", "http://127.0.0.1:" + Server.HttpPort + "/pay_callback.php" },
             };
             if (settings != null) foreach (var p in settings) all[p.Key] = p.Value;
             Host = new ZM.Host.GameHost(all) { Output = Record };

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 界面面板基类, 由GameUI按面板名打开/关闭:
 /// 创建 OnCreatePanel → (打开参数 GameEvent.OpenPanel) → 显示 OnShowPanel → 隐藏 OnHidePanel → 销毁 OnDestroyPanel
-/// 面板注册的事件在面板销毁时注销
+/// 面板注册的事件在面板销毁时注销; 关闭后(缓存着)收不到事件
 /// </summary>
 public class GamePanel : MonoBehaviour
 {
@@ -38,7 +38,7 @@ public class GamePanel : MonoBehaviour
             mOpenPanelHandler = Delegate.Combine(mOpenPanelHandler, handler);
             return;
         }
-        mEventRegister.Register((int)eventId, handler);
+        mEventRegister.Register((int)eventId, () => { if (IsOpen) handler(); });
     }
 
     protected void RegisterEvent<T>(GameEvent eventId, Callback<T> handler)
@@ -48,7 +48,7 @@ public class GamePanel : MonoBehaviour
             mOpenPanelHandler = Delegate.Combine(mOpenPanelHandler, handler);
             return;
         }
-        mEventRegister.Register<T>((int)eventId, handler);
+        mEventRegister.Register<T>((int)eventId, (a) => { if (IsOpen) handler(a); });
     }
 
     protected void RegisterEvent<T, U>(GameEvent eventId, Callback<T, U> handler)
@@ -58,7 +58,7 @@ public class GamePanel : MonoBehaviour
             mOpenPanelHandler = Delegate.Combine(mOpenPanelHandler, handler);
             return;
         }
-        mEventRegister.Register<T, U>((int)eventId, handler);
+        mEventRegister.Register<T, U>((int)eventId, (a, b) => { if (IsOpen) handler(a, b); });
     }
 
     protected void RegisterEvent<T, U, V>(GameEvent eventId, Callback<T, U, V> handler)
@@ -68,7 +68,7 @@ public class GamePanel : MonoBehaviour
             mOpenPanelHandler = Delegate.Combine(mOpenPanelHandler, handler);
             return;
         }
-        mEventRegister.Register<T, U, V>((int)eventId, handler);
+        mEventRegister.Register<T, U, V>((int)eventId, (a, b, c) => { if (IsOpen) handler(a, b, c); });
     }
 
     protected void RegisterEvent<T, U, V, W>(GameEvent eventId, Callback<T, U, V, W> handler)
@@ -78,7 +78,13 @@ public class GamePanel : MonoBehaviour
             mOpenPanelHandler = Delegate.Combine(mOpenPanelHandler, handler);
             return;
         }
-        mEventRegister.Register<T, U, V, W>((int)eventId, handler);
+        mEventRegister.Register<T, U, V, W>((int)eventId, (a, b, c, d) => { if (IsOpen) handler(a, b, c, d); });
+    }
+
+    // 关闭(不在面板栈里)的面板缓存着, 不再收事件, 直到再打开
+    bool IsOpen
+    {
+        get { return string.IsNullOrEmpty(mPanelName) || PanelStack.Instance.IndexOf(mPanelName) >= 0; }
     }
 
     #region GameUI调用

@@ -22,6 +22,7 @@ public class cs_packet_purchase_info : cs_packet_event_base
     public int m_i32EquipRmb;
     public int m_i32EquipNum;
     public uint[] m_pu32EquipId;
+    public bool[] m_pblGet;
     public int m_i32EquipLotteryTimes;
     public int m_i32RefreshEquipRmb;
     public int m_i32CampaignGuardRmb;
@@ -58,4 +59,21 @@ public class cs_packet_purchase_info : cs_packet_event_base
     public bool m_blOpenMealAdd;
     public bool m_bVIPFirstLotteryTen;
     public int m_i32VIPEquipRmbTenTimes;
+
+    //这批装备都已抽到: 自动换下一批
+    public bool AutoChangeBatch()
+    {
+        if (m_pblGet == null || m_pblGet.Length == 0)
+        {
+            return false;
+        }
+        for (int i = 0; i < m_pblGet.Length; ++i)
+        {
+            if (!m_pblGet[i])
+            {
+                return false;
+            }
+        }
+        return true;
+    }
 }

@@ -118,7 +118,7 @@ public class ItemListItem : MonoBehaviour
             else
             {
                 EvolveState state = Game.PlayerData.CheckMaterial(itemData.m_pu32MaterialId[i]);
-                if (EvolveState.Evolved == state ||
+                if (EvolveState.MaterialExsit == state ||
                     EvolveState.CanEvolve == state ||
                     EvolveState.CanCompose == state)
                 {

@@ -30,7 +30,7 @@ public class ItemMaterial : MonoBehaviour
        itemIcon = obj.GetComponent<ItemIcons>();
     }
 
-    public void ShowMaterial(uint itemID, MaterialType displayType, string valid, string stackCount)
+    public void ShowMaterial(uint itemID, MaterialType displayType, string valid = null, string stackCount = null)
     {
         CreateItemIcons();
 

@@ -774,7 +774,7 @@ public class EquipEvolveMaterialGuide : GamePanel
 		else
 		{
 			obj.GetComponent<ItemMaterial>().ShowMaterial(itemID, ItemMaterial.MaterialType.LastItem, null, null);
-			MaterialListRoot.GetChild(count - 1).GetComponent<ItemMaterial>().DisplayTypeUpdate(count == 1 ? ItemMaterial.MaterialType.First : ItemMaterial.MaterialType.Middle);
+			MaterialListRoot.GetChild(count - 1).GetComponent<ItemMaterial>().DisplayTypeUpdate(count == 1 ? ItemMaterial.MaterialType.First : ItemMaterial.MaterialType.BetweenItem);
 		}
 		float clipWidth = MaterialListRoot.parent.GetComponent<UIPanel>().width;
 		count = MaterialListRoot.childCount;
@@ -991,7 +991,7 @@ public class EquipEvolveMaterialGuide : GamePanel
 						}
 					}
 					cs_level_panel level = Game.PlayerData.GetLevelElitePanel((uint)idx1, idx2);
-					PublicTipPanel.ShowTipsInfo(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.CampaignElite_Panel_Story_Level_Tips, (progession + 1).ToString(), level.m_szName));
+					PublicTipPanel.ShowTipsInfo(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.no_open_current_elite_progress, (progession + 1).ToString(), level.m_szName));
 				}
 				break;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Message;
 
 public class PanelEquipWear : GamePanel
 {
@@ -60,8 +59,8 @@ public class PanelEquipWear : GamePanel
     void OnUpdateItem()
     {
         // 如果已经加载了数据并且更新成功
-        if (gameObject.activeInHierarchy && Game.PlayerData.m_OperateAnswer.m_i32ErrorCode == (int)SYRET.SYRET_SUCCESS
-            && Game.PlayerData.m_OperateAnswer.m_u32CID == (uint)EQUIP_OPERATE_ID.EQUIP_OPERATE_EQUIP)
+        if (gameObject.activeInHierarchy && Game.PlayerData.m_OperateAnswer.m_i32ErrorCode == (int)ZM_SERVER_ERROR.OK
+            && Game.PlayerData.m_OperateAnswer.m_u32CID == (uint)ZM_CPID.ZM_CID_PACKAGE_OBJECT_USE)
         {
             CreateRoleModel();
             ReloadEquipInfo();
@@ -111,7 +110,7 @@ public class PanelEquipWear : GamePanel
         itemIcon.transform.localScale = Vector3.one;
         holyItem = itemIcon.GetComponent<ItemIcons>();
 
-        for (int i = 0; i < (int)EQUIP_TYPE.EQUIP_TYPE_MAX; i++)
+        for (int i = 0; i < (int)EQUIP_TYPE.END; i++)
         {
             itemIcon = UnityEngine.Object.Instantiate(pkItemIconsObj) as GameObject;
             itemIcon.transform.parent = SlotParents[i];

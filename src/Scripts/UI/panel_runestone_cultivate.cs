@@ -78,7 +78,7 @@ public class PanelRunestoneCultivate : GamePanel
 
     void RunestoneOperateUpdate()
     {
-        if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16ErrorCode == (ushort)RUNE_SYRET.SYRET_SUCCESS)
+        if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16ErrorCode == (ushort)ZM_ERRORCODE.OK)
         {
             OnShowPanel();
         }

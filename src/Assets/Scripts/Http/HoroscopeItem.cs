@@ -95,7 +95,7 @@ public class HoroscopeItem:MonoBehaviour
 
                     bool hasSuperiorItem = Game.PlayerData.HasSuperiorSoulItem(requireType, requireColor,0);
 
-                    btn.callBackFunction = hasSuperiorItem ? SoulItemClick : null;
+                    btn.callBackFunction = hasSuperiorItem ? (ButtonCallBackFunction)SoulItemClick : null;
 
                     string name = "[ffbb00]"+table.GetSoulItemTypeName(requireType);
                     soulItems[i].StarPosInit(null, false, hasSuperiorItem ? "common_uparrow" : null, name, hasSuperiorItem ? LanguageWrapper.Instance.ChangeDynamicText(DynamicTextType.HoeoscopeItem_can_place) : null);

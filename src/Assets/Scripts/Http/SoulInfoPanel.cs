@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using TcpProto;
 
 public class SoulInfoPanel : GamePanel
 {

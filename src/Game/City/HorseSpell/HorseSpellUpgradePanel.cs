@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using TcpProto;
 
 public class HorseSpellUpgradePanel : GamePanel
 {
@@ -69,7 +70,7 @@ public class HorseSpellUpgradePanel : GamePanel
     {
         if (Game.PlayerData.m_HorseOperateAnswer.m_i32ErrorCode == 0)
         {
-            switch (Game.PlayerData.m_Horse.m_u32CommandId)
+            switch ((uint)Game.PlayerData.m_Horse.m_u32CommandId)
             {
                 case (uint)ZM_HORSE_COMMAND.GET_SKILL_CARD:
                     ResetSlots();

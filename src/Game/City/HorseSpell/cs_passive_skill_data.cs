@@ -9,5 +9,5 @@ public class cs_passive_skill_data
     public int m_i32Exp;
     public int m_i32LevelupExp;
     public int m_i32EffectNum;
-    public int[] m_pi32EffectValue;
+    public uint[] m_pi32EffectValue;
 }

@@ -226,7 +226,7 @@ public class PanelEquipInlay : GamePanel
 	void SelectItemClick(string param)
 	{
 		string[] sTmp = param.Split('-');
-		ZM_PACKAGE_TYPE bagType = "1" == sTmp[0] ? ZM_PACKAGE_TYPE.CHAR_EQUIP : ZM_PACKAGE_TYPE.Package;
+		ZM_PACKAGE_TYPE bagType = "1" == sTmp[0] ? ZM_PACKAGE_TYPE.CHAR_EQUIP : ZM_PACKAGE_TYPE.ITEM;
 		int iEquipPosIndex = int.Parse(sTmp[1]);
 		
 		cs_item_data itemData = bagType == ZM_PACKAGE_TYPE.CHAR_EQUIP ? Game.PlayerData.m_MainChar.m_pEquip[iEquipPosIndex] : 

@@ -223,7 +223,7 @@ public class PanelEquipUpgrade : GamePanel
 	public void SelectItemClick(string param)
 	{
 		string[] sTmp = param.Split('-');
-		ZM_PACKAGE_TYPE bagType = "1" == sTmp[0] ? ZM_PACKAGE_TYPE.CHAR_EQUIP : ZM_PACKAGE_TYPE.Package;
+		ZM_PACKAGE_TYPE bagType = "1" == sTmp[0] ? ZM_PACKAGE_TYPE.CHAR_EQUIP : ZM_PACKAGE_TYPE.ITEM;
 		int index = int.Parse(sTmp[1]);
 
 		cs_item_data itemData = bagType == ZM_PACKAGE_TYPE.CHAR_EQUIP ? Game.PlayerData.m_MainChar.m_pEquip[index] : Game.PlayerData.m_pItem[index];

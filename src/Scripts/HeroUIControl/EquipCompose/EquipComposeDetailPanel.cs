@@ -223,9 +223,9 @@ public class EquipComposeDetailPanel : GamePanel
 
         fragIcons.MaterialFragInit((uint)fragIndex, true, false, 0);
 
-        int[] attr = new int[(uint)equip_attt_type.EQUIP_ATTR];
+        int[] attr = new int[(uint)cs_player_data.BATTLE_ATTR_NUM];
 
-        for (int i = 0; i < (uint)equip_attt_type.EQUIP_ATTR; i++)
+        for (int i = 0; i < (uint)cs_player_data.BATTLE_ATTR_NUM; i++)
         {
             attr[i] = fragInfo.m_pBattleAttr[fragIndex, i];
         }
@@ -248,7 +248,7 @@ public class EquipComposeDetailPanel : GamePanel
 
     private void OnPlayerAttrUpdate()
     {
-        bool isOpen = Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)PERMISSION.PERMISSION_UESE_WILD_CHARACTER_SUIP] > -1;
+        bool isOpen = Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.AutoFillUniversalFragOpenLevel] > -1;
 
         useUniversalFrag.gameObject.SetActive(isOpen);
     }
@@ -536,7 +536,7 @@ public class EquipComposeDetailPanel : GamePanel
 
         CloseClick();
 
-        Game.NetworkRequest.RequestSythCrash(fragIndex, (int)item_place.PLACE_BAG);
+        Game.NetworkRequest.RequestSythCrash(fragIndex, (int)ZM_PACKAGE_TYPE.ITEM);
     }
 
     /// <summary>

@@ -78,8 +78,8 @@ public class EquipComposePanel : GamePanel
     /// </summary>
     private void EquipComposeUpdate()
     {
-        if (Game.PlayerData.m_OperateAnswer.m_i32ErrorCode == (int)error_code.ERROR_SUCCESS
-            && Game.PlayerData.m_OperateAnswer.m_u32CID == (uint)OPERATOR_ID.CID_EQUIP_MERGE)
+        if (Game.PlayerData.m_OperateAnswer.m_i32ErrorCode == (int)ZM_SERVER_ERROR.OK
+            && Game.PlayerData.m_OperateAnswer.m_u32CID == (uint)ZM_CPID.ZM_CID_EQUIP_COMPOSE)
         {
             Init();
         }

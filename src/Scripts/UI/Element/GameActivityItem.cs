@@ -1,4 +1,3 @@
-using NetWork;
 using UnityEngine;
 
 public class GameActivityItem : MonoBehaviour
@@ -227,7 +226,7 @@ public class GameActivityItem : MonoBehaviour
             if (rewardBase.m_i32Param1 == 24 * 60 * 60)
                 GameUITool.SetLabel(ItemName, Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.DragCameraItem_14));
             else GameUITool.SetLabel(ItemName, Singleton<LanguageWrapper>.Instance.ChangeDynamicText(rewardBase.m_i32Param1 / 60 > 1 ?
-                DynamicTextType.DragCameraItem_15 : DynamicTextType.DragCameraItem_15_, (rewardBase.m_i32Param1 / 60).ToString()));
+                DynamicTextType.DragCameraItem_15 : DynamicTextType.DragCameraItem_15, (rewardBase.m_i32Param1 / 60).ToString()));
         }
         else if (mOsaID == 24 || mOsaID >= 21 && mOsaID <= 23)
             GameUITool.SetLabel(ItemName, Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.DragCameraItem_16, rewardBase.m_i32Param1.ToString()));

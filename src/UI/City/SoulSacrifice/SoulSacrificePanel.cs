@@ -1,5 +1,6 @@
 using UnityEngine;
 using Games.GlobeDefine;
+using TcpProto;
 
 public class SoulSacrificePanel : GamePanel
 {

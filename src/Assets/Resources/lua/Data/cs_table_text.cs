@@ -668,7 +668,7 @@ public partial class cs_table_text
 	new DynamicTextInfo() { Key=DynamicTextType.GuildInfo_welcome_join_guild, TextFormat="欢迎加入本公会", },
 	new DynamicTextInfo() { Key=DynamicTextType.GuildInfo_full_level, TextFormat="$(满级)", },
 	new DynamicTextInfo() { Key=DynamicTextType.GuildInfo_has_full_level, TextFormat="已满级", },
-	new DynamicTextInfo() { Key=DynamicTextType.GuildJoin_guild_member_number, TextFormat="公会人数:[ffff00]&/&", },
+	new DynamicTextInfo() { Key=DynamicTextType.GuildJoin_guild_member_number, TextFormat="公会人数:[ffff00]$/$", },
 	new DynamicTextInfo() { Key=DynamicTextType.GuildList_create_guild, TextFormat="创建公会", },
 	new DynamicTextInfo() { Key=DynamicTextType.GuildList_my_guild, TextFormat="我的公会", },
 	new DynamicTextInfo() { Key=DynamicTextType.GuildListBar_recruit_member, TextFormat="(会员招募中)", },

@@ -174,7 +174,7 @@ public class StartFightPanel : MonoBehaviour
 
             if (times < 1)
             {
-                bool isShow = Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.EliteInstanceTimesBuy] > -1;
+                bool isShow = Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.ResetEliteInstanceOpenLevel] > -1;
                 BtnResetTimes.SetActive(isShow);
             }else
                 BtnResetTimes.SetActive(false);
@@ -229,7 +229,7 @@ public class StartFightPanel : MonoBehaviour
                     LabelTimesRoot.gameObject.SetActive(true);
                     if (times < 1)
                     {
-                        bool isShow = Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.EliteInstanceTimesBuy] > -1;
+                        bool isShow = Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.ResetEliteInstanceOpenLevel] > -1;
                         BtnResetTimes.SetActive(isShow);
                     }
                     else
@@ -508,7 +508,7 @@ public class StartFightPanel : MonoBehaviour
         {
             UI.PromptUI.ShowBackpackFullPanel("FromCopy");
         }
-        else if (Game.PlayerData.m_csServerConfig.m_u16MopUpInstanceConsumeRmb > 0 && Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.MopUpFreeCount] < 0)
+        else if (Game.PlayerData.m_csServerConfig.m_u16MopUpInstanceConsumeRmb > 0 && Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.FreeMopUpInstanceOpenLevel] < 0)
         {
             UI.PromptUI.ShowPopupPanel(PopupType.INSTANCE_MOP_UP_CONSUME, Remove);
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using TcpProto;
 
 public class DemonInstancePanel : GamePanel 
 {

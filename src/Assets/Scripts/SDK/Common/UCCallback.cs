@@ -5,6 +5,7 @@ using LitJson;
 public class UCCallback : MonoBehaviour
 {
     public static UCSDKDefines.OnLoginNotify onLogin = null;
+    public static UCSDKDefines.OnPayCallBack onPay = null;
     // call from native
     public static bool isLogin = false;
 
@@ -12,6 +13,19 @@ public class UCCallback : MonoBehaviour
     {
         UCLoginInfo login_info = ReadUCLoginInfo(ret);
         CallLoginCallback(login_info);
+    }
+
+    public void OnPayCallBack(string json_ret)
+    {
+        UCPayCallbackInfo callbackInfo = new UCPayCallbackInfo();
+
+        bool bRet = false;
+        if (System.Boolean.TryParse(json_ret, out bRet))
+        {
+            callbackInfo.isSuccess = bRet;
+        }
+
+        CallPayCallback(callbackInfo);
     }
 
     UCLoginInfo ReadUCLoginInfo(string json_ret)
@@ -36,6 +50,14 @@ public class UCCallback : MonoBehaviour
         isLogin = false;
         UCSDKDefines.OnLoginNotify callback = UCCallback.onLogin;
         UCCallback.onLogin = null;
+        if (callback != null)
+            callback(info);
+    }
+
+    void CallPayCallback(UCPayCallbackInfo info)
+    {
+        UCSDKDefines.OnPayCallBack callback = UCCallback.onPay;
+        UCCallback.onPay = null;
         if (callback != null)
             callback(info);
     }

@@ -1,6 +1,7 @@
 public class UCSDKDefines
 {
     public delegate void OnLoginNotify(UCLoginInfo loginInfo);
+    public delegate void OnPayCallBack(UCPayCallbackInfo payCallbackInfo);
 
     public enum PlatformType
     {

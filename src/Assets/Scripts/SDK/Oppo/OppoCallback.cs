@@ -5,6 +5,7 @@ using LitJson;
 public class OppoCallback : MonoBehaviour
 {
     public static OppoSDKDefines.OnLoginNotify onLogin = null;
+    public static OppoSDKDefines.OnPayCallBack onPay = null;
     // call from native
     public static bool isLogin = false;
 
@@ -12,6 +13,19 @@ public class OppoCallback : MonoBehaviour
     {
         OppoLoginInfo login_info = ReadOppoLoginInfo(ret);
         CallLoginCallback(login_info);
+    }
+
+    public void OnPayCallBack(string json_ret)
+    {
+        OppoPayCallbackInfo callbackInfo = new OppoPayCallbackInfo();
+
+        bool bRet = false;
+        if (System.Boolean.TryParse(json_ret, out bRet))
+        {
+            callbackInfo.isSuccess = bRet;
+        }
+
+        CallPayCallback(callbackInfo);
     }
 
     OppoLoginInfo ReadOppoLoginInfo(string json_ret)
@@ -38,6 +52,14 @@ public class OppoCallback : MonoBehaviour
         isLogin = false;
         OppoSDKDefines.OnLoginNotify callback = OppoCallback.onLogin;
         OppoCallback.onLogin = null;
+        if (callback != null)
+            callback(info);
+    }
+
+    void CallPayCallback(OppoPayCallbackInfo info)
+    {
+        OppoSDKDefines.OnPayCallBack callback = OppoCallback.onPay;
+        OppoCallback.onPay = null;
         if (callback != null)
             callback(info);
     }

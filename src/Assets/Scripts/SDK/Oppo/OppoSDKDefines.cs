@@ -1,6 +1,7 @@
 public class OppoSDKDefines
 {
     public delegate void OnLoginNotify(OppoLoginInfo loginInfo);
+    public delegate void OnPayCallBack(OppoPayCallbackInfo payCallbackInfo);
 
     public enum PlatformType
     {

@@ -5,6 +5,7 @@ using LitJson;
 public class QihooCallback : MonoBehaviour
 {
     public static QihooSDKDefines.OnLoginNotify onLogin = null;
+    public static QihooSDKDefines.OnPayCallBack onPay = null;
     // call from native
     public static bool isLogin = false;
 
@@ -12,6 +13,19 @@ public class QihooCallback : MonoBehaviour
     {
         QihooLoginInfo login_info = ReadQihooLoginInfo(ret);
         CallLoginCallback(login_info);
+    }
+
+    public void OnPayCallBack(string json_ret)
+    {
+        QihooPayCallbackInfo callbackInfo = new QihooPayCallbackInfo();
+
+        bool bRet = false;
+        if (System.Boolean.TryParse(json_ret, out bRet))
+        {
+            callbackInfo.isSuccess = bRet;
+        }
+
+        CallPayCallback(callbackInfo);
     }
 
     QihooLoginInfo ReadQihooLoginInfo(string json_ret)
@@ -36,6 +50,14 @@ public class QihooCallback : MonoBehaviour
         isLogin = false;
         QihooSDKDefines.OnLoginNotify callback = QihooCallback.onLogin;
         QihooCallback.onLogin = null;
+        if (callback != null)
+            callback(info);
+    }
+
+    void CallPayCallback(QihooPayCallbackInfo info)
+    {
+        QihooSDKDefines.OnPayCallBack callback = QihooCallback.onPay;
+        QihooCallback.onPay = null;
         if (callback != null)
             callback(info);
     }

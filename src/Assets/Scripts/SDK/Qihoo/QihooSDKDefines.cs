@@ -1,6 +1,7 @@
 public class QihooSDKDefines
 {
     public delegate void OnLoginNotify(QihooLoginInfo loginInfo);
+    public delegate void OnPayCallBack(QihooPayCallbackInfo payCallbackInfo);
 
     public enum PlatformType
     {

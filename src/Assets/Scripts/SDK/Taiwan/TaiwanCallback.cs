@@ -5,6 +5,7 @@ using LitJson;
 public class TaiwanCallback : MonoBehaviour
 {
     public static TaiwanSDKDefines.OnLoginNotify onLogin = null;
+    public static TaiwanSDKDefines.OnPayCallBack onPay = null;
     // call from native
     public static bool isLogin = false;
 
@@ -12,6 +13,19 @@ public class TaiwanCallback : MonoBehaviour
     {
         TaiwanLoginInfo login_info = ReadTaiwanLoginInfo(ret);
         CallLoginCallback(login_info);
+    }
+
+    public void OnPayCallBack(string json_ret)
+    {
+        TaiwanPayCallbackInfo callbackInfo = new TaiwanPayCallbackInfo();
+
+        bool bRet = false;
+        if (System.Boolean.TryParse(json_ret, out bRet))
+        {
+            callbackInfo.isSuccess = bRet;
+        }
+
+        CallPayCallback(callbackInfo);
     }
 
     TaiwanLoginInfo ReadTaiwanLoginInfo(string json_ret)
@@ -37,6 +51,14 @@ public class TaiwanCallback : MonoBehaviour
         isLogin = false;
         TaiwanSDKDefines.OnLoginNotify callback = TaiwanCallback.onLogin;
         TaiwanCallback.onLogin = null;
+        if (callback != null)
+            callback(info);
+    }
+
+    void CallPayCallback(TaiwanPayCallbackInfo info)
+    {
+        TaiwanSDKDefines.OnPayCallBack callback = TaiwanCallback.onPay;
+        TaiwanCallback.onPay = null;
         if (callback != null)
             callback(info);
     }

@@ -1,6 +1,7 @@
 public class TaiwanSDKDefines
 {
     public delegate void OnLoginNotify(TaiwanLoginInfo loginInfo);
+    public delegate void OnPayCallBack(TaiwanPayCallbackInfo payCallbackInfo);
 
     public enum PlatformType
     {

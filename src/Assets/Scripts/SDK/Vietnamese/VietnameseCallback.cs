@@ -5,6 +5,7 @@ using LitJson;
 public class VietnameseCallback : MonoBehaviour
 {
     public static VietnameseSDKDefines.OnLoginNotify onLogin = null;
+    public static VietnameseSDKDefines.OnPayCallBack onPay = null;
     public static VietnameseSDKDefines.OnExitGame onExitGame = null;
     // call from native
     public static bool isLogin = false;
@@ -13,6 +14,19 @@ public class VietnameseCallback : MonoBehaviour
     {
         VietnameseLoginInfo login_info = ReadVietnameseLoginInfo(ret);
         CallLoginCallback(login_info);
+    }
+
+    public void OnPayCallBack(string json_ret)
+    {
+        VietnamesePayCallbackInfo callbackInfo = new VietnamesePayCallbackInfo();
+
+        bool bRet = false;
+        if (System.Boolean.TryParse(json_ret, out bRet))
+        {
+            callbackInfo.isSuccess = bRet;
+        }
+
+        CallPayCallback(callbackInfo);
     }
 
     VietnameseLoginInfo ReadVietnameseLoginInfo(string json_ret)
@@ -40,6 +54,14 @@ public class VietnameseCallback : MonoBehaviour
         isLogin = false;
         VietnameseSDKDefines.OnLoginNotify callback = VietnameseCallback.onLogin;
         VietnameseCallback.onLogin = null;
+        if (callback != null)
+            callback(info);
+    }
+
+    void CallPayCallback(VietnamesePayCallbackInfo info)
+    {
+        VietnameseSDKDefines.OnPayCallBack callback = VietnameseCallback.onPay;
+        VietnameseCallback.onPay = null;
         if (callback != null)
             callback(info);
     }

@@ -226,11 +226,18 @@ public partial class cs_decode_packet
 		return ZM_ERRORCODE.OK;
 	}
 
-	//套装: 消息类还没有字段
+	//套装: 每种套装的战斗属性加成和被动技能
 	private ZM_ERRORCODE DecodePacketCharEquipSet(uint u32PacketSize, uint u32PacketID)
 	{
 		cs_packet_char_equip_set equipSet = new cs_packet_char_equip_set();
 		equipSet.m_u32PacketID = u32PacketID;
+		for (int i = 0; i < equipSet.m_pItemArray.Length; i++)
+		{
+			cs_equip_set_data setData = new cs_equip_set_data();
+			DecodeBaseBattleAttr(setData.m_pBattleAttr);
+			setData.m_u32PassiveSkillID = DecodePacketU32();
+			equipSet.m_pItemArray[i] = setData;
+		}
 		m_OnEvent(equipSet);
 		return ZM_ERRORCODE.OK;
 	}
@@ -501,10 +508,10 @@ public partial class cs_decode_packet
 		skill.m_i32Exp = (int)DecodePacketU32();
 		skill.m_i32LevelupExp = (int)DecodePacketU32();
 		skill.m_i32EffectNum = (int)DecodePacketU32();
-		skill.m_pi32EffectValue = new int[skill.m_i32EffectNum];
+		skill.m_pi32EffectValue = new uint[skill.m_i32EffectNum];
 		for (int i = 0; i < skill.m_i32EffectNum; i++)
 		{
-			skill.m_pi32EffectValue[i] = (int)DecodePacketU32();
+			skill.m_pi32EffectValue[i] = DecodePacketU32();
 		}
 		return skill;
 	}

@@ -20,6 +20,7 @@ public class QihooRechargeHandler : RechargeHandler
         {
             s = m_game_recharge.m_uiObtainRMB.ToString();
         }
+        QihooCallback.onPay = OnPayCallback;
         if (config.device == DEVICE_TYPES.android)
         {
             QihooSDKProxy.Pay(Game.CSStart.m_ouid, ((m_game_recharge.m_uiNeedRechargeRMB * 100f)).ToString(), Game.CSStart.m_serverId.ToString(), Game.PlayerData.m_u64RoleId.ToString(), s, m_game_recharge.m_szName, m_game_recharge.AndroidItemID, config.url_pay_server + "/pay_callback.php");
@@ -32,7 +33,7 @@ public class QihooRechargeHandler : RechargeHandler
         }
     }
 
-    private void OnPayCallback(QihooCallback info)
+    private void OnPayCallback(QihooPayCallbackInfo info)
     {
         PublicTipPanel.HideAlertWaitDataPermanent();
     }

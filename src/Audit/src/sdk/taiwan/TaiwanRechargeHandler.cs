@@ -21,6 +21,7 @@ public class TaiwanRechargeHandler : RechargeHandler
             obtainAmount = m_game_recharge.m_uiObtainRMB.ToString();
         }
 
+        TaiwanCallback.onPay = OnPayCallback;
         if(config.device == DEVICE_TYPES.android)
         {
             TaiwanSDKProxy.Pay(m_game_recharge.AndroidItemID, Game.CSStart.m_serverId.ToString(), Game.PlayerData.m_u64RoleId.ToString(), obtainAmount);
@@ -31,7 +32,7 @@ public class TaiwanRechargeHandler : RechargeHandler
         }
     }
 
-    private void OnPayCallback(NGamePayCallbackInfo info)
+    private void OnPayCallback(TaiwanPayCallbackInfo info)
     {
         PublicTipPanel.HideAlertWaitDataPermanent();
     }

@@ -22,6 +22,7 @@ public class VietnameseRechargeHandler : RechargeHandler
             s = m_game_recharge.m_uiObtainRMB.ToString();
         }
 
+        VietnameseCallback.onPay = OnPayCallback;
         if (config.device == DEVICE_TYPES.android)
         {           
             VietnameseSDKProxy.Pay(m_game_recharge.AndroidItemID, (int)m_game_recharge.m_uiNeedRechargeRMB, 40, Game.CSStart.m_serverId.ToString(), Game.PlayerData.m_u64RoleId.ToString());
@@ -33,7 +34,7 @@ public class VietnameseRechargeHandler : RechargeHandler
         }
     }
 
-    private void OnPayCallback(VietnameseCallback info)
+    private void OnPayCallback(VietnamesePayCallbackInfo info)
     {
         PublicTipPanel.HideAlertWaitDataPermanent();
     }

@@ -24,6 +24,7 @@ public class VivoRechargeHandler : RechargeHandler
             title = obtainAmount + "元宝";
         }
 
+        VivoCallback.onPay = OnPayCallback;
         if (config.device == DEVICE_TYPES.android)
         {
             VivoSDKProxy.Pay(title, m_game_recharge.AndroidItemID, (m_game_recharge.m_uiNeedRechargeRMB * 100f).ToString(),
@@ -38,7 +39,7 @@ public class VivoRechargeHandler : RechargeHandler
         }
     }
 
-    private void OnPayCallback(VivoCallback info)
+    private void OnPayCallback(VivoPayCallbackInfo info)
     {
         PublicTipPanel.HideAlertWaitDataPermanent();
     }

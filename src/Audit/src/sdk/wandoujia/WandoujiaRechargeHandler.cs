@@ -24,6 +24,7 @@ public class WandoujiaRechargeHandler : RechargeHandler
             title = obtainAmount + "元宝";
         }
 
+        WandoujiaCallback.onPay = OnPayCallback;
         if (config.device == DEVICE_TYPES.android)
         {
             WandoujiaSDKProxy.Pay(title, (((long)m_game_recharge.m_uiNeedRechargeRMB) * 100), Game.CSStart.m_serverId.ToString(),
@@ -35,7 +36,7 @@ public class WandoujiaRechargeHandler : RechargeHandler
         }
     }
 
-    private void OnPayCallback(WandoujiaCallback info)
+    private void OnPayCallback(WandoujiaPayCallbackInfo info)
     {
         PublicTipPanel.HideAlertWaitDataPermanent();
     }

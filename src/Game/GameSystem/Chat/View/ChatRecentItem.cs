@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCmd;
 
 /// <summary>
 /// chat recent item

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GameCmd;
-using Utility;
-using UI;
+using static UI;
 
 /// <summary>
 /// chat text box

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Protocol;
-using GameCmd;
-using UI;
+using static UI;
 
 /// <summary>
 /// chat private channel panel

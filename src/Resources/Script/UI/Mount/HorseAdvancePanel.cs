@@ -1,6 +1,7 @@
 #region
 
 using UnityEngine;
+using TcpProto;
 
 #endregion
 
@@ -125,7 +126,7 @@ public class HorseAdvancePanel : GamePanel
         {
             if (Game.PlayerData.m_HorseOperateAnswer.m_u32CID == 0)
             {
-                if (Game.PlayerData.m_HorseOperateAnswer.m_u32UpgradResult == ZM_HORSE_UPGRAD_RESULE.OK)
+                if ((ZM_HORSE_UPGRAD_RESULE)Game.PlayerData.m_HorseOperateAnswer.m_u32UpgradResult == ZM_HORSE_UPGRAD_RESULE.OK)
                 {
                     Debuger.Log("++++AdvanceSuccess");
 
@@ -362,7 +363,7 @@ public class HorseAdvancePanel : GamePanel
     {
         cs_horse_operate_answer answer = Game.PlayerData.m_HorseOperateAnswer;
         BlessValueType type = BlessValueType.Increase;
-        switch (answer.m_u32UpgradResult)
+        switch ((ZM_HORSE_UPGRAD_RESULE)answer.m_u32UpgradResult)
         {
             case ZM_HORSE_UPGRAD_RESULE.NORMAL:
                 type = BlessValueType.Increase;

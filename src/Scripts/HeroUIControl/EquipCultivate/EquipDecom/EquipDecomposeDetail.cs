@@ -1,4 +1,5 @@
 using LitJson;
+using TcpProto;
 using UnityEngine;
 
 /// <summary>

@@ -22,6 +22,7 @@ public class UCRechargeHandler : RechargeHandler
             s = m_game_recharge.m_uiObtainRMB.ToString();
         }
 
+        UCCallback.onPay = OnPayCallback;
         if (config.device == DEVICE_TYPES.android)
         {
             UCSDKProxy.Pay(Game.CSStart.m_serverId, Game.PlayerData.m_u64RoleId.ToString(), Game.PlayerData.m_szRoleName, Game.PlayerData.m_MainChar.m_i32Level.ToString(), m_game_recharge.m_uiNeedRechargeRMB, config.url_pay_server + "/pay_callback.php", s);
@@ -32,7 +33,7 @@ public class UCRechargeHandler : RechargeHandler
         }
     }
 
-    private void OnPayCallback(UCCallback info)
+    private void OnPayCallback(UCPayCallbackInfo info)
     {
         PublicTipPanel.HideAlertWaitDataPermanent();
     }

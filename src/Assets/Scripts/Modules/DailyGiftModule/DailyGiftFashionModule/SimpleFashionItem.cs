@@ -43,7 +43,7 @@ public class SimpleFashionItem : MonoBehaviour
         SpellName.text      = dbc.m_Table.GetSkillName(kFashion.m_u32SkillId);
         SpellIcon.spriteName= dbc.m_Table.GetSkillIcon(kFashion.m_u32SkillId);
 
-        if (kFashion.m_iState == ZM_FASHION_STATE.FS_NONE)
+        if (kFashion.m_iState == ZM_PACKAGE_FASHION_STATE.FASHION_GET)
         {
             if(kFashion.m_i32SkillLevel > 0)
             {
@@ -194,7 +194,7 @@ public class SimpleFashionItem : MonoBehaviour
     private string CheckPreviousFashionState()
     {
         cs_package_fashion_base kFashion = Game.PlayerData.m_FashionData.m_pcsPackageFashionBase[m_iIndex];
-        if (kFashion == null || kFashion.m_iState == ZM_FASHION_STATE.FS_NONE)
+        if (kFashion == null || kFashion.m_iState == ZM_PACKAGE_FASHION_STATE.FASHION_GET)
         {
             return Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.DailyGiftFashionItem_unfinish);
         }
@@ -268,7 +268,7 @@ public class SimpleFashionItem : MonoBehaviour
             return desc;
         }
         cs_package_fashion_base kFashionPre = Game.PlayerData.m_FashionData.m_pcsPackageFashionBase[m_iIndex - 1];
-        if(kFashionPre == null || kFashionPre.m_iState == ZM_FASHION_STATE.FS_NONE)
+        if(kFashionPre == null || kFashionPre.m_iState == ZM_PACKAGE_FASHION_STATE.FASHION_GET)
         {
             return desc;
         }

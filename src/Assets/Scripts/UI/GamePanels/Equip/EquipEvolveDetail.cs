@@ -207,7 +207,7 @@ public class EquipEvolveDetail : GamePanel
                 enableButton = false;
                 EvolveState state = Game.PlayerData.CheckMaterial(itemData.m_pu32MaterialId[i], null, null);
                 //直接使用
-                if (state == EvolveState.None ||
+                if (state == EvolveState.MaterialExsit ||
                     state == EvolveState.CanEvolve ||
                     state == EvolveState.CanCompose)
                 {

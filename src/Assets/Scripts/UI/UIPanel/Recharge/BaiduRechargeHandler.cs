@@ -26,6 +26,7 @@ public class BaiduRechargeHandler: RechargeHandler
 			szFirstCharge = rechargeData.m_uiObtainRMB.ToString();
 		}
 
+		BaiduCallback.onPay = OnPayCallback;
 		if(config.device == DEVICE_TYPES.android)
 		{
 			BaiduSDKProxy.Pay((long)rechargeData.m_uiNeedRechargeRMB * 100, 
@@ -47,7 +48,7 @@ public class BaiduRechargeHandler: RechargeHandler
 		}
 	}
 	
-	private void OnPayCallback(BaiduCallback info)
+	private void OnPayCallback(BaiduPayCallbackInfo info)
 	{
 		PublicTipPanel.HideAlertWaitDataPermanent();
 	}

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Games.GlobeDefine;
-using GameCmd;
 
 public class GameRechargePanel : GamePanel
 {

@@ -45,7 +45,7 @@ public class MsdkRechargeHandler : RechargeHandler
     private void OnRefreshToken(MSDKDefines.LoginResult result, MsdkLoginInfo loginInfo)
     {
         PublicTipPanel.HideAlertWaitDataPermanent();
-        if(MSDKDefines.LoginResult.SUCCEED != result)
+        if(MSDKDefines.LoginResult.Success != result)
         {
             PublicTipPanel.ShowTipsInfo(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.authentication_failure_relogin));
             return;
@@ -66,7 +66,7 @@ public class MsdkRechargeHandler : RechargeHandler
 	{
         PublicTipPanel.HideAlertWaitDataPermanent();
 
-        if(MSDKDefines.PayResult.SUCCEED == result)
+        if(MSDKDefines.PayResult.Success == result)
         {
             DataEyeSDK.currencyCharge(string.Empty, (double)Game.PlayerData.m_kGameRecharges[mPayIndex].m_uiNeedRechargeRMB, "CNY", payInfo.PayChannel.ToString());
         }

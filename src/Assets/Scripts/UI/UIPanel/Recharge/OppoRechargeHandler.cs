@@ -24,6 +24,7 @@ public class OppoRechargeHandler: RechargeHandler
             szFirstCharge = rechargeData.m_uiObtainRMB.ToString();
         }
 
+        OppoCallback.onPay = OnPayCallback;
         if (config.device == DEVICE_TYPES.android)
         {
             OppoSDKProxy.Pay(
@@ -47,7 +48,7 @@ public class OppoRechargeHandler: RechargeHandler
     }
 
 
-    private void OnPayCallback(OppoCallback info)
+    private void OnPayCallback(OppoPayCallbackInfo info)
     {
         PublicTipPanel.HideAlertWaitDataPermanent();
     }

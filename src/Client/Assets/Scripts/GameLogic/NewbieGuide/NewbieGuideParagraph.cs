@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameDefine;
-using ProtoTable;
 
 /// <summary>
 /// 完成类型 

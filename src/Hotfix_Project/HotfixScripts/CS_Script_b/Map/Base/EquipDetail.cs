@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using XTable;
-using ZMDP;
 
 public class EquipDetail : MonoBehaviour {
     public GameObject godSealIco;   				//神印显示图标

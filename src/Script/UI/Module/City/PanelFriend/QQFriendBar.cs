@@ -1,5 +1,5 @@
 using UnityEngine;
-using Message;
+using static UI;
 
 
 public class QQFriendBar : MonoBehaviour

@@ -199,7 +199,7 @@ public class DragCameraItem : MonoBehaviour
             }
             break;
 
-        case (int)ZM_PURCHASE_COMMAND.FriendPoint:
+        case (int)ZM_PURCHASE_COMMAND.FRIEND_POINT:
             GameUITool.SetLabel(TopDesc,Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.EMallItem_today_limit_buy,packetPurchase.m_i32FriendPointNum.ToString()));
             GameUITool.SetLabel(BottomDesc,Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.EMallItem_buy_gain) + packetPurchase.m_i32FriendPoint + itemName);
             if(Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.PurchaseFriendPointTimes] <= 0)
@@ -219,33 +219,33 @@ public class DragCameraItem : MonoBehaviour
             }
             break;
 
-        case (int)ZM_PURCHASE_COMMAND.EXP_POTION_1:
-        case (int)ZM_PURCHASE_COMMAND.EXP_POTION_2:
-        case (int)ZM_PURCHASE_COMMAND.EXP_POTION_3:
-        case (int)ZM_PURCHASE_COMMAND.EXP_POTION_4:
+        case (int)ZM_PURCHASE_COMMAND.ExpPotion1:
+        case (int)ZM_PURCHASE_COMMAND.ExpPotion2:
+        case (int)ZM_PURCHASE_COMMAND.ExpPotion3:
+        case (int)ZM_PURCHASE_COMMAND.ExpPotion4:
             switch(mItemIndex)
             {
-            case (int)ZM_PURCHASE_COMMAND.EXP_POTION_1:
+            case (int)ZM_PURCHASE_COMMAND.ExpPotion1:
                 openLevelReq = VIPPrerogativeDesc.PurchaseExpPotion1Times;
                 break;
 
-            case (int)ZM_PURCHASE_COMMAND.EXP_POTION_2:
+            case (int)ZM_PURCHASE_COMMAND.ExpPotion2:
                 openLevelReq = VIPPrerogativeDesc.PurchaseExpPotion2Times;
                 break;
 
-            case (int)ZM_PURCHASE_COMMAND.EXP_POTION_3:
+            case (int)ZM_PURCHASE_COMMAND.ExpPotion3:
                 openLevelReq = VIPPrerogativeDesc.PurchaseExpPotion3Times;
                 break;
 
-            case (int)ZM_PURCHASE_COMMAND.EXP_POTION_4:
+            case (int)ZM_PURCHASE_COMMAND.ExpPotion4:
                 openLevelReq = VIPPrerogativeDesc.PurchaseExpPotion4Times;
                 break;
             }
 
-            int expPotionIndex = mItemIndex - (int)ZM_PURCHASE_COMMAND.EXP_POTION_1;
+            int expPotionIndex = mItemIndex - (int)ZM_PURCHASE_COMMAND.ExpPotion1;
             GameUITool.SetLabel(TopDesc,Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.EMallItem_today_limit_buy,packetPurchase.ExpPotionLeftTimes[expPotionIndex].ToString()));
             uint exp = dbc.m_Table.GetEquipMaterialExp((uint)expPotionIndex);
-            GameUITool.SetLabel(BottomDesc,Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.emall_buy_equip_material_exp,packetPurchase.ExpPotionCounts[expPotionIndex].ToString(),exp.ToString(),itemName));
+            GameUITool.SetLabel(BottomDesc,Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.EMallItem_buy_gain_soul_water,packetPurchase.ExpPotionCounts[expPotionIndex].ToString(),exp.ToString(),itemName));
             if(Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)openLevelReq] <= 0)
             {
                 GameUITool.SetLabel(Consume,Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.EMallItem_vip_can_buy,Game.PlayerData.VipPrerogative.GetTimesOpenLevel(openLevelReq).ToString()));
@@ -264,35 +264,35 @@ public class DragCameraItem : MonoBehaviour
 
             break;
 
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_1:
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_2:
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_3:
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_4:
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_5:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence1:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence2:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence3:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence4:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence5:
             switch(mItemIndex)
             {
-            case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_1:
+            case (int)ZM_PURCHASE_COMMAND.FashionEssence1:
                 openLevelReq = VIPPrerogativeDesc.PurchaseFashionEssence1Times;
                 break;
 
-            case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_2:
+            case (int)ZM_PURCHASE_COMMAND.FashionEssence2:
                 openLevelReq = VIPPrerogativeDesc.PurchaseFashionEssence2Times;
                 break;
 
-            case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_3:
+            case (int)ZM_PURCHASE_COMMAND.FashionEssence3:
                 openLevelReq = VIPPrerogativeDesc.PurchaseFashionEssence3Times;
                 break;
 
-            case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_4:
+            case (int)ZM_PURCHASE_COMMAND.FashionEssence4:
                 openLevelReq = VIPPrerogativeDesc.PurchaseFashionEssence4Times;
                 break;
 
-            case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_5:
+            case (int)ZM_PURCHASE_COMMAND.FashionEssence5:
                 openLevelReq = VIPPrerogativeDesc.PurchaseFashionEssence5Times;
                 break;
             }
 
-            int equipEssenceIndex = mItemIndex - (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_1;
+            int equipEssenceIndex = mItemIndex - (int)ZM_PURCHASE_COMMAND.FashionEssence1;
             GameUITool.SetLabel(TopDesc,Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.EMallItem_buy_gain_star_essence,packetPurchase.FashionEssenceLeftTimes[equipEssenceIndex].ToString()));
             GameUITool.SetLabel(BottomDesc,Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.EMallItem_buy_gain_star_essence,packetPurchase.FashionEssenceCounts[equipEssenceIndex].ToString(),itemName));
             if(Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)openLevelReq] <= 0)
@@ -432,14 +432,14 @@ public class DragCameraItem : MonoBehaviour
     {
         cs_packet_purchase_info packetPurchase = Game.PlayerData.GetPurchasePanel();
         // 免费购买
-        if(packetPurchase.ExpPotionConsumes[index - (int)ZM_PURCHASE_COMMAND.EXP_POTION_1] < 1)
+        if(packetPurchase.ExpPotionConsumes[index - (int)ZM_PURCHASE_COMMAND.ExpPotion1] < 1)
         {
             Game.NetworkRequest.RequestPurchase((ZM_PURCHASE_COMMAND)index);
             return;
         }
         
         // 余额不足
-        if(Game.PlayerData.m_i32RMB < packetPurchase.ExpPotionConsumes[index - (int)ZM_PURCHASE_COMMAND.EXP_POTION_1])
+        if(Game.PlayerData.m_i32RMB < packetPurchase.ExpPotionConsumes[index - (int)ZM_PURCHASE_COMMAND.ExpPotion1])
             UI.PromptUI.ShowPopupPanel(PopupType.GOLD_INGOT_LACK);
         else
             Game.NetworkRequest.RequestPurchase((ZM_PURCHASE_COMMAND)index);
@@ -449,14 +449,14 @@ public class DragCameraItem : MonoBehaviour
     {
         cs_packet_purchase_info packetPurchase = Game.PlayerData.GetPurchasePanel();
         // 免费购买
-        if(packetPurchase.FashionEssenceConsumes[index - (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_1] < 1)
+        if(packetPurchase.FashionEssenceConsumes[index - (int)ZM_PURCHASE_COMMAND.FashionEssence1] < 1)
         {
             Game.NetworkRequest.RequestPurchase((ZM_PURCHASE_COMMAND)index);
             return;
         }
         
         // 余额不足
-        if(Game.PlayerData.m_i32RMB < packetPurchase.FashionEssenceConsumes[index - (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_1])
+        if(Game.PlayerData.m_i32RMB < packetPurchase.FashionEssenceConsumes[index - (int)ZM_PURCHASE_COMMAND.FashionEssence1])
             UI.PromptUI.ShowPopupPanel(PopupType.GOLD_INGOT_LACK);
         else
             Game.NetworkRequest.RequestPurchase((ZM_PURCHASE_COMMAND)index);
@@ -510,22 +510,22 @@ public class DragCameraItem : MonoBehaviour
             PurchaseArenaCoupon();
             break;
 
-        case (int)ZM_PURCHASE_COMMAND.FriendPoint:
+        case (int)ZM_PURCHASE_COMMAND.FRIEND_POINT:
             PurchaseFriendPoint();
             break;
 
-        case (int)ZM_PURCHASE_COMMAND.EXP_POTION_1:
-        case (int)ZM_PURCHASE_COMMAND.EXP_POTION_2:
-        case (int)ZM_PURCHASE_COMMAND.EXP_POTION_3:
-        case (int)ZM_PURCHASE_COMMAND.EXP_POTION_4:
+        case (int)ZM_PURCHASE_COMMAND.ExpPotion1:
+        case (int)ZM_PURCHASE_COMMAND.ExpPotion2:
+        case (int)ZM_PURCHASE_COMMAND.ExpPotion3:
+        case (int)ZM_PURCHASE_COMMAND.ExpPotion4:
             PurchaseExpPotion(mItemIndex);
             break;
 
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_1:
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_2:
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_3:
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_4:
-        case (int)ZM_PURCHASE_COMMAND.FASHION_ESSENCE_5:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence1:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence2:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence3:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence4:
+        case (int)ZM_PURCHASE_COMMAND.FashionEssence5:
             PurchaseFashionEssence(mItemIndex);
             break;
 

@@ -56,7 +56,7 @@ public class EquipLotteryCard : MonoBehaviour
 		switch(type)
 		{
 			case ZM_ITEM_TYPE.EQUIP:
-				Game.NetworkRequest.RequestGetItemData(0, itemID);
+				Game.NetworkRequest.RequestGetItemData(0, itemID, 0);
 				break;
 		}
 	}

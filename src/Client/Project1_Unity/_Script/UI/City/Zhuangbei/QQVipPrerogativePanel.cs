@@ -88,7 +88,7 @@ public class QQVipPrerogativePanel : GamePanel
 
             for (int j = 0; j < reward.m_u16ItemNum; j++)
             {
-                if (Game.PlayerData.GetItemType(reward.m_puiItemID[j]) == Item_Type.equip)
+                if (Game.PlayerData.GetItemType(reward.m_puiItemID[j]) == ZM_ITEM_TYPE.EQUIP)
                 {
                     itemInfo.ItemID = reward.m_puiItemID[j];
                     itemInfo.StarLevel = reward.m_pu16ItemStar[j];

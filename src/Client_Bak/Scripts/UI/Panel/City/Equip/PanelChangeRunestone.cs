@@ -202,7 +202,7 @@ public class PanelChangeRunestone : GamePanel
 
     private void RunestoneOperateUpdate()
     {
-        if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16ErrorCode == (int)dr_errorcode.DR_OK)
+        if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16ErrorCode == (int)RunestoneErrorCode.ZM_ERROR_OK)
         {
             cs_item_data stItemData = null;
             if (bagType == ZM_PACKAGE_TYPE.CHAR_EQUIP)
@@ -211,7 +211,7 @@ public class PanelChangeRunestone : GamePanel
                 stItemData = Game.PlayerData.m_pItem[equipIndex];
             m_kEquipDetail.GetComponent<EquipDetail>().ShowEquipRunestoneDetail(stItemData, TYPE.NONE);
 
-            if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16OperateType == (int)dr_protocol.DR_OPERATE_RUNESTONE_INLAY)
+            if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16OperateType == (int)RunestoneOperateType.RUNESTONE_INLAY)
             {
                 PublicTipPanel.ShowTipsInfo(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.inlay_success));
 
@@ -221,7 +221,7 @@ public class PanelChangeRunestone : GamePanel
                     ShowFlyingAttributeWarning(Game.PlayerData.m_kRunestoneItemData.m_kItem[stItemData.m_u16RunestoneIndex - 1]);
                 }
             }
-            else if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16OperateType == (int)dr_protocol.DR_OPERATE_RUNESTONE_REMOVE)
+            else if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16OperateType == (int)RunestoneOperateType.INLAY_REMOVE)
             {
                 PublicTipPanel.ShowTipsInfo(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.disassemble_success));
             }

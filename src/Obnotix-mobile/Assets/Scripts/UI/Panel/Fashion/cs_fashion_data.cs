@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// 时装: the fashion package (cs_packet_package_fashion) and what the panels ask of it.
-/// m_iState: negative = not owned (ZM_PACKAGE_FASHION_STATE.FASHION_NOGET_*), 0 = owned, positive = owned until that time.
+/// m_iState: ZM_PACKAGE_FASHION_STATE.FASHION_GET = owned, FASHION_NOGET_* = not owned, positive = owned until that time.
 /// </summary>
 public class cs_fashion_data
 {
@@ -28,7 +28,7 @@ public class cs_fashion_data
 
     private static bool IsObtained(cs_package_fashion_base fashion)
     {
-        return fashion != null && fashion.m_iState >= 0;
+        return fashion != null && (fashion.m_iState == ZM_PACKAGE_FASHION_STATE.FASHION_GET || fashion.m_iState > 0);
     }
 
     public cs_package_fashion_base GetFashion(uint u32FashionID)

@@ -631,7 +631,7 @@ public class PanelEquipDetail : GamePanel
             child.transform.localScale = Vector3.one;
             child.GetComponent<UIDragScrollView>().scrollView = pathListRoot.parent.GetComponent<UIScrollView>();
 
-            child.GetComponent<PathItem>().ShowPathDetail(treeData.pi32GetPathId[i], i);
+            child.GetComponent<PathItem>().ShowPathDetail(treeData.pi32GetPathId[i], i, 0);
 
             UIEventListener.Get(child).onClick = OnGotoPathClick;
 
@@ -773,7 +773,7 @@ public class PanelEquipDetail : GamePanel
             () 
             => {
                     GameUITool.SetParentActive(m_kBtnName, false);
-                    Game.NetworkRequest.RequestSythCrash(index);
+                    Game.NetworkRequest.RequestSythCrash(index, 0);
                 }, 
             null,
             null, 

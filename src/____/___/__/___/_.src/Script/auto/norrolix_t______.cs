@@ -44,6 +44,16 @@ public partial class cs_decode_packet
         {
             cspurchase.m_i32EquipRmb = (int)DecodePacketU16();
             cspurchase.m_i32EquipLotteryTimes = (int)DecodePacketU8();
+            //装备抽奖: 今日剩余元宝抽奖次数, 这一批的装备和已抽到的
+            cspurchase.m_i32EquipNum = (int)DecodePacketU8();
+            int i32EquipCount = (int)DecodePacketU8();
+            cspurchase.m_pu32EquipId = new uint[i32EquipCount];
+            cspurchase.m_pblGet = new bool[i32EquipCount];
+            for (int i = 0; i < i32EquipCount; ++i)
+            {
+                cspurchase.m_pu32EquipId[i] = DecodePacketU32();
+                cspurchase.m_pblGet[i] = (DecodePacketU8() != 0);
+            }
         }
 
         if ((cspurchase.m_u64Flag & (ulong)ZM_PURCHASE_FLAG.REFRESH_EQUIP) != 0)

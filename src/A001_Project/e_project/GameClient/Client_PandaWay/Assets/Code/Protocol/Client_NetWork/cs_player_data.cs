@@ -831,6 +831,8 @@ public class cs_player_data
             uint u32ID = u32HashID + info.MaterialIndexes[i];
             m_kEquipMaterialCounts[u32ID] = info.MaterialCounts[i];
             m_kEquipMaterialDecomposeMaxNums[u32ID] = info.DecomposeMaxNums[i];
+            // 装备界面从材料表读数量和可分解碎片数
+            dbc.m_Table.SetEquipMaterialDynamicInfo(u32ID, info.MaterialCounts[i], info.DecomposeMaxNums[i]);
         }
     }
 
@@ -866,6 +868,9 @@ public class cs_player_data
                     Array.Copy(m_csEquipFragment.m_pi32FragmentNum, nums, m_csEquipFragment.m_pi32FragmentNum.Length);
                 }
                 m_csEquipFragment.m_pi32FragmentNum = nums;
+                int[,] attrs = new int[nums.Length, BATTLE_ATTR_NUM];
+                Array.Copy(m_csEquipFragment.m_pBattleAttr, attrs, m_csEquipFragment.m_pBattleAttr.Length);
+                m_csEquipFragment.m_pBattleAttr = attrs;
             }
             m_csEquipFragment.m_pi32FragmentNum[i32Index] = frag.m_pi32FragmentNum[i];
         }
@@ -873,7 +878,15 @@ public class cs_player_data
 
     public void UpdateEquipFragmentAttr(cs_packet_equip_fragment_attr FragAttr)
     {
-        CopyBattleAttr(FragAttr.m_pBattleAttr, m_csEquipFragment.m_pBattleAttr);
+        int[,] attrs = m_csEquipFragment.m_pBattleAttr;
+        if (FragAttr.m_i32Index < 0 || FragAttr.m_i32Index >= attrs.GetLength(0))
+        {
+            return;
+        }
+        for (int i = 0; i < BATTLE_ATTR_NUM && i < FragAttr.m_pBattleAttr.Length; ++i)
+        {
+            attrs[FragAttr.m_i32Index, i] = FragAttr.m_pBattleAttr[i];
+        }
     }
 
     public void UpdateEquipLevelupAnswer(cs_packet_equip_levelup_answer LevelupAnswer)
@@ -2250,7 +2263,8 @@ public class cs_player_data
 
     // ================================================================ 公会
     /// <summary>
-    /// 公会列表分页到达: 搜索结果(命令20)单独保存; 只看招募中公会的列表放在 m_UnionListTmp; 后续页追加
+    /// 公会列表分页到达: 搜索结果(命令20)单独保存; 第一页(从0开始)换掉列表, 后续页追加.
+    /// 列表面板(GuildList)只读 m_UnionList, 只看招募中公会时也是
     /// </summary>
     public void UnionListUpdate(cs_union_list data)
     {
@@ -2259,27 +2273,18 @@ public class cs_player_data
             m_kSearchGuildList = data.m_kGuildList;
             return;
         }
-        cs_union_list list = m_UnionOperate.i32RequestRecruit != 0 ? m_UnionListTmp : m_UnionList;
-        if (list == null || m_UnionOperate.i32RankingStart == 0 || list.m_kGuildList == null)
+        if (m_UnionList == null || m_UnionOperate.i32RankingStart == 0 || m_UnionList.m_kGuildList == null)
         {
-            list = data;
+            m_UnionList = data;
         }
         else
         {
             if (data.m_kGuildList != null)
             {
-                list.m_kGuildList.AddRange(data.m_kGuildList);
+                m_UnionList.m_kGuildList.AddRange(data.m_kGuildList);
             }
-            list.m_i32UnionTotalNum = data.m_i32UnionTotalNum;
-            list.m_i32UnionNum = list.m_kGuildList.Count;
-        }
-        if (m_UnionOperate.i32RequestRecruit != 0)
-        {
-            m_UnionListTmp = list;
-        }
-        else
-        {
-            m_UnionList = list;
+            m_UnionList.m_i32UnionTotalNum = data.m_i32UnionTotalNum;
+            m_UnionList.m_i32UnionNum = m_UnionList.m_kGuildList.Count;
         }
     }
 

@@ -18,6 +18,18 @@ public class cs_runestone_item_data
     }
 
     /// <summary>
+    /// 符石包裹下标 i 的符石的属性描述, 没有符石时为空
+    /// </summary>
+    public string GetAttrDesc(int i32Index)
+    {
+        if (i32Index < 0 || i32Index >= m_kItem.Length || m_kItem[i32Index] == null)
+        {
+            return string.Empty;
+        }
+        return m_kItem[i32Index].GetAttrDesc();
+    }
+
+    /// <summary>
     /// 有可镶嵌到这个部位的未镶嵌符石
     /// </summary>
     public bool RunestoneExsit(uint u32EquipType)

@@ -58,7 +58,7 @@ public class PanelCultivateDetail:GamePanel
 		// 刷新角色洗炼属性
 		PlayerAttrUpdate();
 		cultivateNeedRMB.transform.parent.gameObject.SetActive(Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, 
-			(int)cs_vip_prerogative.EnumVip.stone_caiqu_gold] > -1);
+			(int)VIPPrerogativeDesc.RmbCultivateStoneOpenLevel] > -1);
 	}
 	
 	protected override void OnHidePanel()
@@ -86,11 +86,11 @@ public class PanelCultivateDetail:GamePanel
 	
 	private void RunestoneOperateUpdate()
 	{
-		if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16ErrorCode == (UInt16)Protocol.Code.Ok)
+		if (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16ErrorCode == (UInt16)ZM_ERRORCODE.OK)
 		{
 			switch (Game.PlayerData.m_kRunestoneOperateAnswer.m_u16OperateType)
 			{
-			case (UInt16)RunestoneOperateMode.OPERATE_RUNESTONE_ONE_CULTIVATE:
+			case (UInt16)RunestoneOperateType.RUNESTONE_CULTIVATE:
 				LoadMaterialList();
 				// 清空素材
 				materialIndexs.Clear();
@@ -108,7 +108,7 @@ public class PanelCultivateDetail:GamePanel
 				obj.GetComponent<CultivateAttrSelectPopup>().Init(Game.PlayerData.m_kRunestoneOperateAnswer);
 				break;
 			
-			case (UInt16)RunestoneOperateMode.OPERATE_RUNESTONE_CONCURRENT_CULTIVATE:
+			case (UInt16)RunestoneOperateType.ATTR_REPLACE:
 				RunestoneInfoUpdate();
 				break;
 			}
@@ -169,7 +169,7 @@ public class PanelCultivateDetail:GamePanel
 			uiNeedExp.ToString());
 
 		if (Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, 
-			(int)cs_vip_prerogative.EnumVip.stone_caiqu_gold] > -1)
+			(int)VIPPrerogativeDesc.RmbCultivateStoneOpenLevel] > -1)
 		{
 			cultivateNeedRMB.text = LanguageWrapper.Instance.ChangeDynamicText(
 				DynamicTextType.EquipCultivateDetail_consume_ingot,
@@ -495,7 +495,7 @@ public class PanelCultivateDetail:GamePanel
 	public void RMBCultivateClick()
 	{
 		if (Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel,
-			(int)cs_vip_prerogative.EnumVip.stone_caiqu_gold] < 0)
+			(int)VIPPrerogativeDesc.RmbCultivateStoneOpenLevel] < 0)
 		{
 			UI.PromptUI.ShowWarning(LanguageWrapper.Instance.ChangeTipsText(TipsTextType.vip_level_lack));
 			return;

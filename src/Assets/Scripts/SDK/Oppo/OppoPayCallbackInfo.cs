@@ -1,0 +1,5 @@
+// The Oppo SDK's answer to a payment (OnPayCallBack from the native side: "true" paid, "false" not).
+public class OppoPayCallbackInfo
+{
+    public bool isSuccess;
+}

@@ -1,0 +1,5 @@
+// The Vietnamese SDK's answer to a payment (OnPayCallBack from the native side: "true" paid, "false" not).
+public class VietnamesePayCallbackInfo
+{
+    public bool isSuccess;
+}
