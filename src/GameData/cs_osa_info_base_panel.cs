@@ -24,6 +24,12 @@ public class cs_osa_info_base_panel
         get { return OsaInfoBase != null ? OsaInfoBase.m_u32OsaID : 0; }
     }
 
+    //当前完成进度(如竞技场积分)
+    public int GetOsaValue()
+    {
+        return OsaInfoBase != null ? OsaInfoBase.m_i32Value : 0;
+    }
+
     //第一个可领取但未领取的奖励的序号, -1为没有
     public int GetFirstReward()
     {

@@ -124,6 +124,8 @@ namespace ZM.GameServer
             public uint Seed;
             public int Revives;
             public int FreeRevives;
+            /// <summary>The demon god fought (GameTcpServer.Campaign.cs), null in a level's fight.</summary>
+            public DemonGod God;
         }
 
         readonly Dictionary<ulong, Fight> mFights = new Dictionary<ulong, Fight>();
@@ -194,8 +196,8 @@ namespace ZM.GameServer
                 .I32(0)                                     // endless: first wave
                 .Str(level.LeftTop).Str(level.RightBottom);
             List<Role> players = level.MultiPlayer ? PlayersOf(role) : new List<Role> { role };
-            // each player at its born point: the level's, then the scene's <point>_1, <point>_2, ...
-            w.U32((uint)players.Count).Each(players, (x, r) => WriteFightRole(x, r, players.IndexOf(r) == 0 ? level.RolePoint : level.RolePoint + "_" + players.IndexOf(r)));
+            // the level's born point (a multiplayer fight puts player i at the scene's <point>_<i+1>)
+            w.U32((uint)players.Count).Each(players, (x, r) => WriteFightRole(x, r, level.RolePoint));
             w.U32(0).U32(0).U32(0)                          // team monsters, their drops and waves
                 .Str(god == null ? "" : god.Scene).Str("")  // arena level (a god's scene), status point
                 .U32(0);                                    // enemy roles
@@ -303,6 +305,7 @@ namespace ZM.GameServer
             }
 
             BattleLevel level = fight.Level;
+            if (fight.God != null) GodDamaged(fight.God, role, (int)damage);    // GameTcpServer.Campaign.cs
             bool won = result == 1;
             int expOld = role.Exp;
             int levelUps = 0;

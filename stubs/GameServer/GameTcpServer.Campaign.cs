@@ -218,9 +218,27 @@ namespace ZM.GameServer
             god.Attacks++;
             god.Attacker = role.Name;
             if (!god.Damage.ContainsKey(role.Name)) god.Damage[role.Name] = 0;
-            Fight fight = new Fight { Level = level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), FreeRevives = level.FreeRevives };
+            Fight fight = new Fight { Level = level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), FreeRevives = level.FreeRevives, God = god };
             mFights[role.Id] = fight;
             session.Send(FightData(role, level, fight.Seed, god), answer, RoleAttrPacket(role));
+        }
+
+        /// <summary>A god fight's reward request (GameTcpServer.Battle.cs): the damage dealt comes off the god's HP and is
+        /// the role's; a god killed can no longer be fought and its reward may be claimed. Each player seeing it online
+        /// gets the god's new state.</summary>
+        void GodDamaged(DemonGod god, Role role, int damage)
+        {
+            if (god.Hp <= 0) return;
+            damage = Math.Max(0, Math.Min(damage, god.Hp));
+            god.Hp -= damage;
+            god.Damage[role.Name] = (god.Damage.ContainsKey(role.Name) ? god.Damage[role.Name] : 0) + damage;
+            if (god.Hp <= 0)
+            {
+                god.End = Utc();
+                god.RewardEnd = god.End + (uint)god.RewardDuration;
+            }
+            foreach (GameSession s in Sessions.Where(x => x.Role != null && Sees(x.Role, god)))
+                s.Send(GodInfo(god));
         }
 
         /// <summary>The demon gods' operations (cs_encode_packet.FightGodInviteFriend: u8 command, u8 type, u8 god index,

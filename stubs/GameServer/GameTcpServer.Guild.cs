@@ -525,9 +525,9 @@ namespace ZM.GameServer
         /// <summary>From level 1: the experience to the next level, the most members, the spells' top level.</summary>
         [JsonPropertyName("levels")] public List<GuildLevelRule> Levels { get; set; } = new List<GuildLevelRule>
         {
-            new GuildLevelRule { Exp = 1000, Members = 20, SpellLimit = 5 }, new GuildLevelRule { Exp = 3000, Members = 25, SpellLimit = 10 },
-            new GuildLevelRule { Exp = 6000, Members = 30, SpellLimit = 15 }, new GuildLevelRule { Exp = 10000, Members = 35, SpellLimit = 20 },
-            new GuildLevelRule { Exp = 0, Members = 40, SpellLimit = 25 },
+            new GuildLevelRule { Exp = 1000, Members = 20, SpellLimit = 2 }, new GuildLevelRule { Exp = 3000, Members = 25, SpellLimit = 3 },
+            new GuildLevelRule { Exp = 6000, Members = 30, SpellLimit = 4 }, new GuildLevelRule { Exp = 10000, Members = 35, SpellLimit = 5 },
+            new GuildLevelRule { Exp = 0, Members = 40, SpellLimit = 5 },
         };
         /// <summary>The spells: the guild level that opens each, the spell points of each level's rise.</summary>
         [JsonPropertyName("spells")] public List<GuildSpellRule> Spells { get; set; } = new List<GuildSpellRule>

@@ -128,7 +128,7 @@ namespace GameTests
                 Assert.True(h.Host.Click(panel + "Buttons/BtnFight"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_1_2", 10), Logged(h));
                 Assert.Contains(Cid.ZM_CID_CAMPAIGN_FIGHT, Session(h).Requests);
-                Assert.Equal(2, h.GameServer.State.FindRole(CityTestsRoleId).Vigor);
+                Assert.Equal(2, h.GameServer.State.FindRole(RoleId).Vigor);
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32Vigor == 2, 5));
             }
         }
@@ -199,7 +199,7 @@ namespace GameTests
             }
         }
 
-        const ulong CityTestsRoleId = 281474976710657;
+        const ulong RoleId = 281474976710657;
         const ulong FriendRoleId = 281474976710658;
 
         /// <summary>The demon gods' list: the name and button of each item, top to bottom.</summary>
@@ -238,7 +238,7 @@ namespace GameTests
                 Assert.Equal(Dynamic(DynamicTextType.RewardPopupPanel_1), Label(h, "PromptUIRoot/RewardPopupPanel(Clone)/Back/TitleRoot/Title"));
                 Assert.True(h.Host.Click("PromptUIRoot/RewardPopupPanel(Clone)/Buttons/Button1"));
                 Assert.True(h.Host.RunUntil(() => Label(h, Panels + "demon_god/FriendPoint").EndsWith("10"), 5));
-                Assert.Equal(2, h.GameServer.State.FindRole(CityTestsRoleId).Items.Single(i => i.Id == 30007).Count);
+                Assert.Equal(2, h.GameServer.State.FindRole(RoleId).Items.Single(i => i.Id == 30007).Count);
 
                 // invite a friend to the god found: the friend list, pick 月影, send; the god can be fought now
                 Assert.True(h.Host.Click(GodButton(h, "魔神·炎魔")));
@@ -263,7 +263,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>The mop-up panel's reward lines (the rows of item icons) and the coins and experience it adds up.</summary>
+        /// <summary>The rows of item icons of the mop-up panel (one a mop-up).</summary>
         static int MopUpRows(Harness h, string panel)
         {
             return h.Host.Find(panel + "Container/ListRoot").transform.childCount;

@@ -268,7 +268,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>4. Runestone cultivation: the list puts the inlaid stone first; its attribute is chosen, up to six
+        /// <summary>4. Runestone cultivation (the horoscope's third tab): the list puts the inlaid stone first; its attribute is chosen, up to six
         /// materials give their god power, the cultivated value replaces the old one; from VIP 1 ingots cultivate
         /// without materials; the stone's detail shows it.</summary>
         [Fact]
@@ -285,7 +285,9 @@ namespace GameTests
                 s.Growth.Runestones[0].Attrs[0].Min = s.Growth.Runestones[0].Attrs[0].Max = 25;
             }))
             {
-                Assert.NotNull(GameUI.OpenPanel("runestone_cultivate"));
+                Click(h, Hud + "BottomRightH/Buttons/FunctionButton33");
+                h.Host.RunFrames(1);
+                Click(h, P + "horoscope/Tabs/Tab2");
                 string list = P + "runestone_cultivate/List/ListRoot/";
                 Assert.Equal(8, h.Host.Find(list).transform.childCount);
                 Assert.Equal("0", h.Host.Find(list).transform.GetChild(0).name);

@@ -209,4 +209,9 @@ public enum TipsTextType
     had_read_email,
     add_meal_out_limit,
 	instance_challenge_only_once,
+	akp_boss_open,                                                  //攻略boss开放时间
+	akp_wujin_open,                                                 //无尽试炼开放时间
+	akp_shoucheng_open,                                             //守城开放时间
+	akp_qicheng_open,                                               //骑乘试炼开放时间
+	akp_qinniang_open,                                              //守卫琴娘开放时间
 }

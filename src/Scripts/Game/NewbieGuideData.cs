@@ -12,4 +12,14 @@ public class NewbieGuideData
     {
         mTriggeredGuides.Clear();
     }
+
+    public bool IsTriggered(int guideId)
+    {
+        return mTriggeredGuides.Contains(guideId);
+    }
+
+    public void SetTriggered(int guideId)
+    {
+        mTriggeredGuides.Add(guideId);
+    }
 }

@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Games.GlobeDefine;
-using proto.search;
-using dataeye;
+using TcpProto;
 
 public class PanelAreaSearch : GamePanel
 {

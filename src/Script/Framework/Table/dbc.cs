@@ -30,6 +30,9 @@ public static class dbc
     //战斗指引
     public static cs_battle_guide_table m_battleGuide = null;
 
+    //新手指引
+    public static cs_newbie_guide_table m_newbieGuide = null;
+
     //剧情
     public static cs_story_table m_storyTable = null;
 
@@ -54,6 +57,7 @@ public static class dbc
         m_TableRandomName = new cs_table_random_name();
         m_storyBattleTriggerTable = new cs_story_battle_trigger_table();
         m_battleGuide = new cs_battle_guide_table();
+        m_newbieGuide = new cs_newbie_guide_table();
         m_storyTable = new cs_story_table();
     }
 }

@@ -30,6 +30,7 @@ class EventObject
 /// </summary>
 class EventManager
 {
+	public delegate void EventDelegate();	// 无参事件代理 (在类里声明, 以免与NGUI的EventDelegate类重名)
 	
 	class EventList
 	{

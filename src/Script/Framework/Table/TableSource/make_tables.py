@@ -105,6 +105,7 @@ LAYOUTS = {
     'cs_table_random_name': 'first:s second:s last:s',
     'cs_story_battle_trigger_table': 'trigger_id:u16 story_id:u16 battle_phase:u8 attach_task:u8 can_skip:u8 set_point:u32',
     'cs_battle_guide_table': 'guide_id:u32 task_progress:u32 trigger:u8 param1:u32 param2:u32 delay:u16 target:s text:s set_point:u32',
+    'cs_newbie_guide_table': 'paragraph_id:u32 task_progress:u32 target:s direction:u8 indication:u8 completion:u8 content:s',
     'cs_story_table': 'story:u16 unit:u16 active_type:u8 prev_action:u16 delay:u32 unit_type:u16 pos:3*f32 '
                       'rotation:3*f32 param1:s param2:s param3:s',
     'LocalNotificationTable': 'days:u16 time:s title:s content:s',

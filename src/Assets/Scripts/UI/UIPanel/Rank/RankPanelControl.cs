@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using Games.GlobeDefine;
-using GameCmd;
 
 public class RankPanelControl : GamePanel
 {

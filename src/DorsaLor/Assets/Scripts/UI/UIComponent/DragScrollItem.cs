@@ -50,7 +50,7 @@ public class DragScrollItem : MonoBehaviour
             GameUITool.SetLabel(BottomDesc1, Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.DragScrollitem_1));
             GameUITool.Destroy(rewardItem);
             rewardItem = null;
-            var isVip = Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VipPrerogativeID.PrerogativeResetPartyInstanceTimes] > -1;
+            var isVip = Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.ResetPartyInstanceOpenLevel] > -1;
             GameUITool.SetActive(BtnReset, isVip);
         }
         else

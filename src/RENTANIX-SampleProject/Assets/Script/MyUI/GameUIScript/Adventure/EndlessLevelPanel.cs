@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZhuxianClient;
 
 public class EndlessLevelPanel : GamePanel {
 	private const int DailyAdventureListW = 325;
