@@ -41,6 +41,8 @@ namespace ZM.GameServer
         [JsonPropertyName("social")] public SocialRules Social { get; set; } = new SocialRules();
         /// <summary>The horse grades, souls, sacrifice gods, fashions and runestone cultivation (GameTcpServer.Growth.cs).</summary>
         [JsonPropertyName("growth")] public GrowthRules Growth { get; set; } = new GrowthRules();
+        /// <summary>The arena, the area search, the daily adventures and the party instances (GameTcpServer.Arena.cs).</summary>
+        [JsonPropertyName("arena")] public ArenaRules Arena { get; set; } = new ArenaRules();
 
         public static GameState Load(string file)
         {
@@ -131,6 +133,8 @@ namespace ZM.GameServer
         [JsonPropertyName("runestones")] public List<Runestone> Runestones { get; set; } = new List<Runestone>();
         /// <summary>The role's lotteries, mall purchases, charges and activity rewards (GameTcpServer.Shop.cs).</summary>
         [JsonPropertyName("shop")] public RoleShop Shop { get; set; } = new RoleShop();
+        /// <summary>The role's arena rank, coins and score, area search, adventures and party fights (GameTcpServer.Arena.cs).</summary>
+        [JsonPropertyName("arena")] public RoleArena Arena { get; set; } = new RoleArena();
     }
 
     /// <summary>An item in a bag grid.</summary>

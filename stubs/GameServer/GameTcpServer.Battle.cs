@@ -152,6 +152,7 @@ namespace ZM.GameServer
             string friend = request.Str();
             request.U32();
             if (CampaignRequest(session, command, campaign, index, mopUp, friend)) return;   // mop-up, god fight
+            if (ArenaRequest(session, command, index, friend)) return;     // arena, daily adventures (GameTcpServer.Arena.cs)
 
             Role role = session.Role;
             BattleLevel level = State.Levels.FirstOrDefault(l => l.Type == command && l.Campaign == campaign && l.Index == index);
@@ -184,7 +185,7 @@ namespace ZM.GameServer
         }
 
         /// <summary>ZM_SID_FIGHT_DATA as cs_decode_packet.DecodePacketFightData reads it.</summary>
-        PacketWriter FightData(Role role, BattleLevel level, uint seed, DemonGod god = null)
+        PacketWriter FightData(Role role, BattleLevel level, uint seed, DemonGod god = null, Role enemy = null)
         {
             PacketWriter w = new PacketWriter(Sid.ZM_SID_FIGHT_DATA)
                 .U32((uint)level.Type).U32(level.MultiPlayer ? 1u : 0u)
@@ -199,8 +200,9 @@ namespace ZM.GameServer
             // the level's born point (a multiplayer fight puts player i at the scene's <point>_<i+1>)
             w.U32((uint)players.Count).Each(players, (x, r) => WriteFightRole(x, r, level.RolePoint));
             w.U32(0).U32(0).U32(0)                          // team monsters, their drops and waves
-                .Str(god == null ? "" : god.Scene).Str("")  // arena level (a god's scene), status point
-                .U32(0);                                    // enemy roles
+                .Str(god != null ? god.Scene : enemy != null ? State.Arena.Scene : "").Str("")  // arena level (a god's scene, the arena's), status point
+                .U32(enemy == null ? 0u : 1u);              // enemy roles: the arena's enemy (GameTcpServer.Arena.cs)
+            if (enemy != null) WriteFightRole(w, enemy, State.Arena.EnemyPoint);
             w.U32((uint)level.Monsters.Count).Each(level.Monsters, (x, m) => x.U32(m.Id).Str(m.Name).Str(m.Ai).U32(m.Type).I32(m.Level).Each(Attrs(m.Attrs), (y, a) => y.I32(a)));
             w.U32((uint)level.Drops.Count).Each(level.Drops, (x, d) => x.U32(0).I32(d.HpBalls).I32(d.Hp).I32(d.MpBalls).I32(d.Mp));
             w.U32((uint)level.Waves.Count).Each(level.Waves, (x, wave) => x.U32((uint)wave.Count)
@@ -307,6 +309,8 @@ namespace ZM.GameServer
             BattleLevel level = fight.Level;
             if (fight.God != null) GodDamaged(fight.God, role, (int)damage);    // GameTcpServer.Campaign.cs
             bool won = result == 1;
+            ArenaFought(session, role, won);                                    // GameTcpServer.Arena.cs
+            AdventureFought(session, role, level, won);
             int expOld = role.Exp;
             int levelUps = 0;
             List<Item> items = new List<Item>();

@@ -58,7 +58,7 @@ namespace ZM.GameServer
         /// u8 0 (no opponents listed); the role is unranked.</summary>
         PacketWriter ArenaInfoPacket(Role role)
         {
-            return new PacketWriter(Sid.ZM_SID_ARENA_INFO).U16(0).U16(0).U16(0).U16(0).U8(0).U32(0).U32(0).U8(0);
+            return ArenaInfo(role);     // GameTcpServer.Arena.cs
         }
 
         /// <summary>ZM_SID_PACKET_CHAR_EQUIP: u32 count, the slots, the worn items' records (id 0: the slot is empty).</summary>

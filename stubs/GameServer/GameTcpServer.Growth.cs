@@ -434,6 +434,7 @@ namespace ZM.GameServer
         {
             SortedDictionary<int, Action<PacketWriter>> blocks = ShopPurchaseBlocks(role);
             blocks[FlagFabao] = w => w.U8((uint)VipCount(role.VipLevel, VipSoulSacrificeAll)).U16((uint)State.Growth.SacrificeAllRmb);
+            ArenaPurchaseBlocks(role, blocks);     // GameTcpServer.Arena.cs
             return PurchaseInfo(blocks);
         }
 

@@ -104,6 +104,7 @@ namespace ZM.GameServer
             answer.AddRange(SocialSync(session, role));
             answer.AddRange(GrowthSync(session, role));
             answer.AddRange(EquipSync(session, role));
+            answer.AddRange(ArenaSync(session, role));
             answer.AddRange(ShopSync(session, role));
             answer.Add(new PacketWriter(Sid.ZM_SID_SYNC_END).U32(SyncMyRole));
             answer.Add(new PacketWriter(Sid.ZM_SID_ENTERWORLD).I32(role.Map)

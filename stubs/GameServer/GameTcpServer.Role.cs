@@ -87,7 +87,7 @@ namespace ZM.GameServer
                 .U8((uint)c.FriendMax)
                 .U8((uint)State.Campaign.RewardFriendPoints).U8((uint)State.Campaign.FightAgainFriendPoints)  // demon god costs (GameTcpServer.Campaign.cs)
                 .U8(0).U8(0).U8(0).U8((uint)State.Campaign.InviteMax)  // goddess ingots and progress, reward days, friends invited
-                .U8(0).U8(0)                                // search cost, reward system count
+                .U8((uint)State.Arena.SearchCost).U8(0)     // search cost (GameTcpServer.Arena.cs), reward system count
                 .U32((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).I32(c.TimeZoneOffset)
                 .U16(100).U16(100).U16(100);                // friend point scale, arena HP %, mount time scale
             for (int i = 0; i < 23; i++) w.U8(open);        // elite, search, god, arena, ... refight: open from
@@ -99,7 +99,7 @@ namespace ZM.GameServer
                 .U32(EquipRules.ExpMoney).U32((uint)State.Guild.CreateRmb).U32((uint)State.Guild.MedalExp).U32((uint)State.Guild.MedalPoints)  // equipment exp money, guild cost and medal exchanges (GameTcpServer.Guild.cs)
                 .U32(0).U32((uint)State.Guild.DonateRmb)    // guild instance level, ingot donation
                 .U32(0).U32(0).U32(0).U32(0)                // guild instance times (start, length) x2
-                .U8(0)                                      // party instances a day
+                .U8((uint)State.Arena.PartyTimes)           // party instances a day (GameTcpServer.Arena.cs)
                 .U8((uint)c.FightProb.Count).Each(c.FightProb, (x, p) => x.U32(p))  // fight probabilities by level
                 .U32(0).U8(0);                              // guild fight: level, days after opening
             for (int i = 0; i < 9; i++) w.U32(0);           // guild fight times
@@ -126,10 +126,10 @@ namespace ZM.GameServer
                 .I32(0)                                     // lottery ingots
                 .I32(role.Vigor)
                 .I32(0).I32(role.FriendPoints).I32(0)       // reputation, friend points and their top
-                .I32(role.Growth.MountPoint).I32(0).I32(0).I32(role.Growth.SoulPower).I32(0).I32(0)  // mount points, escort tokens, recruit level, soul power, coupons, arena coins
+                .I32(role.Growth.MountPoint).I32(0).I32(0).I32(role.Growth.SoulPower).I32(0).I32(role.Arena.Coins)  // mount points, escort tokens, recruit level, soul power, coupons, arena coins (GameTcpServer.Arena.cs)
                 .I32(0)                                     // best combat power
                 .U8((uint)role.Growth.FreeRecruits)         // free recruits
-                .I32(0).I32(role.Guild.GiftFlag).I32(role.Guild.Medals).I32(role.Guild.SpellPoints)  // search tokens, guild gift flag, medals, spell points
+                .I32(role.Shop.SearchTokens).I32(role.Guild.GiftFlag).I32(role.Guild.Medals).I32(role.Guild.SpellPoints)  // search tokens, guild gift flag, medals, spell points
                 .U32(0);                                    // ingots spent
         }
     }

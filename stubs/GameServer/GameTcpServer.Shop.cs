@@ -436,7 +436,7 @@ namespace ZM.GameServer
         /// <summary>ZM_SID_OPEN_SERVER_ACTIVITY_INFO: u16 the most activities, u8 count, then each activity: u32 its main
         /// activity, u32 its BigOsaID, u8 enabled; enabled: u32 start, u32 end, u8 time type, u8 refresh type, u32 days after
         /// the server opened, u32 week, u32 sort, u32 rewards taken (bit per reward), u32 rewards that can be taken, u32 the
-        /// role's value, u8 rewards, each: u32 param 1, u32 param 2, u8 VIP level needed (0), u8 0 shared items, u8 items,
+        /// role's value, u8 rewards, each: u32 param 1, u32 param 2, u8 VIP level needed (0: none; else u8 its multiple), u8 0 shared items, u8 items,
         /// each u32 item, u16 count, u8 stars.</summary>
         PacketWriter OsaInfo(Role role, IEnumerable<OsaActivity> activities)
         {
@@ -451,7 +451,9 @@ namespace ZM.GameServer
                     .U8((uint)a.Rewards.Count);
                 foreach (OsaReward r in a.Rewards)
                 {
-                    w.I32(r.Param1).I32(r.Param2).U8(0).U8(0).U8((uint)r.Items.Count)
+                    w.I32(r.Param1).I32(r.Param2).U8((uint)r.NeedVip);
+                    if (r.NeedVip > 0) w.U8((uint)r.VipTimes);      // GameTcpServer.Arena.cs: the VIP level that multiplies the reward
+                    w.U8(0).U8((uint)r.Items.Count)
                         .Each(r.Items, (x, i) => x.U32(i.Id).U16((uint)i.Count).U8((uint)i.Star));
                 }
             }
@@ -472,6 +474,7 @@ namespace ZM.GameServer
                 case "login_days": return role.Shop.LoginDays;
                 case "online": return role.Shop.OnlineSeconds + (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() - role.Shop.LoginAt);
                 case "vip_level": return role.VipLevel;
+                case "arena_score": return role.Arena.Score;    // GameTcpServer.Arena.cs
             }
             return 0;
         }
@@ -506,7 +509,9 @@ namespace ZM.GameServer
                 session.Send(new PacketWriter(Sid.ZM_SID_GET_REWARD_ANSWER).U8(RewardTypeOsa).I32(error));
                 return;
             }
-            List<OsaItem> items = a.Rewards[index].Items;
+            OsaReward reward = a.Rewards[index];
+            int times = reward.NeedVip > 0 && role.VipLevel >= reward.NeedVip ? Math.Max(1, reward.VipTimes) : 1;
+            List<OsaItem> items = reward.Items.Select(i => new OsaItem { Id = i.Id, Count = i.Count * times, Star = i.Star }).ToList();
             foreach (OsaItem i in items) Give(role, i.Id, i.Count);
             role.Shop.Taken[a.Main] = OsaTaken(role, a) | (1 << index);
             session.Send(OsaInfo(role, new[] { a }), RoleAttrPacket(role), BagPacket(role), RunestonePacket(role.Runestones, new int[0]),
@@ -830,6 +835,9 @@ namespace ZM.GameServer
     {
         [JsonPropertyName("param1")] public int Param1 { get; set; }
         [JsonPropertyName("param2")] public int Param2 { get; set; }
+        /// <summary>The VIP level from which the reward is multiplied by VipTimes (0: none; GameTcpServer.Arena.cs).</summary>
+        [JsonPropertyName("need_vip")] public int NeedVip { get; set; }
+        [JsonPropertyName("vip_times")] public int VipTimes { get; set; } = 1;
         [JsonPropertyName("items")] public List<OsaItem> Items { get; set; } = new List<OsaItem>();
     }
 
