@@ -26,6 +26,14 @@ namespace ZM.Host
             { "level_1_2", "Scenes/level_1_2.scene.json" },
             { "level_1_3", "Scenes/level_1_3.scene.json" },
             { "level_caravan", "Scenes/level_caravan.scene.json" },
+            { "level_PK", "Scenes/level_PK.scene.json" },
+            { "level_endless", "Scenes/level_endless.scene.json" },
+            { "level_mount", "Scenes/level_mount.scene.json" },
+            { "level_guard", "Scenes/level_guard.scene.json" },
+            { "level_qin", "Scenes/level_qin.scene.json" },
+            { "level_fast", "Scenes/level_fast.scene.json" },
+            { "level_team_1", "Scenes/level_team_1.scene.json" },
+            { "level_team_2", "Scenes/level_team_2.scene.json" },
         };
 
         public string Root { get; private set; }
