@@ -79,10 +79,144 @@ namespace GameTests
 
                 Assert.True(h.Host.Click(rank + "BtnLook"));
                 Assert.True(h.Host.RunUntil(() => Active(h, Panels + "player_detail"), 5), Logged(h));
-                Assert.True(h.Host.Click(rank + "Tabs/Tab1"));
+                Assert.True(h.Host.Click(Panels + "player_detail/BtnClose"));
+                h.Host.RunFrames(2);
+                Assert.True(h.Host.Click(rank + "Tabs/Tab1"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => h.Host.Find(Panels + "rank_level/List/ListRoot") != null
                     && Rows(h, Panels + "rank_level/List/ListRoot").Length == 5, 5), Logged(h));
                 Assert.Equal("[ffbb00]剑心", Label(h, Panels + "rank_level/TextRoleName"));
+                NoExceptions(h);
+            }
+        }
+
+        /// <summary>3. The adventure button opens the area search: its three areas and the player's tokens; a search
+        /// (SEARCH) spends a token, turns out the money found and adds the area to the history; an area that completes
+        /// a combination brings its reward (its areas leave the history); without tokens the search is refused;
+        /// refreshing the areas costs ingots.</summary>
+        [Fact]
+        public void AreaSearchSpendsTokensFindsAreasAndCombinationsAndRefreshesWithIngots()
+        {
+            using (Harness h = CityTests.InCity((s, r) =>
+            {
+                r.City.MainTaskProgress = 7;
+                r.Shop.SearchTokens = 2;
+                r.Arena.Areas = new System.Collections.Generic.List<uint> { 0, 2, 1 };
+                r.Arena.Searched = new System.Collections.Generic.List<uint> { 1 };
+            }))
+            {
+                const string search = Panels + "adventure/";
+                const string history = search + "Searched/List/ListRoot";
+                Assert.True(h.Host.Click(Hud + "BottomRightV/Buttons/FunctionButton11"), Logged(h));
+                h.Host.RunFrames(2);
+                Assert.StartsWith(Dynamic(DynamicTextType.search_token, "2"), Label(h, search + "SearchToken"));
+                Assert.Equal("pic_tansuo_3", h.Host.Find(search + "Areas/Area1/Picture").GetComponent<UISprite>().spriteName);
+                Assert.Equal("ic_tansuo_2", Rows(h, history).Single().GetComponent<UISprite>().spriteName);
+
+                // area 2 (the second) for a token: 300 coins; with area 1 searched before it completes 1 + 2, whose
+                // reward (2 hides) is taken and whose areas leave the history
+                uint money = Me(h).Money;
+                int hides = Me(h).Items.Where(i => i.Id == 30006).Sum(i => i.Count);
+                Assert.True(h.Host.Click(search + "Areas/Area1"));
+                Assert.True(h.Host.RunUntil(() => Me(h).Items.Where(i => i.Id == 30006).Sum(i => i.Count) == hides + 2, 10), Logged(h));
+                Assert.Equal(1, Me(h).Shop.SearchTokens);
+                Assert.Equal(money + 300, Me(h).Money);
+                Assert.Empty(Me(h).Arena.Searched);
+                Assert.True(h.Host.RunUntil(() => Rows(h, history).Length == 0 && Game.PlayerData.m_i32SearchToken == 1, 10), Logged(h));
+                Assert.StartsWith(Dynamic(DynamicTextType.search_token, "1"), Label(h, search + "SearchToken"));
+
+                // the last token: the area joins the history
+                uint area = Me(h).Arena.Areas[0];
+                Assert.True(h.Host.Click(search + "Areas/Area0"));
+                Assert.True(h.Host.RunUntil(() => Rows(h, history).Length == 1, 10), Logged(h));
+                Assert.Equal("ic_tansuo_" + (area + 1), Rows(h, history)[0].GetComponent<UISprite>().spriteName);
+
+                // no token left: refused at once; new areas for 10 ingots
+                Assert.True(h.Host.Click(search + "Areas/Area0"));
+                Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.string_6, dbc.m_Table.GetEmallItemName(13)), Label(h, "PromptUIRoot/PopupPanel/Title"));
+                Assert.True(h.Host.Click("PromptUIRoot/PopupPanel/BtnClose"));
+                int rmb = Me(h).Rmb;
+                Assert.True(h.Host.Click(search + "BtnChangeArea"));
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32RMB == rmb - 10, 5), Logged(h));
+                Assert.Equal(rmb - 10, Me(h).Rmb);
+                NoExceptions(h);
+            }
+        }
+
+        /// <summary>2. The arena: its ranking's tab bar leads to the score rewards (the arena score is the activity's
+        /// value; a reward's VIP multiple is shown, given to a VIP of that level, the claimed one is marked) and the
+        /// arena-coin shop (too few coins refused, a purchase spends them); an opponent the arena info lists shows
+        /// his rank title over his character; the arena button loads the arena ("level_PK" as ARENA_PORTAL) and a
+        /// challenge (CAMPAIGN_FIGHT ARENA, the game's own request: the portal's UI is not in the first commit)
+        /// fights the opponent in "level_PK".</summary>
+        [Fact]
+        public void ArenaScoreRewardsShopRankTitleAndTheFight()
+        {
+            using (Harness h = CityTests.InCity((s, r) => { r.City.MainTaskProgress = 9; r.VipLevel = 1; }))
+            {
+                Assert.True(h.Host.Click(Hud + "BottomRightV/Buttons/FunctionButton6"), Logged(h));
+                h.Host.RunFrames(2);
+                Assert.True(h.Host.Click(Panels + "rank/Tabs/Tab3"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Active(h, Panels + "rank_arena"), 5), Logged(h));
+
+                // the score rewards: 120 points reach the first two (50, 100); the second gives VIP 1 twice as much
+                const string redeem = Panels + "arena_score_redeem/";
+                Assert.True(h.Host.Click(Panels + "rank_arena/ArenaTabs/Tab1"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Active(h, redeem + "ArenaScore"), 5), Logged(h));
+                Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_arena_score, "120"), Label(h, redeem + "ArenaScore"));
+                Transform[] rewards = Rows(h, redeem + "List/ListRoot");
+                Assert.Equal(4, rewards.Length);
+                Assert.Equal(Dynamic(DynamicTextType.ArenaScoreRedeemItem_2, "1", "2"), rewards[1].Find("VIPRewardTimes").GetComponent<UILabel>().text);
+                Assert.Equal(Dynamic(DynamicTextType.ArenaScoreRedeemItem_1, "400"), rewards[3].Find("ReceiveCondition").GetComponent<UILabel>().text);
+                Assert.False(rewards[3].Find("BtnReceive").gameObject.activeSelf);
+                Click(rewards[1].Find("BtnReceive").gameObject);
+                Assert.True(h.Host.RunUntil(() => Me(h).Shop.Taken.ContainsKey(4201), 5), Logged(h));
+                Assert.Equal(4, Me(h).Items.Where(i => i.Id == 30001).Sum(i => i.Count));
+                Assert.True(h.Host.RunUntil(() => Rows(h, redeem + "List/ListRoot")[0].Find("ReceivedMark").gameObject.activeSelf, 5), Logged(h));
+                Assert.False(Rows(h, redeem + "List/ListRoot")[0].Find("BtnReceive").gameObject.activeSelf);
+
+                // the shop: 150 coins; the universal fragment (200) is refused, the advance pill (100, 80 on Wednesdays) bought
+                const string shop = Panels + "arena_shop/";
+                Assert.True(h.Host.Click(redeem + "ArenaTabs/Tab2"), Logged(h));
+                h.Host.RunFrames(2);
+                Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_arena_coin, "150"), Label(h, shop + "ArenaCoin"));
+                Transform[] goods = Rows(h, shop + "Viewport/ListRoot");
+                Assert.Equal(3, goods.Length);
+                Click(goods[1].Find("BtnItem").gameObject);
+                Assert.Equal(Tips(TipsTextType.arena_coin_lack), Label(h, "PromptUIRoot/WarningPanel/Text"));
+                Assert.DoesNotContain(Cid.ZM_CID_ARENA_SHOP_BUY, Session(h).Requests);
+                int cost = DateTime.UtcNow.AddSeconds(h.GameServer.State.Config.TimeZoneOffset).DayOfWeek == DayOfWeek.Wednesday ? 80 : 100;
+                Click(goods[0].Find("BtnItem").gameObject);
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32ArenaCoin == 150 - cost, 5), Logged(h));
+                Assert.Equal(150 - cost, Me(h).Arena.Coins);
+                Assert.Equal(1, Me(h).Items.Where(i => i.Id == 40001).Sum(i => i.Count));
+                Assert.Equal(4u, Game.PlayerData.GetLevelupPanel().ArenaShopBuyCounts[0]);
+                Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_arena_coin, (150 - cost).ToString()), Label(h, shop + "ArenaCoin"));
+
+                // the arena info (at login) lists the three above: 星河, 青衣, 小雪; 小雪's title over her character
+                cs_arena_role[] opponents = Game.PlayerData.ArenaInfoWithReward.ArenaInfo.m_pArenaRole;
+                Assert.Equal(new[] { "星河", "青衣", "小雪" }, opponents.Select(o => o.m_szName).ToArray());
+                Assert.Equal(4, Game.PlayerData.ArenaInfoWithReward.ArenaInfo.m_i32Ranking);
+                scene_role xiaoXue = new scene_role { m_ArenaRole = opponents[2] };
+                // cCommon.RoleUpdate (internal): the scene's role with its model, its name title made by UI.NameUI
+                typeof(scene_role).Assembly.GetType("cCommon").GetMethod("RoleUpdate")
+                    .Invoke(null, new object[] { xiaoXue, Vector3.zero, Quaternion.identity, 1f, 1f, false, false, false });
+                ArenaRankTitle title = xiaoXue.m_Role.GetComponent<js_main_city_role>().m_NameTransform.GetComponent<ArenaRankTitle>();
+                Assert.Equal(Dynamic(DynamicTextType.ArenaRankTitle_ranking, "3"), title.textRank.text);
+                Assert.Equal("小雪", title.m_kGuildName.text);
+
+                // the arena button: the arena's scene; the challenge: the fight against 小雪 in it
+                GameUI.CloseAll();
+                Assert.True(h.Host.Click(Hud + "TopRightV/Buttons/FunctionButton4"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_PK", 10), Logged(h));
+                Assert.Equal(ZM_FIGHT_DATA_TYPE.ARENA_PORTAL, Game.Battle.type);
+                Assert.True(h.Host.RunUntil(() => GameObject.Find("mainscene") != null && GameObject.Find("mainscene").GetComponent<js_arena>() != null, 5), Logged(h));
+                Game.NetworkRequest.RequestAttackArena("小雪");
+                Assert.True(h.Host.RunUntil(() => Game.Battle.type == ZM_FIGHT_DATA_TYPE.ARENA, 10), Logged(h));
+                Assert.Equal("level_PK", Game.PlayerData.m_csFightData.m_szArenaLevel);
+                Assert.Equal("小雪", Game.PlayerData.m_csFightData.m_pcsEnemyFightRole[0].m_szName);
+                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_PK" && GameObject.Find("mainscene") != null
+                    && GameObject.Find("mainscene").GetComponent<js_arena>() == null, 10), Logged(h));
+                Assert.Equal(1, h.GameServer.FightOf(Me(h)) == null ? 0 : 1);
                 NoExceptions(h);
             }
         }
