@@ -540,6 +540,18 @@ namespace ZM.GameServer
 
         Team TeamOf(Role role) { return mTeams.FirstOrDefault(t => t.Members.Contains(role)); }
 
+        /// <summary>A player playing elsewhere (a stand-in without a client here) makes a team of a party instance.</summary>
+        public void CreateTeam(string leader, int level)
+        {
+            lock (Lock)
+            {
+                Team team = new Team { Id = mNextTeam++, Level = level };
+                team.Members.Add(RoleNamed(leader));
+                mTeams.Add(team);
+                foreach (GameSession s in Sessions.Where(x => x.Role != null)) s.Send(TeamListPacket());
+            }
+        }
+
         /// <summary>The party instances (rows of the client's dbc_level_team, by index).</summary>
         int PartyLevels { get { return State.Arena.PartyLevels; } }
 

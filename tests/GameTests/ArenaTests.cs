@@ -25,7 +25,8 @@ namespace GameTests
 
         static void NoExceptions(Harness h)
         {
-            lock (h.Log) Assert.DoesNotContain(h.Log, l => l.StartsWith("[Exception]"));
+            string log = Logged(h);
+            Assert.False(log.Contains("[Exception]"), log);
         }
 
         /// <summary>A click on an object of a list whose items share one name (as Host.Click sends it).</summary>
@@ -157,11 +158,13 @@ namespace GameTests
                 h.Host.RunFrames(2);
                 Assert.True(h.Host.Click(Panels + "rank/Tabs/Tab3"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Active(h, Panels + "rank_arena"), 5), Logged(h));
+                h.Host.RunFrames(2);
 
                 // the score rewards: 120 points reach the first two (50, 100); the second gives VIP 1 twice as much
                 const string redeem = Panels + "arena_score_redeem/";
                 Assert.True(h.Host.Click(Panels + "rank_arena/ArenaTabs/Tab1"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Active(h, redeem + "ArenaScore"), 5), Logged(h));
+                h.Host.RunFrames(2);
                 Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_arena_score, "120"), Label(h, redeem + "ArenaScore"));
                 Transform[] rewards = Rows(h, redeem + "List/ListRoot");
                 Assert.Equal(4, rewards.Length);
@@ -210,13 +213,122 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_PK", 10), Logged(h));
                 Assert.Equal(ZM_FIGHT_DATA_TYPE.ARENA_PORTAL, Game.Battle.type);
                 Assert.True(h.Host.RunUntil(() => GameObject.Find("mainscene") != null && GameObject.Find("mainscene").GetComponent<js_arena>() != null, 5), Logged(h));
+                BattleDataInfo.arenaRival = opponents[2];    // as the portal does when the player challenges her
                 Game.NetworkRequest.RequestAttackArena("小雪");
                 Assert.True(h.Host.RunUntil(() => Game.Battle.type == ZM_FIGHT_DATA_TYPE.ARENA, 10), Logged(h));
                 Assert.Equal("level_PK", Game.PlayerData.m_csFightData.m_szArenaLevel);
                 Assert.Equal("小雪", Game.PlayerData.m_csFightData.m_pcsEnemyFightRole[0].m_szName);
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_PK" && GameObject.Find("mainscene") != null
-                    && GameObject.Find("mainscene").GetComponent<js_arena>() == null, 10), Logged(h));
+                    && GameObject.Find("mainscene").GetComponent<js_arena>() == null && Game.Battle.battleStart, 10), Logged(h));
                 Assert.Equal(1, h.GameServer.FightOf(Me(h)) == null ? 0 : 1);
+                NoExceptions(h);
+            }
+        }
+
+        /// <summary>Back in the city after a fight, as the fight's end takes the player there.</summary>
+        static void BackToCity(Harness h)
+        {
+            GlobalScene.StartLoad("City");
+            Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "City" && UI.MainUI != null, 10), Logged(h));
+            h.Host.RunFrames(5);
+        }
+
+        /// <summary>4. Today's daily adventure lists its levels in its tab of the adventure form (DAILY_ADVENTURE): the
+        /// first open, the next locked; its challenge (CAMPAIGN_FIGHT of the adventure) starts the fight in the level's
+        /// scene, for each of the endless, guard, boss, horse and Qin adventures; the day's adventure changing
+        /// closes the tab of another.</summary>
+        [Fact]
+        public void EndlessHorseGuardQinAndBossAdventuresStartTheirFights()
+        {
+            using (Harness h = CityTests.InCity((s, r) => r.City.MainTaskProgress = 10))
+            {
+                var adventures = new[] {
+                    new { Type = 0, Tab = "Tab2", Panel = "adventure_endless_challenge", Command = ZM_FIGHT_DATA_TYPE.ENDLESS, Scene = "level_endless" },
+                    new { Type = 2, Tab = "Tab3", Panel = "adventure_guard_crystal", Command = ZM_FIGHT_DATA_TYPE.GUARD, Scene = "level_guard" },
+                    new { Type = 4, Tab = "Tab4", Panel = "adventure_rapid_snatch", Command = ZM_FIGHT_DATA_TYPE.FAST, Scene = "level_fast" },
+                    new { Type = 1, Tab = "Tab5", Panel = "adventure_mount_fight", Command = ZM_FIGHT_DATA_TYPE.HORSE_ENDLESS, Scene = "level_mount" },
+                    new { Type = 3, Tab = "Tab6", Panel = "adventure_qin_na", Command = ZM_FIGHT_DATA_TYPE.QIN_GUARD, Scene = "level_qin" } };
+                foreach (var a in adventures)
+                {
+                    h.GameServer.SetAdventure(a.Type);
+                    Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_csDailyAdventureData.m_i32ActivityIndex == a.Type, 5), Logged(h));
+                    Assert.True(h.Host.Click(Hud + "BottomRightV/Buttons/FunctionButton11"), Logged(h));
+                    h.Host.RunFrames(2);
+                    Assert.True(h.Host.Click(Panels + "adventure/Tabs/" + a.Tab), Logged(h));
+                    string list = Panels + a.Panel + "/List/ListRoot/";
+                    Assert.True(h.Host.RunUntil(() => Active(h, list + "DailyAdventureItems1"), 5), a.Panel + "\n" + Logged(h));
+                    Assert.Equal(dbc.m_Table.GetDailyAdventureNickName(a.Type, 0u), Label(h, list + "DailyAdventureItems0/ItemName"));
+                    Assert.False(h.Host.Find(list + "DailyAdventureItems1/BtnChallenge").GetComponent<UIButton>().isEnabled);
+                    if (a.Type == 0)
+                    {
+                        // the day's adventure changes: the endless tab closes
+                        h.GameServer.SetAdventure(2);
+                        Assert.True(h.Host.RunUntil(() => !Active(h, Panels + a.Panel), 5), Logged(h));
+                        Assert.Equal(Tips(TipsTextType.osa_closed), Label(h, "PromptUIRoot/WarningPanel/Text"));
+                        h.GameServer.SetAdventure(0);
+                        Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_csDailyAdventureData.m_i32ActivityIndex == 0, 5), Logged(h));
+                        GameUI.CloseAll();
+                        Assert.True(h.Host.Click(Hud + "BottomRightV/Buttons/FunctionButton11"), Logged(h));
+                        h.Host.RunFrames(2);
+                        Assert.True(h.Host.Click(Panels + "adventure/Tabs/" + a.Tab), Logged(h));
+                        Assert.True(h.Host.RunUntil(() => Active(h, list + "DailyAdventureItems0"), 5), Logged(h));
+                    }
+                    Assert.True(h.Host.Click(list + "DailyAdventureItems0/BtnChallenge"), Logged(h));
+                    Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == a.Scene && Game.Battle.battleStart, 10), a.Panel + "\n" + Logged(h));
+                    Assert.Equal(a.Command, Game.PlayerData.m_csFightData.m_u32Type);
+                    Assert.Equal((int)a.Command, h.GameServer.FightOf(Me(h)).Level.Type);
+                    BackToCity(h);
+                }
+                NoExceptions(h);
+            }
+        }
+
+        /// <summary>5. A party instance's item (DragScrollItem; the party panel that lists them is not in the first
+        /// commit): another player's team offers joining it (TEAM_OPERATE ADD), an instance without a team creating one
+        /// (CREATE); its leader's start (START, the game's own request) starts the team's fight in the instance's scene.</summary>
+        [Fact]
+        public void PartyInstanceCreateOrJoinATeamAndStart()
+        {
+            using (Harness h = CityTests.InCity())
+            {
+                h.GameServer.CreateTeam("青衣", 0);
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_TeamList.m_pTeamList[0] != null, 5), Logged(h));
+                Transform root = h.Host.Find("UIRoot/UICamera/PanelRoot").transform;
+                DragScrollItem[] items = new DragScrollItem[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    GameObject go = (GameObject)UnityEngine.Object.Instantiate(csCommon.LoadObject(cs_asset_bundle.m_UiBundle, "UI/City/Adventure/", "DragScrollItem"));
+                    go.transform.parent = root;
+                    items[i] = go.GetComponent<DragScrollItem>();
+                    DragScrollItem item = items[i];
+                    item.PartyInstanceItemInit(i, item.DisenableItemButton);
+                }
+                h.Host.RunFrames(2);
+                Assert.Equal(dbc.m_Table.GetLevelPartyInstanceName(0u), items[0].ItemName.text);
+                Assert.Equal(Dynamic(DynamicTextType.captain, "青衣"), items[0].BottomDesc.text);
+                Assert.Equal(Dynamic(DynamicTextType.join_the_team), items[0].BtnName.text);
+                Assert.Equal(Dynamic(DynamicTextType.team_builder), items[1].BtnName.text);
+
+                // join 青衣's team (recommended 1000: the low combat power tip, then continue); leave it (as the team's panel does)
+                Click(items[0].BtnItem.gameObject);
+                Assert.True(h.Host.Click("PromptUIRoot/LowCombatPowerTipsPanel(Clone)/BtnContinue"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_TeamMemberList != null && Game.PlayerData.m_TeamMemberList.m_i32MemberCount == 2, 5), Logged(h));
+                Assert.Equal(new[] { "青衣", "剑心" }, Game.PlayerData.m_TeamMemberList.m_pMemberList.Select(m => m.m_szName).ToArray());
+                Assert.False(items[0].BtnItem.isEnabled);
+                Game.PlayerData.m_TeamOperate.m_i32CommandID = 3;
+                Game.NetworkRequest.RequestTeamOperate();
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_TeamOperateAnswer != null && Game.PlayerData.m_TeamOperateAnswer.m_i32CommandID == 3, 5), Logged(h));
+
+                // create a team of the second instance and start it: the fight of the instance in its scene
+                items[1].PartyInstanceItemUpdate();
+                Click(items[1].BtnItem.gameObject);
+                Assert.True(h.Host.Click("PromptUIRoot/LowCombatPowerTipsPanel(Clone)/BtnContinue"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_TeamMemberList.m_i32LevelInx == 1 && Game.PlayerData.m_TeamMemberList.m_i32MemberCount == 1, 5), Logged(h));
+                Game.PlayerData.m_TeamOperate.m_i32CommandID = 6;
+                Game.NetworkRequest.RequestTeamOperate();
+                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_team_2" && Game.Battle.battleStart, 10), Logged(h));
+                Assert.Equal(ZM_FIGHT_DATA_TYPE.TEAMFIGHT, Game.PlayerData.m_csFightData.m_u32Type);
+                Assert.Equal(1, Me(h).Arena.PartyFights[1]);
                 NoExceptions(h);
             }
         }

@@ -1084,6 +1084,7 @@ public class cs_player_data
         panel.m_szPrefabName = dbc.m_Table.GetLevelNormalPrefabName(u32CampaignIndex, i32LevelIndex);
         panel.m_i32NeedTaskProgress = dbc.m_Table.GetLevelNormalTaskProgress(u32CampaignIndex, i32LevelIndex);
         panel.m_i32StoryTiggerID = (int)dbc.m_Table.GetLevelNormalStoryTriggerId(u32CampaignIndex, i32LevelIndex);
+        panel.m_i32BattleGuideID = dbc.m_battleGuide.GetByGuideId(panel.m_i32StoryTiggerID) != null ? panel.m_i32StoryTiggerID : 0;
         panel.m_uiRecommendPower = dbc.m_Table.GetLevelNormalRecommendPower(u32CampaignIndex, i32LevelIndex);
         return panel;
     }
