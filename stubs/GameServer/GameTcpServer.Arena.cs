@@ -2,8 +2,8 @@
 // server's roles by level, combat power, horse or arena rank; a drink bought for a friend gives both friend
 // points. The arena ranks every role (a new one joins at the bottom): its fight is against a role ranked
 // above (the fight data carries that role as the enemy, in the arena's scene), won it swaps the ranks; each
-// fight earns arena coins (spent in the arena shop, so many of each goods a day) and arena score (the score
-// redeem activity's value). The area search spends search tokens on one of three areas, refreshes them for
+// fight earns arena coins (spent in the arena shop, each exchange giving so many of its goods) and arena score
+// (the score redeem activity's value). The area search spends search tokens on one of three areas, refreshes them for
 // ingots and gives an area combination's reward once all its areas are in the search history. The daily
 // adventure of the day (endless, horse, guard, Qin or boss) opens its levels in order; the party instances
 // are played by teams a player creates or joins and whose leader starts the fight.
@@ -63,7 +63,6 @@ namespace ZM.GameServer
             if (a.Day == today) return;
             a.Day = today;
             a.Fights = 0;
-            a.Bought.Clear();
             a.Drinks = 0;
             a.AdventuresDone = 0;
             a.PartyFights.Clear();
@@ -263,7 +262,7 @@ namespace ZM.GameServer
             if (role == null) return;
             ArenaNewDay(role);
             Role enemy = RoleNamed(enemyName);
-            List<Role> ranking = ArenaRanking();
+            ArenaRanking();     // every role ranked
             BattleLevel level = State.Levels.FirstOrDefault(l => l.Type == FightArena);
             int error = 0;
             if (enemy == null || enemy == role || level == null) error = ErrorNotExists;
@@ -305,10 +304,10 @@ namespace ZM.GameServer
             session.Send(ArenaInfo(role), RoleAttrPacket(role), OsaInfo(role, new[] { State.Arena.ScoreRedeem }));
         }
 
-        /// <summary>The arena shop (cs_encode_packet, ZM_CID_ARENA_SHOP_BUY: u8 the goods' index in dbc_arena_shop):
-        /// so many of each goods a day, for their arena coins (less on their discount days). The answer (ZM_SID_
-        /// ARENA_SHOP_BUY: u32 error, then u8 the index) follows the role's attributes, bag and the goods left today
-        /// (CHAR_LEVELUP_INFO); too few coins or none left is refused with ErrorLack or ErrorFull.</summary>
+        /// <summary>The arena shop (cs_encode_packet, ZM_CID_ARENA_SHOP_BUY: u8 the goods' index in dbc_arena_shop): an
+        /// exchange gives so many of the goods (the counts the client has from CHAR_LEVELUP_INFO) for their arena coins
+        /// (less on their discount days). The answer (ZM_SID_ARENA_SHOP_BUY: u32 error, then u8 the index) follows the
+        /// role's attributes and bag; too few coins are refused with ErrorLack.</summary>
         [Handles(Cid.ZM_CID_ARENA_SHOP_BUY)]
         void OnArenaShopBuy(GameSession session, PacketReader request)
         {
@@ -319,7 +318,6 @@ namespace ZM.GameServer
             List<ArenaGoods> goods = State.Arena.Shop;
             int error = 0;
             if (index >= goods.Count) error = ErrorNotExists;
-            else if (ArenaGoodsLeft(role, index) < 1) error = ErrorFull;
             else if (role.Arena.Coins < ArenaGoodsCost(index)) error = ErrorLack;
             if (error != 0)
             {
@@ -327,17 +325,8 @@ namespace ZM.GameServer
                 return;
             }
             role.Arena.Coins -= ArenaGoodsCost(index);
-            while (role.Arena.Bought.Count <= index) role.Arena.Bought.Add(0);
-            role.Arena.Bought[index]++;
             Give(role, goods[index].Item, goods[index].Count);
-            session.Send(RoleAttrPacket(role), BagPacket(role), LevelupInfoPacket(role),
-                new PacketWriter(Sid.ZM_SID_ARENA_SHOP_BUY).I32(0).U8((uint)index));
-        }
-
-        int ArenaGoodsLeft(Role role, int index)
-        {
-            int bought = index < role.Arena.Bought.Count ? role.Arena.Bought[index] : 0;
-            return Math.Max(0, State.Arena.Shop[index].PerDay - bought);
+            session.Send(RoleAttrPacket(role), BagPacket(role), new PacketWriter(Sid.ZM_SID_ARENA_SHOP_BUY).I32(0).U8((uint)index));
         }
 
         /// <summary>The goods' coins today: its discount on its discount days (1 Monday ... 7 Sunday, the server's day).</summary>
@@ -349,11 +338,10 @@ namespace ZM.GameServer
             return g.DiscountWeek.Contains(weekDay) ? g.DiscountCost : g.Cost;
         }
 
-        /// <summary>The arena shop's goods left today, by index (CHAR_LEVELUP_INFO's u32 list).</summary>
-        List<uint> ArenaShopLeft(Role role)
+        /// <summary>What an exchange of each goods of the arena shop gives, by index (CHAR_LEVELUP_INFO's u32 list).</summary>
+        List<uint> ArenaShopCounts(Role role)
         {
-            ArenaNewDay(role);
-            return Enumerable.Range(0, State.Arena.Shop.Count).Select(i => (uint)ArenaGoodsLeft(role, i)).ToList();
+            return State.Arena.Shop.Select(g => (uint)g.Count).ToList();
         }
 
         // ---------------------------------------------------------------- area search
@@ -383,7 +371,8 @@ namespace ZM.GameServer
 
         /// <summary>The area search (cs_encode_packet.Search: u8 command, u8 area, u8 combination). Refresh: new areas
         /// for ingots. Search: an area for search tokens: it joins the history (the oldest of ten drops out), earns
-        /// the search's money and exp and new areas are drawn; the update, then the drop (ZM_SID_SEARCH_DROP: u32
+        /// the search's money and exp (a level up is told by CHAR_LEVELUP_INFO) and new areas are drawn; the
+        /// attributes and character, the update, then the drop (ZM_SID_SEARCH_DROP: u32
         /// error, u32 type, i32 money, i32 exp, i32 0, i32 0). Reward: a combination whose areas are all in the history
         /// gives its items and its areas leave the history (GET_REWARD_ANSWER type 2). A refusal is RESULT_ANSWER.</summary>
         [Handles(Cid.ZM_CID_SEARCH)]
@@ -421,9 +410,21 @@ namespace ZM.GameServer
                     a.SearchExp = rules.SearchExp;
                     role.Money += (uint)rules.SearchMoney;
                     role.Exp += rules.SearchExp;
+                    List<PacketWriter> found = new List<PacketWriter> { RoleAttrPacket(role) };
+                    if (role.LevelUpExp > 0 && role.Exp >= role.LevelUpExp)
+                    {
+                        while (role.Exp >= role.LevelUpExp)
+                        {
+                            role.Exp -= role.LevelUpExp;
+                            role.Level++;
+                        }
+                        found.Add(LevelupInfoPacket(role));     // a level up (GameTcpServer.Guild.cs)
+                    }
+                    found.Add(CharPacket(role));                // GameTcpServer.Growth.cs
                     NewAreas(role);
-                    session.Send(RoleAttrPacket(role), SearchPacket(role, 4),
-                        new PacketWriter(Sid.ZM_SID_SEARCH_DROP).I32(0).U32(0).I32(rules.SearchMoney).I32(rules.SearchExp).I32(0).I32(0));
+                    found.Add(SearchPacket(role, 4));
+                    found.Add(new PacketWriter(Sid.ZM_SID_SEARCH_DROP).I32(0).U32(0).I32(rules.SearchMoney).I32(rules.SearchExp).I32(0).I32(0));
+                    session.Send(found.ToArray());
                     return;
                 case SearchReward:
                     SearchComb c = index < rules.SearchCombs.Count ? rules.SearchCombs[index] : null;
@@ -715,12 +716,13 @@ namespace ZM.GameServer
         [JsonPropertyName("lose_coins")] public int LoseCoins { get; set; } = 10;
         [JsonPropertyName("win_score")] public int WinScore { get; set; } = 20;
         [JsonPropertyName("lose_score")] public int LoseScore { get; set; } = 5;
-        /// <summary>The arena shop, in the client's dbc_arena_shop order (its cost, discount days and discount cost).</summary>
+        /// <summary>The arena shop, in the client's dbc_arena_shop order (its cost, discount days and discount cost): the
+        /// goods and how many an exchange gives.</summary>
         [JsonPropertyName("shop")] public List<ArenaGoods> Shop { get; set; } = new List<ArenaGoods>
         {
-            new ArenaGoods { Item = 40001, Cost = 100, DiscountCost = 80, DiscountWeek = new List<int> { 0, 0, 1 }, PerDay = 5 },
-            new ArenaGoods { Item = 20003, Cost = 200, PerDay = 3 },
-            new ArenaGoods { Item = 30003, Cost = 50, PerDay = 10 },
+            new ArenaGoods { Item = 40001, Count = 5, Cost = 100, DiscountCost = 80, DiscountWeek = new List<int> { 0, 0, 1 } },
+            new ArenaGoods { Item = 20003, Count = 1, Cost = 200 },
+            new ArenaGoods { Item = 30003, Count = 10, Cost = 50 },
         };
         /// <summary>The score redeem (BigOsaID.arena_score_redeem 42, the role's arena score its value): rewards from a
         /// score up, some with a VIP level that multiplies them.</summary>
@@ -770,7 +772,6 @@ namespace ZM.GameServer
         [JsonPropertyName("cost")] public int Cost { get; set; }
         [JsonPropertyName("discount_cost")] public int DiscountCost { get; set; }
         [JsonPropertyName("discount_week")] public List<int> DiscountWeek { get; set; } = new List<int>();
-        [JsonPropertyName("per_day")] public int PerDay { get; set; } = 1;
     }
 
     public class SearchComb
@@ -814,11 +815,10 @@ namespace ZM.GameServer
         [JsonIgnore] public int SearchMoney;
         [JsonIgnore] public int SearchExp;
         [JsonIgnore] public List<ArenaReport> Reports = new List<ArenaReport>();
-        /// <summary>Today (local days since 1970): arena fights, arena shop goods bought by index, drinks, adventure
-        /// levels done (bit per level), party fights by instance.</summary>
+        /// <summary>Today (local days since 1970): arena fights, drinks, adventure levels done (bit per level), party
+        /// fights by instance.</summary>
         [JsonIgnore] public long Day = -1;
         [JsonIgnore] public int Fights;
-        [JsonIgnore] public List<int> Bought = new List<int>();
         [JsonIgnore] public int Drinks;
         [JsonIgnore] public int AdventuresDone;
         [JsonIgnore] public List<int> PartyFights = new List<int>();

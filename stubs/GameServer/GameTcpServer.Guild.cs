@@ -496,12 +496,12 @@ namespace ZM.GameServer
         }
 
         /// <summary>ZM_SID_CHAR_LEVELUP_INFO: u32 level, exp, exp to the next level, the guild experience and the
-        /// contribution an ingot donation gives, u8 count and u32 each: the arena shop goods left today (GameTcpServer.Arena.cs).</summary>
+        /// contribution an ingot donation gives, u8 count and u32 each: what an exchange of each arena shop goods gives (GameTcpServer.Arena.cs).</summary>
         PacketWriter LevelupInfoPacket(Role role)
         {
             return new PacketWriter(Sid.ZM_SID_CHAR_LEVELUP_INFO).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
                 .I32(State.Guild.DonateRmbExp).I32(State.Guild.DonateRmbPoints)
-                .U8((uint)State.Arena.Shop.Count).Each(ArenaShopLeft(role), (w, n) => w.U32(n));   // GameTcpServer.Arena.cs
+                .U8((uint)State.Arena.Shop.Count).Each(ArenaShopCounts(role), (w, n) => w.U32(n));   // GameTcpServer.Arena.cs
         }
     }
 

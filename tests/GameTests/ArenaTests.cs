@@ -177,7 +177,7 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => Rows(h, redeem + "List/ListRoot")[0].Find("ReceivedMark").gameObject.activeSelf, 5), Logged(h));
                 Assert.False(Rows(h, redeem + "List/ListRoot")[0].Find("BtnReceive").gameObject.activeSelf);
 
-                // the shop: 150 coins; the universal fragment (200) is refused, the advance pill (100, 80 on Wednesdays) bought
+                // the shop: 150 coins; the universal fragment (200) is refused, five advance pills (100, 80 on Wednesdays) bought
                 const string shop = Panels + "arena_shop/";
                 Assert.True(h.Host.Click(redeem + "ArenaTabs/Tab2"), Logged(h));
                 h.Host.RunFrames(2);
@@ -191,8 +191,9 @@ namespace GameTests
                 Click(goods[0].Find("BtnItem").gameObject);
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32ArenaCoin == 150 - cost, 5), Logged(h));
                 Assert.Equal(150 - cost, Me(h).Arena.Coins);
-                Assert.Equal(1, Me(h).Items.Where(i => i.Id == 40001).Sum(i => i.Count));
-                Assert.Equal(4u, Game.PlayerData.GetLevelupPanel().ArenaShopBuyCounts[0]);
+                Assert.Equal(5, Me(h).Items.Where(i => i.Id == 40001).Sum(i => i.Count));    // an exchange gives 5
+                Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot").GetComponentsInChildren<UILabel>()
+                    .Any(l => l.text.Contains(Tips(TipsTextType.you_buy_some, "5", "进阶丹"))), 5), Logged(h));
                 Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_arena_coin, (150 - cost).ToString()), Label(h, shop + "ArenaCoin"));
 
                 // the arena info (at login) lists the three above: 星河, 青衣, 小雪; 小雪's title over her character

@@ -379,9 +379,9 @@ namespace GameTests
                 Assert.True(h.Host.Click(Hud + "BtnPause"));
                 Assert.True(h.Host.Click(Hud + "PausePanel/BtnExitFight"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "City" && UI.MainUI != null, 15), Logged(h));
+                Assert.True(h.Host.RunUntil(() => h.GameServer.FightOf(role) == null, 5), Logged(h));
                 Assert.Contains(Cid.ZM_CID_CAMPAIGN_FIGHT_GET_REWARD, h.GameServer.Sessions.Last().Requests);
                 Assert.Equal(0, Game.PlayerData.m_csFightResult.m_i32FightResult.Get());
-                Assert.Null(h.GameServer.FightOf(role));
                 Assert.Equal(money, role.Money);
                 Assert.Null(BattleDataInfo.battledata);
                 NoExceptions(h);
@@ -443,8 +443,8 @@ namespace GameTests
                 GameTcpServer.FrameClock clock = h.GameServer.FramesOf(role);
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.GetFightPanel().m_iFrames > 30, 10), Logged(h));
                 clock.Timer.Change(Timeout.Infinite, Timeout.Infinite);
-                Thread.Sleep(50);   // a frame on its way
-                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_CommandControlArray.Count == 0, 5), Logged(h));
+                Thread.Sleep(50);   // a frame being dealt
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.GetFightPanel().m_iFrames == clock.Frame, 5), Logged(h));
                 int frame = Game.PlayerData.GetFightPanel().m_iFrames, state = Role().m_Char.m_pBaseAttr[3];
                 Vector3 dest = start + new Vector3(-6, 0, 2);
                 Tap(h, dest);
