@@ -186,7 +186,7 @@ namespace GameTests
                 Assert.Equal(3, goods.Length);
                 Click(goods[1].Find("BtnItem").gameObject);
                 Assert.Equal(Tips(TipsTextType.arena_coin_lack), Label(h, "PromptUIRoot/WarningPanel/Text"));
-                Assert.DoesNotContain(Cid.ZM_CID_ARENA_SHOP_BUY, Session(h).Requests);
+                Assert.DoesNotContain(ZM_CPID.ZM_CID_ARENA_SHOP_BUY, Session(h).Requests);
                 int cost = DateTime.UtcNow.AddSeconds(h.GameServer.State.Config.TimeZoneOffset).DayOfWeek == DayOfWeek.Wednesday ? 80 : 100;
                 Click(goods[0].Find("BtnItem").gameObject);
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32ArenaCoin == 150 - cost, 5), Logged(h));

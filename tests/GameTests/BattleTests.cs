@@ -95,7 +95,7 @@ namespace GameTests
             {
                 Fight(h, 0, 0, "level_1_1");
                 GameSession s = h.GameServer.Sessions.Last();
-                Assert.Contains(Cid.ZM_CID_CAMPAIGN_FIGHT, s.Requests);
+                Assert.Contains(ZM_CPID.ZM_CID_CAMPAIGN_FIGHT, s.Requests);
                 Assert.Equal(ZM_FIGHT_DATA_TYPE.NORMAL, Game.Battle.type);
                 Assert.Equal("level_1_1", BattleDataInfo.battledata.m_szPrefabName);
 
@@ -271,7 +271,7 @@ namespace GameTests
 
                 // refight: the same level again
                 Assert.True(h.Host.Click(Panels + "battle_result/BtnRefight"));
-                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Last().Requests.Count(r => r == Cid.ZM_CID_CAMPAIGN_FIGHT) == 2, 10), Logged(h));
+                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Last().Requests.Count(r => r == ZM_CPID.ZM_CID_CAMPAIGN_FIGHT) == 2, 10), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_1_1" && Role() != null && Role().m_Char != null && Role().m_Char.GetHp() == 100 && Procedure() is BattleProcedureBattle, 10), Logged(h));
                 NoExceptions(h);
             }
@@ -380,7 +380,7 @@ namespace GameTests
                 Assert.True(h.Host.Click(Hud + "PausePanel/BtnExitFight"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "City" && UI.MainUI != null, 15), Logged(h));
                 Assert.True(h.Host.RunUntil(() => h.GameServer.FightOf(role) == null, 5), Logged(h));
-                Assert.Contains(Cid.ZM_CID_CAMPAIGN_FIGHT_GET_REWARD, h.GameServer.Sessions.Last().Requests);
+                Assert.Contains(ZM_CPID.ZM_CID_CAMPAIGN_FIGHT_GET_REWARD, h.GameServer.Sessions.Last().Requests);
                 Assert.Equal(0, Game.PlayerData.m_csFightResult.m_i32FightResult.Get());
                 Assert.Equal(money, role.Money);
                 Assert.Null(BattleDataInfo.battledata);
@@ -412,7 +412,7 @@ namespace GameTests
                 Assert.True(h.Host.Click("PromptUIRoot/PopupPanel/BtnLeft"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "reconnect", 10), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_1_2" && Scene() != before && Role() != null && Role().m_Char != null, 10), Logged(h));
-                Assert.Equal(new[] { Cid.ZM_CID_AUTH_SESSION, Cid.ZM_CID_LOGIN2 }, h.GameServer.Sessions.Last().Requests);
+                Assert.Equal(new[] { ZM_CPID.ZM_CID_AUTH_SESSION, ZM_CPID.ZM_CID_LOGIN2 }, h.GameServer.Sessions.Last().Requests);
                 Assert.Equal(Role().m_Char.GetMaxHp(), Role().m_Char.GetHp());
 
                 // the fight, the server's still, is won and rewarded
@@ -448,7 +448,7 @@ namespace GameTests
                 int frame = Game.PlayerData.GetFightPanel().m_iFrames, state = Role().m_Char.m_pBaseAttr[3];
                 Vector3 dest = start + new Vector3(-6, 0, 2);
                 Tap(h, dest);
-                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Last().Requests.Contains(Cid.ZM_CID_CONTROL_COMMAND), 5), Logged(h));
+                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Last().Requests.Contains(ZM_CPID.ZM_CID_CONTROL_COMMAND), 5), Logged(h));
                 h.Host.RunFrames(30);
                 Assert.Equal(frame, Game.PlayerData.GetFightPanel().m_iFrames);
                 Assert.Equal(state, Role().m_Char.m_pBaseAttr[3]);

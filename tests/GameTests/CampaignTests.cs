@@ -127,7 +127,7 @@ namespace GameTests
                 panel = OpenLevel(h, 0, 1);
                 Assert.True(h.Host.Click(panel + "Buttons/BtnFight"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_1_2", 10), Logged(h));
-                Assert.Contains(Cid.ZM_CID_CAMPAIGN_FIGHT, Session(h).Requests);
+                Assert.Contains(ZM_CPID.ZM_CID_CAMPAIGN_FIGHT, Session(h).Requests);
                 Assert.Equal(2, h.GameServer.State.FindRole(RoleId).Vigor);
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32Vigor == 2, 5));
             }
@@ -313,7 +313,7 @@ namespace GameTests
                 Assert.True(h.Host.Click(panel + "Buttons/MopUp/BtnMopUp5Times"));
                 string mopUp = Map + "InstanceMopUpPanel(Clone)/";
                 Assert.True(h.Host.RunUntil(() => h.Host.Find(mopUp.TrimEnd('/')) != null && MopUpRows(h, mopUp) == 5, 20), Logged(h));
-                Assert.Equal(5, Session(h).Requests.Count(r => r == Cid.ZM_CID_CAMPAIGN_FIGHT));
+                Assert.Equal(5, Session(h).Requests.Count(r => r == ZM_CPID.ZM_CID_CAMPAIGN_FIGHT));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32Vigor == 50, 5));
                 Assert.Equal(30, Game.PlayerData.m_i32RMB);
                 NoExceptions(h);

@@ -205,7 +205,7 @@ namespace GameTests
                 Vector3 spot = new Vector3(2, 0, -2);
                 Tap(h, spot);
                 Assert.True(h.Host.RunUntil(() => Math.Abs(role.Pos[0] - 2f) < 0.05f && Math.Abs(role.Pos[2] + 2f) < 0.05f, 5), Logged(h));
-                Assert.Contains(Cid.ZM_CID_ROLE_MOVE, session.Requests);
+                Assert.Contains(ZM_CPID.ZM_CID_ROLE_MOVE, session.Requests);
                 Assert.True(h.Host.RunUntil(() => (CityRole().transform.position - spot).sqrMagnitude < 0.01f, 10), Logged(h));
 
                 // the elder has no function and no task to hand in: walking to him shows his dialogue
@@ -254,7 +254,7 @@ namespace GameTests
                 // fires the event and the equipment's dot goes
                 var writeItem = (Action<PacketWriter, Item>)Delegate.CreateDelegate(typeof(Action<PacketWriter, Item>),
                     typeof(GameTcpServer).GetMethod("WriteItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static));
-                Session(h).Send(new PacketWriter(Sid.ZM_SID_PACKAGE_ITEM).I32(100).I32(30).I32(2).I32(0).I32(1)
+                Session(h).Send(new PacketWriter(ZM_SPID.ZM_SID_PACKAGE_ITEM).I32(100).I32(30).I32(2).I32(0).I32(1)
                     .Each(new[] { new Item { Index = 0, Id = 0 }, new Item { Index = 1, Id = 0 } }, writeItem));
                 Assert.True(h.Host.RunUntil(() => !Dot(h, "BottomRightH", 1), 5), Logged(h));
                 Assert.True(Dot(h, "BottomRightH", 2));
@@ -346,13 +346,13 @@ namespace GameTests
             {
                 GameObject dot = h.Host.Find(Hud + "BottomLeftH/BtnChat/NewPrivateChat");
                 Assert.False(dot.activeSelf);
-                Session(h).Send(new PacketWriter(Sid.ZM_SID_MESSAGE).U8(0).U8(0).Str("月影").Str("今晚一起打副本"));
+                Session(h).Send(new PacketWriter(ZM_SPID.ZM_SID_MESSAGE).U8(0).U8(0).Str("月影").Str("今晚一起打副本"));
                 Assert.True(h.Host.RunUntil(() => Label(h, Hud + "BottomLeftH/BtnChat/MainChat").EndsWith("月影: 今晚一起打副本"), 5), Logged(h));
                 Assert.StartsWith(Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.ChatDataManager_world), Label(h, Hud + "BottomLeftH/BtnChat/MainChat"));
                 Assert.False(dot.activeSelf);
 
                 // a private message to me
-                Session(h).Send(new PacketWriter(Sid.ZM_SID_MESSAGE).U8(1).U8(0).Str("月影").U8(1).Str("在吗"));
+                Session(h).Send(new PacketWriter(ZM_SPID.ZM_SID_MESSAGE).U8(1).U8(0).Str("月影").U8(1).Str("在吗"));
                 Assert.True(h.Host.RunUntil(() => dot.activeSelf, 5), Logged(h));
                 Assert.EndsWith("月影: 在吗", Label(h, Hud + "BottomLeftH/BtnChat/MainChat"));
                 NoExceptions(h);

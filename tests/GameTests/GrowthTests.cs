@@ -23,7 +23,7 @@ namespace GameTests
         }
         static bool Active(Harness h, string path) { GameObject go = h.Host.Find(path); return go != null && go.activeInHierarchy; }
         static string Dynamic(DynamicTextType t, params string[] args) { return Singleton<LanguageWrapper>.Instance.ChangeDynamicText(t, args); }
-        static int Sent(Harness h, Cid id) { return h.GameServer.Sessions.Last().Requests.Count(r => r == id); }
+        static int Sent(Harness h, ZM_CPID id) { return h.GameServer.Sessions.Last().Requests.Count(r => r == id); }
 
         static void Click(Harness h, string path)
         {
@@ -92,7 +92,7 @@ namespace GameTests
                 Assert.False(Active(h, P + "horse_advance/BtnAdvance"));
                 Click(h, P + "horse_advance/BtnAutoAdvance");
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_csHorse.m_u32ID == 3002, 10), Logged(h));
-                Assert.Equal(3, Sent(h, Cid.ZM_CID_HORSE_OPERATE));
+                Assert.Equal(3, Sent(h, ZM_CPID.ZM_CID_HORSE_OPERATE));
                 Assert.Equal(70, Game.PlayerData.m_i32RMB);
                 Assert.Equal(0, role.Growth.Pills);
                 Assert.Contains("战马", Label(h, P + "horse_advance/Current/MountName"));
@@ -131,7 +131,7 @@ namespace GameTests
                 Assert.True(Active(h, P + "horse_advance/BtnAdvance"));
                 Click(h, P + "horse_advance/BtnAdvance");
                 h.Host.RunFrames(3);
-                Assert.Equal(0, Sent(h, Cid.ZM_CID_HORSE_OPERATE));
+                Assert.Equal(0, Sent(h, ZM_CPID.ZM_CID_HORSE_OPERATE));
                 Assert.True(Active(h, "PromptUIRoot/RewardPopupPanel(Clone)"));
                 NoExceptions(h);
             }

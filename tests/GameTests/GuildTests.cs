@@ -72,7 +72,7 @@ namespace GameTests
         static void BaseAttr(Harness h, int vip, string guild)
         {
             GameSession s = h.GameServer.Sessions.Last();
-            s.Send(new PacketWriter(Sid.ZM_SID_ROLE_BASEATTR).Str("剑心").U64(RoleId).U16(0).U32(0).I32(vip).U32(0)
+            s.Send(new PacketWriter(ZM_SPID.ZM_SID_ROLE_BASEATTR).Str("剑心").U64(RoleId).U16(0).U32(0).I32(vip).U32(0)
                 .U32(s.Id).I32(0).Str(guild).U16(3).I32(0));
             Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32VipLevel == vip && (Game.PlayerData.m_csUnionName ?? "") == guild, 5));
         }
@@ -313,14 +313,14 @@ namespace GameTests
                 Assert.True(h.Host.Click(bars + "1"));
                 Assert.True(Active(h, members + "Buttons/BtnAddFriend"));
                 Assert.True(h.Host.Click(members + "Buttons/BtnAddFriend"));
-                Assert.True(h.Host.RunUntil(() => session.Requests.Contains(Cid.ZM_CID_CHAT_OPERATE), 5), Logged(h));
+                Assert.True(h.Host.RunUntil(() => session.Requests.Contains(ZM_CPID.ZM_CID_CHAT_OPERATE), 5), Logged(h));
                 Assert.True(h.Host.Click(members + "Buttons/BtnPrivateChat"));
                 Assert.False(Active(h, members + "List"));              // the guild's panels close for the chat
                 GameUI.CloseAll();                                      // the chat closed
                 OpenTab(h, "TabMember", "guild_member");
                 Assert.True(h.Host.RunUntil(() => Active(h, bars + "1/Head"), 5), Logged(h));
                 Assert.True(h.Host.Click(bars + "1/Head"));
-                Assert.True(h.Host.RunUntil(() => session.Requests.Contains(Cid.ZM_CID_OTHER_ROLE_INFO), 5), Logged(h));
+                Assert.True(h.Host.RunUntil(() => session.Requests.Contains(ZM_CPID.ZM_CID_OTHER_ROLE_INFO), 5), Logged(h));
                 NoExceptions(h);
             }
         }

@@ -75,7 +75,7 @@ namespace GameTests
 
         static PacketWriter RoleList(params string[] names)
         {
-            return new PacketWriter(Sid.ZM_SID_MY_ROLES).U8((uint)names.Length).U32(0)
+            return new PacketWriter(ZM_SPID.ZM_SID_MY_ROLES).U8((uint)names.Length).U32(0)
                 .Each(names, (w, n) => w.Str(n).U16(0).U16(1).U64(1).Str("").Str("").Str(""));
         }
 
@@ -166,7 +166,7 @@ namespace GameTests
                 Connect(h);
                 LogIn(h);
                 Game.CSStart.m_csPlayer.SetDefaultReconnectHandler(null);
-                h.GameServer.Unanswered.Add(Cid.ZM_CID_REQUEST_ROLES);
+                h.GameServer.Unanswered.Add(ZM_CPID.ZM_CID_REQUEST_ROLES);
                 Game.NetworkRequest.RequestRoleList();
                 Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/WaitServerData(Clone)") != null, 5));
                 float sent = Time.time;
@@ -212,7 +212,7 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "reconnect", 10), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "Login", 10), Logged(h));
                 GameSession s = Session(h);
-                Assert.Equal(new[] { Cid.ZM_CID_AUTH_SESSION, Cid.ZM_CID_LOGIN2 }, s.Requests);
+                Assert.Equal(new[] { ZM_CPID.ZM_CID_AUTH_SESSION, ZM_CPID.ZM_CID_LOGIN2 }, s.Requests);
                 Assert.Equal("剑心", Game.PlayerData.m_szRoleName);
                 Assert.Equal(12, Game.PlayerData.m_MainChar.m_i32Level);
             }
@@ -310,7 +310,7 @@ namespace GameTests
 
                 // a frame of only its header, last in its read
                 cs_packet_char_equip_set before = Game.PlayerData.m_MainChar.m_EquipSet;
-                s.Send(new PacketWriter(Sid.ZM_SID_PACKET_CHAR_EQUIP_SET));
+                s.Send(new PacketWriter(ZM_SPID.ZM_SID_PACKET_CHAR_EQUIP_SET));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_MainChar.m_EquipSet != before, 5));
             }
         }
@@ -327,7 +327,7 @@ namespace GameTests
                 frame[0] -= 3;  // the size leaves out the last three bytes the decoder reads
                 s.SendRaw(frame);
                 Assert.True(h.Host.RunUntil(() => Popup(h) != null, 10), Logged(h));
-                Assert.True(h.Logged("DecodePacket failed, i32Pos != m_i32Pos, packet id:" + (int)Sid.ZM_SID_MY_ROLES));
+                Assert.True(h.Logged("DecodePacket failed, i32Pos != m_i32Pos, packet id:" + (int)ZM_SPID.ZM_SID_MY_ROLES));
                 Assert.True(h.Host.RunUntil(() => !s.Connected, 5));
             }
         }

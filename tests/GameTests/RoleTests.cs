@@ -41,7 +41,7 @@ namespace GameTests
                 && Text(h, "UIRoot/LoginPanel/ChooseServerButton/ServerLastChoose") != "", 10), Logged(h));
             Assert.True(h.Host.Click("UIRoot/LoginPanel/LoginButton"));
             Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "Role" && h.GameServer.Sessions.Length > 0
-                && h.GameServer.Sessions.Last().Requests.Contains(Cid.ZM_CID_REQUEST_ROLES), 10), Logged(h));
+                && h.GameServer.Sessions.Last().Requests.Contains(ZM_CPID.ZM_CID_REQUEST_ROLES), 10), Logged(h));
             Assert.True(h.Host.RunUntil(() => Active(h, "UIRoot/PanelRoleList/RoleList/ListRoot/0") || Active(h, "UIRoot/PanelRoleCreate"), 10), Logged(h));
         }
 
@@ -147,12 +147,12 @@ namespace GameTests
                 Assert.False(Active(h, "UIRoot/PanelRoleCreate"));
                 Assert.Equal(id, Game.CSStart.m_currentRoleId);
                 GameSession s = h.GameServer.Sessions.Last();
-                Assert.DoesNotContain(Cid.ZM_CID_LOGIN2, s.Requests);
+                Assert.DoesNotContain(ZM_CPID.ZM_CID_LOGIN2, s.Requests);
 
                 // it ends by itself: the story's data point, then the role enters the game
                 Assert.True(h.Host.RunUntil(() => Game.NextLevelName == "City", 20), Logged(h));
                 Assert.Equal(new uint[] { 1 }, State(h, "newcomer").SetPoints);
-                Assert.True(s.Requests.IndexOf(Cid.ZM_CID_SET_POINT) < s.Requests.IndexOf(Cid.ZM_CID_LOGIN2));
+                Assert.True(s.Requests.IndexOf(ZM_CPID.ZM_CID_SET_POINT) < s.Requests.IndexOf(ZM_CPID.ZM_CID_LOGIN2));
                 Assert.Equal("小遥", Game.PlayerData.m_szRoleName);
             }
         }

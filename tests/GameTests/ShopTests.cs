@@ -234,7 +234,7 @@ namespace GameTests
 
                 // a fight with a friend invited: the fight comrades (StartFightPanel opens them) invite one
                 GameUI.CloseAll();
-                Session(h).Send(new PacketWriter(Sid.ZM_SID_FIGHT_FRIEND_LIST).U8(0).U8(1).Str("青衣").Str("role2-tz1").Str("").Str("role2-weapon1")
+                Session(h).Send(new PacketWriter(ZM_SPID.ZM_SID_FIGHT_FRIEND_LIST).U8(0).U8(1).Str("青衣").Str("role2-tz1").Str("").Str("role2-weapon1")
                     .U32(2600).U16(15).U8(1).U8(1).U8(0).U8(0));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.GetFightFriendPanel().i32Num == 1, 5), Logged(h));
                 Game.Battle.type = ZM_FIGHT_DATA_TYPE.NORMAL;
@@ -315,13 +315,13 @@ namespace GameTests
                 Assert.True(h.Host.Click(panel + "BtnQQVip"));
                 Assert.True(h.Host.RunUntil(() => Billing.Payments.Count == 1, 5), Logged(h));
                 h.Host.RunFrames(3);
-                Assert.DoesNotContain(Cid.ZM_CID_PLATFORM_VIP_QUERY, Session(h).Requests);
+                Assert.DoesNotContain(ZM_CPID.ZM_CID_PLATFORM_VIP_QUERY, Session(h).Requests);
 
                 // paid: the platform has the member, the game asks the server, which asks the platform
                 Billing.SetPaid(true);
                 Assert.True(h.Host.Click(panel + "BtnQQVip"));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_qqVip == QQVipType.Normal, 5), Logged(h));
-                Assert.Contains(Cid.ZM_CID_PLATFORM_VIP_QUERY, Session(h).Requests);
+                Assert.Contains(ZM_CPID.ZM_CID_PLATFORM_VIP_QUERY, Session(h).Requests);
                 GameUI.CloseAll();
                 Assert.True(h.Host.Click(Hud + "BtnPanel/BtnQQMember"));
                 Assert.False(h.Host.Find(panel + "BtnQQVip").activeSelf);

@@ -23,7 +23,7 @@ namespace GameTests
         static string Label(Harness h, string path) { return h.Host.Find(path).GetComponent<UILabel>().text; }
         static bool Active(Harness h, string path) { GameObject go = h.Host.Find(path); return go != null && go.activeInHierarchy; }
         static GameSession Session(Harness h) { return h.GameServer.Sessions.Last(); }
-        static int Sent(Harness h, Cid id) { return Session(h).Requests.Count(r => r == id); }
+        static int Sent(Harness h, ZM_CPID id) { return Session(h).Requests.Count(r => r == id); }
         static string Dynamic(DynamicTextType t, params string[] args) { return Singleton<LanguageWrapper>.Instance.ChangeDynamicText(t, args); }
         static string Tips(TipsTextType t) { return Singleton<LanguageWrapper>.Instance.ChangeTipsText(t); }
         static bool Friend(string name) { return Game.PlayerData.GetFriendPanel().FriendIndex(name) >= 0; }
@@ -65,7 +65,7 @@ namespace GameTests
                 Assert.True(h.Host.Find(Hud + "BottomLeftH/BtnChat/NewPrivateChat").activeSelf);
                 Assert.True(h.Host.Click(Hud + "BottomLeftH/BtnChat"));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.ChatManager.RecentPrivatePlayers[0].m_u16CareerID == 1, 5), Logged(h));
-                Assert.Equal(1, Sent(h, Cid.ZM_CID_CHECK_ROLE));
+                Assert.Equal(1, Sent(h, ZM_CPID.ZM_CID_CHECK_ROLE));
                 Transform recent = Children(h, Chat + "RecentView/RecentListRoot").GetChild(0);
                 Assert.Equal("青衣", recent.Find("Container/Name").GetComponent<UILabel>().text);
                 Assert.Equal("module_createrole_head_2_b", recent.Find("Container/Avatar").GetComponent<UISprite>().spriteName);   // online
@@ -78,7 +78,7 @@ namespace GameTests
                 // nothing typed: a warning, nothing sent
                 Assert.True(h.Host.Click(Chat + "InputBox/BtnSend"));
                 Assert.Equal(Tips(TipsTextType.input_chat_content), Label(h, "PromptUIRoot/WarningPanel/Text"));
-                Assert.Equal(0, Sent(h, Cid.ZM_CID_MESSAGE));
+                Assert.Equal(0, Sent(h, ZM_CPID.ZM_CID_MESSAGE));
 
                 // the game allows a line every 5 s from its start
                 h.Host.RunUntil(() => Time.time > 5, 5);
@@ -257,7 +257,7 @@ namespace GameTests
                 h.Host.RunFrames(1);
                 GameUI.OpenPanel("email_reward");
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.mEmailListReward.mEmailList.Count == 7, 5), Logged(h));
-                Assert.Equal(1, Sent(h, Cid.ZM_CID_MAIL_GET));
+                Assert.Equal(1, Sent(h, ZM_CPID.ZM_CID_MAIL_GET));
                 Assert.False(Game.PlayerData.mEmailListReward.mHasMoreMail);
                 h.Host.RunFrames(2);
                 list = Panels + "email_reward/List/ListRoot";
