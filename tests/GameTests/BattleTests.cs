@@ -177,6 +177,23 @@ namespace GameTests
                 NoExceptions(h);
             }
         }
+
+        [Fact]
+        public void TheAutoFightButtonHandsTheRoleToItsAiWhichFightsTheWave()
+        {
+            // a level won before: its auto fight needs no VIP level
+            using (Harness h = CityTests.InCity((s, r) => { r.CampaignProgress = 2; r.City.MainTaskProgress = 2; }))
+            {
+                Fight(h, 0, 1, "level_1_2");
+                Assert.True(h.Host.Click(Hud + "BtnAutoFight"), Logged(h));
+                h.Host.RunFrames(2);
+                Assert.Equal(1, Role().m_blAutoFight);
+                Assert.Equal("托管中", Label(h, Hud + "BtnAutoFight/Name"));
+                NoExceptions(h);
+                js_ai_role[] wave = Monsters();
+                Assert.True(Frames(h, () => wave.All(m => m.m_Char.GetHp() <= 0), 1500), Logged(h));
+            }
+        }
     
         [Fact]
         public void AClickRunsThereADoubleClickRollsAndASwipeCharges()
