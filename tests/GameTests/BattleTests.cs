@@ -285,6 +285,9 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => Active(h, Panels + "battle_result/BtnRefight"), 15), Logged(h));
                 Assert.Equal(0, Game.PlayerData.m_csFightResult.m_i32FightResult.Get());
                 Assert.True(Active(h, Panels + "battle_result/FailedBack"));
+                // the ways to grow stronger that the defeat table names for the role's progress
+                Transform guide = h.Host.Find(Panels + "battle_result/DefeatedGuide").transform;
+                Assert.Equal(new[] { "装备穿戴", "装备进化", "装备升级" }, guide.Cast<Transform>().Select(b => b.Find("Title/Name").GetComponent<UILabel>().text));
 
                 // refight: the same level again
                 Assert.True(h.Host.Click(Panels + "battle_result/BtnRefight"));
