@@ -179,7 +179,7 @@ namespace GameTests
         }
 
         [Fact]
-        public void TheAutoFightButtonHandsTheRoleToItsAiWhichFightsTheWave()
+        public void TheAutoFightButtonHandsTheRoleToItsAiWhichWinsTheFight()
         {
             // a level won before: its auto fight needs no VIP level
             using (Harness h = CityTests.InCity((s, r) => { r.CampaignProgress = 2; r.City.MainTaskProgress = 2; }))
@@ -190,8 +190,8 @@ namespace GameTests
                 Assert.Equal(1, Role().m_blAutoFight);
                 Assert.Equal("托管中", Label(h, Hud + "BtnAutoFight/Name"));
                 NoExceptions(h);
-                js_ai_role[] wave = Monsters();
-                Assert.True(Frames(h, () => wave.All(m => m.m_Char.GetHp() <= 0), 1500), Logged(h));
+                // no taps: the role's AI fights both waves, its blows not broken off by the wolf's
+                Assert.True(Frames(h, () => Game.PlayerData.m_csFightResult.m_i32FightResult.Get() == 1, 3000), Logged(h));
             }
         }
     
