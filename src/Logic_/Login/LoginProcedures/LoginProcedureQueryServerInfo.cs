@@ -1,5 +1,4 @@
 using UnityEngine;
-using LitJson;
 using TcpProto;
 
 /// <summary>
@@ -79,35 +78,7 @@ public class LoginProcedureQueryServerInfo : LoginProcedure
     {
         try
         {
-            JsonData json_data = JsonMapper.ToObject(httpReponseData);
-            string[] lists = { "login_history", "recommend_list", "server_list" };
-
-            for (int l = 0; l < lists.Length; ++l)
-            {
-                JsonData json_list = json_data[lists[l]];
-
-                for (int i = 0; i < json_list.Count; ++i)
-                {
-                    JsonData json = json_list[i];
-
-                    if ((int)json["sid"] != sid)
-                    {
-                        continue;
-                    }
-
-                    GameZoneInfo info = new GameZoneInfo();
-                    int state = (int)json["state"];
-
-                    info.sid = sid;
-                    info.name = (string)json["name"];
-                    info.host = (string)json["ip"];
-                    info.port = (int)json["port"];
-                    info.status = (state >= 0 && state <= 4) ? (GameZoneStatuses)state : GameZoneStatuses.Maintenance;
-                    info.desc = (string)json["desc"];
-
-                    return info;
-                }
-            }
+            return LoginProcedureSelectServer.ReadGameZoneList(httpReponseData).FindGameZone(sid);
         }
         catch (System.Exception error)
         {

@@ -238,7 +238,7 @@ public class LoginProcedureSelectServer : LoginProcedure
         InitServerList();
     }
 
-    private GameZoneDetail ReadGameZoneList(string httpReponseData)
+    public static GameZoneDetail ReadGameZoneList(string httpReponseData)
     {
         GameZoneDetail detail = new GameZoneDetail();
         JsonData json_data = JsonMapper.ToObject(httpReponseData);
@@ -300,7 +300,7 @@ public class LoginProcedureSelectServer : LoginProcedure
         return detail;
     }
 
-    private GameZoneStatuses GetGameZoneStatus(int status)
+    private static GameZoneStatuses GetGameZoneStatus(int status)
     {
         if (status >= 0 && status <= 4)
         {
