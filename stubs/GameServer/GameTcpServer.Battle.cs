@@ -376,21 +376,10 @@ namespace ZM.GameServer
         /// ((seed &gt;&gt; 0 or 4) &amp; 15) cleared when the client's flag held 111, set when it didn't.</summary>
         static bool CheatFlagsHold(uint seed, ushort modifyFlag, ushort hookFlag, uint sum)
         {
-            uint random = seed & 0x7fffffff;
-            uint r1 = (uint)NextRandom(ref random, 65536), r2 = (uint)NextRandom(ref random, 65536);
+            csRandom random = new csRandom((int)(seed & 0x7fffffff));
+            uint r1 = (uint)random.GetRandom(65536), r2 = (uint)random.GetRandom(65536);
             uint bit1 = 1u << (int)(seed & 15), bit2 = 1u << (int)((seed >> 4) & 15);
             return modifyFlag == (ushort)(r1 & ~bit1) && hookFlag == (ushort)(r2 & ~bit2) && sum == seed + modifyFlag + hookFlag;
-        }
-
-        /// <summary>csRandom.GetRandom: the minimal standard generator the client fights with.</summary>
-        static int NextRandom(ref uint next, int max)
-        {
-            if (next == 0x7FFFFFFF) next = 1;
-            int h = (int)(next / 127773), l = (int)(next % 127773);
-            int j = 16807 * l - 2836 * h;
-            if (j <= 0) j += int.MaxValue;
-            next = (uint)j;
-            return (int)(next % max);
         }
 
         /// <summary>The revive of a fight (ZM_PURCHASE_COMMAND.REVIVE, no fields): free while the level's free

@@ -138,27 +138,7 @@ internal class cCommon
 
     public static int GetRandom(int iMax)
     {
-        if (iMax <= 0)
-        {
-            return 0;
-        }
-
-        if (m_u32RandomNext == 0x7FFFFFFF)
-        {   // seed 应该小于 2的31次方 减 1 
-            m_u32RandomNext  = 1;
-        }
-
-        int h            = (int)(m_u32RandomNext / 127773);
-        int l            = (int)(m_u32RandomNext % 127773);
-        int j            = 16807 * l - 2836 * h;
-
-        if (j <= 0)
-        {
-            j           += int.MaxValue;
-        }
-        m_u32RandomNext  = (uint)j;
-
-        return (int)(m_u32RandomNext % iMax);
+        return csRandom.GetRandom(ref m_u32RandomNext, iMax);
     }
 
     //---------------------------------------------------ROLE皮肤替换--------------------------------------------
