@@ -316,15 +316,7 @@ namespace ZM.GameServer
             List<Item> items = new List<Item>();
             if (won)
             {
-                role.Money += (uint)level.Money;
-                role.Exp += level.Exp;
-                while (role.LevelUpExp > 0 && role.Exp >= role.LevelUpExp)
-                {
-                    role.Exp -= role.LevelUpExp;
-                    role.Level++;
-                    levelUps++;
-                }
-                foreach (Item it in level.Items) items.Add(AddToBag(role, it.Id, it.Count));
+                levelUps = GiveLevelReward(role, level, items);
                 if (level.Type == 0 && level.Campaign == 0 && level.Index == role.CampaignProgress) role.CampaignProgress++;
                 else if (level.Type == 1 && CampaignLevels(1).IndexOf(level) == role.Campaign.EliteProgress) role.Campaign.EliteProgress++;   // GameTcpServer.Campaign.cs
             }
@@ -341,13 +333,29 @@ namespace ZM.GameServer
             List<PacketWriter> packets = new List<PacketWriter> { answer };
             if (won)
             {
-                packets.Add(new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(role.Career).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
-                    .Str(role.Dress).Str(role.Weapon).I32(0).I32(0).I32(0));
+                packets.Add(CharPacket(role));                                  // GameTcpServer.Growth.cs
                 packets.Add(RoleAttrPacket(role));
                 packets.Add(BagPacket(role));
                 packets.Add(ChapterPacket(role, level));
             }
             session.Send(packets.ToArray());
+        }
+
+        /// <summary>A level's reward to the role: its money, its experience (returns the level-ups it brings) and its
+        /// items, each stack they went to added to items.</summary>
+        static int GiveLevelReward(Role role, BattleLevel level, List<Item> items)
+        {
+            int levelUps = 0;
+            role.Money += (uint)level.Money;
+            role.Exp += level.Exp;
+            while (role.LevelUpExp > 0 && role.Exp >= role.LevelUpExp)
+            {
+                role.Exp -= role.LevelUpExp;
+                role.Level++;
+                levelUps++;
+            }
+            foreach (Item it in level.Items) items.Add(AddToBag(role, it.Id, it.Count));
+            return levelUps;
         }
 
         /// <summary>Puts count of the item in the role's bag (on a stack of it, or the first free grid).</summary>

@@ -137,16 +137,8 @@ namespace ZM.GameServer
             role.Vigor -= level.Vigor;
             role.Rmb -= rmb;
             mFightNums[role.Id][level.Id] = FightNum(role, level) + 1;
-            int expOld = role.Exp, levelUps = 0;
-            role.Money += (uint)level.Money;
-            role.Exp += level.Exp;
-            while (role.LevelUpExp > 0 && role.Exp >= role.LevelUpExp)
-            {
-                role.Exp -= role.LevelUpExp;
-                role.Level++;
-                levelUps++;
-            }
-            foreach (Item it in level.Items) AddToBag(role, it.Id, it.Count);
+            int expOld = role.Exp;
+            int levelUps = GiveLevelReward(role, level, new List<Item>());      // GameTcpServer.Battle.cs
             List<KeyValuePair<uint, int>> lines = new List<KeyValuePair<uint, int>>
             {
                 new KeyValuePair<uint, int>(IconMoney, level.Money),
@@ -156,10 +148,7 @@ namespace ZM.GameServer
             PacketWriter answer = new PacketWriter(Sid.ZM_SID_GET_REWARD_ANSWER).U8(type == 0 ? RewardLevelNormal : RewardLevelElite)
                 .I32(0).I32(levelUps).I32(expOld).U8(1)
                 .U8((uint)lines.Count).Each(lines, (x, l) => x.U32(l.Key).I32(l.Value)).U8(0);
-            session.Send(answer,
-                new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(role.Career).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
-                    .Str(role.Dress).Str(role.Weapon).I32(0).I32(0).I32(0),
-                RoleAttrPacket(role), BagPacket(role), CampaignPacket(role, type, campaign));
+            session.Send(answer, CharPacket(role), RoleAttrPacket(role), BagPacket(role), CampaignPacket(role, type, campaign));
         }
 
         // ---------------------------------------------------------------- demon gods
