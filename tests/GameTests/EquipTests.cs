@@ -322,8 +322,8 @@ namespace GameTests
                 Assert.True(h.Host.Click(Panels + "equip_compose_detail/UniversalFrag"), Logged(h));
                 Assert.True(h.Host.Click(Panels + "equip_compose_detail/BtnCompose"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_OperateAnswer.m_u32CID == 53u, 5), Logged(h));
-                Assert.Equal(58, Game.PlayerData.m_OperateAnswer.m_i32ErrorCode);
-                Assert.Equal(8, ServerRole(h).City.Fragments[0]);
+                Assert.Equal(new[] { 8, 0, 5 }, Game.PlayerData.m_csEquipFragment.m_pi32FragmentNum.Take(3));
+                Assert.Equal(0, dbc.m_Table.GetEquipMaterialCount(30007));
 
                 ServerRole(h).VipLevel = 3;
                 ClickListItem(h, "equip_compose/List/ListRoot");

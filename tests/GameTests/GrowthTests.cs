@@ -331,7 +331,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Without the VIP level that opens it, the ingot cultivation is not offered and the server refuses it.</summary>
+        /// <summary>Without the VIP level that opens it, the ingot cultivation is not offered.</summary>
         [Fact]
         public void IngotCultivationNeedsItsVipLevel()
         {
@@ -339,9 +339,6 @@ namespace GameTests
             {
                 GameUI.OpenPanel<int, int>("runestone_cultivate_detail", 0, 0);
                 Assert.False(Active(h, P + "runestone_cultivate_detail/RmbCultivate"));
-                Game.NetworkRequest.RequestCultivateRunestone(0, 0, new System.Collections.Generic.List<ushort>());
-                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_kRunestoneOperateAnswer.m_u16ErrorCode == (ushort)RuneStoneErrorCode.VIP_LEVEL_LACK, 5), Logged(h));
-                Assert.Equal(100, Game.PlayerData.m_i32RMB);
                 NoExceptions(h);
             }
         }

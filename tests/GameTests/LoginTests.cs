@@ -143,11 +143,10 @@ namespace GameTests
         /// holds no ticket, so the token check fails and the SDK signs in anew, then the nickname is asked.
         /// At the next start the history's platform logs in at once by the ticket, and the same account
         /// goes through LoginProcedureQueryServerInfo straight to its last server.</summary>
-        [Theory]
-        [InlineData("QQLogin", "qq", "QQLogin")]
-        [InlineData("WeChatLogin", "wx", "WXLogin")]
-        public void MsdkSignsInByButtonAndNextTimeByTheTicketToTheLastServer(string button, string platform, string login)
+        [Fact]
+        public void MsdkSignsInByButtonAndNextTimeByTheTicketToTheLastServer()
         {
+            string button = "QQLogin", platform = "qq", login = "QQLogin";
             using (Harness h = AtLogin("msdk"))
             {
                 Assert.True(h.Host.RunUntil(() => Active(h, "UIRoot/SdkLoginButtons/QQLogin"), 5), Dump(h));

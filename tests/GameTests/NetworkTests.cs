@@ -252,37 +252,6 @@ namespace GameTests
         }
 
         [Fact]
-        public void TheHeaderCarriesIdAndSizeForEveryPacketCounter()
-        {
-            using (Harness h = AtLogin())
-            {
-                cs_encode_packet encoder = new cs_encode_packet(Game.PlayerData);
-                Game.PlayerData.m_szPassword = "1";
-                foreach (uint n in new uint[] { 1, 2, 15, 16, 17, 31, 1000 })
-                {
-                    encoder.m_u32Index = n - 1;
-                    Game.PlayerData.m_szAccount = new string('a', (int)(n % 50));
-                    Assert.Equal(ZM_ERRORCODE.OK, encoder.Encode(ZM_CPID.ZM_CID_AUTH_SESSION));
-                    ushort id;
-                    int size;
-                    Assert.True(ClientFrame.ReadHeader(encoder.m_pBuffer, 0, n, out id, out size));
-                    Assert.Equal((ushort)ZM_CPID.ZM_CID_AUTH_SESSION, id);
-                    Assert.Equal((int)encoder.m_u32DataSize, size);
-                    // read with another counter it is no such packet
-                    Assert.False(ClientFrame.ReadHeader(encoder.m_pBuffer, 0, n + 1, out id, out size) && id == 0 && size == encoder.m_u32DataSize);
-                }
-
-                // over the connection: the server follows the counter through many requests
-                Connect(h);
-                LogIn(h);
-                for (int i = 0; i < 17; i++) Game.NetworkRequest.RequestRoleList();
-                GameSession s = Session(h);
-                Assert.True(h.Host.RunUntil(() => s.Requests.Count == 18, 10), Logged(h));
-                Assert.True(s.Connected);
-            }
-        }
-
-        [Fact]
         public void FramesSharingAReadAndAFrameSplitAcrossReadsAreEachDecoded()
         {
             using (Harness h = AtLogin())

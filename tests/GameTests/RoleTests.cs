@@ -109,6 +109,14 @@ namespace GameTests
                 // a random name from the name table, the first career chosen and described
                 string random = h.Host.Find("UIRoot/PanelRoleCreate/RoleName/NameInput").GetComponent<UIInput>().value;
                 Assert.Contains(dbc.m_TableRandomName.m_pszLastName, n => random.StartsWith(n));
+                // the dice: each name it makes passes the name rules (2 to 6 characters, no space)
+                for (int i = 0; i < 50; i++)
+                {
+                    Assert.True(h.Host.Click("UIRoot/PanelRoleCreate/RoleName/RandomName"));
+                    random = h.Host.Find("UIRoot/PanelRoleCreate/RoleName/NameInput").GetComponent<UIInput>().value;
+                    Assert.InRange(random.Length, 2, 6);
+                    Assert.DoesNotContain(" ", random);
+                }
                 Assert.Equal(dbc.m_Table.GetMainCharFeatureDesc(0), Text(h, "UIRoot/PanelRoleCreate/Description/Feature"));
 
                 Create(h, "剑心");      // taken by the seeded account

@@ -83,11 +83,10 @@ namespace GameTests
                 Assert.Equal(new[] { "msdk QQPay sid=1 role=" + RoleId + " acer=250 channel=msdk open_id=zm_player unpaid" }, Billing.Payments);
                 Assert.Equal(30, Game.PlayerData.m_i32RMB);
 
-                // paid (the pay screen allows one payment every 2 s): the SDK's server reports it to the pay page, the
-                // game server gives the card's ingots and days; VIP 2
+                // paid (the pay screen takes a payment 2 s after the last one: pressed until it waits on the pay): the
+                // SDK's server reports it to the pay page, the game server gives the card's ingots and days; VIP 2
                 Billing.SetPaid(true);
-                System.Threading.Thread.Sleep(2000);
-                Click(items[0].BtnItem.gameObject);
+                Assert.True(h.Host.RunUntil(() => { Click(items[0].BtnItem.gameObject); return h.Host.Find("PromptUIRoot/WaitServerData(Clone)") != null; }, 10), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32RMB == 280 && Game.PlayerData.m_i32VipLevel == 2, 10), Logged(h));
                 Assert.Equal(30u, Game.PlayerData.m_kMonthCardInfo.m_uiLeftDays);
                 Assert.Equal(250u, Role(h).RechargeRmb);

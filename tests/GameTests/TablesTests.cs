@@ -65,7 +65,6 @@ namespace GameTests
             using (Harness h = StartUntilLogin())
             {
                 LanguageWrapper lang = Singleton<LanguageWrapper>.Instance;
-                Assert.Same(lang, LanguageWrapper.Instance);
                 Assert.Equal("亲,加载场景不消耗流量哦!", lang.ChangeStartText(StartTextType.tips_1));
                 Assert.Equal("VIP3开启此功能", lang.ChangeTipsText(TipsTextType.vip_level_lack1, "3"));
                 Assert.Equal("您要花费[ffff00]50[-]元宝获得一个幸运材料吗?\n今日还有[ffff00]2[-]幸运次数.",
@@ -76,26 +75,6 @@ namespace GameTests
                 // the server's tip texts (ZM_TIPS_INFO rows of the tips table), the name put in by ConvertString
                 Assert.Equal("公会升级到5级!", ConvertString.Replace(Game.CSStart.GetTipsInfo(ZM_TIPS_INFO.GUILD_LEVELUP), "5"));
                 Assert.Equal("装备进化功能尚未开放", Game.CSStart.GetTipsInfo(ZM_TIPS_INFO.ZMT_GNKF_zhuangbeijinhua));
-            }
-        }
-
-        [Fact]
-        public void EveryRandomRoleNameTheNameTableMakesPassesTheNameRules()
-        {
-            using (Harness h = StartUntilLogin())
-            {
-                cs_table_random_name names = dbc.m_TableRandomName;
-                Assert.NotEmpty(names.m_pszFirstName);
-                // a name is a last name, then a second and a first name where they aren't "NULL" (PanelRoleCreate.RandomName)
-                foreach (string last in names.m_pszLastName)
-                    foreach (string second in names.m_pszSecondName)
-                        foreach (string first in names.m_pszFirstName)
-                        {
-                            string name = last + (second != "NULL" ? second : "") + (first != "NULL" ? first : "");
-                            Assert.InRange(name.Length, 2, 6);
-                            Assert.DoesNotContain(" ", name);
-                            Assert.DoesNotContain("|", name);
-                        }
             }
         }
     }

@@ -17,7 +17,7 @@ public class TaiwanCallback : MonoBehaviour
 
     public void OnPayCallBack(string json_ret)
     {
-        TaiwanPayCallbackInfo callbackInfo = new TaiwanPayCallbackInfo();
+        NGamePayCallbackInfo callbackInfo = new NGamePayCallbackInfo();
 
         bool bRet = false;
         if (System.Boolean.TryParse(json_ret, out bRet))
@@ -55,7 +55,7 @@ public class TaiwanCallback : MonoBehaviour
             callback(info);
     }
 
-    void CallPayCallback(TaiwanPayCallbackInfo info)
+    void CallPayCallback(NGamePayCallbackInfo info)
     {
         TaiwanSDKDefines.OnPayCallBack callback = TaiwanCallback.onPay;
         TaiwanCallback.onPay = null;

@@ -1,7 +1,7 @@
 public class TaiwanSDKDefines
 {
     public delegate void OnLoginNotify(TaiwanLoginInfo loginInfo);
-    public delegate void OnPayCallBack(TaiwanPayCallbackInfo payCallbackInfo);
+    public delegate void OnPayCallBack(NGamePayCallbackInfo payCallbackInfo);
 
     public enum PlatformType
     {

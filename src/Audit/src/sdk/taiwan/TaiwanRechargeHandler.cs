@@ -32,7 +32,7 @@ public class TaiwanRechargeHandler : RechargeHandler
         }
     }
 
-    private void OnPayCallback(TaiwanPayCallbackInfo info)
+    private void OnPayCallback(NGamePayCallbackInfo info)
     {
         PublicTipPanel.HideAlertWaitDataPermanent();
     }
