@@ -682,10 +682,12 @@ namespace ZM.GameServer
         }
 
         /// <summary>The team's fight: each member (with a connection) gets the answer of START, the fight of the
-        /// instance's level and CAMPAIGN_FIGHT_ANSWER of TEAM; the fight counts for today; the team is done.</summary>
+        /// instance's level with the team's members as its players (one seed for all) and CAMPAIGN_FIGHT_ANSWER of
+        /// TEAM, then an empty team; the fight counts for today; the team is done.</summary>
         void TeamFight(Team team)
         {
             BattleLevel level = State.Levels.First(l => l.Type == FightTeam && l.Index == team.Level);
+            uint seed = (uint)mSeeds.Next(1, 0x7fffffff);
             mTeams.Remove(team);
             foreach (Role m in team.Members)
             {
@@ -693,11 +695,12 @@ namespace ZM.GameServer
                 m.Arena.PartyFights[team.Level]++;
                 GameSession s = SessionOf(m);
                 if (s == null) continue;
-                Fight fight = new Fight { Level = level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), FreeRevives = level.FreeRevives };
+                Fight fight = new Fight { Level = level, Seed = seed, FreeRevives = level.FreeRevives, Players = team.Members };
                 mFights[m.Id] = fight;
                 if (level.MultiPlayer) StartFrames(s, m, fight);    // GameTcpServer.BattleFrames.cs
                 s.Send(TeamAnswer(TeamStart, 0, team.Members.IndexOf(m), team.Id), TeamCampaignInfo(m), FightData(m, level, fight.Seed),
-                    new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightTeam).U16(0).U8(0).U8((uint)team.Level).U8(0));
+                    new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightTeam).U16(0).U8(0).U8((uint)team.Level).U8(0),
+                    TeamInfoPacket(new Team { Level = team.Level }));
             }
             foreach (GameSession s in Sessions.Where(x => x.Role != null)) s.Send(TeamListPacket());
         }

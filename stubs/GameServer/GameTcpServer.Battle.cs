@@ -126,6 +126,8 @@ namespace ZM.GameServer
             public int FreeRevives;
             /// <summary>The demon god fought (GameTcpServer.Campaign.cs), null in a level's fight.</summary>
             public DemonGod God;
+            /// <summary>The players of a team's fight (GameTcpServer.Arena.cs), null in other fights.</summary>
+            public List<Role> Players;
         }
 
         readonly Dictionary<ulong, Fight> mFights = new Dictionary<ulong, Fight>();
@@ -211,9 +213,12 @@ namespace ZM.GameServer
             return w;
         }
 
-        /// <summary>The players of a multiplayer fight: the role and the other roles of its account in order.</summary>
+        /// <summary>The players of a multiplayer fight: a team's members, else the role and the other roles of its
+        /// account in order.</summary>
         List<Role> PlayersOf(Role role)
         {
+            Fight fight = FightOf(role);
+            if (fight != null && fight.Players != null) return fight.Players;
             return role.Account == null ? new List<Role> { role } : role.Account.Roles.ToList();
         }
 

@@ -284,51 +284,43 @@ namespace GameTests
             }
         }
 
-        /// <summary>5. A party instance's item (DragScrollItem; the party panel that lists them is not in the first
-        /// commit): another player's team offers joining it (TEAM_OPERATE ADD), an instance without a team creating one
-        /// (CREATE); its leader's start (START, the game's own request) starts the team's fight in the instance's scene.</summary>
+        /// <summary>5. The party instances: the city's button (function 24) opens the party panel, an item each instance;
+        /// another player's team offers joining it (TEAM_OPERATE ADD), an instance without a team creating one (CREATE);
+        /// the team's members show, each may leave; its leader's start (START) starts the team's fight in the instance's
+        /// scene, the team's members its players.</summary>
         [Fact]
         public void PartyInstanceCreateOrJoinATeamAndStart()
         {
             using (Harness h = CityTests.InCity())
             {
+                const string list = Panels + "party_instance/List/ListRoot/", team = Panels + "party_instance/Viewport/ListRoot/";
                 h.GameServer.CreateTeam("青衣", 0);
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_TeamList.m_pTeamList[0] != null, 5), Logged(h));
-                Transform root = h.Host.Find("UIRoot/UICamera/PanelRoot").transform;
-                DragScrollItem[] items = new DragScrollItem[2];
-                for (int i = 0; i < 2; i++)
-                {
-                    GameObject go = (GameObject)UnityEngine.Object.Instantiate(csCommon.LoadObject(cs_asset_bundle.m_UiBundle, "UI/City/Adventure/", "DragScrollItem"));
-                    go.transform.parent = root;
-                    items[i] = go.GetComponent<DragScrollItem>();
-                    DragScrollItem item = items[i];
-                    item.PartyInstanceItemInit(i, item.DisenableItemButton);
-                }
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton24"), Logged(h));
                 h.Host.RunFrames(2);
-                Assert.Equal(dbc.m_Table.GetLevelPartyInstanceName(0u), items[0].ItemName.text);
-                Assert.Equal(Dynamic(DynamicTextType.captain, "青衣"), items[0].BottomDesc.text);
-                Assert.Equal(Dynamic(DynamicTextType.join_the_team), items[0].BtnName.text);
-                Assert.Equal(Dynamic(DynamicTextType.team_builder), items[1].BtnName.text);
+                Assert.Equal(dbc.m_Table.GetLevelPartyInstanceName(0u), Label(h, list + "PartyInstance0/ItemName"));
+                Assert.Equal(Dynamic(DynamicTextType.captain, "青衣"), Label(h, list + "PartyInstance0/BottomDesc"));
+                Assert.Equal(Dynamic(DynamicTextType.join_the_team), Label(h, list + "PartyInstance0/BtnItem/Name"));
+                Assert.Equal(Dynamic(DynamicTextType.team_builder), Label(h, list + "PartyInstance1/BtnItem/Name"));
 
-                // join 青衣's team (recommended 1000: the low combat power tip, then continue); leave it (as the team's panel does)
-                Click(items[0].BtnItem.gameObject);
+                // join 青衣's team (recommended 1000: the low combat power tip, then continue): its members; leave it
+                Assert.True(h.Host.Click(list + "PartyInstance0/BtnItem"), Logged(h));
                 Assert.True(h.Host.Click("PromptUIRoot/LowCombatPowerTipsPanel(Clone)/BtnContinue"), Logged(h));
-                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_TeamMemberList != null && Game.PlayerData.m_TeamMemberList.m_i32MemberCount == 2, 5), Logged(h));
-                Assert.Equal(new[] { "青衣", "剑心" }, Game.PlayerData.m_TeamMemberList.m_pMemberList.Select(m => m.m_szName).ToArray());
-                Assert.False(items[0].BtnItem.isEnabled);
-                Game.PlayerData.m_TeamOperate.m_i32CommandID = 3;
-                Game.NetworkRequest.RequestTeamOperate();
-                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_TeamOperateAnswer != null && Game.PlayerData.m_TeamOperateAnswer.m_i32CommandID == 3, 5), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Active(h, team + "PartyComrade1"), 5), Logged(h));
+                Assert.Equal("[ffbb00]青衣", Label(h, team + "PartyComrade0/ItemName"));
+                Assert.Equal(Dynamic(DynamicTextType.leave_team), Label(h, team + "PartyComrade1/BtnItem/Name"));
+                Assert.False(Active(h, Panels + "party_instance/BtnStart"));
+                Assert.True(h.Host.Click(team + "PartyComrade1/BtnItem"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => h.Host.Find(team + "PartyComrade0") == null, 5), Logged(h));
 
                 // create a team of the second instance and start it: the fight of the instance in its scene
-                items[1].PartyInstanceItemUpdate();
-                Click(items[1].BtnItem.gameObject);
+                Assert.True(h.Host.Click(list + "PartyInstance1/BtnItem"), Logged(h));
                 Assert.True(h.Host.Click("PromptUIRoot/LowCombatPowerTipsPanel(Clone)/BtnContinue"), Logged(h));
-                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_TeamMemberList.m_i32LevelInx == 1 && Game.PlayerData.m_TeamMemberList.m_i32MemberCount == 1, 5), Logged(h));
-                Game.PlayerData.m_TeamOperate.m_i32CommandID = 6;
-                Game.NetworkRequest.RequestTeamOperate();
+                Assert.True(h.Host.RunUntil(() => Active(h, Panels + "party_instance/BtnStart"), 5), Logged(h));
+                Assert.True(h.Host.Click(Panels + "party_instance/BtnStart"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_team_2" && Game.Battle.battleStart, 10), Logged(h));
                 Assert.Equal(ZM_FIGHT_DATA_TYPE.TEAMFIGHT, Game.PlayerData.m_csFightData.m_u32Type);
+                Assert.Equal(new[] { "剑心" }, Game.PlayerData.m_csFightData.m_pcsFightRole.Select(r => r.m_szName).ToArray());
                 Assert.Equal(1, Me(h).Arena.PartyFights[1]);
                 NoExceptions(h);
             }
