@@ -36,7 +36,7 @@ namespace ZM.GameServer
         const int SearchHistory = 10, SearchCombs = 4;
         const uint NoArea = uint.MaxValue;
         /// <summary>ZM_TEAM_COMMAND.</summary>
-        const uint TeamCreate = 0, TeamInfo = 1, TeamAdd = 2, TeamLeave = 3, TeamKick = 4, TeamStart = 6, TeamList = 8;
+        const uint TeamCreate = 0, TeamInfo = 1, TeamAdd = 2, TeamLeave = 3, TeamKick = 4, TeamStart = 6, TeamList = 8, TeamCallInGuild = 10;
 
         /// <summary>The enemy of each role's arena fight, until its reward.</summary>
         readonly Dictionary<ulong, Role> mArenaFights = new Dictionary<ulong, Role>();
@@ -52,7 +52,7 @@ namespace ZM.GameServer
             ArenaNewDay(role);
             if (!State.Shop.Activities.Contains(State.Arena.ScoreRedeem)) State.Shop.Activities.Add(State.Arena.ScoreRedeem);
             if (role.Arena.Areas.Count == 0) NewAreas(role);
-            return new List<PacketWriter> { SearchPacket(role, 0), AdventurePacket(), AdventureInfo(role), TeamCampaignInfo(role), TeamListPacket() };
+            return new List<PacketWriter> { SearchPacket(role, 0), AdventurePacket(), AdventureInfo(role), TeamCampaignInfo(role), TeamListPacket(), CallingPacket(role) };
         }
 
         /// <summary>Today's arena fights, shop goods, drinks, adventures and party fights start over on a new day.</summary>
@@ -534,6 +534,8 @@ namespace ZM.GameServer
             public uint Id;
             public int Level;
             public readonly List<Role> Members = new List<Role>();
+            /// <summary>Its leader has called the guild's members in.</summary>
+            public bool Calling;
         }
 
         readonly List<Team> mTeams = new List<Team>();
@@ -577,6 +579,18 @@ namespace ZM.GameServer
                 .Each(shown, (w, t) => w.Str(t.Members[0].Name).U32(t.Id).U8((uint)t.Level).U8((uint)t.Members.Count).U8((uint)State.Arena.PartyMax));
         }
 
+        /// <summary>ZM_SID_GUILD_TB_CALLING (DecodePacketPartyInviteState): u8 state, 1 (called into a party instance: the
+        /// leader's name, u8 instance) while a team with room whose leader is of the role's guild calls it in, else 0.</summary>
+        PacketWriter CallingPacket(Role role)
+        {
+            GuildData guild = GuildOf(role);    // GameTcpServer.Guild.cs
+            Team t = guild == null ? null : mTeams.FirstOrDefault(x => x.Calling && x.Members.Count < State.Arena.PartyMax
+                && !x.Members.Contains(role) && guild.Members.Any(m => m.Name == x.Members[0].Name));
+            PacketWriter w = new PacketWriter(Sid.ZM_SID_GUILD_TB_CALLING).U8(t == null ? 0u : 1u);
+            if (t != null) w.Str(t.Members[0].Name).U8((uint)t.Level);
+            return w;
+        }
+
         /// <summary>ZM_SID_TEAM_INFO_ANSWER: u8 chapter 0, u8 instance, u8 the most, u8 the fewest to start, u8 members,
         /// each name, weapon, dress, fashion weapon, u32 combat power, u32 level, u32 career.</summary>
         PacketWriter TeamInfoPacket(Team t)
@@ -599,9 +613,10 @@ namespace ZM.GameServer
         /// <summary>The party instances' teams (cs_encode_packet.TeamOperate: u8 command; create and list: u8 chapter,
         /// u8 instance; team info and join: u32 team id; kick: u8 member). Create: a new team of the role, while it
         /// has fights left today in that instance. Join: a team with room. Leave/kick: out of it (a team without
-        /// members is gone; the next member leads). Start (the leader, enough members): each member's fight of the
+        /// members is gone; the next member leads). Call in the guild (the leader, in a guild): its members are called
+        /// into the team while it has room. Start (the leader, enough members): each member's fight of the
         /// instance (its fight data and CAMPAIGN_FIGHT_ANSWER of TEAM). Each change: the answer, the team's members
-        /// get its info, the players the list.</summary>
+        /// get its info, the players the list and whether they are called.</summary>
         [Handles(Cid.ZM_CID_TEAM_OPERATE)]
         void OnTeamOperate(GameSession session, PacketReader request)
         {
@@ -659,6 +674,10 @@ namespace ZM.GameServer
                         if (goneSession != null && gone != role) goneSession.Send(TeamAnswer(command, 0, member, team.Id));
                     }
                     break;
+                case TeamCallInGuild:
+                    if (team == null || team.Members[0] != role || GuildOf(role) == null) error = ErrorNotExists;
+                    else team.Calling = true;
+                    break;
                 case TeamStart:
                     if (team == null || team.Members[0] != role) error = ErrorNotExists;
                     else if (team.Members.Count < State.Arena.PartyMin) error = ErrorLack;
@@ -678,7 +697,7 @@ namespace ZM.GameServer
             if (team != null && mTeams.Contains(team))
                 foreach (Role m in team.Members) Tell(m, TeamInfoPacket(team));
             if (command == TeamLeave && TeamOf(role) == null) session.Send(TeamInfoPacket(new Team { Level = team.Level }));
-            foreach (GameSession s in Sessions.Where(x => x.Role != null)) s.Send(TeamListPacket());
+            foreach (GameSession s in Sessions.Where(x => x.Role != null)) s.Send(TeamListPacket(), CallingPacket(s.Role));
         }
 
         /// <summary>The team's fight: each member (with a connection) gets the answer of START, the fight of the
@@ -702,7 +721,7 @@ namespace ZM.GameServer
                     new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightTeam).U16(0).U8(0).U8((uint)team.Level).U8(0),
                     TeamInfoPacket(new Team { Level = team.Level }));
             }
-            foreach (GameSession s in Sessions.Where(x => x.Role != null)) s.Send(TeamListPacket());
+            foreach (GameSession s in Sessions.Where(x => x.Role != null)) s.Send(TeamListPacket(), CallingPacket(s.Role));
         }
     }
 

@@ -4,6 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 组队副本("party_instance", 主城功能24; 组队副本邀请115也打开它; UIMain.FunctionMultiCampaign带着副本序号打开):
 /// 每个组队副本一个DragScrollItem(建队/入队), 所在队伍的每个成员一个DragCameraItem(离队/请离),
+/// 公会里的队长可以邀请会员(ZM_TEAM_COMMAND_TEAM_CALL_IN_GUILD: 会员的主城出现组队副本邀请115),
 /// 队长在人数够时开始战斗(ZM_TEAM_COMMAND_START); 队伍列表、副本次数、队伍成员和队伍操作的回应到来时刷新
 /// </summary>
 public class PartyInstancePanel : GamePanel
@@ -17,6 +18,8 @@ public class PartyInstancePanel : GamePanel
     public Transform ComradeRoot;
     public UIButton BtnStart;
     public UILabel BtnStartName;
+    public UIButton BtnInvite;
+    public UILabel BtnInviteName;
 
     private List<DragScrollItem> mInstances = new List<DragScrollItem>();
     private List<DragCameraItem> mComrades = new List<DragCameraItem>();
@@ -119,6 +122,8 @@ public class PartyInstancePanel : GamePanel
         bool leader = count > 0 && team.m_pMemberList[0].m_szName == Game.PlayerData.m_szRoleName;
         GameUITool.SetActive(BtnStart, leader);
         GameUITool.EnableButton(BtnStart, BtnStartName, leader && count >= team.m_i32MinCount);
+        GameUITool.SetActive(BtnInvite, leader && !string.IsNullOrEmpty(Game.PlayerData.m_csUnionName));
+        GameUITool.EnableButton(BtnInvite, BtnInviteName, leader && count < team.m_i32MaxCount);
     }
 
     private void ClearComrades()
@@ -135,6 +140,13 @@ public class PartyInstancePanel : GamePanel
     {
         GameUITool.EnableButton(BtnStart, BtnStartName, false);
         Game.PlayerData.m_TeamOperate.m_i32CommandID = (int)ZM_TEAM_COMMAND.ZM_TEAM_COMMAND_START;
+        Game.NetworkRequest.RequestTeamOperate();
+    }
+
+    public void InviteClick()
+    {
+        GameUITool.EnableButton(BtnInvite, BtnInviteName, false);
+        Game.PlayerData.m_TeamOperate.m_i32CommandID = (int)ZM_TEAM_COMMAND.ZM_TEAM_COMMAND_TEAM_CALL_IN_GUILD;
         Game.NetworkRequest.RequestTeamOperate();
     }
 
