@@ -253,6 +253,10 @@ namespace GameTests
                 Assert.True(h.Host.Click(invite + "BtnInvite"));
                 Assert.True(h.Host.RunUntil(() => Active(h, Panels + "demon_god") && Gods(h).SequenceEqual(new[] { "魔神·炎魔:" + Dynamic(DynamicTextType.goddessitem_fight) }), 5), Logged(h));
                 Assert.Equal(new[] { "月影" }, h.GameServer.State.Campaign.DemonGods[0].Invited);
+                Assert.True(h.Host.Click(Panels + "demon_god/BtnClose"));
+                Assert.True(h.Host.Find(Hud.TrimEnd('/')).activeSelf);
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton105"), Logged(h));
+                h.Host.RunFrames(2);
 
                 // the fight: the request for the god, its fight data and answer, the god's scene
                 Assert.True(h.Host.Click(GodButton(h, "魔神·炎魔")));

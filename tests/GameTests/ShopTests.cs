@@ -137,6 +137,8 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32RMB == 0, 10), Logged(h));
                 Assert.True(h.Host.RunUntil(() => cards.All(c => !c.AcquiredMark.activeSelf), 5));
                 Assert.All(Role(h).Shop.Got, g => Assert.False(g));
+                Assert.True(h.Host.Click(shop + "Tabs/BtnClose"));
+                Assert.True(h.Host.Find(Hud.TrimEnd('/')).activeSelf);
                 NoExceptions(h);
             }
         }

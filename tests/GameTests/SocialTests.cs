@@ -88,6 +88,8 @@ namespace GameTests
                 Assert.Equal(Dynamic(DynamicTextType.ChatDataManager_you_talk_to, "青衣", "好的, 马上来"), Line(h, 2));
                 Assert.Equal("青衣: 你好, 我在主城等你!", Line(h, 3));
                 Assert.Equal("", h.Host.Find(Chat + "InputBox/Input").GetComponent<UIInput>().value);
+                Assert.True(h.Host.Click(Chat + "BtnClose"));
+                Assert.True(Active(h, Hud + "BottomLeftH/BtnChat"));
                 NoExceptions(h);
             }
         }
