@@ -46,6 +46,8 @@ public class QQInviteFriendPanel : GamePanel
     {
         /// 赠送体力事件更新监听
         RegisterEvent(GameEvent.FriendShipGift, OnGiftUpdate);
+        /// 平台好友的角色查询结果
+        RegisterEvent<cs_packet_player_state>(GameEvent.CHECK_PLAYER_STATE, OnPlayerStateUpdate);
 
         if (Game.CSStart.MsdkLoginType == MSDK_LOGIN_TYPE.QQ)
         {
@@ -62,12 +64,7 @@ public class QQInviteFriendPanel : GamePanel
         mBarPrefab = csCommon.LoadObject(cs_asset_bundle.m_UiBundle, "UI/City/Friend/", "QQFriendBar") as GameObject;
         m_fOffset = m_kListRoot.parent.transform.localPosition.y;
 
-        foreach (ulong id in Game.PlayerData.Id2MsdkGameFriend.Keys)
-        {
-            if (Game.PlayerData.Id2MsdkGameFriend[id].OpenId == Game.CSStart.m_msdkUserInfo.loginInfo.open_id)
-                continue;
-            friendPanelData.Add(Game.PlayerData.Id2MsdkGameFriend[id]);
-        }
+        LoadFriendPanelData();
     }
     //移除面板
     protected override void OnDestroyPanel()
@@ -80,21 +77,59 @@ public class QQInviteFriendPanel : GamePanel
     {
         if (Game.PlayerData.m_friendshipGiftRequest.Command != emFriendShipGiftSubID.emFriendShipGiftBaseInfo)
         {
-            friendPanelData.Clear();
-            foreach (ulong id in Game.PlayerData.Id2MsdkGameFriend.Keys)
-            {
-                if (Game.PlayerData.Id2MsdkGameFriend[id].OpenId == Game.CSStart.m_msdkUserInfo.loginInfo.open_id)
-                    continue;
-                friendPanelData.Add(Game.PlayerData.Id2MsdkGameFriend[id]);
-            }
-
+            LoadFriendPanelData();
             UpdateFriendList();
+        }
+    }
+
+    void OnPlayerStateUpdate(cs_packet_player_state data)
+    {
+        if (data.m_command == ZM_CHECK_ROLE_TYPE.ZM_CHECK_ROLE_TYPE_BYACCOUNT)
+        {
+            LoadFriendPanelData();
+            UpdateFriendList();
+        }
+    }
+
+    void LoadFriendPanelData()
+    {
+        friendPanelData.Clear();
+        foreach (ulong id in Game.PlayerData.Id2MsdkGameFriend.Keys)
+        {
+            if (Game.PlayerData.Id2MsdkGameFriend[id].OpenId == Game.CSStart.m_msdkUserInfo.loginInfo.open_id)
+                continue;
+            friendPanelData.Add(Game.PlayerData.Id2MsdkGameFriend[id]);
         }
     }
 
     protected override void OnShowPanel()
     {
         UpdateFriendList();
+
+        // 查询登录平台上玩本游戏的好友, 再向服务器查询他们的角色
+        if (Game.CSStart.MsdkLoginType == MSDK_LOGIN_TYPE.QQ)
+        {
+            MSDKProxy.QQQueryFriendInfo(OnQueryFriendInfo);
+        }
+        else if (Game.CSStart.MsdkLoginType == MSDK_LOGIN_TYPE.WX)
+        {
+            MSDKProxy.WXQueryFriendInfo(OnQueryFriendInfo);
+        }
+    }
+
+    void OnQueryFriendInfo(RelationResult result, List<MsdkRelationInfo> relationList)
+    {
+        if (result != RelationResult.Success)
+        {
+            return;
+        }
+
+        string[] openIds = new string[relationList.Count];
+        for (int i = 0; i < relationList.Count; i++)
+        {
+            openIds[i] = relationList[i].OpenId;
+        }
+        Game.NetworkRequest.RequestPlayerStateByAccount(openIds);
     }
 
     void UpdateFriendList()

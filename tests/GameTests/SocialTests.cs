@@ -205,15 +205,17 @@ namespace GameTests
                 Assert.True(h.Host.Click("UIRoot/LoginPanel/LoginButton"));
                 Assert.True(h.Host.RunUntil(() => Active(h, "UIRoot/PanelRoleList/RoleList/ListRoot/0"), 10), Logged(h));
                 h.GameServer.State.FindRole(RoleId).Social.GiftsFrom.Add(QingYi);
+                h.GameServer.State.FindRole(RoleId).City.MainTaskProgress = 1;
                 Assert.True(h.Host.Click("UIRoot/PanelRoleList/RoleOperate/EnterGame"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "City" && UI.MainUI != null, 15), Logged(h));
 
-                // the game's own calls for the platform friends who play (no file of the game makes them: see the report)
-                MSDKProxy.QQQueryFriendInfo((result, friends) => Game.NetworkRequest.RequestPlayerStateByAccount(friends.Select(f => f.OpenId).ToArray()));
-                Assert.True(h.Host.RunUntil(() => Game.PlayerData.Id2MsdkGameFriend.ContainsKey(QingYi), 5), Logged(h));
-
+                // the friend form's QQ tab asks the MSDK for the platform friends who play, and the server for their roles
+                Assert.True(h.Host.RunUntil(() => Active(h, Hud + "BottomRightH/Buttons/FunctionButton3"), 5), Logged(h));
+                Assert.True(h.Host.Click(Hud + "BottomRightH/Buttons/FunctionButton3"));
+                h.Host.RunFrames(1);
+                Assert.True(h.Host.Click(Panels + "friend/Tabs/TabQQInvite"));
                 string invite = Panels + "qq_invite_friend/";
-                GameUI.OpenPanel("qq_invite_friend");
+                Assert.True(h.Host.RunUntil(() => Active(h, invite + "List/ListRoot/0"), 5), Logged(h));
                 Assert.Equal("青衣", Label(h, invite + "List/ListRoot/0/PlayerName"));
                 Assert.Equal("zm-friend", Label(h, invite + "List/ListRoot/0/QQ/NickName"));
                 Assert.True(h.Host.Click(invite + "List/ListRoot/0/GiveBtn"));
@@ -226,13 +228,15 @@ namespace GameTests
                 lock (Activity.Records) Assert.Contains(Activity.Records, r => r.StartsWith("QQThumbShare") && r.Contains("MSDKCallback.OnShareNotify"));
 
                 string gifts = Panels + "vigor_gift/";
-                GameUI.OpenPanel("vigor_gift");
+                Assert.True(h.Host.Click(invite + "Tabs/TabVigorGift"));
                 Assert.Equal("10", Label(h, gifts + "GiftCount/Count"));
                 Assert.Equal("青衣", Label(h, gifts + "List/ListRoot/0/PlayerName"));
                 int vigor = Game.PlayerData.m_i32Vigor;
                 Assert.True(h.Host.Click(gifts + "List/ListRoot/0/GetAwardBtn"));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32Vigor == vigor + 6 && Label(h, gifts + "GiftCount/Count") == "9", 5), Logged(h));
                 Assert.Equal(0, Children(h, gifts + "List/ListRoot").childCount);
+                Assert.True(h.Host.Click(gifts + "Tabs/BtnClose"));
+                Assert.True(Active(h, Hud + "BottomRightH"));
                 NoExceptions(h);
             }
         }
@@ -253,11 +257,9 @@ namespace GameTests
                 Assert.Equal(Dynamic(DynamicTextType.email_had_read), Label(h, list + "/EmailItem(Clone)/ReadState"));
                 UnityEngine.Object.Destroy(h.Host.Find("PromptUIRoot/RewardPopupPanel(Clone)"));
 
-                // the reward list, the form's other tab (a tab replaces the other: a hidden EmailPanel would answer the
-                // reading too): the first page of 5, the rest asked for once its last one is made
-                UnityEngine.Object.Destroy(h.Host.Find(Panels + "email"));
-                h.Host.RunFrames(1);
-                GameUI.OpenPanel("email_reward");
+                // the reward list, the form's other tab (it replaces the system list): the first page of 5, the rest
+                // asked for once its last one is made
+                Assert.True(h.Host.Click(Panels + "email/Tabs/TabReward"));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.mEmailListReward.mEmailList.Count == 7, 5), Logged(h));
                 Assert.Equal(1, Sent(h, ZM_CPID.ZM_CID_MAIL_GET));
                 Assert.False(Game.PlayerData.mEmailListReward.mHasMoreMail);
@@ -280,6 +282,8 @@ namespace GameTests
                 Assert.True(h.Host.Click(list + "/EmailItem(Clone)"));
                 h.Host.RunFrames(5);
                 Assert.Equal(money + 5000, h.GameServer.State.FindRole(RoleId).Money);
+                Assert.True(h.Host.Click(list.Replace("List/ListRoot", "Tabs/BtnClose")));
+                Assert.True(Active(h, Hud + "BottomRightV"));
                 NoExceptions(h);
             }
         }
