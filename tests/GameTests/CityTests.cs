@@ -112,7 +112,7 @@ namespace GameTests
                 Assert.Equal(new[] { "FunctionButton1", "FunctionButton2", "FunctionButton3" }, Buttons(h, "BottomRightH"));
                 Assert.Equal(new[] { "FunctionButton12", "FunctionButton6", "FunctionButton7", "FunctionButton8" }, Buttons(h, "BottomRightV"));
                 Assert.Equal(new[] { "FunctionButton36" }, Buttons(h, "TopRightV"));
-                Assert.Equal(new[] { "FunctionButton38" }, Buttons(h, "TopLeftV"));
+                Assert.Equal(new[] { "FunctionButton38", "FunctionButton5" }, Buttons(h, "TopLeftV"));
                 Assert.Equal("坐骑", Label(h, "UIRoot/UICamera/MainUI/BottomRightH/Buttons/FunctionButton2/Title/Name"));
                 NoExceptions(h);
             }

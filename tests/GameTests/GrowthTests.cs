@@ -353,7 +353,7 @@ namespace GameTests
         {
             using (Harness h = InCity())
             {
-                Assert.NotNull(GameUI.OpenPanel("role_info"));
+                Assert.True(h.Host.Click("UIRoot/UICamera/MainUI/TopLeftV/FunctionButton5"));
                 string ri = P + "role_info/";
                 Assert.Equal("剑心", Label(h, ri + "RoleName"));
                 Assert.StartsWith(Dynamic(DynamicTextType.level, " [ffff00]12[-]") + Dynamic(DynamicTextType.p_1, "340/1200"), Label(h, ri + "Property"));
