@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace ZM.Host
@@ -132,14 +133,21 @@ namespace ZM.Host
         public Action<string> Output = Console.WriteLine;
         void Report(string text) { Output("[host] " + text); }
 
-        /// <summary>The object at a path of names from a root ("Root/Child/Leaf"), active ones first.</summary>
+        /// <summary>The object at a path of names from a root ("Root/Child/Leaf"), active ones first. A segment
+        /// "Name[N]" after the root names the Nth child called Name (from 0, in child order).</summary>
         public GameObject Find(string path)
         {
-            string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+            string[] parts = path.Trim('/').Split('/');
             GameObject found = null;
             foreach (GameObject root in PlayerLoop.Roots().Where(r => r.name == parts[0]))
             {
-                Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+                Transform t = root.transform;
+                for (int i = 1; i < parts.Length && t != null; i++)
+                {
+                    Match nth = Regex.Match(parts[i], @"^(.*)\[(\d+)\]$");
+                    t = !nth.Success ? t.Find(parts[i])
+                        : t.Cast<Transform>().Where(c => c.name == nth.Groups[1].Value).ElementAtOrDefault(int.Parse(nth.Groups[2].Value));
+                }
                 if (t == null) continue;
                 if (t.gameObject.activeInHierarchy) return t.gameObject;
                 if (found == null) found = t.gameObject;

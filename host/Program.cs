@@ -1,5 +1,5 @@
 // The start's console: runs the player loop at its frame rate and reads typed commands between frames.
-//   click PATH        send a click to the object at that path
+//   click PATH        send a click to the object at that path (a segment Name[N]: the Nth child called Name)
 //   type PATH TEXT    fill a UIInput
 //   key KEY           press a key (KeyCode name, e.g. Escape)
 //   tap X Y           tap the screen at pixel X, Y (from the bottom left), as a finger on the scene

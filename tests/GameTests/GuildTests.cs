@@ -349,6 +349,20 @@ namespace GameTests
         }
 
         [Fact]
+        public void TheHostsClickReachesTheSecondOfTheSameNamedSpells()
+        {
+            using (Harness h = InCity((s, r) => { Guild(s, 3, 1); r.Guild.SpellPoints = 150; }))
+            {
+                OpenTab(h, "TabSpell", "guild_spell");
+                string spells = Panels + "guild_spell/List/ListRoot/";
+                Assert.True(h.Host.RunUntil(() => h.Host.Find(spells + "GuildSpellItem(Clone)[2]") != null, 5), Logged(h));
+                Assert.True(h.Host.Click(spells + "GuildSpellItem(Clone)[1]/BtnUpgrade"));
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.GuildSpellLevels[1] == 1, 5), Logged(h));
+                Assert.Equal(0, Game.PlayerData.GuildSpellLevels[0]);
+            }
+        }
+
+        [Fact]
         public void TheDailyGiftOfTheGuildsLevelIsClaimedOnce()
         {
             using (Harness h = InCity((s, r) => Guild(s, 3, 2)))
