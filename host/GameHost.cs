@@ -161,6 +161,10 @@ namespace ZM.Host
             GameObject go = Find(path);
             if (go == null) { Report("no object " + path); return false; }
             if (!go.activeInHierarchy) { Report(path + " is not active"); return false; }
+            // NGUI turns a disabled button's collider off: no touch reaches the object then
+            UIButton button = go.GetComponent<UIButton>();
+            Collider box = go.GetComponent<Collider>();
+            if ((button != null && !button.isEnabled) || (box != null && !box.enabled)) { Report(path + " is disabled"); return false; }
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

@@ -137,6 +137,20 @@ namespace GameTests
             }
         }
 
+        [Fact]
+        public void TheDisabledActivateButtonTakesNoClickFromTheHost()
+        {
+            using (Harness h = InCity())
+            {
+                Click(h, Hud + "BottomRightH/Buttons/FunctionButton33");
+                Click(h, P + "horoscope/BtnActiveStarPos");
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_MainChar.m_i32StarPosProgress == 3, 5), Logged(h));
+                Assert.False(h.Host.Click(P + "horoscope/BtnActiveStarPos"));      // 200 soul power left, too few
+                h.Host.RunFrames(5);
+                Assert.Equal(1, Sent(h, ZM_CPID.ZM_CID_STAR_POS_OPERATE));
+            }
+        }
+
         /// <summary>2. The horoscope activates the next star position with soul power, places a soul of the right type on
         /// an open one, upgrades the soul on another with a soul of the bag (told the result first), and the sacrifice
         /// gives a soul (free the first time), soul power when it fails, and from VIP 1 one sacrifice to every god.</summary>
