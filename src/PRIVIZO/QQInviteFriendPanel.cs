@@ -106,7 +106,11 @@ public class QQInviteFriendPanel : GamePanel
     {
         UpdateFriendList();
 
-        // 查询登录平台上玩本游戏的好友, 再向服务器查询他们的角色
+        // 查询登录平台(MSDK的QQ/微信)上玩本游戏的好友, 再向服务器查询他们的角色
+        if (config.channel != CHANNEL_TYPES.msdk)
+        {
+            return;
+        }
         if (Game.CSStart.MsdkLoginType == MSDK_LOGIN_TYPE.QQ)
         {
             MSDKProxy.QQQueryFriendInfo(OnQueryFriendInfo);
