@@ -62,8 +62,8 @@ namespace GameTests
             using (Harness h = CityTests.InCity(Progress(1)))
             {
                 OpenMap(h);
-                // level 1 (won) is the chapter's hidden first point; level 2 is new, with the road from level 1;
-                // level 3 stays locked
+                // level 1 (won) is the chapter's hidden first point, only its name shown; level 2 is new, with the
+                // road from level 1; level 3 stays locked
                 Transform points = h.Host.Find(Map + "Map/MapBarrier/ListRoot").transform;
                 LevelPoint[] open = points.GetComponentsInChildren<LevelPoint>(false);
                 Assert.Equal(new[] { "Level2" }, open.Select(p => p.name));
@@ -73,7 +73,7 @@ namespace GameTests
                 GameObject[] roads = open[0].roadPoints;
                 Assert.Equal(4, roads.Length);
                 Assert.All(roads, r => Assert.True(r.activeInHierarchy && r.transform.localPosition.x > 0 && r.transform.localPosition.x < 20));
-                Assert.False(Active(h, Map + "ListRoot/LevelMsg0_0"));
+                Assert.True(Active(h, Map + "ListRoot/LevelMsg0_0"));
                 Assert.True(Active(h, Map + "ListRoot/LevelMsg0_1"));
                 Assert.Equal("2", Label(h, Map + "ListRoot/LevelMsg0_1/BarrierBtn/Name"));
                 Assert.Null(h.Host.Find(Map + "ListRoot/LevelMsg0_2"));
@@ -83,6 +83,21 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => Show(h).Contains("[fff000]通关食人魔巢穴后开启精英副本"), 5), Show(h));   // tips show one a 1.2 s
                 Assert.True(Active(h, Map + "ListRoot/LevelMsg0_1"));
                 NoExceptions(h);
+            }
+        }
+
+        [Fact]
+        public void ANewRolesMapShowsTheFirstLevelsNameWhoseFightRunsTheBattleGuide()
+        {
+            using (Harness h = CityTests.InCity())
+            {
+                OpenMap(h);
+                string panel = OpenLevel(h, 0, 0);
+                Assert.Equal("[ffff00]1[-]【森林入口】", Label(h, panel + "Container/Name"));
+                Assert.True(h.Host.Click(panel + "Buttons/BtnFight"));
+                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_1_1", 10), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Active(h, "UIRoot/Camera/PanelRoot/BattleGuide(Clone)"), 60), Logged(h));
+                Assert.Equal("敌人靠近了! 点击技能按钮释放技能", Label(h, "UIRoot/Camera/PanelRoot/BattleGuide(Clone)/Text"));
             }
         }
 

@@ -333,7 +333,6 @@ public class LevelPoint : MonoBehaviour
         if (compainType == (int)EM_CAMPAIGN_TYPE.EM_CAMPAIGN_TYPE_NORMAL && bigcopyindex == 0 && smallIndex == 0)
         {
             this.gameObject.SetActive(false);
-            goLevelMsg.SetActive(false);
         }
 
         AddCollider();
