@@ -34,6 +34,7 @@ namespace ZM.Host
             { "level_fast", "Scenes/level_fast.scene.json" },
             { "level_team_1", "Scenes/level_team_1.scene.json" },
             { "level_team_2", "Scenes/level_team_2.scene.json" },
+            { "level_guild", "Scenes/level_guild.scene.json" },
         };
 
         public string Root { get; private set; }

@@ -43,6 +43,8 @@ namespace ZM.GameServer
         [JsonPropertyName("growth")] public GrowthRules Growth { get; set; } = new GrowthRules();
         /// <summary>The arena, the area search, the daily adventures and the party instances (GameTcpServer.Arena.cs).</summary>
         [JsonPropertyName("arena")] public ArenaRules Arena { get; set; } = new ArenaRules();
+        /// <summary>The guild war's times, scene and fight (GameTcpServer.GuildWar.cs).</summary>
+        [JsonPropertyName("guild_war")] public GuildWarRules GuildWar { get; set; } = new GuildWarRules();
 
         public static GameState Load(string file)
         {

@@ -126,6 +126,8 @@ namespace ZM.GameServer
             public int FreeRevives;
             /// <summary>The demon god fought (GameTcpServer.Campaign.cs), null in a level's fight.</summary>
             public DemonGod God;
+            /// <summary>A guild war's two sides, its fight roles and enemy roles (GameTcpServer.GuildWar.cs), null in others.</summary>
+            public List<Role>[] Sides;
         }
 
         readonly Dictionary<ulong, Fight> mFights = new Dictionary<ulong, Fight>();
@@ -196,13 +198,15 @@ namespace ZM.GameServer
                 .I32(level.Time1).I32(level.Time2)
                 .I32(0)                                     // endless: first wave
                 .Str(level.LeftTop).Str(level.RightBottom);
-            List<Role> players = level.MultiPlayer ? PlayersOf(role) : new List<Role> { role };
+            List<Role>[] sides = FightOf(role) == null ? null : FightOf(role).Sides;
+            List<Role> players = sides != null ? sides[0] : level.MultiPlayer ? PlayersOf(role) : new List<Role> { role };
             // the level's born point (a multiplayer fight puts player i at the scene's <point>_<i+1>)
             w.U32((uint)players.Count).Each(players, (x, r) => WriteFightRole(x, r, level.RolePoint));
             w.U32(0).U32(0).U32(0)                          // team monsters, their drops and waves
-                .Str(god != null ? god.Scene : enemy != null ? State.Arena.Scene : "").Str("")  // arena level (a god's scene, the arena's), status point
-                .U32(enemy == null ? 0u : 1u);              // enemy roles: the arena's enemy (GameTcpServer.Arena.cs)
+                .Str(god != null ? god.Scene : enemy != null ? State.Arena.Scene : sides != null ? State.GuildWar.Scene : "").Str("")  // arena level (a god's scene, the arena's, the guild war's), status point
+                .U32(enemy != null ? 1u : sides != null ? (uint)sides[1].Count : 0u);   // enemy roles: the arena's enemy (GameTcpServer.Arena.cs), a guild war's other side
             if (enemy != null) WriteFightRole(w, enemy, State.Arena.EnemyPoint);
+            if (sides != null) w.Each(sides[1], (x, e) => WriteFightRole(x, e, State.GuildWar.EnemyPoint));
             w.U32((uint)level.Monsters.Count).Each(level.Monsters, (x, m) => x.U32(m.Id).Str(m.Name).Str(m.Ai).U32(m.Type).I32(m.Level).Each(Attrs(m.Attrs), (y, a) => y.I32(a)));
             w.U32((uint)level.Drops.Count).Each(level.Drops, (x, d) => x.U32(0).I32(d.HpBalls).I32(d.Hp).I32(d.MpBalls).I32(d.Mp));
             w.U32((uint)level.Waves.Count).Each(level.Waves, (x, wave) => x.U32((uint)wave.Count)

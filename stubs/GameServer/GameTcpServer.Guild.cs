@@ -46,6 +46,7 @@ namespace ZM.GameServer
             List<PacketWriter> sync = new List<PacketWriter>();
             GuildData guild = GuildOf(role);
             if (guild != null) sync.Add(GuildInfoPacket(guild, role));
+            if (guild != null) sync.AddRange(GuildWarInfo(guild));     // GameTcpServer.GuildWar.cs
             sync.Add(GuildSpellPacket(role));
             sync.Add(LevelupInfoPacket(role));
             return sync;

@@ -102,8 +102,8 @@ namespace ZM.GameServer
                 .U8((uint)State.Arena.PartyTimes)           // party instances a day (GameTcpServer.Arena.cs)
                 .U8((uint)c.FightProb.Count).Each(c.FightProb, (x, p) => x.U32(p))  // fight probabilities by level
                 .U32(0).U8(0);                              // guild fight: level, days after opening
-            for (int i = 0; i < 9; i++) w.U32(0);           // guild fight times
-            for (int i = 0; i < 7; i++) w.U8(0);            // guild fight days of the week
+            w.Each(State.GuildWar.Times(), (x, t) => x.U32((uint)t))    // guild fight times and days of the week (GameTcpServer.GuildWar.cs)
+                .Each(State.GuildWar.Days, (x, d) => x.U8(d ? 1u : 0u));
             w.U32((uint)State.Guild.OfflineAlertDays).U32(0).U32(0).U32(0)  // offline alert (days, GameTcpServer.Guild.cs), sacrifice limits, marquee speed
                 .U16(0).U16(0).U16(0).U16(0).U16(0).U16(0)  // guild and invitation weights
                 .Str("").Str("")                            // QQ and WeChat invite urls

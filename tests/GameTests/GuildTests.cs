@@ -376,5 +376,22 @@ namespace GameTests
                 NoExceptions(h);
             }
         }
+
+        [Fact]
+        public void ThePresidentsEntryToTheRunningGuildWarStartsItsFightWithTheGuildsMiniChat()
+        {
+            // the war started a minute ago; 剑阁 (剑心 its president) is matched with the guild ranked next to it
+            using (Harness h = InCity((s, r) => { Guild(s, 0, 2, "阿强"); s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset) % 86400 - 60; }))
+            {
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton19"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_guild" && csCommon.m_jsSceneControl != null && csCommon.m_jsSceneControl.m_jsRoleAI != null, 10), Logged(h));
+                Assert.Equal(ZM_FIGHT_DATA_TYPE.GUILDFIGHT, Game.Battle.type);
+                // the guild's mini chat and the war's HUD: 剑阁 attacks the statue the other guild holds
+                Assert.True(Active(h, "UIRoot/Camera/ScreenZeroPoint/MiniChatPanel(Clone)"), h.Host.Show());
+                Assert.Equal("已击杀敌人:[ffff00]0", Label(h, "UIRoot/Camera/GVGKill/Num"));
+                Assert.True(h.Host.RunUntil(() => Label(h, "UIRoot/Camera/GVGOccupied/CD").StartsWith("离敌方胜利还有:"), 5), h.Host.Show());
+                NoExceptions(h);
+            }
+        }
     }
 }

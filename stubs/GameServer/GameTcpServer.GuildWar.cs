@@ -1,0 +1,141 @@
+// Plain stand-in for the game's servers: the guild war (军团战, GVG). The guilds in ranking order are matched in
+// pairs, the first of a pair (the holder of the rank fought for) defends the statue, the second attacks; the war
+// runs each day the rules name, from their start for their length (server time). At login a guild's member gets
+// both sides' info and, while the war runs, the info that it runs (the city shows the president's entry, function
+// 19). ZM_CID_GUILD_FIGHT_OPERATE (cs_encode_packet.EncodePacketGVGInfo: u8 command) is answered with
+// ZM_SID_ACTIVITY_GUILD_FIGHT_INFO (u8 command, u32 error, the command's fields, as DecodePacketGVGInfo reads
+// them): GVG_JOIN by an officer while the war runs starts the war's fight (its data, the fight answer and the
+// frames, the role entering at the first, then every other fighter), GVG_QUIT leaves it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Serialization;
+
+namespace ZM.GameServer
+{
+    public partial class GameTcpServer
+    {
+        /// <summary>GVG_CHECK_INFO_COMMAND: join, quit, both sides' info, the war runs (GVG_SHOW_JION).</summary>
+        const uint GvgJoin = 0, GvgQuit = 1, GvgInfo = 2, GvgRunning = 6;
+        /// <summary>ZM_CAMPAIGN_FIGHT_COMMAND.GUILD_FIGHT; ZM_CONTROL_COMMAND.PLAYER_ENTER.</summary>
+        const uint FightGuild = 9, ControlPlayerEnter = 101;
+        /// <summary>The guild position (cs_union_member_info.i32Position) of a knight, the lowest that leads a guild to war.</summary>
+        const int PositionKnight = 2;
+        /// <summary>cs_packet_gvg_info's errors: not a member of a matched guild (1), the war not running (4), no
+        /// right to lead the guild into it (7).</summary>
+        const int GvgErrNotMatched = 1, GvgErrIdle = 4, GvgErrNoRight = 7;
+
+        /// <summary>The guild's pair in the war: defender and attacker, and the rank fought for (null: not matched).</summary>
+        List<GuildData> GuildWarPair(GuildData guild, out int rank)
+        {
+            List<GuildData> ranked = RankedGuilds();
+            rank = ranked.IndexOf(guild) / 2 * 2 + 1;
+            return rank < ranked.Count ? ranked.GetRange(rank - 1, 2) : null;
+        }
+
+        /// <summary>The war's start today (UTC), and whether it runs today and now.</summary>
+        long GuildWarStart(out bool running)
+        {
+            long now = LocalNow(), start = now / 86400 * 86400 + State.GuildWar.Start;
+            running = State.GuildWar.Days[(int)((now / 86400 + 4) % 7)] && now >= start && now < start + State.GuildWar.Time;
+            return start - State.Config.TimeZoneOffset;
+        }
+
+        /// <summary>A member's info at login: both sides of its guild's pair, then whether the war runs.</summary>
+        List<PacketWriter> GuildWarInfo(GuildData guild)
+        {
+            bool running;
+            long start = GuildWarStart(out running);
+            List<PacketWriter> info = new List<PacketWriter> { GvgSides(GvgInfo, guild, start) };
+            if (running) info.Add(GvgAnswer(GvgRunning, 0).U32((uint)start));
+            return info;
+        }
+
+        PacketWriter GvgAnswer(uint command, int error)
+        {
+            return new PacketWriter(Sid.ZM_SID_ACTIVITY_GUILD_FIGHT_INFO).U8(command).U32((uint)error);
+        }
+
+        /// <summary>u8 matched, u16 the rank fought for, u32 start, each side's name, u8 level, u8 fighters.</summary>
+        PacketWriter GvgSides(uint command, GuildData guild, long start)
+        {
+            int rank;
+            List<GuildData> pair = GuildWarPair(guild, out rank);
+            PacketWriter w = GvgAnswer(command, 0).U8(pair == null ? 0u : 1u);
+            if (pair != null) w.U16((uint)rank).U32((uint)start).Each(pair, (x, g) => x.Str(g.Name).U8((uint)g.Level).U8((uint)g.Members.Count));
+            return w;
+        }
+
+        /// <summary>A guild member as it fights: the server's role of that name, or the player of the server's world.</summary>
+        Role GuildFighter(GuildMemberData m)
+        {
+            return State.Accounts.SelectMany(a => a.Roles).FirstOrDefault(r => r.Name == m.Name) ?? new Role { Name = m.Name, Career = m.Career, Level = m.Level };
+        }
+
+        [Handles(Cid.ZM_CID_GUILD_FIGHT_OPERATE)]
+        void OnGuildFightOperate(GameSession session, PacketReader request)
+        {
+            uint command = request.U8();
+            Role role = session.Role;
+            GuildData guild = role == null ? null : GuildOf(role);
+            int rank;
+            List<GuildData> pair = guild == null ? null : GuildWarPair(guild, out rank);
+            bool running;
+            long start = GuildWarStart(out running);
+            Fight fight = FightOf(role);
+            int error = pair == null ? GvgErrNotMatched : 0;
+            if (command == GvgQuit)
+            {
+                if (error == 0 && (fight == null || fight.Sides == null)) error = GvgErrIdle;
+                if (error == 0) mFights.Remove(role.Id);                    // its frames stop (GameTcpServer.BattleFrames.cs)
+                session.Send(GvgAnswer(command, error));
+                return;
+            }
+            if (command != GvgJoin) return;
+            if (error == 0 && Position(guild, role) > PositionKnight) error = GvgErrNoRight;
+            if (error == 0 && !running) error = GvgErrIdle;
+            if (error != 0)
+            {
+                session.Send(GvgAnswer(command, error));
+                return;
+            }
+
+            List<Role>[] sides = pair.Select(g => g.Members.Select(GuildFighter).ToList()).ToArray();
+            fight = new Fight { Level = State.GuildWar.Level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), Sides = sides };
+            mFights[role.Id] = fight;
+            StartFrames(session, role, fight);                              // GameTcpServer.BattleFrames.cs
+            List<Role> fighters = sides[0].Concat(sides[1]).ToList();
+            FrameClock clock = FramesOf(role);
+            clock.Player = fighters.IndexOf(role);
+            foreach (Role r in fighters.OrderBy(r => r != role)) clock.Commands.Add(new[] { (uint)fighters.IndexOf(r), ControlPlayerEnter, 0u, 0u });
+            session.Send(GvgSides(command, guild, start), FightData(role, fight.Level, fight.Seed),
+                new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightGuild).U16(0).U8(0).U8(0).U8(0));
+        }
+    }
+
+    /// <summary>The guild war's rules (GameState.GuildWar), as the client's config has them: its times in seconds (the
+    /// start of the day's war, server time), the days of the week it runs (from Sunday), its scene, born points and fight.</summary>
+    public class GuildWarRules
+    {
+        [JsonPropertyName("ready")] public int Ready { get; set; } = 600;
+        [JsonPropertyName("start")] public int Start { get; set; } = 72000;
+        [JsonPropertyName("time")] public int Time { get; set; } = 1800;
+        [JsonPropertyName("near_end")] public int NearEnd { get; set; } = 60;
+        [JsonPropertyName("attacker_revive")] public int AttackerRevive { get; set; } = 10;
+        [JsonPropertyName("defender_revive")] public int DefenderRevive { get; set; } = 15;
+        /// <summary>Robbing the statue takes the occupying time; its holder wins after holding it the occupied time.</summary>
+        [JsonPropertyName("occupying")] public int Occupying { get; set; } = 5;
+        [JsonPropertyName("occupied")] public int Occupied { get; set; } = 300;
+        [JsonPropertyName("occupied_near_end")] public int OccupiedNearEnd { get; set; } = 30;
+        [JsonPropertyName("days")] public bool[] Days { get; set; } = { true, true, true, true, true, true, true };
+        [JsonPropertyName("scene")] public string Scene { get; set; } = "level_guild";
+        [JsonPropertyName("enemy_point")] public string EnemyPoint { get; set; } = "point_g_1";
+        [JsonPropertyName("level")] public BattleLevel Level { get; set; } = new BattleLevel { Type = 9, MultiPlayer = true, RolePoint = "point_shou_1" };
+
+        /// <summary>cs_decode_packet_handle.DecodePacketConfig's guild fight times, in its order.</summary>
+        public int[] Times()
+        {
+            return new[] { Ready, Start, Time, NearEnd, AttackerRevive, DefenderRevive, Occupying, Occupied, OccupiedNearEnd };
+        }
+    }
+}
