@@ -43,6 +43,8 @@ namespace ZM.GameServer
         [JsonPropertyName("growth")] public GrowthRules Growth { get; set; } = new GrowthRules();
         /// <summary>The arena, the area search, the daily adventures and the party instances (GameTcpServer.Arena.cs).</summary>
         [JsonPropertyName("arena")] public ArenaRules Arena { get; set; } = new ArenaRules();
+        /// <summary>The caravans' rules and the caravans on their way (GameTcpServer.Caravan.cs).</summary>
+        [JsonPropertyName("caravan")] public CaravanRules Caravan { get; set; } = new CaravanRules();
 
         public static GameState Load(string file)
         {
@@ -135,6 +137,8 @@ namespace ZM.GameServer
         [JsonPropertyName("shop")] public RoleShop Shop { get; set; } = new RoleShop();
         /// <summary>The role's arena rank, coins and score, area search, adventures and party fights (GameTcpServer.Arena.cs).</summary>
         [JsonPropertyName("arena")] public RoleArena Arena { get; set; } = new RoleArena();
+        /// <summary>The role's caravan: the kind offered, escort coins waiting, today's escorts and robs (GameTcpServer.Caravan.cs).</summary>
+        [JsonPropertyName("caravan")] public RoleCaravan Caravan { get; set; } = new RoleCaravan();
     }
 
     /// <summary>An item in a bag grid.</summary>

@@ -267,6 +267,7 @@ namespace ZM.GameServer
             int error = 0;
             if (enemy == null || enemy == role || level == null) error = ErrorNotExists;
             else if (ArenaFightsLeft(role) < 1 || (enemy.Arena.Rank > role.Arena.Rank && role.Arena.Rank != 1)) error = ErrorFightRefused;
+            else if (role.Arena.CooldownEnd > UtcNow()) error = ErrorFightRefused;
             PacketWriter answer = new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightArena).U16((uint)error).U8(0).U8(0).U8(0);
             if (error != 0)
             {
@@ -281,8 +282,8 @@ namespace ZM.GameServer
         }
 
         /// <summary>An arena fight's reward was asked (GameTcpServer.Battle.cs): won against a role ranked above, the
-        /// two swap ranks; the fight earns its arena coins and score and a report; the new info, the attributes and
-        /// the score redeem activity follow.</summary>
+        /// two swap ranks; the fight earns its arena coins and score and a report; the next challenge waits the
+        /// cooldown; the new info, the attributes, the cooldowns and the score redeem activity follow.</summary>
         void ArenaFought(GameSession session, Role role, bool won)
         {
             Role enemy;
@@ -301,7 +302,17 @@ namespace ZM.GameServer
             a.Score += won ? State.Arena.WinScore : State.Arena.LoseScore;
             a.Reports.Insert(0, new ArenaReport { Won = won, Rank = a.Rank, Enemy = enemy.Name });
             if (a.Reports.Count > 5) a.Reports.RemoveAt(5);
-            session.Send(ArenaInfo(role), RoleAttrPacket(role), OsaInfo(role, new[] { State.Arena.ScoreRedeem }));
+            a.CooldownEnd = UtcNow() + State.Arena.Cooldown;
+            session.Send(ArenaInfo(role), RoleAttrPacket(role), ArenaCooldown(role), OsaInfo(role, new[] { State.Arena.ScoreRedeem }));
+        }
+
+        /// <summary>ZM_SID_CD_INFO: u8 count, each (CooldownType order) u32 expiry (UTC), u32 duration, u32 ingots a
+        /// minute; only the arena challenge's (CD_ARENA_CHALLENGE 3) is kept.</summary>
+        PacketWriter ArenaCooldown(Role role)
+        {
+            PacketWriter w = new PacketWriter(Sid.ZM_SID_CD_INFO).U8(4);
+            for (int i = 0; i < 3; i++) w.U32(0).U32(0).U32(0);
+            return w.U32((uint)role.Arena.CooldownEnd).U32((uint)State.Arena.Cooldown).U32(0);
         }
 
         /// <summary>The arena shop (cs_encode_packet, ZM_CID_ARENA_SHOP_BUY: u8 the goods' index in dbc_arena_shop): an
@@ -712,6 +723,8 @@ namespace ZM.GameServer
         [JsonPropertyName("enemy_point")] public string EnemyPoint { get; set; } = "EnemyBornPoint";
         [JsonPropertyName("fights_per_day")] public int FightsPerDay { get; set; } = 5;
         [JsonPropertyName("opponents")] public int Opponents { get; set; } = 3;
+        /// <summary>Seconds after a fight before the next challenge.</summary>
+        [JsonPropertyName("cooldown")] public int Cooldown { get; set; } = 10;
         [JsonPropertyName("win_coins")] public int WinCoins { get; set; } = 30;
         [JsonPropertyName("lose_coins")] public int LoseCoins { get; set; } = 10;
         [JsonPropertyName("win_score")] public int WinScore { get; set; } = 20;
@@ -815,6 +828,8 @@ namespace ZM.GameServer
         [JsonIgnore] public int SearchMoney;
         [JsonIgnore] public int SearchExp;
         [JsonIgnore] public List<ArenaReport> Reports = new List<ArenaReport>();
+        /// <summary>When the next challenge may be (UTC seconds).</summary>
+        [JsonIgnore] public long CooldownEnd;
         /// <summary>Today (local days since 1970): arena fights, drinks, adventure levels done (bit per level), party
         /// fights by instance.</summary>
         [JsonIgnore] public long Day = -1;

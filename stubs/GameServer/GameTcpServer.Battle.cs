@@ -307,6 +307,7 @@ namespace ZM.GameServer
             }
 
             BattleLevel level = fight.Level;
+            if (CaravanFought(session, role, result == 1)) return;             // GameTcpServer.Caravan.cs
             if (fight.God != null) GodDamaged(fight.God, role, (int)damage);    // GameTcpServer.Campaign.cs
             bool won = result == 1;
             ArenaFought(session, role, won);                                    // GameTcpServer.Arena.cs
