@@ -145,12 +145,9 @@ namespace GameTests
 
         /// <summary>2. The arena: its ranking's tab bar leads to the score rewards (the arena score is the activity's
         /// value; a reward's VIP multiple is shown, given to a VIP of that level, the claimed one is marked) and the
-        /// arena-coin shop (too few coins refused, a purchase spends them); an opponent the arena info lists shows
-        /// his rank title over his character; the arena button loads the arena ("level_PK" as ARENA_PORTAL) and a
-        /// challenge (CAMPAIGN_FIGHT ARENA, the game's own request: the portal's UI is not in the first commit)
-        /// fights the opponent in "level_PK".</summary>
+        /// arena-coin shop (too few coins refused, a purchase spends them).</summary>
         [Fact]
-        public void ArenaScoreRewardsShopRankTitleAndTheFight()
+        public void ArenaScoreRewardsAndShop()
         {
             using (Harness h = CityTests.InCity((s, r) => { r.City.MainTaskProgress = 9; r.VipLevel = 1; }))
             {
@@ -196,33 +193,53 @@ namespace GameTests
                     .Any(l => l.text.Contains(Tips(TipsTextType.you_buy_some, "5", "进阶丹"))), 5), Logged(h));
                 Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_arena_coin, (150 - cost).ToString()), Label(h, shop + "ArenaCoin"));
 
-                // the arena info (at login) lists the three above: 星河, 青衣, 小雪; 小雪's title over her character
-                cs_arena_role[] opponents = Game.PlayerData.ArenaInfoWithReward.ArenaInfo.m_pArenaRole;
-                Assert.Equal(new[] { "星河", "青衣", "小雪" }, opponents.Select(o => o.m_szName).ToArray());
-                Assert.Equal(4, Game.PlayerData.ArenaInfoWithReward.ArenaInfo.m_i32Ranking);
-                scene_role xiaoXue = new scene_role { m_ArenaRole = opponents[2] };
-                // cCommon.RoleUpdate (internal): the scene's role with its model, its name title made by UI.NameUI
-                typeof(scene_role).Assembly.GetType("cCommon").GetMethod("RoleUpdate")
-                    .Invoke(null, new object[] { xiaoXue, Vector3.zero, Quaternion.identity, 1f, 1f, false, false, false });
-                ArenaRankTitle title = xiaoXue.m_Role.GetComponent<js_main_city_role>().m_NameTransform.GetComponent<ArenaRankTitle>();
-                Assert.Equal(Dynamic(DynamicTextType.ArenaRankTitle_ranking, "3"), title.textRank.text);
-                Assert.Equal("小雪", title.m_kGuildName.text);
-
-                // the arena button: the arena's scene; the challenge: the fight against 小雪 in it
-                GameUI.CloseAll();
-                Assert.True(h.Host.Click(Hud + "TopRightV/Buttons/FunctionButton4"), Logged(h));
-                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_PK", 10), Logged(h));
-                Assert.Equal(ZM_FIGHT_DATA_TYPE.ARENA_PORTAL, Game.Battle.type);
-                Assert.True(h.Host.RunUntil(() => GameObject.Find("mainscene") != null && GameObject.Find("mainscene").GetComponent<js_arena>() != null, 5), Logged(h));
-                BattleDataInfo.arenaRival = opponents[2];    // as the portal does when the player challenges her
-                Game.NetworkRequest.RequestAttackArena("小雪");
-                Assert.True(h.Host.RunUntil(() => Game.Battle.type == ZM_FIGHT_DATA_TYPE.ARENA, 10), Logged(h));
-                Assert.Equal("level_PK", Game.PlayerData.m_csFightData.m_szArenaLevel);
-                Assert.Equal("小雪", Game.PlayerData.m_csFightData.m_pcsEnemyFightRole[0].m_szName);
-                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_PK" && GameObject.Find("mainscene") != null
-                    && GameObject.Find("mainscene").GetComponent<js_arena>() == null && Game.Battle.battleStart, 10), Logged(h));
-                Assert.Equal(1, h.GameServer.FightOf(Me(h)) == null ? 0 : 1);
                 NoExceptions(h);
+            }
+        }
+
+        /// <summary>3. The arena button loads the arena's portal ("level_PK" as ARENA_PORTAL): the opponents above (星河,
+        /// 青衣, 小雪) stand with their rank titles and the player's rank; a tap on 小雪's title challenges her, the fight
+        /// is won and its result returns to the portal, which shows the report and the rank she had; the
+        /// next challenge waits its cooldown; the portal's return leads to the city.</summary>
+        [Fact]
+        public void ArenaPortalChallengeWinsAndShowsTheNewRank()
+        {
+            using (Harness h = CityTests.InCity((s, r) => r.City.MainTaskProgress = 9))
+            {
+                const string ui = "UIRoot/UICamera/";
+                Assert.True(h.Host.Click(Hud + "TopRightV/Buttons/FunctionButton4"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => h.Host.Find(ui + "NameUI/小雪") != null, 10), Logged(h));
+                Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_my_ranking) + 4, Label(h, ui + "MyRanking"));
+                Assert.Equal(Dynamic(DynamicTextType.ArenaRankTitle_ranking, "3"), Label(h, ui + "NameUI/小雪/Rank"));
+                Assert.NotNull(h.Host.Find(ui + "NameUI/星河"));
+
+                Assert.True(h.Host.Click(ui + "NameUI/小雪"));
+                Assert.True(h.Host.RunUntil(() => Game.Battle.type == ZM_FIGHT_DATA_TYPE.ARENA && Game.Battle.battleStart, 10), Logged(h));
+                FightTheEnemy(h);
+                Assert.True(h.Host.RunUntil(() => Active(h, "UIRoot/Camera/PanelRoot/battle_result/BtnReturn"), 60), Logged(h));
+                Assert.Equal(1, Game.PlayerData.m_csFightResult.m_i32FightResult.Get());
+                Assert.True(h.Host.Click("UIRoot/Camera/PanelRoot/battle_result/BtnReturn"));
+                Assert.True(h.Host.RunUntil(() => h.Host.Find(ui + "MyRanking") != null && Label(h, ui + "MyRanking").EndsWith("3"), 10), Logged(h));
+                Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_you_challenge, "小雪") + Dynamic(DynamicTextType.ArenaPortalUI_you_win)
+                    + Dynamic(DynamicTextType.ArenaPortalUI_rank_elevate, "3"), Label(h, ui + "Report"));
+                Assert.Equal(4, h.GameServer.State.FindRole(281474976710660).Arena.Rank);
+                Assert.True(Active(h, ui + "Countdown"));
+
+                Assert.True(h.Host.Click(ui + "BtnReturn"));
+                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "City" && UI.MainUI != null, 10), Logged(h));
+                NoExceptions(h);
+            }
+        }
+
+        /// <summary>Fights the fight's enemy role to its end: taps at it, the skills in turn.</summary>
+        internal static void FightTheEnemy(Harness h)
+        {
+            for (int i = 0; i < 400 && Game.PlayerData.m_csFightResult.m_i32FightResult.Get() < 0; i++)
+            {
+                js_ai_role[] enemy = csCommon.m_jsSceneControl.m_pMonsterArray.Cast<js_ai_role>().ToArray();
+                if (enemy.Length > 0) Input.Tap(0, Camera.main.WorldToScreenPoint(enemy[0].m_vTransform.position));
+                h.Host.RunFrames(15);
+                h.Host.Click("UIRoot/Camera/SkillPanel/Skill" + (1 + i % 2));
             }
         }
 

@@ -22,6 +22,13 @@ public static class UI
         root.transform.localPosition = new Vector3(0, 500, 0);
     }
 
+    //传送点场景的界面根(竞技场、商队): 返回它的 UICamera
+    public static Transform CreatePortalUIRoot(string viewPath, string viewName) {
+        GameObject root = Object.Instantiate(csCommon.LoadObject(cs_asset_bundle.m_UiBundle, viewPath, viewName)) as GameObject;
+        root.name = "UIRoot";
+        return root.transform.Find("UICamera");
+    }
+
     public static void Reset()
     {
         SoundManager = null;
