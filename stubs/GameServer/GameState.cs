@@ -45,6 +45,8 @@ namespace ZM.GameServer
         [JsonPropertyName("arena")] public ArenaRules Arena { get; set; } = new ArenaRules();
         /// <summary>The guild war's times, scene and fight (GameTcpServer.GuildWar.cs).</summary>
         [JsonPropertyName("guild_war")] public GuildWarRules GuildWar { get; set; } = new GuildWarRules();
+        /// <summary>The caravans' rules and the caravans on their way (GameTcpServer.Caravan.cs).</summary>
+        [JsonPropertyName("caravan")] public CaravanRules Caravan { get; set; } = new CaravanRules();
 
         public static GameState Load(string file)
         {
@@ -137,6 +139,8 @@ namespace ZM.GameServer
         [JsonPropertyName("shop")] public RoleShop Shop { get; set; } = new RoleShop();
         /// <summary>The role's arena rank, coins and score, area search, adventures and party fights (GameTcpServer.Arena.cs).</summary>
         [JsonPropertyName("arena")] public RoleArena Arena { get; set; } = new RoleArena();
+        /// <summary>The role's caravan: the kind offered, escort coins waiting, today's escorts and robs (GameTcpServer.Caravan.cs).</summary>
+        [JsonPropertyName("caravan")] public RoleCaravan Caravan { get; set; } = new RoleCaravan();
     }
 
     /// <summary>An item in a bag grid.</summary>
