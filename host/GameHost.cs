@@ -168,6 +168,7 @@ namespace ZM.Host
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            UICamera.Press(go);
             return true;
         }
 
@@ -178,6 +179,7 @@ namespace ZM.Host
             UIInput input = go == null ? null : go.GetComponent<UIInput>();
             if (input == null) { Report("no input at " + path); return false; }
             input.value = text;
+            UICamera.Press(go);
             return true;
         }
 
@@ -189,6 +191,7 @@ namespace ZM.Host
             UIScrollView view = item != null ? item.scrollView : go == null ? null : go.GetComponentInParent<UIScrollView>();
             if (view == null) { Report("no scroll view at " + path); return false; }
             view.MoveRelative(new Vector3(dx, dy, 0f));
+            UICamera.Press(go);
             return true;
         }
 

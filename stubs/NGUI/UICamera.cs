@@ -22,8 +22,28 @@ public class UICamera : MonoBehaviour
     /// <summary>The object whose tooltip is shown (none: the tooltip hides).</summary>
     public static GameObject TipGameObj;
 
-    /// <summary>Whether a touch is on an object of the UI right now.</summary>
-    public static bool isOverUI { get { return currentTouch != null && currentTouch.current != null; } }
+    static GameObject mHovered;
+    static Vector3 mHoverPos;
+
+    /// <summary>The object of the UI the mouse is on: the one last pressed (Press), while the mouse stays there.</summary>
+    public static GameObject hoveredObject
+    {
+        get { return mHovered != null && mHovered.activeInHierarchy && Input.mousePosition == mHoverPos ? mHovered : null; }
+    }
+
+    /// <summary>Whether a touch (or the mouse) is on an object of the UI right now.</summary>
+    public static bool isOverUI { get { return currentTouch != null ? currentTouch.current != null : hoveredObject != null; } }
+
+    /// <summary>The player's finger on an object of the UI: mouse button 0 goes down on it (where the camera that
+    /// draws it shows it) at the next frame and up at the one after, the object under it.</summary>
+    public static void Press(GameObject go)
+    {
+        Camera cam = go.GetComponentInParent<Camera>();
+        mHoverPos = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Input.mousePosition;
+        mHovered = go;
+        lastHit = new RaycastHit { collider = go.GetComponent<Collider>(), point = go.transform.position };
+        Input.Tap(0, mHoverPos);
+    }
 
     /// <summary>Sends an event (OnClick, OnPress with a bool, OnDrag with a Vector2, ...) to an active
     /// object, as NGUI's camera does for the object under a touch.</summary>

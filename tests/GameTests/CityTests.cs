@@ -393,5 +393,24 @@ namespace GameTests
                 Assert.True(PlayerLoop.QuitRequested);
             }
         }
+
+        [Fact]
+        public void TheHostsClicksArePlayerInputThatKeepsTheConnection()
+        {
+            using (Harness h = InCity())
+            {
+                GameSession session = Session(h);
+                Assert.True(h.Host.Click(Hud.TrimEnd('/')));
+                h.Host.RunFrames(3);
+                config.non_input_kick_ms = 1500;
+                System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+                while (clock.ElapsedMilliseconds < 2500)
+                {
+                    Assert.True(h.Host.Click(Hud.TrimEnd('/')));
+                    h.Host.RunUntil(() => false, 0.3);
+                }
+                Assert.True(session.Connected, Logged(h));
+            }
+        }
     }
 }
