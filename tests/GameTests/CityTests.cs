@@ -395,6 +395,20 @@ namespace GameTests
         }
 
         [Fact]
+        public void AfterTheIdleKickThePlayersNextRequestOffersToReconnect()
+        {
+            using (Harness h = InCity((s, r) => r.City.ChargeBackRmb = 200))
+            {
+                GameSession session = Session(h);
+                config.non_input_kick_ms = 500;
+                Assert.True(h.Host.RunUntil(() => !session.Connected, 10), Logged(h));
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton111"));     // the rebate
+                Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/PopupPanel") != null, 5), Logged(h));
+                Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_3), Label(h, "PromptUIRoot/PopupPanel/Title"));
+            }
+        }
+
+        [Fact]
         public void TheHostsClicksArePlayerInputThatKeepsTheConnection()
         {
             using (Harness h = InCity())

@@ -159,7 +159,7 @@ public class cs_network
     /// </summary>
     public cs_packet_event_base Recv()
     {
-        if (m_bClosed)
+        if (m_bClosed && !m_bDisconnected)
         {
             return null;
         }
@@ -223,6 +223,8 @@ public class cs_network
         if (m_bClosed || !m_bConnected || m_bDisconnected)
         {
             Debuger.LogWarning("cs_network send dropped, not connected");
+            // 关闭后 (如长时间无操作被踢) 玩家再发请求: 按断线处理
+            m_bDisconnected |= m_bClosed;
             return;
         }
 
@@ -242,7 +244,7 @@ public class cs_network
     }
 
     /// <summary>
-    /// 关闭连接: 不再回调连接结果, 不再返回消息, 也不通知断线
+    /// 关闭连接: 不再回调连接结果, 不再返回消息, 也不通知断线, 直到再有请求要发送
     /// </summary>
     public void Close()
     {
