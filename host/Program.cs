@@ -4,6 +4,8 @@
 //   key KEY           press a key (KeyCode name, e.g. Escape)
 //   tap X Y           tap the screen at pixel X, Y (from the bottom left), as a finger on the scene
 //   drag PATH DX DY   drag the scroll view at PATH (or holding the list item there) by DX, DY pixels
+//   swipe X1 Y1 X2 Y2 swipe a finger across the screen from pixel X1, Y1 to X2, Y2
+//   account NAME      switch the phone SDK's account to NAME, as its own menu does
 //   alert ok|cancel   press a button of the phone's alert dialog
 //   frames N          wait N frames
 //   show              print the screen: the active objects with their labels' text
@@ -51,7 +53,8 @@ namespace ZM.Host
             return 0;
         }
 
-        static bool Execute(GameHost host, string command, ref int waitFrames)
+        /// <summary>Runs one typed command; false for quit. <paramref name="waitFrames"/> gets the frames to wait.</summary>
+        public static bool Execute(GameHost host, string command, ref int waitFrames)
         {
             string[] words = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return true;
@@ -85,12 +88,21 @@ namespace ZM.Host
                     if (drag.Length > 3 && float.TryParse(drag[drag.Length - 2], out dx) && float.TryParse(drag[drag.Length - 1], out dy))
                         host.Drag(string.Join(" ", drag, 1, drag.Length - 3), dx, dy);
                     break;
+                case "swipe":
+                    string[] sw = command.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    float x1, y1, x2, y2;
+                    if (sw.Length > 4 && float.TryParse(sw[1], out x1) && float.TryParse(sw[2], out y1) && float.TryParse(sw[3], out x2) && float.TryParse(sw[4], out y2))
+                        Input.Swipe(0, new Vector3(x1, y1, 0), new Vector3(x2, y2, 0));
+                    break;
+                case "account":
+                    if (words.Length > 1 && !ZM.Services.SignIn.SwitchAccount(words[1])) Console.WriteLine("[host] the channel's SDK has no account switch");
+                    break;
                 case "key":
                     KeyCode key;
                     if (words.Length > 1 && Enum.TryParse(words[1], out key)) Input.PressKey(key);
                     break;
                 default:
-                    Console.WriteLine("[host] commands: click PATH, type PATH TEXT, key KEY, tap X Y, drag PATH DX DY, alert ok|cancel, frames N, show, quit");
+                    Console.WriteLine("[host] commands: click PATH, type PATH TEXT, key KEY, tap X Y, drag PATH DX DY, swipe X1 Y1 X2 Y2, account NAME, alert ok|cancel, frames N, show, quit");
                     break;
             }
             return true;

@@ -1,7 +1,8 @@
 // Plain stand-in for NGUI: UICamera, the camera script that turns touches into events sent to the
 // objects under them. Nothing is touched here: the host or a test sends an event with Notify (as NGUI
 // does once it found the object), which sets the statics the game reads (the touch, over the UI while
-// the event is sent; the last hit) and sends the message to the object.
+// the event is sent; the last hit) and sends the message to the object. The host's click presses the object
+// with Press: the mouse goes down on it, and it is the object under the mouse while the mouse stays there.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour

@@ -218,8 +218,8 @@ namespace GameTests
                 Assert.True(Frames(h, () => Role().m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.IDLE, 200));
 
                 // a swipe across a tenth of the screen: a charge that way
-                Vector3 from = new Vector3(Screen.width / 2, Screen.height / 2, 0);
-                Input.Swipe(0, from, from + new Vector3(Screen.width / 5, 0, 0));
+                int wait = 0;
+                ZM.Host.Program.Execute(h.Host, "swipe 640 360 896 360", ref wait);
                 Assert.True(Frames(h, () => Role().m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.CHARGE, 10), Logged(h));
                 NoExceptions(h);
             }

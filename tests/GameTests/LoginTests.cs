@@ -263,7 +263,8 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => RoleRequested() && h.GameServer.Sessions.Length == 1, 10), Dump(h));
 
                 lock (Activity.Records) Activity.Records.Clear();
-                Assert.True(SignIn.SwitchAccount("zm_player2"));
+                int wait = 0;
+                ZM.Host.Program.Execute(h.Host, "account zm_player2", ref wait);     // the SDK's own menu
                 Assert.True(h.Host.RunUntil(() => Game.CSStart.m_uid == "zm_player2" && ChoosingServer(h), 10), Dump(h));
                 Assert.Equal(Return2LoginTypes.SdkLogin, Game.CSStart.m_return2LoginType);
                 Assert.True(Native("Logout"));
