@@ -42,7 +42,10 @@ public class UICamera : MonoBehaviour
         Camera cam = go.GetComponentInParent<Camera>();
         mHoverPos = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Input.mousePosition;
         mHovered = go;
-        lastHit = new RaycastHit { collider = go.GetComponent<Collider>(), point = go.transform.position };
+        // what NGUI's camera touches has a collider (the views leave it out where no code looks it up)
+        Collider box = go.GetComponent<Collider>();
+        if (box == null) box = go.AddComponent<BoxCollider>();
+        lastHit = new RaycastHit { collider = box, point = go.transform.position };
         Input.Tap(0, mHoverPos);
     }
 

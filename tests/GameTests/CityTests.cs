@@ -405,6 +405,12 @@ namespace GameTests
                 Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton111"));     // the rebate
                 Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/PopupPanel") != null, 5), Logged(h));
                 Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_3), Label(h, "PromptUIRoot/PopupPanel/Title"));
+
+                // its retry logs in again through the reconnect scene, back to the city
+                config.non_input_kick_ms = 600000;
+                h.Host.RunFrames(160);      // the retry button waits network_retry_interval_ms
+                Assert.True(h.Host.Click("PromptUIRoot/PopupPanel/BtnLeft"));
+                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Any(s => s != session && s.Requests.Contains(ZM_CPID.ZM_CID_LOGIN2)) && Application.loadedLevelName == "City", 10), Logged(h));
             }
         }
 
