@@ -186,6 +186,10 @@ namespace GameTests
             // the caravan function opens at main task progress 5; its scene's name comes with the game rules
             using (Harness h = CityTests.InCity((s, r) => r.City.MainTaskProgress = 5))
             {
+                // the fashion panel, opened and closed before, is gone with its camera before the city unloads
+                Assert.True(h.Host.Click(Hud + "BottomRightH/Buttons/FunctionButton28"), Logged(h));
+                Assert.True(h.Host.Click(Panels + "fashion/BtnClose"), Logged(h));
+                h.Host.RunFrames(1);
                 Assert.True(h.Host.Click(Hud + "TopRightV/Buttons/FunctionButton35"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_caravan" && Active(h, "CaravanController"), 10), Logged(h));
                 h.Host.RunFrames(3);

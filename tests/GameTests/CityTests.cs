@@ -134,19 +134,19 @@ namespace GameTests
                 Assert.False(h.Host.Find(Panels + "luxury_meal/Buttons/BtnAddSnack").activeSelf);    // VIP 0: no extra snack
                 Assert.Equal("[00ff00]VIP2开启加菜功能", Label(h, Panels + "luxury_meal/BottomNote"));
 
-                // a second panel covers the first; CloseCurrent shows the first again, the city stays covered
+                // a second panel covers the first; CloseCurrent destroys it and shows the first again, the city stays covered
                 Assert.NotNull(GameUI.OpenPanel("game_strategy"));
                 Assert.False(h.Host.Find(Panels + "luxury_meal").activeSelf);
                 GameUI.CloseCurrent();
-                Assert.False(h.Host.Find(Panels + "game_strategy").activeSelf);
+                Assert.Null(h.Host.Find(Panels + "game_strategy"));
                 Assert.True(h.Host.Find(Panels + "luxury_meal").activeSelf);
                 Assert.False(main.activeSelf);
 
-                // CloseAll closes both and shows the city again; its panel's close button does the same
+                // CloseAll closes (destroys) both and shows the city again; its panel's close button does the same
                 GameUI.OpenPanel("game_world");
                 GameUI.CloseAll();
-                Assert.False(h.Host.Find(Panels + "luxury_meal").activeSelf);
-                Assert.False(h.Host.Find(Panels + "game_world").activeSelf);
+                Assert.Null(h.Host.Find(Panels + "luxury_meal"));
+                Assert.Null(h.Host.Find(Panels + "game_world"));
                 Assert.True(main.activeSelf);
                 Assert.Null(PanelStack.Instance.GetCurrentNode());
                 Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton14"));

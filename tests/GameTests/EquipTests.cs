@@ -116,6 +116,10 @@ namespace GameTests
                 Assert.Equal(0, Game.PlayerData.m_MainChar.m_i32EquipSetLevel);
                 Assert.True(h.Host.Click(Panels + "equip/Slots/Slot0/ItemIcons(Clone)"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Shown(h, "equip_change"), 5), Logged(h));
+                // the sword's detail covers the list; closed, the list shows the sword once
+                Assert.True(h.Host.Click(Panels + "equip_change/Other/BtnDetail"), Logged(h));
+                Assert.True(h.Host.Click(Panels + "equip_detail/BtnClose"), Logged(h));
+                Assert.Equal(new[] { "0" }, h.Host.Find(Panels + "equip_change/List/ListRoot").GetComponentsInChildren<DragItemIcons>().Select(i => i.name));
                 Assert.True(h.Host.Click(Panels + "equip_change/BtnPutOn"), Logged(h));
 
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_MainChar.m_pEquip[0] != null && !Shown(h, "equip_change"), 5), Logged(h));
@@ -125,9 +129,10 @@ namespace GameTests
                 Assert.Equal(3, Game.PlayerData.m_MainChar.m_i32EquipSetLevel);
                 Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.blue_godseal), Label(h, Panels + "equip/Suit/Name"));
 
-                // take it off again: the slot empties, the sword is back in the bag
+                // take it off again: the slot empties, the sword is back in the bag; the reopened list holds no worn sword
                 Assert.True(h.Host.Click(Panels + "equip/Slots/Slot0/ItemIcons(Clone)"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Shown(h, "equip_change"), 5), Logged(h));
+                Assert.Equal(0, h.Host.Find(Panels + "equip_change/List/ListRoot").transform.childCount);
                 Assert.True(h.Host.Click(Panels + "equip_change/BtnTakeOff"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_MainChar.m_pEquip[0] == null && Shown(h, "equip"), 5), Logged(h));
                 Assert.Equal(10003u, Game.PlayerData.m_pItem[0].m_u32ID);

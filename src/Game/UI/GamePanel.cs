@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 界面面板基类, 由GameUI按面板名打开/关闭:
 /// 创建 OnCreatePanel → (打开参数 GameEvent.OpenPanel) → 显示 OnShowPanel → 隐藏 OnHidePanel → 销毁 OnDestroyPanel
-/// 面板注册的事件在面板销毁时注销; 关闭后(缓存着)收不到事件
+/// 面板注册的事件在面板销毁时注销; 关闭后收不到事件
 /// </summary>
 public class GamePanel : MonoBehaviour
 {
@@ -81,7 +81,7 @@ public class GamePanel : MonoBehaviour
         mEventRegister.Register<T, U, V, W>((int)eventId, (a, b, c, d) => { if (IsOpen) handler(a, b, c, d); });
     }
 
-    // 关闭(不在面板栈里)的面板缓存着, 不再收事件, 直到再打开
+    // 关闭(不在面板栈里)的面板不再收事件
     bool IsOpen
     {
         get { return string.IsNullOrEmpty(mPanelName) || PanelStack.Instance.IndexOf(mPanelName) >= 0; }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// 界面管理: 按面板名打开/关闭面板(GamePanel), 打开的面板成栈, 新打开的盖住(隐藏)下面的, 关闭时露出下面的.
 /// 面板的界面(prefab)按面板名从 UI/Panel/ 读取, 实例化在PanelRoot下.
-/// 关闭的面板缓存着(不显示), 内存使用超过阈值时直接销毁.
+/// 关闭的面板销毁(面板在OnDestroyPanel里清理它建的列表、模型和摄像机), 盖住的面板只隐藏.
 /// 第一个面板打开时发 GameEvent.CoverSceneWhenOpenPanel, 最后一个面板关闭时发 GameEvent.Return2SceneWhenClosePanel.
 /// </summary>
 public static class GameUI
@@ -14,8 +14,7 @@ public static class GameUI
 
     static Camera mUICamera;
     static Transform mPanelRoot;
-    static int mMemoryUseThreshold;     // KB, 0为不限
-    static Dictionary<string, GamePanel> mPanels = new Dictionary<string, GamePanel>();    // 已创建的面板(打开的和缓存的)
+    static Dictionary<string, GamePanel> mPanels = new Dictionary<string, GamePanel>();    // 已创建的面板(打开的和盖住的)
 
     public static Camera UICamera
     {
@@ -32,12 +31,11 @@ public static class GameUI
     /// </summary>
     /// <param name="uiCamera">界面摄像机</param>
     /// <param name="panelRoot">面板的父节点</param>
-    /// <param name="memoryUseThreshold">内存使用阈值(KB), 超过时关闭的面板不再缓存; 0为不限</param>
+    /// <param name="memoryUseThreshold">内存使用阈值(KB); 关闭的面板都销毁, 不缓存, 故不用</param>
     public static void Init(Camera uiCamera, Transform panelRoot, int memoryUseThreshold)
     {
         mUICamera = uiCamera;
         mPanelRoot = panelRoot;
-        mMemoryUseThreshold = memoryUseThreshold;
 
         // 上个场景的面板已随场景销毁
         mPanels.Clear();
@@ -261,7 +259,7 @@ public static class GameUI
         EventWrapper.Dispatch<string>(GameEvent.Return2SceneWhenClosePanel, top.PanelName);
     }
 
-    // 隐藏关闭的面板, 内存紧张时销毁
+    // 隐藏并销毁关闭的面板
     static void Release(string panelName)
     {
         GamePanel panel = FindPanel(panelName);
@@ -271,11 +269,8 @@ public static class GameUI
         }
 
         panel.HidePanel();
-        if (mMemoryUseThreshold > 0 && GC.GetTotalMemory(false) / 1024 > mMemoryUseThreshold)
-        {
-            mPanels.Remove(panelName);
-            UnityEngine.Object.Destroy(panel.gameObject);
-        }
+        mPanels.Remove(panelName);
+        GameUITool.Destroy(panel.gameObject);
     }
     #endregion
 

@@ -46,6 +46,8 @@ public class PanelChangeEquip : GamePanel
 
     protected override void OnShowPanel()
     {
+        GameUITool.DestroyChildren(listRoot, "Remove");
+        equipIndex = -1;
         ShowEquipWearing();
         ShowEquipList();
 
