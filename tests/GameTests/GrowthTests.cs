@@ -222,6 +222,7 @@ namespace GameTests
             {
                 string f = P + "fashion/";
                 Click(h, Hud + "BottomRightH/Buttons/FunctionButton28");
+                Assert.False(Active(h, f + "BtnPutOn") || Active(h, f + "BtnGetOff"));   // none chosen yet
                 Click(h, f + "List/ListRoot/0");
                 Click(h, f + "BtnPutOn");
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_FashionData.m_u32FashionID == 50001, 5), Logged(h));
@@ -291,6 +292,9 @@ namespace GameTests
                 string list = P + "runestone_cultivate/List/ListRoot/";
                 Assert.Equal(8, h.Host.Find(list).transform.childCount);
                 Assert.Equal("0", h.Host.Find(list).transform.GetChild(0).name);
+                Click(h, list + "0/BtnDetail");
+                Assert.True(Active(h, P + "runestone_detail"));
+                Click(h, P + "runestone_detail/BtnClose");
                 Click(h, list + "0");
                 Click(h, "PromptUIRoot/CultivateAttrSelectPopup/Select/Attr0");
                 string d = P + "runestone_cultivate_detail/";

@@ -311,6 +311,7 @@ public class ItemListItem : MonoBehaviour
     private void RunestoneItemInit(cs_runestone_item item, UIScrollView scrollView, string state)
     {
         runestoneItem = item;
+        transform.Find("BtnDetail").GetComponent<ButtonCallBack>().parameter = "runestone_detail";
         mItemIcon = CreateItemIcon();
         mItemIcon.GetComponent<UIDragScrollView>().scrollView = scrollView;
         LabelState.text = state;
@@ -336,6 +337,7 @@ public class ItemListItem : MonoBehaviour
     private void SoulItemInit(cs_fabao_data item, UIScrollView scrollView, string state)
     {
         soulItem = item;
+        transform.Find("BtnDetail").GetComponent<ButtonCallBack>().parameter = "soul_detail";
         mItemIcon = CreateItemIcon();
         mItemIcon.GetComponent<UIDragScrollView>().scrollView = scrollView;
         LabelInlay.text = Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.level,
