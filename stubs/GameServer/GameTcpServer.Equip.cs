@@ -899,7 +899,7 @@ namespace ZM.GameServer
         public static readonly List<FragmentRule> Fragments = new List<FragmentRule>
         {
             new FragmentRule { ComposeId = 30007, Need = 10 },
-            new FragmentRule { ComposeId = 10003, Need = 20 },
+            new FragmentRule { ComposeId = 30009, Need = 20 },
             new FragmentRule { Need = 1 },
         };
 

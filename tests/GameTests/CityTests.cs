@@ -322,7 +322,7 @@ namespace GameTests
                 Assert.True(h.Host.Click("PromptUIRoot/RewardPopupPanel(Clone)/Buttons/Button1"));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.LuxuryMealData.AddedTimes[0] == 1, 5), Logged(h));
                 Assert.Equal(310, Game.PlayerData.m_i32RMB);
-                Assert.EndsWith("40", Label(h, Panels + "luxury_meal/Container/Reward"));
+                Assert.Equal("体力:[ffff00]40", Label(h, Panels + "luxury_meal/Container/Reward"));
 
                 // below the snack's VIP level the server refuses it
                 role.VipLevel = 1;

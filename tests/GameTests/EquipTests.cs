@@ -276,6 +276,7 @@ namespace GameTests
                 Tab(h, "equip", "TabInlay", "equip_inlay");
                 ClickListItem(h, "equip_inlay/List/ListRoot", "1-0");
                 Assert.True(h.Host.RunUntil(() => Shown(h, "runestone_change"), 5), Logged(h));
+                Assert.Equal(new[] { "镶嵌", "卸下" }, new[] { "BtnInlay", "BtnRemove" }.Select(b => Label(h, Panels + "runestone_change/" + b + "/Name")));
                 Assert.True(h.Host.Click(Panels + "runestone_change/BtnInlay"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_MainChar.m_pEquip[0].m_u16RunestoneIndex == 1, 5), Logged(h));
                 Assert.True(Game.PlayerData.m_kRunestoneItemData.m_kItem[0].m_bInlayed);
@@ -289,6 +290,7 @@ namespace GameTests
                 ClickListItem(h, "equip_inlay/List/ListRoot", "1-1");
                 Assert.True(PopupShown(h), Logged(h));
                 Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.runestone_lack), Label(h, "PromptUIRoot/PopupPanel/Title"));
+                Assert.Equal("确定", Label(h, "PromptUIRoot/PopupPanel/BtnLeft/Label"));
                 NoExceptions(h);
             }
         }
