@@ -1,7 +1,8 @@
 // Plain stand-in for NGUI: UICamera, the camera script that turns touches into events sent to the
 // objects under them. Nothing is touched here: the host or a test sends an event with Notify (as NGUI
 // does once it found the object), which sets the statics the game reads (the touch, over the UI while
-// the event is sent; the last hit) and sends the message to the object.
+// the event is sent; the last hit) and sends the message to the object. The host's click presses the object
+// with Press: the mouse goes down on it, and it is the object under the mouse while the mouse stays there.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -22,8 +23,31 @@ public class UICamera : MonoBehaviour
     /// <summary>The object whose tooltip is shown (none: the tooltip hides).</summary>
     public static GameObject TipGameObj;
 
-    /// <summary>Whether a touch is on an object of the UI right now.</summary>
-    public static bool isOverUI { get { return currentTouch != null && currentTouch.current != null; } }
+    static GameObject mHovered;
+    static Vector3 mHoverPos;
+
+    /// <summary>The object of the UI the mouse is on: the one last pressed (Press), while the mouse stays there.</summary>
+    public static GameObject hoveredObject
+    {
+        get { return mHovered != null && mHovered.activeInHierarchy && Input.mousePosition == mHoverPos ? mHovered : null; }
+    }
+
+    /// <summary>Whether a touch (or the mouse) is on an object of the UI right now.</summary>
+    public static bool isOverUI { get { return currentTouch != null ? currentTouch.current != null : hoveredObject != null; } }
+
+    /// <summary>The player's finger on an object of the UI: mouse button 0 goes down on it (where the camera that
+    /// draws it shows it) at the next frame and up at the one after, the object under it.</summary>
+    public static void Press(GameObject go)
+    {
+        Camera cam = go.GetComponentInParent<Camera>();
+        mHoverPos = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Input.mousePosition;
+        mHovered = go;
+        // what NGUI's camera touches has a collider (the views leave it out where no code looks it up)
+        Collider box = go.GetComponent<Collider>();
+        if (box == null) box = go.AddComponent<BoxCollider>();
+        lastHit = new RaycastHit { collider = box, point = go.transform.position };
+        Input.Tap(0, mHoverPos);
+    }
 
     /// <summary>Sends an event (OnClick, OnPress with a bool, OnDrag with a Vector2, ...) to an active
     /// object, as NGUI's camera does for the object under a touch.</summary>

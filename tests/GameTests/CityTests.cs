@@ -393,5 +393,44 @@ namespace GameTests
                 Assert.True(PlayerLoop.QuitRequested);
             }
         }
+
+        [Fact]
+        public void AfterTheIdleKickThePlayersNextRequestOffersToReconnect()
+        {
+            using (Harness h = InCity((s, r) => r.City.ChargeBackRmb = 200))
+            {
+                GameSession session = Session(h);
+                config.non_input_kick_ms = 500;
+                Assert.True(h.Host.RunUntil(() => !session.Connected, 10), Logged(h));
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton111"));     // the rebate
+                Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/PopupPanel") != null, 5), Logged(h));
+                Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.reconnect_3), Label(h, "PromptUIRoot/PopupPanel/Title"));
+
+                // its retry logs in again through the reconnect scene, back to the city
+                config.non_input_kick_ms = 600000;
+                h.Host.RunFrames(160);      // the retry button waits network_retry_interval_ms
+                Assert.True(h.Host.Click("PromptUIRoot/PopupPanel/BtnLeft"));
+                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Any(s => s != session && s.Requests.Contains(ZM_CPID.ZM_CID_LOGIN2)) && Application.loadedLevelName == "City", 10), Logged(h));
+            }
+        }
+
+        [Fact]
+        public void TheHostsClicksArePlayerInputThatKeepsTheConnection()
+        {
+            using (Harness h = InCity())
+            {
+                GameSession session = Session(h);
+                Assert.True(h.Host.Click(Hud.TrimEnd('/')));
+                h.Host.RunFrames(3);
+                config.non_input_kick_ms = 1500;
+                System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+                while (clock.ElapsedMilliseconds < 2500)
+                {
+                    Assert.True(h.Host.Click(Hud.TrimEnd('/')));
+                    h.Host.RunUntil(() => false, 0.3);
+                }
+                Assert.True(session.Connected, Logged(h));
+            }
+        }
     }
 }
