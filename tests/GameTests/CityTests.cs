@@ -303,6 +303,7 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/RewardPopupPanel(Clone)") != null, 5), Logged(h));
                 Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.testing_recharge_compensate), Label(h, "PromptUIRoot/RewardPopupPanel(Clone)/Back/TitleRoot/Title"));
                 Assert.Equal(230, Game.PlayerData.m_i32RMB);
+                Assert.Equal("确定", Label(h, "PromptUIRoot/RewardPopupPanel(Clone)/Buttons/Button1/Label"));
                 Assert.True(h.Host.Click("PromptUIRoot/RewardPopupPanel(Clone)/Buttons/Button1"));
                 Assert.True(h.Host.RunUntil(() => Buttons(h, "TopRightH").Contains("FunctionButton110"), 5));
                 Assert.DoesNotContain("FunctionButton111", Buttons(h, "TopRightH"));
