@@ -134,19 +134,19 @@ namespace GameTests
                 Assert.False(h.Host.Find(Panels + "luxury_meal/Buttons/BtnAddSnack").activeSelf);    // VIP 0: no extra snack
                 Assert.Equal("[00ff00]VIP2开启加菜功能", Label(h, Panels + "luxury_meal/BottomNote"));
 
-                // a second panel covers the first; CloseCurrent shows the first again, the city stays covered
+                // a second panel covers the first; CloseCurrent destroys it and shows the first again, the city stays covered
                 Assert.NotNull(GameUI.OpenPanel("game_strategy"));
                 Assert.False(h.Host.Find(Panels + "luxury_meal").activeSelf);
                 GameUI.CloseCurrent();
-                Assert.False(h.Host.Find(Panels + "game_strategy").activeSelf);
+                Assert.Null(h.Host.Find(Panels + "game_strategy"));
                 Assert.True(h.Host.Find(Panels + "luxury_meal").activeSelf);
                 Assert.False(main.activeSelf);
 
-                // CloseAll closes both and shows the city again; its panel's close button does the same
+                // CloseAll closes (destroys) both and shows the city again; its panel's close button does the same
                 GameUI.OpenPanel("game_world");
                 GameUI.CloseAll();
-                Assert.False(h.Host.Find(Panels + "luxury_meal").activeSelf);
-                Assert.False(h.Host.Find(Panels + "game_world").activeSelf);
+                Assert.Null(h.Host.Find(Panels + "luxury_meal"));
+                Assert.Null(h.Host.Find(Panels + "game_world"));
                 Assert.True(main.activeSelf);
                 Assert.Null(PanelStack.Instance.GetCurrentNode());
                 Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton14"));
@@ -303,6 +303,7 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/RewardPopupPanel(Clone)") != null, 5), Logged(h));
                 Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.testing_recharge_compensate), Label(h, "PromptUIRoot/RewardPopupPanel(Clone)/Back/TitleRoot/Title"));
                 Assert.Equal(230, Game.PlayerData.m_i32RMB);
+                Assert.Equal("确定", Label(h, "PromptUIRoot/RewardPopupPanel(Clone)/Buttons/Button1/Label"));
                 Assert.True(h.Host.Click("PromptUIRoot/RewardPopupPanel(Clone)/Buttons/Button1"));
                 Assert.True(h.Host.RunUntil(() => Buttons(h, "TopRightH").Contains("FunctionButton110"), 5));
                 Assert.DoesNotContain("FunctionButton111", Buttons(h, "TopRightH"));
@@ -322,7 +323,7 @@ namespace GameTests
                 Assert.True(h.Host.Click("PromptUIRoot/RewardPopupPanel(Clone)/Buttons/Button1"));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.LuxuryMealData.AddedTimes[0] == 1, 5), Logged(h));
                 Assert.Equal(310, Game.PlayerData.m_i32RMB);
-                Assert.EndsWith("40", Label(h, Panels + "luxury_meal/Container/Reward"));
+                Assert.Equal("体力:[ffff00]40", Label(h, Panels + "luxury_meal/Container/Reward"));
 
                 // below the snack's VIP level the server refuses it
                 role.VipLevel = 1;
