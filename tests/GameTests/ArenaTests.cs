@@ -231,7 +231,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Fights the fight's enemy role to its end: taps at it, the skills in turn.</summary>
+        /// <summary>Fights the fight's enemy role to its end: taps at it, the skills in turn once their buttons show them usable.</summary>
         internal static void FightTheEnemy(Harness h)
         {
             for (int i = 0; i < 400 && Game.PlayerData.m_csFightResult.m_i32FightResult.Get() < 0; i++)
@@ -239,7 +239,8 @@ namespace GameTests
                 js_ai_role[] enemy = csCommon.m_jsSceneControl.m_pMonsterArray.Cast<js_ai_role>().ToArray();
                 if (enemy.Length > 0) Input.Tap(0, Camera.main.WorldToScreenPoint(enemy[0].m_vTransform.position));
                 h.Host.RunFrames(15);
-                h.Host.Click("UIRoot/Camera/SkillPanel/Skill" + (1 + i % 2));
+                string skill = "UIRoot/Camera/SkillPanel/Skill" + (1 + i % 2);
+                if (!Active(h, skill + "/CD/Unavailable")) h.Host.Click(skill);
             }
         }
 
