@@ -44,6 +44,8 @@ namespace ZM.GameServer
         [JsonPropertyName("items")] public List<Item> Items { get; set; } = new List<Item>();
         /// <summary>A fight of several players, played in frames the server relays.</summary>
         [JsonPropertyName("multi_player")] public bool MultiPlayer { get; set; }
+        /// <summary>The main task (its progress) whose goal is winning the level, as the client's level table has it (-1 none).</summary>
+        [JsonPropertyName("task_progress")] public int TaskProgress { get; set; } = -1;
     }
 
     public class BattleMonster
@@ -337,6 +339,8 @@ namespace ZM.GameServer
                 packets.Add(RoleAttrPacket(role));
                 packets.Add(BagPacket(role));
                 packets.Add(ChapterPacket(role, level));
+                PacketWriter task = MainTaskDone(role, level.TaskProgress);     // GameTcpServer.City.cs
+                if (task != null) packets.Add(task);
             }
             session.Send(packets.ToArray());
         }

@@ -194,6 +194,15 @@ namespace ZM.GameServer
                 session.Send(Refusal(Cid.ZM_CID_TASK_OPERATE, ErrorNotExists, command));
         }
 
+        /// <summary>The goal of main task <paramref name="progress"/> reached in play (its level won, the smith's evolution):
+        /// while it is the role's accepted task it becomes ready to hand in. Returns the new task list, or null.</summary>
+        PacketWriter MainTaskDone(Role role, int progress)
+        {
+            if (role.City.MainTaskProgress != progress || role.City.TaskState != TaskAccepted) return null;
+            role.City.TaskState = (int)TaskSubmit;
+            return TaskInfo(role);
+        }
+
         /// <summary>A reward (cs_encode_packet.GetReward: u8 command, then u8 index for the meal): the month card's
         /// ingots once a day while the card lasts, the rebate's ingots once, a meal's vigor in its time. A refusal
         /// comes as RESULT_ANSWER with the error the client shows (69, 70, 71 for the meal, 5 otherwise).</summary>
@@ -283,6 +292,9 @@ namespace ZM.GameServer
         [JsonPropertyName("main_tasks")] public int MainTasks { get; set; } = 4;
         /// <summary>The money a main task gives when handed in.</summary>
         [JsonPropertyName("task_money")] public uint TaskMoney { get; set; } = 500;
+        /// <summary>The main task (its progress) whose goal is evolving a weapon (task 1004, the smith's); a fight task's
+        /// goal is its level (BattleLevel.TaskProgress).</summary>
+        [JsonPropertyName("evolve_task")] public int EvolveTask { get; set; } = 3;
         /// <summary>The recharge (ingots) each VIP level needs, from VIP 0.</summary>
         [JsonPropertyName("vip_recharge")] public List<uint> VipRecharge { get; set; } = new List<uint> { 0, 10, 100, 500, 1000, 2000, 5000, 10000, 20000, 50000, 100000 };
         /// <summary>The VIP level that opens each prerogative from VIPPrerogativeDesc 22 on (-1 never): index 7 is

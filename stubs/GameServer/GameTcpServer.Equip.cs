@@ -399,7 +399,8 @@ namespace ZM.GameServer
 
         /// <summary>Evolve an equipment (cs_encode_packet.EncodePacketItemEvolve: u16 package, u16 index, u8 1 preview
         /// / 0 evolve): the preview shows what it evolves into (GET_EVOLUTION_ANSWER 0); evolving needs every evolve
-        /// material placed: it becomes the next equipment, its materials to place start over, then OPERATE_ANSWER.</summary>
+        /// material placed: it becomes the next equipment, its materials to place start over (a weapon's evolution is the
+        /// smith's main task done), then OPERATE_ANSWER.</summary>
         [Handles(Cid.ZM_CID_EQUIP_EVOLUTION)]
         void OnEquipEvolution(GameSession session, PacketReader request)
         {
@@ -427,6 +428,8 @@ namespace ZM.GameServer
             item.Level = Math.Min(item.Level, EquipRules.Item(item.Id).MaxLevel);
             List<PacketWriter> answer = ItemChanged(role, package, item);
             if (package == PackageWorn) answer.Add(CharPacket(role));
+            PacketWriter task = rule.Slot == 0 ? MainTaskDone(role, State.City.EvolveTask) : null;     // the smith's task (GameTcpServer.City.cs)
+            if (task != null) answer.Add(task);
             answer.Add(OperateAnswer(Cid.ZM_CID_EQUIP_EVOLUTION, 0, package, index, package, index));
             session.Send(answer.ToArray());
         }

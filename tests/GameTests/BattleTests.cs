@@ -254,6 +254,21 @@ namespace GameTests
         }
     
         [Fact]
+        public void WinningTheMainTasksLevelMakesTheTaskReadyToHandIn()
+        {
+            // progress 1: the task's goal is the second level (the level table's task_progress), won before, so auto fight
+            using (Harness h = CityTests.InCity((s, r) => { r.CampaignProgress = 2; r.City.MainTaskProgress = 1; }))
+            {
+                Fight(h, 0, 1, "level_1_2");
+                Assert.Equal(ZM_TASK_STATE.ALREADY, ((cs_task_base)Game.PlayerData.m_TaskArray[0]).m_i32State);
+                Assert.True(h.Host.Click(Hud + "BtnAutoFight"), Logged(h));
+                Assert.True(Frames(h, () => Game.PlayerData.m_csFightResult.m_i32FightResult.Get() == 1, 3000), Logged(h));
+                Assert.True(h.Host.RunUntil(() => ((cs_task_base)Game.PlayerData.m_TaskArray[0]).m_i32State == ZM_TASK_STATE.SUBMIT, 15), Logged(h));
+                Assert.Equal(1002u, ((cs_task_base)Game.PlayerData.m_TaskArray[0]).m_u32ID);
+            }
+        }
+    
+        [Fact]
         public void AFallenRoleIsOfferedARevivalItsFreeOneReturnsToTheFightAndRefusingEndsIt()
         {
             // a frail role (100 HP), whose progress opens the refight
