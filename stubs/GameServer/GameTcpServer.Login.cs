@@ -16,6 +16,8 @@ namespace ZM.GameServer
         const uint AuthOk = 0, AuthFailed = 1, AuthVersionTooLow = 3;
         /// <summary>The result code of a request for something that doesn't exist.</summary>
         const int ErrorNotExists = 5;
+        /// <summary>The auth pages: a session login must carry a session one of them handed out (LoginPages.CheckSession).</summary>
+        public LoginPages AuthPages;
 
         /// <summary>Account login (cs_encode_packet.AuthSession): account and password, each u8 length + bytes.</summary>
         [Handles(Cid.ZM_CID_AUTH_SESSION)]
@@ -33,7 +35,8 @@ namespace ZM.GameServer
         }
 
         /// <summary>Session login (cs_encode_packet.AuthSession2): u8 count + u32 version numbers, the uid,
-        /// session UTC and sign from the auth page, device id, u8 platform (1 Android), u32 server id.</summary>
+        /// session UTC and sign from the auth page, device id, u8 platform (1 Android), u32 server id. A session the auth
+        /// pages didn't hand out for that account and server is refused.</summary>
         [Handles(Cid.ZM_CID_AUTH_SESSION_2)]
         void OnAuthSession2(GameSession session, PacketReader request)
         {
@@ -50,7 +53,7 @@ namespace ZM.GameServer
 
             uint answer;
             if (GameState.CompareVersions(session.Version, State.MinVersion) < 0) answer = AuthVersionTooLow;
-            else if (uid.Length == 0) answer = AuthFailed;
+            else if (uid.Length == 0 || !AuthPages.CheckSession(uid, session.SessionUtc, session.Sign, session.ServerId)) answer = AuthFailed;
             else
             {
                 session.Account = State.Account(uid);

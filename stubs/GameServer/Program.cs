@@ -24,6 +24,7 @@ namespace ZM.GameServer
                 game.Start(gamePort);
                 server.Login.GamePort = gamePort;
                 server.Pay.Game = game;
+                game.AuthPages = server.Login;
                 Thread.Sleep(Timeout.Infinite);
             }
             return 0;

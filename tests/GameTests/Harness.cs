@@ -34,6 +34,7 @@ namespace GameTests
             GameServer.Start(FreePort());
             Server.Login.GamePort = GameServer.Port;
             Server.Pay.Game = GameServer;
+            GameServer.AuthPages = Server.Login;
             string config = File.ReadAllText(Path.Combine(root, "src", "Resources", "config.json"));
             config = Regex.Replace(config, @"127\.0\.0\.1:18080", "127.0.0.1:" + Server.HttpPort);
             if (editConfig != null) config = editConfig(config);

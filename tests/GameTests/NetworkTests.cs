@@ -116,14 +116,21 @@ namespace GameTests
                 int succ = 0;
                 EventWrapper.Register(GameEvent.AuthSessionSucc, () => succ++);
                 Game.CSStart.m_authSessionUTC = 1420070400;
+                // a session no auth page handed out is refused; the auth page's sign is taken
                 Game.CSStart.m_authSessionSign = "c0ffee";
+                Game.NetworkRequest.RequestLogin2();
+                Assert.True(h.Host.RunUntil(() => h.Logged("<- ZM_SID_AUTH_SESSION2"), 10), Logged(h));
+                h.Host.RunFrames(5);
+                Assert.Equal(0, succ);
+                Assert.Null(Session(h).Account);
+                Game.CSStart.m_authSessionSign = h.Server.Login.Sign(Account, 1420070400, 1);
                 Game.NetworkRequest.RequestLogin2();
                 Assert.True(h.Host.RunUntil(() => succ == 1, 10), Logged(h));
                 GameSession s = Session(h);
                 Assert.Equal(Account, s.Account.Uid);
                 Assert.Equal(config.version, s.Version);
                 Assert.Equal("1420070400", s.SessionUtc);
-                Assert.Equal("c0ffee", s.Sign);
+                Assert.Equal(Game.CSStart.m_authSessionSign, s.Sign);
                 Assert.Equal(SystemInfo.deviceUniqueIdentifier, s.DeviceId);
                 Assert.Equal(1, s.ServerId);
                 Assert.Equal(1, s.Platform);  // Android
@@ -228,7 +235,7 @@ namespace GameTests
                 config.channel = CHANNEL_TYPES.msdk;
                 Game.CSStart.m_msdkUserInfo.loginInfo = new MsdkLoginInfo { open_id = "qq-open-id" };
                 Connect(h);
-                Game.CSStart.m_authSessionSign = "c0ffee";
+                Game.CSStart.m_authSessionSign = h.Server.Login.Sign(Account, Game.CSStart.m_authSessionUTC, 1);
                 int entered = 0, succ = 0;
                 EventWrapper.Register(GameEvent.AuthSessionSucc, () => succ++);
                 EventWrapper.Register(GameEvent.ENTER_MAIN_UI, () => entered++);
