@@ -57,7 +57,6 @@ namespace ZM.GameServer
             RoleGrowth g = role.Growth;
             List<PacketWriter> sync = new List<PacketWriter>
             {
-                CharPacket(role),
                 HorsePacket(role),
                 HorseMaterialPacket(role),
                 SoulBagPacket(role, g.Souls.Select(s => s.Index)),
@@ -76,11 +75,17 @@ namespace ZM.GameServer
         /// equipment set level, weight limit.</summary>
         PacketWriter CharPacket(Role role)
         {
+            return new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(role.Career).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
+                .Str(Skin(role)).Str(role.Weapon)
+                .I32(role.Growth.StarPosProgress).I32(EquipSetLevel(role)).I32(0);
+        }
+
+        /// <summary>The role's skin: the worn fashion's, else its dress.</summary>
+        string Skin(Role role)
+        {
             FashionState worn = role.Growth.Fashions.FirstOrDefault(f => f.Id == role.Growth.FashionId);
             FashionRule rule = worn == null ? null : State.Growth.Fashion(worn.Id);
-            return new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(role.Career).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
-                .Str(rule != null ? rule.Skin : role.Dress).Str(role.Weapon)
-                .I32(role.Growth.StarPosProgress).I32(EquipSetLevel(role)).I32(0);
+            return rule != null ? rule.Skin : role.Dress;
         }
 
         // ================================================================ the horse

@@ -470,14 +470,17 @@ namespace ZM.GameServer
         }
 
         /// <summary>A member: name, u16 level, u16 position, u32 contribution (now and in all), u16 arena rank,
-        /// u16 online, u32 seconds offline, u32 combat power, u16 VIP, u16 career, u8 QQ VIP.</summary>
+        /// u16 online, u32 seconds offline, u32 combat power, u16 VIP, u16 career, u8 QQ VIP; a member who is a role of
+        /// the server shows the role's rank, online state, combat power, VIP and QQ VIP.</summary>
         void WriteGuildMember(PacketWriter w, GuildMemberData m)
         {
-            bool online = Sessions.Any(s => s.Role != null && s.Role.Name == m.Name);
+            Role r = RoleNamed(m.Name);
+            bool online = r != null && IsOnline(r);
             w.Str(m.Name).U16((uint)LiveLevel(m)).U16((uint)m.Position)
                 .U32((uint)m.Contribution).U32((uint)m.Contribution).U32((uint)m.Contribution)
-                .U16(0).U16(online ? 1u : 0u).U32(online ? 0u : m.Offline)
-                .U32((uint)m.Power).U16((uint)m.Vip).U16((uint)LiveCareer(m)).U8(0);
+                .U16(r == null ? 0u : (uint)r.Arena.Rank).U16(online ? 1u : 0u).U32(online ? 0u : m.Offline)
+                .U32((uint)(r == null ? m.Power : CombatPower(r))).U16((uint)(r == null ? m.Vip : r.VipLevel)).U16((uint)LiveCareer(m))
+                .U8(r == null ? 0u : (uint)QQMember(r.Shop.OpenId));
         }
 
         /// <summary>A member who is a role of the server shows the role's level and career.</summary>

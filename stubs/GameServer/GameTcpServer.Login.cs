@@ -123,18 +123,9 @@ namespace ZM.GameServer
         {
             return new List<PacketWriter>
             {
-                new PacketWriter(Sid.ZM_SID_ROLE_BASEATTR).Str(role.Name).U64(role.Id).U16((uint)role.Career)
-                    .U32(0)                                 // horse
-                    .I32(role.VipLevel).U32(role.RechargeRmb)
-                    .U32(session.Id)                        // the role's session id in the world
-                    .I32(0)                                 // arena ranking
-                    .Str(GuildName(role)).U16((uint)GuildRank(role))  // guild, place in it
-                    .I32(0),                                // QQ VIP type
+                RoleBaseAttrPacket(session, role),     // GameTcpServer.Shop.cs
                 RoleAttrPacket(role),
-                new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(role.Career).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
-                    .Str(role.Dress).Str(role.Weapon)
-                    .I32(0).I32(0)                          // star positions open, equipment set level
-                    .I32(0),                                // weight limit
+                CharPacket(role),                       // GameTcpServer.Growth.cs
                 BagPacket(role),
                 CharSkillPacket(role),
             };

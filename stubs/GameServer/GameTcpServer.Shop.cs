@@ -614,11 +614,14 @@ namespace ZM.GameServer
 
         // ---------------------------------------------------------------- paying
 
-        /// <summary>ZM_SID_ROLE_BASEATTR of the player's own role: its VIP level and what it charged change with a payment.</summary>
+        /// <summary>ZM_SID_ROLE_BASEATTR of a role (the player's own at login and after a payment, another's in his details):
+        /// name, u64 id, u16 career, u32 its horse, VIP level, what it charged, the session playing it (0 none), its arena
+        /// rank, its guild and u16 place in it, its QQ membership.</summary>
         PacketWriter RoleBaseAttrPacket(GameSession session, Role role)
         {
             return new PacketWriter(Sid.ZM_SID_ROLE_BASEATTR).Str(role.Name).U64(role.Id).U16((uint)role.Career)
-                .U32(0).I32(role.VipLevel).U32(role.RechargeRmb).U32(session.Id).I32(0).Str(GuildName(role)).U16(0)
+                .U32(State.Growth.Horses[role.Growth.HorseGrade].Id).I32(role.VipLevel).U32(role.RechargeRmb)
+                .U32(session == null ? 0 : session.Id).I32(role.Arena.Rank).Str(GuildName(role)).U16((uint)GuildRank(role))
                 .I32(QQMember(role.Shop.OpenId));
         }
 

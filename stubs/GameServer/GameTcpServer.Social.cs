@@ -53,13 +53,13 @@ namespace ZM.GameServer
         {
             NewSocialDay(role);
             lock (mMailsSent) mMailsSent[session.Id] = new int[2];
-            List<PacketWriter> sync = new List<PacketWriter> { FriendList(role), AutoAcceptInfo(role) };
+            List<PacketWriter> sync = new List<PacketWriter> { FriendList(role), FightFriendList(role), AutoAcceptInfo(role) };
             foreach (ChatLine line in role.Social.Messages) sync.Add(Message(ChatPersonal, line.From, line.Text, true));
             role.Social.Messages.Clear();
             foreach (ulong id in role.Social.Requests)
             {
                 Role asking = State.FindRole(id);
-                if (asking != null) sync.Add(SystemNotify(NotifyFriendReqEd, asking.Name));
+                if (asking != null) sync.Add(FriendRequestNotify(asking));
             }
             sync.Add(GiftBase(role));
             sync.Add(GiftList(GiftToMeList, role.Social.GiftsFrom));
@@ -178,13 +178,13 @@ namespace ZM.GameServer
                     if (other.Social.AutoAccept)
                     {
                         MakeFriends(role, other);
-                        session.Send(SystemNotify(NotifyFriendAcceptEd, other.Name), FriendList(role));
-                        Tell(other, FriendList(other));
+                        session.Send(SystemNotify(NotifyFriendAcceptEd, other.Name), FriendList(role), FightFriendList(role));
+                        Tell(other, FriendList(other), FightFriendList(other));
                         return;
                     }
                     if (!other.Social.Requests.Contains(role.Id)) other.Social.Requests.Add(role.Id);
                     session.Send(Refusal(Cid.ZM_CID_CHAT_OPERATE, ErrorWaitAudit, command));
-                    Tell(other, SystemNotify(NotifyFriendReqEd, role.Name));
+                    Tell(other, FriendRequestNotify(role));
                     return;
                 case FriendAccept:
                     if (!role.Social.Requests.Remove(other.Id))
@@ -198,8 +198,8 @@ namespace ZM.GameServer
                         return;
                     }
                     MakeFriends(role, other);
-                    session.Send(SystemNotify(NotifyFriendAccept, other.Name), FriendList(role));
-                    Tell(other, SystemNotify(NotifyFriendAcceptEd, role.Name), FriendList(other));
+                    session.Send(SystemNotify(NotifyFriendAccept, other.Name), FriendList(role), FightFriendList(role));
+                    Tell(other, SystemNotify(NotifyFriendAcceptEd, role.Name), FriendList(other), FightFriendList(other));
                     return;
                 case FriendReject:
                     role.Social.Requests.Remove(other.Id);
@@ -209,8 +209,8 @@ namespace ZM.GameServer
                 case FriendDelete:
                     role.Social.Friends.Remove(other.Id);
                     other.Social.Friends.Remove(role.Id);
-                    session.Send(SystemNotify(NotifyFriendDel, other.Name), FriendList(role));
-                    Tell(other, SystemNotify(NotifyFriendDelEd, role.Name), FriendList(other));
+                    session.Send(SystemNotify(NotifyFriendDel, other.Name), FriendList(role), FightFriendList(role));
+                    Tell(other, SystemNotify(NotifyFriendDelEd, role.Name), FriendList(other), FightFriendList(other));
                     return;
             }
             session.Send(Refusal(Cid.ZM_CID_CHAT_OPERATE, ErrorNotExists, command));
@@ -243,6 +243,17 @@ namespace ZM.GameServer
                     .U32(0).U32(0));            // god and goddess invitations
         }
 
+        /// <summary>ZM_SID_FIGHT_FRIEND_LIST of the friends who may fight with the role (cs_decode_packet.DecodePacketFightFriendList):
+        /// u8 0 (FRIEND), u8 count, then each friend: name, skin, horse skin (no horse models are shipped), weapon,
+        /// u32 combat power, u16 level, u8 1 (a friend), u8 career, u8 VIP, u8 QQ VIP.</summary>
+        PacketWriter FightFriendList(Role role)
+        {
+            List<Role> friends = role.Social.Friends.Select(id => State.FindRole(id)).Where(r => r != null).ToList();
+            return new PacketWriter(Sid.ZM_SID_FIGHT_FRIEND_LIST).U8(0).U8((uint)friends.Count)
+                .Each(friends, (w, f) => w.Str(f.Name).Str(Skin(f)).Str("").Str(f.Weapon).U32((uint)CombatPower(f)).U16((uint)f.Level)
+                    .U8(1).U8((uint)f.Career).U8((uint)f.VipLevel).U8((uint)QQMember(f.Shop.OpenId)));
+        }
+
         /// <summary>ZM_SID_PACKAGE_CHAT_INFO with the auto-accept setting: u8 1, u8 auto-accept off.</summary>
         static PacketWriter AutoAcceptInfo(Role role)
         {
@@ -253,6 +264,13 @@ namespace ZM.GameServer
         static PacketWriter SystemNotify(uint notice, string name)
         {
             return new PacketWriter(Sid.ZM_SID_SYSTEM_NOTIFY).U16(notice).Str(name);
+        }
+
+        /// <summary>The notice of a friend request, with what the request's row shows of the one asking: u8 career,
+        /// u16 level, u32 combat power.</summary>
+        PacketWriter FriendRequestNotify(Role asking)
+        {
+            return SystemNotify(NotifyFriendReqEd, asking.Name).U8((uint)asking.Career).U16((uint)asking.Level).U32((uint)CombatPower(asking));
         }
 
         // ---------------------------------------------------------------- players
@@ -294,7 +312,7 @@ namespace ZM.GameServer
                 }
                 w.U8(IsOnline(r) ? PlayerOnline : PlayerOffline).U64(r.Id).Str(r.Name);
                 if (how == CheckByAccount) w.Str(p.Key);
-                w.U8(r.Social.RefuseGifts ? 1u : 0u).U8((uint)r.Career).U8((uint)r.Level).U8(0).U32((uint)CombatPower(r));
+                w.U8(r.Social.RefuseGifts ? 1u : 0u).U8((uint)r.Career).U8((uint)r.Level).U8((uint)QQMember(r.Shop.OpenId)).U32((uint)CombatPower(r));
             }
             session.Send(w);
         }
@@ -314,15 +332,8 @@ namespace ZM.GameServer
             GameSession playing = SessionOf(other);
             List<PacketWriter> sync = new List<PacketWriter> {
                 new PacketWriter(Sid.ZM_SID_SYNC_START).U32(SyncOtherRole),
-                new PacketWriter(Sid.ZM_SID_ROLE_BASEATTR).Str(other.Name).U64(other.Id).U16((uint)other.Career)
-                    .U32(0)                                 // horse
-                    .I32(other.VipLevel).U32(other.RechargeRmb)
-                    .U32(playing == null ? 0 : playing.Id)  // its session in the world
-                    .I32(0)                                 // arena ranking
-                    .Str(GuildName(other)).U16((uint)GuildRank(other))
-                    .I32(0),                                // QQ VIP type
-                new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(other.Career).I32(other.Level).I32(other.Exp).I32(other.LevelUpExp)
-                    .Str(other.Dress).Str(other.Weapon).I32(0).I32(0).I32(0),
+                RoleBaseAttrPacket(playing, other),     // GameTcpServer.Shop.cs
+                CharPacket(other),                      // GameTcpServer.Growth.cs
                 CharSkillPacket(other),
                 WornPacket(other, Enumerable.Range(0, EquipRules.Slots)) };
             sync.AddRange(other.Equip.Worn.Select(i => ItemAttrPacket(other, PackageWorn, i)));
@@ -447,7 +458,7 @@ namespace ZM.GameServer
             List<Role> roles = ids.Select(id => State.FindRole(id)).Where(r => r != null).ToList();
             return GiftAnswer(command, 0).U8((uint)roles.Count)
                 .Each(roles, (w, r) => w.U8(IsOnline(r) ? PlayerOnline : PlayerOffline).U64(r.Id).Str(r.Name)
-                    .U8(r.Social.RefuseGifts ? 1u : 0u).U8((uint)r.Career).U8((uint)r.Level).U32((uint)CombatPower(r)).U8(0));
+                    .U8(r.Social.RefuseGifts ? 1u : 0u).U8((uint)r.Career).U8((uint)r.Level).U32((uint)CombatPower(r)).U8((uint)QQMember(r.Shop.OpenId)));
         }
 
         /// <summary>A share to QQ or WeChat friends (cs_encode_packet.EncodePacketQQShareOperate: u8 what was

@@ -303,8 +303,13 @@ public partial class cs_decode_packet
                 pInfoBase.m_i32Value3 = (int)DecodePacketU8();
                 break;
 
-            case ZM_SYSTEM_NOTIFY.FRIEND_REQ:
             case ZM_SYSTEM_NOTIFY.FRIEND_REQ_ED:
+                pInfoBase.m_szRoleName = DecodePacketString();
+                pInfoBase.m_i32Value1 = (int)DecodePacketU8();
+                pInfoBase.m_i32Value2 = (int)DecodePacketU16();
+                pInfoBase.m_i32Value3 = (int)DecodePacketU32();
+                break;
+            case ZM_SYSTEM_NOTIFY.FRIEND_REQ:
             case ZM_SYSTEM_NOTIFY.FRIEND_DEL:
             case ZM_SYSTEM_NOTIFY.FRIEND_DEL_ED:
             case ZM_SYSTEM_NOTIFY.FRIEND_ACCEPT:

@@ -1542,14 +1542,18 @@ public class cs_player_data
         return m_FriendRequestPanel;
     }
 
-    private void AddFriendRequest(string szName)
+    private void AddFriendRequest(cs_system_notify data)
     {
+        string szName = data.m_szRoleName;
         if (string.IsNullOrEmpty(szName) || m_FriendRequestPanel.FriendIndex(szName) >= 0)
         {
             return;
         }
         cs_friend request = new cs_friend();
         request.m_szName = szName;
+        request.m_u32Career = (uint)data.m_i32Value1;
+        request.m_i32Level = data.m_i32Value2;
+        request.m_i32CombatPower = data.m_i32Value3;
         List<cs_friend> list = new List<cs_friend>();
         for (int i = 0; i < m_FriendRequestPanel.m_i32Num; ++i)
         {
@@ -1601,7 +1605,7 @@ public class cs_player_data
         switch (data.m_u32ID)
         {
             case ZM_SYSTEM_NOTIFY.FRIEND_REQ_ED:
-                AddFriendRequest(data.m_szRoleName);
+                AddFriendRequest(data);
                 szMessage = Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.ChatDataManager_36, data.m_szRoleName);
                 break;
             case ZM_SYSTEM_NOTIFY.FRIEND_ACCEPT_ED:
