@@ -194,7 +194,7 @@ namespace ZM.GameServer
                 .U32(0)                                     // collision config: none
                 .U32(seed)
                 .Str(god == null ? "" : god.Finder).I32(god == null ? 0 : god.Level).I32(god == null ? 0 : god.Hp)   // god fight: finder, level, hp,
-                .I32(god == null ? 0 : (int)god.End).I32(god == null ? 0 : (int)god.End)                             // end times (GameTcpServer.Campaign.cs)
+                .I32(god == null ? 0 : GodSecondsLeft(god)).I32(god == null ? 0 : Math.Min(GodSecondsLeft(god), level.TimeMax))   // seconds left: the god's, this fight's (GameTcpServer.Campaign.cs)
                 .I32(level.Time1).I32(level.Time2)
                 .I32(0)                                     // endless: first wave
                 .Str(level.LeftTop).Str(level.RightBottom);

@@ -166,6 +166,9 @@ namespace ZM.GameServer
 
         static uint Utc() { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
+        /// <summary>The seconds left to fight the god.</summary>
+        static int GodSecondsLeft(DemonGod god) { return Math.Max(0, (int)(god.End - Utc())); }
+
         /// <summary>ZM_SID_GOD_LEVEL_INFO (DecodePacketGodLevelInfo): u8 0, u8 type, u8 index, u32 start, then u32 end of
         /// the fight, u32 end of the reward, u8 the god's level, u32 max HP, u32 HP, the attacker now, u8 the best
         /// VIP, u16 attacks, u8 friends invited, the finder. A god gone (taken or over) has start 0.</summary>

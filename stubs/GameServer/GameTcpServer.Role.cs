@@ -14,15 +14,15 @@ namespace ZM.GameServer
         /// <summary>Answers to a role creation (the client shows error texts 0-2 for 1-3).</summary>
         const uint CreateOk = 0, CreateNameTaken = 1, CreateNameIllegal = 2, CreateNameBadLength = 3;
         /// <summary>A role name's length in characters.</summary>
-        const int NameMinLength = 2, NameMaxLength = 12;
+        const int NameMinLength = 2, NameMaxLength = 6;
         /// <summary>The first role id the server gives (the ids of the seeded roles follow on from it).</summary>
         const ulong FirstRoleId = 281474976710657;
 
         /// <summary>Create a role (cs_encode_packet.CreateNewRole: u16 career, u16 gender, the name as u8 length
         /// + UTF-8, then the device's facts for the server's logs): ZM_SID_CREATE_ROLE with u32 0 and the role
         /// added first in the account's list (the newest role first, as the client's story takes it), or the
-        /// refusal: 3 the name's length is outside 2-12 characters, 2 a character that is not a letter or digit,
-        /// 1 a role of that name exists.</summary>
+        /// refusal: 3 the name's length is outside 2-6 characters (as the game's refusal text says), 2 a character that
+        /// is not a letter or digit, 1 a role of that name exists.</summary>
         [Handles(Cid.ZM_CID_CREATE_ROLE)]
         void OnCreateRole(GameSession session, PacketReader request)
         {

@@ -24,7 +24,7 @@ namespace ZM.GameServer
             PurchaseEquip10 = 32, PurchaseEquip10Vip = 36;
         /// <summary>ZM_PURCHASE_FLAG bits of the purchase info's blocks.</summary>
         const int FlagMoney = 0, FlagVigor = 1, FlagArena = 2, FlagBuyEquip = 5, FlagRefreshEquip = 6, FlagExpPotion1 = 11,
-            FlagFashionEssence1 = 15, FlagFabao = 22, FlagEquipTen = 27, FlagSearchToken = 28, FlagEscortToken = 29, FlagVipEquipTen = 31;
+            FlagFashionEssence1 = 15, FlagRevive = 21, FlagFabao = 22, FlagEquipTen = 27, FlagSearchToken = 28, FlagEscortToken = 29, FlagVipEquipTen = 31;
         /// <summary>ZM_GET_REWARD_TYPE of the answers: an activity's reward, the lucky-material draws, the runestone draws.</summary>
         const uint RewardTypeOsa = 11, RewardTypePurchaseEquip = 10, RewardTypeRunestoneLottery = 33, RewardTypePurchaseEquip10 = 42,
             RewardTypePurchaseEquip10Vip = 43;
@@ -123,7 +123,7 @@ namespace ZM.GameServer
         // ---------------------------------------------------------------- the purchase info
 
         /// <summary>The shop's blocks of ZM_SID_PURCHASE_INFO by flag bit (the packet's other parts add theirs, see
-        /// PurchaseInfo): today's times left, prices and amounts of the mall's goods, the equipment lottery's batch.</summary>
+        /// PurchaseInfo): today's times left, prices and amounts of the mall's goods, the equipment lottery's batch, a revive's ingots.</summary>
         SortedDictionary<int, Action<PacketWriter>> ShopPurchaseBlocks(Role role)
         {
             ShopNewDay(role);
@@ -147,6 +147,7 @@ namespace ZM.GameServer
                 uint command = PurchaseFashionEssence1 + (uint)i;
                 blocks[FlagFashionEssence1 + i] = w => w.U16((uint)GoodsLeft(role, command)).U16((uint)Goods(command).Rmb).U32((uint)Goods(command).Count);
             }
+            blocks[FlagRevive] = w => w.U16((uint)ReviveRmb);      // GameTcpServer.Battle.cs
             blocks[FlagEquipTen] = w => w.U8(shop.TenDrawn ? 0u : 1u).U16((uint)rules.TenDrawRmb);
             blocks[FlagSearchToken] = w => w.U16((uint)GoodsLeft(role, PurchaseSearchToken)).U16((uint)Goods(PurchaseSearchToken).Rmb).U32((uint)Goods(PurchaseSearchToken).Count);
             blocks[FlagEscortToken] = w => w.U16((uint)GoodsLeft(role, PurchaseEscortToken)).U16((uint)Goods(PurchaseEscortToken).Rmb).U32((uint)Goods(PurchaseEscortToken).Count);
@@ -271,7 +272,7 @@ namespace ZM.GameServer
             uint id = shop.Batch[card];
             int grid = Give(role, id, 1);
             shop.DrawsToStarDust = shop.DrawsToStarDust > 1 ? shop.DrawsToStarDust - 1 : State.Shop.StarDustEvery;
-            session.Send(PurchaseAnswer(PurchaseEquip, 0, (uint)card), PurchaseInfoPacket(role), RoleAttrPacket(role), BagPacket(role),
+            session.Send(PurchaseInfoPacket(role), PurchaseAnswer(PurchaseEquip, 0, (uint)card), RoleAttrPacket(role), BagPacket(role),
                 DrawAnswer(RewardTypePurchaseEquip, new[] { id }, new[] { grid }));
         }
 
@@ -320,7 +321,7 @@ namespace ZM.GameServer
             if (vip) role.Shop.VipTenDrawn = true;
             else role.Shop.TenDrawn = true;
             int[] grids = ids.Select(id => Give(role, id, 1)).ToArray();
-            session.Send(PurchaseAnswer(command, 0, 0), PurchaseInfoPacket(role), RoleAttrPacket(role), BagPacket(role),
+            session.Send(PurchaseInfoPacket(role), PurchaseAnswer(command, 0, 0), RoleAttrPacket(role), BagPacket(role),
                 DrawAnswer(vip ? RewardTypePurchaseEquip10Vip : RewardTypePurchaseEquip10, ids.ToArray(), grids));
         }
 
@@ -593,22 +594,27 @@ namespace ZM.GameServer
         /// ZM_SID_GET_EVOLUTION_ANSWER (type 3 for command 0, an equipment as it is; 2 for an evolved one), u16 0, u8 1,
         /// the item's base record (u16 grid, u32 id, u32 count, u32 most, u8 type, u16 top level, u16 weight, u32
         /// diamonds, u32 combat power, u32 evolution, u32 quality, u8 god seal, u8 colour), u16 level, u16 skill combat
-        /// power, u16 0 attributes, u8 0 material attributes. An id that is no equipment: error 5.</summary>
+        /// power, u16 count of (u8 attribute, u32 value), u8 0 material attributes: the equipment's table row at level 1
+        /// with the stars asked, as EquipRules computes an owned one. An id that is no equipment: error 5.</summary>
         [Handles(Cid.ZM_CID_GET_EQUIP_INFO)]
         void OnGetEquipInfo(GameSession session, PacketReader request)
         {
             uint command = request.U8();
             uint id = request.U32();
-            request.U8();
+            int stars = request.U8();
             uint type = command == 0 ? EquipInfoPlain : EquipInfoEvolved;
-            if (id < 10001 || id >= 20000)
+            EquipRule e = EquipRules.Item(id);
+            if (e == null)
             {
                 session.Send(new PacketWriter(Sid.ZM_SID_GET_EVOLUTION_ANSWER).U8(type).U16(ErrorNotExists));
                 return;
             }
+            int[] attrs = EquipRules.Attrs(new Item { Id = id, Stars = stars });
+            List<int> shown = Enumerable.Range(0, EquipRules.AttrCombatPower).Where(i => attrs[i] != 0).ToList();
             session.Send(new PacketWriter(Sid.ZM_SID_GET_EVOLUTION_ANSWER).U8(type).U16(0).U8(1)
-                .U16(0).U32(id).U32(1).U32(1).U8(0).U16(100).U16(0).U32(0).U32(0).U32(0).U32(0).U8(0).U8(0)
-                .U16(1).U16(0).U16(0)
+                .U16(0).U32(id).U32(1).U32(1).U8((uint)e.Slot).U16((uint)e.MaxLevel).U16(0).U32(0)
+                .U32((uint)attrs[EquipRules.AttrCombatPower]).U32(e.EvolveTo).U32((uint)e.Color).U8((uint)e.GodSeal).U8((uint)e.Color)
+                .U16(1).U16(0).U16((uint)shown.Count).Each(shown, (w, i) => w.U8((uint)i).U32((uint)attrs[i]))
                 .U8(0));
         }
 
