@@ -56,9 +56,9 @@ namespace GameTests
             {
                 const string rank = Panels + "rank/";
                 Assert.True(h.Host.Click(Hud + "BottomRightV/Buttons/FunctionButton6"), Logged(h));
-                Assert.True(h.Host.RunUntil(() => h.Host.Find(rank + "List/ListRoot") != null && Rows(h, rank + "List/ListRoot").Length == 5, 5), Logged(h));
+                Assert.True(h.Host.RunUntil(() => h.Host.Find(rank + "List/ListRoot") != null && Rows(h, rank + "List/ListRoot").Length == 6, 5), Logged(h));
                 string[] names = Rows(h, rank + "List/ListRoot").Select(r => r.Find("Name").GetComponent<UILabel>().text).ToArray();
-                Assert.Equal(new[] { "星河", "青衣", "剑心", "小雪", "月影" }, names);
+                Assert.Equal(new[] { "星河", "青衣", "剑心", "孤鸿", "小雪", "月影" }, names);
                 Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_my_ranking) + 3, Label(h, rank + "TextRank"));
                 Assert.Equal("[ffbb00]剑心", Label(h, rank + "TextRoleName"));
                 Assert.False(Active(h, rank + "BtnAddFriend"));
@@ -84,7 +84,7 @@ namespace GameTests
                 h.Host.RunFrames(2);
                 Assert.True(h.Host.Click(rank + "Tabs/Tab1"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => h.Host.Find(Panels + "rank_level/List/ListRoot") != null
-                    && Rows(h, Panels + "rank_level/List/ListRoot").Length == 5, 5), Logged(h));
+                    && Rows(h, Panels + "rank_level/List/ListRoot").Length == 6, 5), Logged(h));
                 Assert.Equal("[ffbb00]剑心", Label(h, Panels + "rank_level/TextRoleName"));
                 NoExceptions(h);
             }
