@@ -44,6 +44,8 @@ namespace ZM.GameServer
         [JsonPropertyName("items")] public List<Item> Items { get; set; } = new List<Item>();
         /// <summary>A fight of several players, played in frames the server relays.</summary>
         [JsonPropertyName("multi_player")] public bool MultiPlayer { get; set; }
+        /// <summary>The main task (its progress) whose goal is winning the level, as the client's level table has it (-1 none).</summary>
+        [JsonPropertyName("task_progress")] public int TaskProgress { get; set; } = -1;
     }
 
     public class BattleMonster
@@ -196,7 +198,7 @@ namespace ZM.GameServer
                 .U32(0)                                     // collision config: none
                 .U32(seed)
                 .Str(god == null ? "" : god.Finder).I32(god == null ? 0 : god.Level).I32(god == null ? 0 : god.Hp)   // god fight: finder, level, hp,
-                .I32(god == null ? 0 : (int)god.End).I32(god == null ? 0 : (int)god.End)                             // end times (GameTcpServer.Campaign.cs)
+                .I32(god == null ? 0 : GodSecondsLeft(god)).I32(god == null ? 0 : Math.Min(GodSecondsLeft(god), level.TimeMax))   // seconds left: the god's, this fight's (GameTcpServer.Campaign.cs)
                 .I32(level.Time1).I32(level.Time2)
                 .I32(0)                                     // endless: first wave
                 .Str(level.LeftTop).Str(level.RightBottom);
@@ -347,6 +349,8 @@ namespace ZM.GameServer
                 packets.Add(RoleAttrPacket(role));
                 packets.Add(BagPacket(role));
                 packets.Add(ChapterPacket(role, level));
+                PacketWriter task = MainTaskDone(role, level.TaskProgress);     // GameTcpServer.City.cs
+                if (task != null) packets.Add(task);
             }
             session.Send(packets.ToArray());
         }

@@ -16,6 +16,8 @@ namespace ZM.GameServer
         const uint AuthOk = 0, AuthFailed = 1, AuthVersionTooLow = 3;
         /// <summary>The result code of a request for something that doesn't exist.</summary>
         const int ErrorNotExists = 5;
+        /// <summary>The auth pages: a session login must carry a session one of them handed out (LoginPages.CheckSession).</summary>
+        public LoginPages AuthPages;
 
         /// <summary>Account login (cs_encode_packet.AuthSession): account and password, each u8 length + bytes.</summary>
         [Handles(Cid.ZM_CID_AUTH_SESSION)]
@@ -33,7 +35,8 @@ namespace ZM.GameServer
         }
 
         /// <summary>Session login (cs_encode_packet.AuthSession2): u8 count + u32 version numbers, the uid,
-        /// session UTC and sign from the auth page, device id, u8 platform (1 Android), u32 server id.</summary>
+        /// session UTC and sign from the auth page, device id, u8 platform (1 Android), u32 server id. A session the auth
+        /// pages didn't hand out for that account and server is refused.</summary>
         [Handles(Cid.ZM_CID_AUTH_SESSION_2)]
         void OnAuthSession2(GameSession session, PacketReader request)
         {
@@ -50,7 +53,7 @@ namespace ZM.GameServer
 
             uint answer;
             if (GameState.CompareVersions(session.Version, State.MinVersion) < 0) answer = AuthVersionTooLow;
-            else if (uid.Length == 0) answer = AuthFailed;
+            else if (uid.Length == 0 || !AuthPages.CheckSession(uid, session.SessionUtc, session.Sign, session.ServerId)) answer = AuthFailed;
             else
             {
                 session.Account = State.Account(uid);
@@ -120,18 +123,9 @@ namespace ZM.GameServer
         {
             return new List<PacketWriter>
             {
-                new PacketWriter(Sid.ZM_SID_ROLE_BASEATTR).Str(role.Name).U64(role.Id).U16((uint)role.Career)
-                    .U32(0)                                 // horse
-                    .I32(role.VipLevel).U32(role.RechargeRmb)
-                    .U32(session.Id)                        // the role's session id in the world
-                    .I32(0)                                 // arena ranking
-                    .Str(GuildName(role)).U16((uint)GuildRank(role))  // guild, place in it
-                    .I32(0),                                // QQ VIP type
+                RoleBaseAttrPacket(session, role),     // GameTcpServer.Shop.cs
                 RoleAttrPacket(role),
-                new PacketWriter(Sid.ZM_SID_PACKAGE_CHAR).I32(role.Career).I32(role.Level).I32(role.Exp).I32(role.LevelUpExp)
-                    .Str(role.Dress).Str(role.Weapon)
-                    .I32(0).I32(0)                          // star positions open, equipment set level
-                    .I32(0),                                // weight limit
+                CharPacket(role),                       // GameTcpServer.Growth.cs
                 BagPacket(role),
                 CharSkillPacket(role),
             };
