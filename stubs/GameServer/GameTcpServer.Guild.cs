@@ -221,7 +221,7 @@ namespace ZM.GameServer
                     }
                 case GuildInfo:
                     if (mine == null) session.Send(GuildAnswer(command, GuildErrNotMember, 0, 0));
-                    else session.Send(GuildInfoPacket(mine, role));
+                    else session.Send(GuildInfoPacket(mine, role), GuildAnswer(command, 0, 0, 0));
                     return;
             }
 

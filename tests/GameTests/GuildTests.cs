@@ -289,6 +289,8 @@ namespace GameTests
                 string members = Panels + "guild_member/", bars = members + "List/ListRoot/";
                 OpenTab(h, "TabMember", "guild_member");
                 Assert.True(h.Host.RunUntil(() => Active(h, bars + "3/Name"), 5), Logged(h));
+                // the guild's info is answered: the wait ends, no time-out
+                Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/WaitServerData(Clone)") == null, 5), Logged(h));
                 Assert.Equal("铁柱", Label(h, bars + "1/Name"));
                 Assert.True(Active(h, bars + "3/BtnDemotion"));     // 青衣, the vice president
                 Assert.True(Active(h, bars + "1/BtnPromoted"));
