@@ -35,7 +35,7 @@ namespace ZM.GameServer
             foreach (int type in new[] { 0, 1 })
                 foreach (int chapter in State.Levels.Where(l => l.Type == type).Select(l => l.Campaign).Distinct().OrderBy(c => c))
                     sync.Add(CampaignPacket(role, type, chapter));
-            foreach (DemonGod god in State.Campaign.DemonGods.Where(g => Sees(role, g)))
+            foreach (DemonGod god in State.Campaign.DemonGods.Where(g => Sees(role, g) && !g.Rewarded.Contains(role.Name)))
                 sync.Add(GodInfo(god));
             return sync;
         }
