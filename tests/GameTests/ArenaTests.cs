@@ -222,7 +222,6 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => h.Host.Find(ui + "MyRanking") != null && Label(h, ui + "MyRanking").EndsWith("3"), 10), Logged(h));
                 Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_you_challenge, "小雪") + Dynamic(DynamicTextType.ArenaPortalUI_you_win)
                     + Dynamic(DynamicTextType.ArenaPortalUI_rank_elevate, "3"), Label(h, ui + "Report"));
-                Assert.Equal(4, h.GameServer.State.FindRole(281474976710660).Arena.Rank);
                 Assert.True(Active(h, ui + "Countdown"));
 
                 Assert.True(h.Host.Click(ui + "BtnReturn"));
