@@ -267,7 +267,7 @@ namespace ZM.GameServer
             int error = 0;
             if (enemy == null || enemy == role || level == null) error = ErrorNotExists;
             else if (ArenaFightsLeft(role) < 1 || (enemy.Arena.Rank > role.Arena.Rank && role.Arena.Rank != 1)) error = ErrorFightRefused;
-            else if (role.Arena.CooldownEnd > UtcNow()) error = ErrorFightRefused;
+            else if (role.Arena.CooldownEnd > Utc()) error = ErrorFightRefused;
             PacketWriter answer = new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightArena).U16((uint)error).U8(0).U8(0).U8(0);
             if (error != 0)
             {
@@ -302,7 +302,7 @@ namespace ZM.GameServer
             a.Score += won ? State.Arena.WinScore : State.Arena.LoseScore;
             a.Reports.Insert(0, new ArenaReport { Won = won, Rank = a.Rank, Enemy = enemy.Name });
             if (a.Reports.Count > 5) a.Reports.RemoveAt(5);
-            a.CooldownEnd = UtcNow() + State.Arena.Cooldown;
+            a.CooldownEnd = Utc() + State.Arena.Cooldown;
             session.Send(ArenaInfo(role), RoleAttrPacket(role), ArenaCooldown(role), OsaInfo(role, new[] { State.Arena.ScoreRedeem }));
         }
 
@@ -420,17 +420,9 @@ namespace ZM.GameServer
                     a.SearchMoney = rules.SearchMoney;
                     a.SearchExp = rules.SearchExp;
                     role.Money += (uint)rules.SearchMoney;
-                    role.Exp += rules.SearchExp;
+                    int levelUps = AddExp(role, rules.SearchExp);     // GameTcpServer.Battle.cs
                     List<PacketWriter> found = new List<PacketWriter> { RoleAttrPacket(role) };
-                    if (role.LevelUpExp > 0 && role.Exp >= role.LevelUpExp)
-                    {
-                        while (role.Exp >= role.LevelUpExp)
-                        {
-                            role.Exp -= role.LevelUpExp;
-                            role.Level++;
-                        }
-                        found.Add(LevelupInfoPacket(role));     // a level up (GameTcpServer.Guild.cs)
-                    }
+                    if (levelUps > 0) found.Add(LevelupInfoPacket(role));     // a level up (GameTcpServer.Guild.cs)
                     found.Add(CharPacket(role));                // GameTcpServer.Growth.cs
                     NewAreas(role);
                     found.Add(SearchPacket(role, 4));

@@ -202,7 +202,8 @@ namespace ZM.GameServer
                 .I32(level.Time1).I32(level.Time2)
                 .I32(0)                                     // endless: first wave
                 .Str(level.LeftTop).Str(level.RightBottom);
-            List<Role>[] sides = FightOf(role) == null ? null : FightOf(role).Sides;
+            Fight current = FightOf(role);
+            List<Role>[] sides = current == null ? null : current.Sides;
             List<Role> players = sides != null ? sides[0] : level.MultiPlayer ? PlayersOf(role) : new List<Role> { role };
             // the level's born point (a multiplayer fight puts player i at the scene's <point>_<i+1>)
             w.U32((uint)players.Count).Each(players, (x, r) => WriteFightRole(x, r, level.RolePoint));
@@ -359,16 +360,23 @@ namespace ZM.GameServer
         /// items, each stack they went to added to items.</summary>
         static int GiveLevelReward(Role role, BattleLevel level, List<Item> items)
         {
-            int levelUps = 0;
             role.Money += (uint)level.Money;
-            role.Exp += level.Exp;
+            int levelUps = AddExp(role, level.Exp);
+            foreach (Item it in level.Items) items.Add(AddToBag(role, it.Id, it.Count));
+            return levelUps;
+        }
+
+        /// <summary>Experience to the role, each level's worth a level up; returns the level-ups.</summary>
+        static int AddExp(Role role, int exp)
+        {
+            int levelUps = 0;
+            role.Exp += exp;
             while (role.LevelUpExp > 0 && role.Exp >= role.LevelUpExp)
             {
                 role.Exp -= role.LevelUpExp;
                 role.Level++;
                 levelUps++;
             }
-            foreach (Item it in level.Items) items.Add(AddToBag(role, it.Id, it.Count));
             return levelUps;
         }
 

@@ -28,8 +28,6 @@ namespace ZM.GameServer
         /// <summary>The timers that bring the escorted caravans to their end.</summary>
         readonly List<Timer> mCaravanTimers = new List<Timer>();
 
-        long UtcNow() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
-
         /// <summary>The caravans on their way: the seeded ones start on first sight; those whose time is up arrive.</summary>
         List<Caravan> Caravans()
         {
@@ -37,9 +35,9 @@ namespace ZM.GameServer
             foreach (Caravan c in all.Where(c => c.End == 0))
             {
                 c.Id = (uint)all.Max(x => x.Id) + 1;
-                c.End = UtcNow() + c.Seconds;
+                c.End = Utc() + c.Seconds;
             }
-            foreach (Caravan c in all.Where(c => c.End <= UtcNow()).ToList()) Arrive(c);
+            foreach (Caravan c in all.Where(c => c.End <= Utc()).ToList()) Arrive(c);
             return all;
         }
 
@@ -161,7 +159,8 @@ namespace ZM.GameServer
                         session.Send(CaravanAnswer(command, error));
                         return;
                     }
-                    c = new Caravan { Owner = role.Name, Type = role.Caravan.Type, Seconds = rules.Kinds[Math.Min(role.Caravan.Type, rules.Kinds.Count - 1)].Seconds };
+                    c = new Caravan { Owner = role.Name, Type = role.Caravan.Type };
+                    c.Seconds = CaravanKind(c).Seconds;
                     c.Route = Caravans().Count % rules.Routes;
                     rules.Caravans.Add(c);
                     Caravans();

@@ -69,7 +69,7 @@ namespace ZM.GameServer
         /// <summary>A guild member as it fights: the server's role of that name, or the player of the server's world.</summary>
         Role GuildFighter(GuildMemberData m)
         {
-            return State.Accounts.SelectMany(a => a.Roles).FirstOrDefault(r => r.Name == m.Name) ?? new Role { Name = m.Name, Career = m.Career, Level = m.Level };
+            return RoleNamed(m.Name) ?? new Role { Name = m.Name, Career = m.Career, Level = m.Level };
         }
 
         [Handles(Cid.ZM_CID_GUILD_FIGHT_OPERATE)]
