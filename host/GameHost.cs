@@ -156,7 +156,8 @@ namespace ZM.Host
             return found;
         }
 
-        /// <summary>Sends a click to the object at the path, as NGUI's camera does for a touch.</summary>
+        /// <summary>Clicks the object at the path, as NGUI's camera does for a touch: the finger goes down on it
+        /// at the next frame, and the click comes as it comes up.</summary>
         public bool Click(string path)
         {
             GameObject go = Find(path);
@@ -166,10 +167,12 @@ namespace ZM.Host
             UIButton button = go.GetComponent<UIButton>();
             Collider box = go.GetComponent<Collider>();
             if ((button != null && !button.isEnabled) || (box != null && !box.enabled)) { Report(path + " is disabled"); return false; }
-            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            UICamera.Press(go);
+            bool down = false;
+            UICamera.Press(go, () => { UICamera.Notify(go, "OnPress", true); down = true; });
+            while (!down && !PlayerLoop.QuitRequested) RunFrames(1);
+            // the finger comes up on it: the release and the click, as NGUI's camera sends them
+            UICamera.Notify(go, "OnPress", false);
+            UICamera.Notify(go, "OnClick", null);
             return true;
         }
 

@@ -116,7 +116,7 @@ namespace ZM.GameServer
         const int ReviveRmb = 20;
         /// <summary>Result codes: the fight refused (role level too low, no times left), not enough ingots,
         /// a reward asked without a fight, a reward request whose checksum or anti-cheat flags don't hold.</summary>
-        const int ErrorFightRefused = 6, ErrorRmbLack = 1, ErrorNoFight = 2, ErrorCheat = 3;
+        const int ErrorFightRefused = 6, ErrorNoFight = 2, ErrorCheat = 3;
         const int BattleAttrNum = 23, CheatFlagOk = 111;
 
         /// <summary>A fight the server handed out, by role id, until its reward is asked.</summary>
@@ -419,12 +419,14 @@ namespace ZM.GameServer
         {
             Fight fight = FightOf(session.Role);
             int error = 0;
+            bool paid = false;
             if (fight == null) error = ErrorNoFight;
             else if (fight.FreeRevives > 0) fight.FreeRevives--;
-            else if (session.Role.Rmb < ReviveRmb) error = ErrorRmbLack;
-            else session.Role.Rmb -= ReviveRmb;
+            else if (session.Role.Rmb < ReviveRmb) error = ErrorIngotLack;
+            else { session.Role.Rmb -= ReviveRmb; paid = true; }
             if (error == 0) fight.Revives++;
             session.Send(PurchaseAnswer(PurchaseRevive, error, 0));
+            if (paid) session.Send(RoleAttrPacket(session.Role));
         }
     }
 }

@@ -3,6 +3,7 @@
 // does once it found the object), which sets the statics the game reads (the touch, over the UI while
 // the event is sent; the last hit) and sends the message to the object. The host's click presses the object
 // with Press: the mouse goes down on it, and it is the object under the mouse while the mouse stays there.
+using System;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -36,8 +37,8 @@ public class UICamera : MonoBehaviour
     public static bool isOverUI { get { return currentTouch != null ? currentTouch.current != null : hoveredObject != null; } }
 
     /// <summary>The player's finger on an object of the UI: mouse button 0 goes down on it (where the camera that
-    /// draws it shows it) at the next frame and up at the one after, the object under it.</summary>
-    public static void Press(GameObject go)
+    /// draws it shows it) at the next frame, when <paramref name="down"/> runs, and up at the one after, the object under it.</summary>
+    public static void Press(GameObject go, Action down = null)
     {
         Camera cam = go.GetComponentInParent<Camera>();
         mHoverPos = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Input.mousePosition;
@@ -46,7 +47,7 @@ public class UICamera : MonoBehaviour
         Collider box = go.GetComponent<Collider>();
         if (box == null) box = go.AddComponent<BoxCollider>();
         lastHit = new RaycastHit { collider = box, point = go.transform.position };
-        Input.Tap(0, mHoverPos);
+        Input.Tap(0, mHoverPos, down);
     }
 
     /// <summary>Sends an event (OnClick, OnPress with a bool, OnDrag with a Vector2, ...) to an active

@@ -157,12 +157,13 @@ namespace UnityEngine
                 s_Queued.Enqueue(() => { s_Held.Remove(key); s_Up.Add(key); });
             }
         }
-        /// <summary>Host: a mouse button goes down at the next frame (at a screen position) and up at the one after.</summary>
-        public static void Tap(int button, Vector3 position)
+        /// <summary>Host: a mouse button goes down at the next frame (at a screen position), when
+        /// <paramref name="down"/> runs, and up at the one after.</summary>
+        public static void Tap(int button, Vector3 position, Action down = null)
         {
             lock (s_Queued)
             {
-                s_Queued.Enqueue(() => { mousePosition = position; s_MouseDown[button] = s_MouseHeld[button] = true; });
+                s_Queued.Enqueue(() => { mousePosition = position; s_MouseDown[button] = s_MouseHeld[button] = true; if (down != null) down(); });
                 s_Queued.Enqueue(() => { s_MouseHeld[button] = false; s_MouseUp[button] = true; });
             }
         }

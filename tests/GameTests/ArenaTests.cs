@@ -209,6 +209,9 @@ namespace GameTests
                 const string ui = "UIRoot/UICamera/";
                 Assert.True(h.Host.Click(Hud + "TopRightV/Buttons/FunctionButton4"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => h.Host.Find(ui + "NameUI/小雪") != null, 10), Logged(h));
+                // the portal's own request refreshes the opponents: their titles are made anew
+                GameObject first = h.Host.Find(ui + "NameUI/小雪");
+                Assert.True(h.Host.RunUntil(() => first == null && h.Host.Find(ui + "NameUI/小雪") != null, 10), Logged(h));
                 Assert.Equal(Dynamic(DynamicTextType.ArenaPortalUI_my_ranking) + 4, Label(h, ui + "MyRanking"));
                 Assert.Equal(Dynamic(DynamicTextType.ArenaRankTitle_ranking, "3"), Label(h, ui + "NameUI/小雪/Rank"));
                 Assert.NotNull(h.Host.Find(ui + "NameUI/星河"));

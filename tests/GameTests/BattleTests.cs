@@ -272,7 +272,7 @@ namespace GameTests
         public void AFallenRoleIsOfferedARevivalItsFreeOneReturnsToTheFightAndRefusingEndsIt()
         {
             // a frail role (100 HP), whose progress opens the refight
-            using (Harness h = CityTests.InCity((s, r) => { s.FightCareers[0].Attrs[3] = 100; s.FightCareers[0].AttrsPerLevel[3] = 0; r.City.MainTaskProgress = 2; }))
+            using (Harness h = CityTests.InCity((s, r) => { s.FightCareers[0].Attrs[3] = 100; s.FightCareers[0].AttrsPerLevel[3] = 0; r.City.MainTaskProgress = 2; r.Rmb = 25; }))
             {
                 Fight(h, 0, 0, "level_1_1");
                 Assert.Equal(1, Game.PlayerData.GetFightPanel().FreeReviveTimes);
@@ -293,7 +293,22 @@ namespace GameTests
                 Assert.Equal(1, h.GameServer.FightOf(h.GameServer.State.FindRole(RoleId)).Revives);
                 Assert.Equal(0, Game.PlayerData.GetFightPanel().FreeReviveTimes);
 
-                // fallen again, the revival would cost ingots: giving up ends the fight as lost
+                // fallen again, the revival costs 20 ingots: refused by the server, the lack of ingots shows; paid, the ingots left show
+                Assert.True(Frames(h, () => Role().m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.DEAD, 3000), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Active(h, Panels + "player_revive"), 10), Logged(h));
+                Role server = h.GameServer.State.FindRole(RoleId);
+                server.Rmb = 10;
+                Assert.True(h.Host.Click(Panels + "player_revive/BtnRevive"));
+                Assert.True(h.Host.Click("PromptUIRoot/PopupPanel/BtnLeft"));
+                string ingotLack = Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.gold_ingot_lack);
+                Assert.True(h.Host.RunUntil(() => Active(h, "PromptUIRoot/PopupPanel/Title") && Label(h, "PromptUIRoot/PopupPanel/Title") == ingotLack, 10), Logged(h));
+                Assert.True(h.Host.Click("PromptUIRoot/PopupPanel/BtnClose"));
+                server.Rmb = 25;
+                Assert.True(h.Host.Click(Panels + "player_revive/BtnRevive"));
+                Assert.True(h.Host.Click("PromptUIRoot/PopupPanel/BtnLeft"));
+                Assert.True(h.Host.RunUntil(() => Procedure() is BattleProcedureBattle && Game.PlayerData.m_i32RMB == 5, 10), Logged(h));
+
+                // and again: giving up ends the fight as lost
                 Assert.True(Frames(h, () => Role().m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.DEAD, 3000), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Active(h, Panels + "player_revive"), 10), Logged(h));
                 Assert.True(h.Host.Click(Panels + "player_revive/BtnClose"));

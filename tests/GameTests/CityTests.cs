@@ -222,6 +222,13 @@ namespace GameTests
                 Assert.True(h.Host.Click("UIRoot/UICamera/Mission/Dialogue/BtnOk"));
                 Assert.False(dialogue.activeSelf);
                 Assert.True(CityRole().gameObject.activeSelf);
+
+                // the task made ready while in the city: the elder now hands it in
+                session.Send(new PacketWriter(ZM_SPID.ZM_SID_TASK_INFO).U16(0).U8(1).U32(1001).U8((uint)ZM_TASK_STATE.SUBMIT).U16(0).U16(0).U32(0));
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_TaskArray.Count > 0 && ((cs_task_base)Game.PlayerData.m_TaskArray[0]).m_i32State == ZM_TASK_STATE.SUBMIT, 5), Logged(h));
+                Tap(h, elder.transform.position + Vector3.up);
+                Assert.True(h.Host.RunUntil(() => dialogue.activeSelf, 10), Logged(h));
+                Assert.Equal("森林除害", Label(h, "UIRoot/UICamera/Mission/Dialogue/Title"));
                 NoExceptions(h);
             }
         }

@@ -246,6 +246,8 @@ namespace GameTests
                 Confirm(h);
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_csUnionName == null && !Active(h, info + "Info"), 5), Logged(h));
                 Assert.DoesNotContain(StateGuild(h, "星辰阁").Members, m => m.Name == "剑心");
+                // the finger was on the popups' buttons, not on the city's ground they uncover
+                Assert.DoesNotContain(ZM_CPID.ZM_CID_ROLE_MOVE, h.GameServer.Sessions.Last().Requests);
                 NoExceptions(h);
             }
         }

@@ -1893,7 +1893,9 @@ public class cs_player_data
         }
         if (mainTasks.Count > 0)
         {
-            m_TaskArray = mainTasks;
+            // refilled in place: the city keeps the list it took at its start
+            m_TaskArray.Clear();
+            m_TaskArray.AddRange(mainTasks);
         }
         if (fashion1.Count > 0)
         {
