@@ -37,6 +37,9 @@ namespace ZM.GameServer
         const uint NoArea = uint.MaxValue;
         /// <summary>ZM_TEAM_COMMAND.</summary>
         const uint TeamCreate = 0, TeamInfo = 1, TeamAdd = 2, TeamLeave = 3, TeamKick = 4, TeamStart = 6, TeamList = 8, TeamCallInGuild = 10;
+        /// <summary>PartyErrorCode.</summary>
+        const int TeamErrFull = 1, TeamErrFailed = 2, TeamErrNotExist = 3, TeamErrNotInTeam = 4, TeamErrHasTeam = 5, TeamErrMemberNull = 6,
+            TeamErrNotLeader = 7, TeamErrNotInGuild = 8, TeamErrMemberMin = 10, TeamErrNullForMe = 12, TeamErrConfig = 13;
 
         /// <summary>The enemy of each role's arena fight, until its reward.</summary>
         readonly Dictionary<ulong, Role> mArenaFights = new Dictionary<ulong, Role>();
@@ -641,12 +644,12 @@ namespace ZM.GameServer
                     session.Send(TeamListPacket());
                     return;
                 case TeamInfo:
-                    session.Send(target == null ? TeamAnswer(command, ErrorNotExists, 0, id) : TeamInfoPacket(target));
+                    session.Send(target == null ? TeamAnswer(command, TeamErrNotExist, 0, id) : TeamInfoPacket(target));
                     return;
                 case TeamCreate:
-                    if (team != null) error = ErrorFull;
-                    else if (level >= PartyLevels) error = ErrorNotExists;
-                    else if (PartyFights(role, level) >= State.Arena.PartyTimes) error = ErrorFightRefused;
+                    if (team != null) error = TeamErrHasTeam;
+                    else if (level >= PartyLevels) error = TeamErrConfig;
+                    else if (PartyFights(role, level) >= State.Arena.PartyTimes) error = TeamErrFailed;
                     if (error == 0)
                     {
                         team = new Team { Id = mNextTeam++, Level = level };
@@ -655,10 +658,10 @@ namespace ZM.GameServer
                     }
                     break;
                 case TeamAdd:
-                    if (team != null) error = ErrorFull;
-                    else if (target == null) error = ErrorNotExists;
-                    else if (target.Members.Count >= State.Arena.PartyMax) error = ErrorFull;
-                    else if (PartyFights(role, target.Level) >= State.Arena.PartyTimes) error = ErrorFightRefused;
+                    if (team != null) error = TeamErrHasTeam;
+                    else if (target == null) error = TeamErrNotExist;
+                    else if (target.Members.Count >= State.Arena.PartyMax) error = TeamErrFull;
+                    else if (PartyFights(role, target.Level) >= State.Arena.PartyTimes) error = TeamErrNullForMe;
                     if (error == 0)
                     {
                         target.Members.Add(role);
@@ -668,23 +671,27 @@ namespace ZM.GameServer
                 case TeamLeave:
                 case TeamKick:
                     Role gone = command == TeamLeave ? role : team != null && team.Members[0] == role && member < team.Members.Count ? team.Members[member] : null;
-                    if (team == null || gone == null) error = ErrorNotExists;
+                    if (team == null) error = TeamErrNotInTeam;
+                    else if (gone == null) error = team.Members[0] != role ? TeamErrNotLeader : TeamErrMemberNull;
                     else
                     {
                         team.Members.Remove(gone);
                         if (team.Members.Count == 0) mTeams.Remove(team);
                         GameSession goneSession = SessionOf(gone);
-                        if (goneSession != null && gone != role) goneSession.Send(TeamAnswer(command, 0, member, team.Id));
+                        if (goneSession != null && gone != role) goneSession.Send(TeamAnswer(command, 0, member, team.Id), TeamInfoPacket(new Team { Level = team.Level }));
                     }
                     break;
                 case TeamCallInGuild:
-                    if (team == null || team.Members[0] != role || GuildOf(role) == null) error = ErrorNotExists;
+                    if (team == null) error = TeamErrNotInTeam;
+                    else if (team.Members[0] != role) error = TeamErrNotLeader;
+                    else if (GuildOf(role) == null) error = TeamErrNotInGuild;
                     else team.Calling = true;
                     break;
                 case TeamStart:
-                    if (team == null || team.Members[0] != role) error = ErrorNotExists;
-                    else if (team.Members.Count < State.Arena.PartyMin) error = ErrorLack;
-                    else if (State.Levels.FirstOrDefault(l => l.Type == FightTeam && l.Index == team.Level) == null) error = ErrorNotExists;
+                    if (team == null) error = TeamErrNotInTeam;
+                    else if (team.Members[0] != role) error = TeamErrNotLeader;
+                    else if (team.Members.Count < State.Arena.PartyMin) error = TeamErrMemberMin;
+                    else if (State.Levels.FirstOrDefault(l => l.Type == FightTeam && l.Index == team.Level) == null) error = TeamErrConfig;
                     if (error == 0)
                     {
                         TeamFight(team);
@@ -692,7 +699,7 @@ namespace ZM.GameServer
                     }
                     break;
                 default:
-                    error = ErrorNotExists;
+                    error = TeamErrFailed;
                     break;
             }
             session.Send(TeamAnswer(command, error, team == null ? 0 : Math.Max(0, team.Members.IndexOf(role)), team == null ? id : team.Id));

@@ -21,7 +21,7 @@ namespace ZM.GameServer
         const uint FightCarRob = 13, RewardCarMission = 28, RewardCarRob = 29;
         /// <summary>CaravanErrorCode.</summary>
         const int CarErrNoCar = 1, CarErrMissionCount = 5, CarErrInMission = 6, CarErrRobCount = 7, CarErrRobbedMax = 8,
-            CarErrSelfRob = 13, CarErrRwdMissionNull = 21, CarErrRobTwice = 27;
+            CarErrSelfRob = 13, CarErrRwdMissionNull = 22, CarErrRobTwice = 27;
 
         /// <summary>The caravan each role's rob fight is against, until its reward.</summary>
         readonly Dictionary<ulong, Caravan> mRobs = new Dictionary<ulong, Caravan>();

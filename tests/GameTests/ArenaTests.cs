@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using ZM.GameServer;
@@ -303,8 +305,8 @@ namespace GameTests
 
         /// <summary>5. The party instances: the city's button (function 24) opens the party panel, an item each instance;
         /// another player's team offers joining it (TEAM_OPERATE ADD), an instance without a team creating one (CREATE);
-        /// the team's members show, each may leave; its leader's start (START) starts the team's fight in the instance's
-        /// scene, the team's members its players.</summary>
+        /// the team's members show, each may leave or be sent away (KICK); a refused operation shows its tip; its leader's
+        /// start (START) starts the team's fight in the instance's scene, the team's members its players.</summary>
         [Fact]
         public void PartyInstanceCreateOrJoinATeamAndStart()
         {
@@ -330,10 +332,25 @@ namespace GameTests
                 Assert.True(h.Host.Click(team + "PartyComrade1/BtnItem"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => h.Host.Find(team + "PartyComrade0") == null, 5), Logged(h));
 
+                // joined again, 青衣 (playing elsewhere: a session without a client) sends the player away (KICK member 1)
+                Assert.True(h.Host.Click(list + "PartyInstance0/BtnItem"), Logged(h));
+                Assert.True(h.Host.Click("PromptUIRoot/LowCombatPowerTipsPanel(Clone)/BtnContinue"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Active(h, team + "PartyComrade1"), 5), Logged(h));
+                GameSession leader = (GameSession)Activator.CreateInstance(typeof(GameSession), BindingFlags.Instance | BindingFlags.NonPublic, null,
+                    new object[] { h.GameServer, 0u, new Socket(SocketType.Stream, ProtocolType.Tcp) }, null);
+                leader.Role = h.GameServer.State.Accounts.SelectMany(a => a.Roles).First(r => r.Name == "青衣");
+                lock (h.GameServer.Lock) typeof(GameTcpServer).GetMethod("OnTeamOperate", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(h.GameServer, new object[] { leader, new PacketReader(new byte[] { 4, 1 }) });
+                Assert.True(h.Host.RunUntil(() => h.Host.Find(team + "PartyComrade0") == null, 5), Logged(h));
+
                 // create a team of the second instance and start it: the fight of the instance in its scene
                 Assert.True(h.Host.Click(list + "PartyInstance1/BtnItem"), Logged(h));
                 Assert.True(h.Host.Click("PromptUIRoot/LowCombatPowerTipsPanel(Clone)/BtnContinue"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Active(h, Panels + "party_instance/BtnStart"), 5), Logged(h));
+                // joining one's own team is refused (ZM_TEAM_ERR_HAS_TEAM), the tip shown
+                Assert.True(h.Host.Click(list + "PartyInstance1/BtnItem"), Logged(h));
+                Assert.True(h.Host.Click("PromptUIRoot/LowCombatPowerTipsPanel(Clone)/BtnContinue"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Active(h, "PromptUIRoot/WarningPanel") && Label(h, "PromptUIRoot/WarningPanel/Text") == Tips(TipsTextType.have_team), 5), Logged(h));
                 Assert.True(h.Host.Click(Panels + "party_instance/BtnStart"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_team_2" && Game.Battle.battleStart, 10), Logged(h));
                 Assert.Equal(ZM_FIGHT_DATA_TYPE.TEAMFIGHT, Game.PlayerData.m_csFightData.m_u32Type);

@@ -17,8 +17,8 @@ namespace GameTests
 
         /// <summary>The caravan button loads the portal with the caravans on their routes; the escort popup's confirm starts
         /// the player's own caravan (its countdown shown); a tap on 小雪's caravan asks its detail and offers the rob,
-        /// whose fight won takes a fifth of its coins and returns to the portal; the portal leads back to the city,
-        /// where the arrived caravan's escort reward waits on its button.</summary>
+        /// whose fight won takes a fifth of its coins and returns to the portal (a second rob is refused with its tip); the
+        /// portal leads back to the city, where the arrived caravan's escort reward waits on its button.</summary>
         [Fact]
         public void CaravanPortalEscortsOneRobsAnotherAndLeadsBack()
         {
@@ -45,6 +45,13 @@ namespace GameTests
                 Assert.Equal(money + 400, Game.PlayerData.m_u32Money);
                 Assert.True(h.Host.Click("UIRoot/Camera/PanelRoot/battle_result/BtnReturn"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_caravan" && Active(h, Ui + "NameUI/剑心"), 10), Logged(h));
+                // a second rob of 小雪's caravan is refused (emCarErrRobTwice), the tip shown
+                Assert.True(h.Host.RunUntil(() => Active(h, Ui + "NameUI/小雪"), 5), Logged(h));
+                Assert.True(h.Host.Click(Ui + "NameUI/小雪"));
+                Assert.True(h.Host.RunUntil(() => Active(h, "PromptUIRoot/PopupPanel/BtnLeft"), 5), Logged(h));
+                Assert.True(h.Host.Click("PromptUIRoot/PopupPanel/BtnLeft"));
+                Assert.True(h.Host.RunUntil(() => Active(h, "PromptUIRoot/WarningPanel") && Label(h, "PromptUIRoot/WarningPanel/Text")
+                    == Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.you_had_been_rob_this_caravan), 5), Logged(h));
 
                 Assert.True(h.Host.Click(Ui + "BtnReturn"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "City" && UI.MainUI != null, 10), Logged(h));

@@ -58,6 +58,7 @@ public class js_caravan : MonoBehaviour
 		cs_packet_caravan_operate_answer kAnswer = Game.PlayerData.m_kCaravanOperateAnswer;
 		if (kAnswer.m_u16ErrorCode != 0)
 		{
+			PublicTipPanel.CaravanErrorCodeTip(kAnswer.m_u16ErrorCode);
 			return;
 		}
 		switch ((CaravanOperateCommand)kAnswer.m_u16OperateCommand)

@@ -761,7 +761,7 @@ public class PublicTipPanel
 	{
 		switch (iErrCode)
 		{
-			case (int)CarErrorCode.emCarErrNotExsit:
+			case (int)CaravanErrorCode.emCarErrNoCar:
                 if (Game.PlayerData.m_kCaravanOperateAnswer.m_u16OperateCommand == (int)CaravanOperateCommand.ENTER_CARAVAN_SCENE)
                 {
 
@@ -771,76 +771,76 @@ public class PublicTipPanel
                     UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.caravan_not_exist));
                 }
 				break;
-			case (int)CarErrorCode.emCarErrRollTime:
+			case (int)CaravanErrorCode.emCarErrNoFreshCount:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.refresh_times_limit));
 				break;
-			case (int)CarErrorCode.emCarErrNoCarPoint:
+			case (int)CaravanErrorCode.emCarErrNoCarPoint:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.car_point_lack));
 				break;
-			case (int)CarErrorCode.emCarErrQualityMax:
+			case (int)CaravanErrorCode.emCarErrFreshBest:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.caravan_highest_quality));
 				break;
-			case (int)CarErrorCode.emCarErrMissionCount:
+			case (int)CaravanErrorCode.emCarErrMissionCount:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrMissionCount));
 				break;
-			case (int)CarErrorCode.emCarErrSelfBein:
+			case (int)CaravanErrorCode.emCarErrInMission:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.escort_in_the_caravan));
 				break;
-			case (int)CarErrorCode.emCarErrRobCount:
+			case (int)CaravanErrorCode.emCarErrRobCount:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrRobCount));
 				break;
-			case (int)CarErrorCode.emCarErrCarRobedMax:
+			case (int)CaravanErrorCode.emCarErrCarRobedMax:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrCarRobedMax));
 				break;
-			case (int)CarErrorCode.emCarErrAddFaile:
+			case (int)CaravanErrorCode.emCarErrCarCreateFailed:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.create_caravan_in_failed));
 				break;
-			case (int)CarErrorCode.emCarErrNotInGuild:
+			case (int)CaravanErrorCode.emCarErrNotInGuild:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrNotInGuild));
 				break;
-			case (int)CarErrorCode.emCarErrOtherGuard:
+			case (int)CaravanErrorCode.emCarErrHasGuard:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.caravan_had_other_assist));
 				break;
-			case (int)CarErrorCode.emCarErrSelfGuard:
+			case (int)CaravanErrorCode.emCarErrSelfGuard:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrSelfGuard));
 				break;
-			case (int)CarErrorCode.emCarErrSelfRob:
+			case (int)CaravanErrorCode.emCarErrSelfRob:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrSelfRob));
 				break;
-			case (int)CarErrorCode.emCarErrFrequentGuard:
+			case (int)CaravanErrorCode.emCarErrCallHelpToMuch:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.for_help_too_often));
 				break;
-			case (int)CarErrorCode.emCarErrEtnyRecordFull:
+			case (int)CaravanErrorCode.emCarErrGetListMax:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.access_list_transfinite));
 				break;
-			case (int)CarErrorCode.emCarErrServerListBug:
+			case (int)CaravanErrorCode.emCarErrServerListBug:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrServerListBug));
 				break;	
-			case (int)CarErrorCode.emCarErrRobberyNumMax:
+			case (int)CaravanErrorCode.emCarErrRobingMax:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.robbing_the_caravan_has_reached));
 				break;
-			case (int)CarErrorCode.emCarErrGuardCount:
+			case (int)CaravanErrorCode.emCarErrGuardCount:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrGuardCount));
 				break;
-			case (int)CarErrorCode.emCarErrProtectGuildMember:
+			case (int)CaravanErrorCode.emCarErrGuardSameGuild:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.assist_own_guild_member));
 				break;
-			case (int)CarErrorCode.emCarErrRobProtectGuild:
+			case (int)CaravanErrorCode.emCarErrRobSameGuild:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.cannot_rob_own_guild));
 				break;
-            case (int)CarErrorCode.emCarErrNoCoin:
+            case (int)CaravanErrorCode.emCarErrFreshRmb:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.ingot_lack));
                 break;
-            case (int)CarErrorCode.emCarErrNoGuardAward:
+            case (int)CaravanErrorCode.emCarErrRwdMissionNull:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.you_no_escort_caravan_award));
                 break;
-            case (int)CarErrorCode.emCarErrNoRobAward:
+            case (int)CaravanErrorCode.emCarErrRwdRobNull:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.you_no_rob_caravan_award));
                 break;
-            case (int)CarErrorCode.emCarErrVipLevelNotEnough:
+            case (int)CaravanErrorCode.emCarErrVipLevel:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.vip_level_lack));
                 break;
-			case (int)CarErrorCode.emCarErrAddListFaile:
+			case (int)CaravanErrorCode.emCarErrRobTwice:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.you_had_been_rob_this_caravan));
 				break;
             default:

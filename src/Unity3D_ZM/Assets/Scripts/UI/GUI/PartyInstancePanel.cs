@@ -86,6 +86,7 @@ public class PartyInstancePanel : GamePanel
 
     private void OnTeamOperate()
     {
+        PublicTipPanel.PartyErrorCodeTip(Game.PlayerData.m_TeamOperateAnswer.m_i32Error);
         OnInstancesUpdate();
         OnTeamMemberUpdate();
     }
