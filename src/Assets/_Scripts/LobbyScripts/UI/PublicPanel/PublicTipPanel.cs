@@ -761,7 +761,7 @@ public class PublicTipPanel
 	{
 		switch (iErrCode)
 		{
-			case (int)CaravanErrorCode.emCarErrNoCar:
+			case (int)CarErrorCode.emCarErrNotExsit:
                 if (Game.PlayerData.m_kCaravanOperateAnswer.m_u16OperateCommand == (int)CaravanOperateCommand.ENTER_CARAVAN_SCENE)
                 {
 
@@ -771,76 +771,76 @@ public class PublicTipPanel
                     UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.caravan_not_exist));
                 }
 				break;
-			case (int)CaravanErrorCode.emCarErrNoFreshCount:
+			case (int)CarErrorCode.emCarErrRollTime:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.refresh_times_limit));
 				break;
-			case (int)CaravanErrorCode.emCarErrNoCarPoint:
+			case (int)CarErrorCode.emCarErrNoCarPoint:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.car_point_lack));
 				break;
-			case (int)CaravanErrorCode.emCarErrFreshBest:
+			case (int)CarErrorCode.emCarErrQualityMax:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.caravan_highest_quality));
 				break;
-			case (int)CaravanErrorCode.emCarErrMissionCount:
+			case (int)CarErrorCode.emCarErrMissionCount:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrMissionCount));
 				break;
-			case (int)CaravanErrorCode.emCarErrInMission:
+			case (int)CarErrorCode.emCarErrSelfBein:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.escort_in_the_caravan));
 				break;
-			case (int)CaravanErrorCode.emCarErrRobCount:
+			case (int)CarErrorCode.emCarErrRobCount:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrRobCount));
 				break;
-			case (int)CaravanErrorCode.emCarErrCarRobedMax:
+			case (int)CarErrorCode.emCarErrCarRobedMax:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrCarRobedMax));
 				break;
-			case (int)CaravanErrorCode.emCarErrCarCreateFailed:
+			case (int)CarErrorCode.emCarErrAddFaile:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.create_caravan_in_failed));
 				break;
-			case (int)CaravanErrorCode.emCarErrNotInGuild:
+			case (int)CarErrorCode.emCarErrNotInGuild:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrNotInGuild));
 				break;
-			case (int)CaravanErrorCode.emCarErrHasGuard:
+			case (int)CarErrorCode.emCarErrOtherGuard:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.caravan_had_other_assist));
 				break;
-			case (int)CaravanErrorCode.emCarErrSelfGuard:
+			case (int)CarErrorCode.emCarErrSelfGuard:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrSelfGuard));
 				break;
-			case (int)CaravanErrorCode.emCarErrSelfRob:
+			case (int)CarErrorCode.emCarErrSelfRob:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrSelfRob));
 				break;
-			case (int)CaravanErrorCode.emCarErrCallHelpToMuch:
+			case (int)CarErrorCode.emCarErrFrequentGuard:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.for_help_too_often));
 				break;
-			case (int)CaravanErrorCode.emCarErrGetListMax:
+			case (int)CarErrorCode.emCarErrEtnyRecordFull:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.access_list_transfinite));
 				break;
-			case (int)CaravanErrorCode.emCarErrServerListBug:
+			case (int)CarErrorCode.emCarErrServerListBug:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrServerListBug));
 				break;	
-			case (int)CaravanErrorCode.emCarErrRobingMax:
+			case (int)CarErrorCode.emCarErrRobberyNumMax:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.robbing_the_caravan_has_reached));
 				break;
-			case (int)CaravanErrorCode.emCarErrGuardCount:
+			case (int)CarErrorCode.emCarErrGuardCount:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.emCarErrGuardCount));
 				break;
-			case (int)CaravanErrorCode.emCarErrGuardSameGuild:
+			case (int)CarErrorCode.emCarErrProtectGuildMember:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.assist_own_guild_member));
 				break;
-			case (int)CaravanErrorCode.emCarErrRobSameGuild:
+			case (int)CarErrorCode.emCarErrRobProtectGuild:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.cannot_rob_own_guild));
 				break;
-            case (int)CaravanErrorCode.emCarErrFreshRmb:
+            case (int)CarErrorCode.emCarErrNoCoin:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.ingot_lack));
                 break;
-            case (int)CaravanErrorCode.emCarErrRwdMissionNull:
+            case (int)CarErrorCode.emCarErrNoGuardAward:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.you_no_escort_caravan_award));
                 break;
-            case (int)CaravanErrorCode.emCarErrRwdRobNull:
+            case (int)CarErrorCode.emCarErrNoRobAward:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.you_no_rob_caravan_award));
                 break;
-            case (int)CaravanErrorCode.emCarErrVipLevel:
+            case (int)CarErrorCode.emCarErrVipLevelNotEnough:
                 UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.vip_level_lack));
                 break;
-			case (int)CaravanErrorCode.emCarErrRobTwice:
+			case (int)CarErrorCode.emCarErrAddListFaile:
 				UI.PromptUI.ShowWarning(Singleton<LanguageWrapper>.Instance.ChangeTipsText(TipsTextType.you_had_been_rob_this_caravan));
 				break;
             default:
