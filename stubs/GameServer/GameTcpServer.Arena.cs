@@ -705,7 +705,7 @@ namespace ZM.GameServer
 
         /// <summary>The team's fight: each member (with a connection) gets the answer of START, the fight of the
         /// instance's level with the team's members as its players (one seed for all) and CAMPAIGN_FIGHT_ANSWER of
-        /// TEAM, then an empty team; the fight counts for today; the team is done.</summary>
+        /// TEAM, then an empty team; the members play it by one clock's frames; the fight counts for today; the team is done.</summary>
         void TeamFight(Team team)
         {
             BattleLevel level = State.Levels.First(l => l.Type == FightTeam && l.Index == team.Level);
@@ -719,11 +719,11 @@ namespace ZM.GameServer
                 if (s == null) continue;
                 Fight fight = new Fight { Level = level, Seed = seed, FreeRevives = level.FreeRevives, Players = team.Members };
                 mFights[m.Id] = fight;
-                if (level.MultiPlayer) StartFrames(s, m, fight);    // GameTcpServer.BattleFrames.cs
                 s.Send(TeamAnswer(TeamStart, 0, team.Members.IndexOf(m), team.Id), TeamCampaignInfo(m), FightData(m, level, fight.Seed),
                     new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightTeam).U16(0).U8(0).U8((uint)team.Level).U8(0),
                     TeamInfoPacket(new Team { Level = team.Level }));
             }
+            if (level.MultiPlayer) StartFrames(team.Members.Select(SessionOf).Where(s => s != null).ToList());    // GameTcpServer.BattleFrames.cs: one clock for the team
             foreach (GameSession s in Sessions.Where(x => x.Role != null)) s.Send(TeamListPacket(), CallingPacket(s.Role));
         }
     }

@@ -175,7 +175,7 @@ namespace ZM.GameServer
 
             Fight fight = new Fight { Level = level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), FreeRevives = level.FreeRevives };
             mFights[role.Id] = fight;
-            if (level.MultiPlayer) StartFrames(session, role, fight);     // GameTcpServer.BattleFrames.cs
+            if (level.MultiPlayer) StartFrames(new List<GameSession> { session });     // GameTcpServer.BattleFrames.cs
             int fights = FightNum(role, level);
             mFightNums[role.Id][level.Id] = fights + 1;
             role.Vigor -= level.Vigor;

@@ -1,9 +1,9 @@
 // Plain stand-in for the game's servers: a multiplayer fight (a level whose fight data says multi player, e.g.
-// a party instance) is played in frames the server deals. From the fight's start the server sends a frame
-// (ZM_SID_MULTI_PLAYER_FRAME_SYNC) every 33 ms to the players it has a connection of, each carrying the control
-// commands the players sent since the last (ZM_CID_CONTROL_COMMAND: taps, swipes, skills, auto fight), stamped
-// with the sender's player index; the clients advance their fight only by these frames. The frames stop when
-// the fight's reward is asked or the connection is gone.
+// a party instance) is played in frames the server deals, by one clock for all its players. From the fight's start
+// the server sends the same frame (ZM_SID_MULTI_PLAYER_FRAME_SYNC) every 33 ms to the players it has a connection of,
+// each carrying the control commands the players sent since the last (ZM_CID_CONTROL_COMMAND: taps, swipes, skills,
+// auto fight), stamped with the sender's player index; the clients advance their fight only by these frames. A
+// player's frames stop when its reward is asked or its connection is gone.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,15 +19,22 @@ namespace ZM.GameServer
         /// <summary>The frame clock of a multiplayer fight, milliseconds.</summary>
         public int FrameMs = 33;
 
-        /// <summary>A multiplayer fight's frames: who plays it, the commands waiting for the next frame.</summary>
+        /// <summary>A multiplayer fight's frames: who plays it (each player's fight, connection and player index), the
+        /// commands waiting for the next frame.</summary>
         public class FrameClock
         {
-            public Fight Fight;
-            public GameSession Session;
-            public int Player;
+            public readonly List<FramePlayer> Players = new List<FramePlayer>();
             public int Frame;
             public readonly List<uint[]> Commands = new List<uint[]>();
             public Timer Timer;
+        }
+
+        public class FramePlayer
+        {
+            public Role Role;
+            public Fight Fight;
+            public GameSession Session;
+            public int Index;
         }
 
         readonly Dictionary<ulong, FrameClock> mClocks = new Dictionary<ulong, FrameClock>();
@@ -39,38 +46,47 @@ namespace ZM.GameServer
             return role != null && mClocks.TryGetValue(role.Id, out c) ? c : null;
         }
 
-        /// <summary>Starts dealing the frames of a multiplayer fight to the role's connection.</summary>
-        void StartFrames(GameSession session, Role role, Fight fight)
+        /// <summary>Starts dealing the frames of a multiplayer fight to the connections of the roles that play it (each
+        /// in its fight), one clock for all.</summary>
+        void StartFrames(List<GameSession> sessions)
         {
-            FrameClock old;
-            if (mClocks.TryGetValue(role.Id, out old)) old.Timer.Dispose();
-            FrameClock clock = new FrameClock { Fight = fight, Session = session, Player = PlayersOf(role).IndexOf(role) };
-            mClocks[role.Id] = clock;
-            clock.Timer = new Timer(_ => Tick(role, clock), null, FrameMs, FrameMs);
+            FrameClock clock = new FrameClock();
+            foreach (GameSession session in sessions)
+            {
+                clock.Players.Add(new FramePlayer { Role = session.Role, Fight = FightOf(session.Role), Session = session, Index = PlayersOf(session.Role).IndexOf(session.Role) });
+                mClocks[session.Role.Id] = clock;
+            }
+            clock.Timer = new Timer(_ => Tick(clock), null, FrameMs, FrameMs);
         }
 
-        /// <summary>One frame: the commands gathered (u32 frame, u16 count, each u8 player, u8 command and for the
-        /// commands with a point its u32 x and z), or the clock's end once the fight is over or the player gone.</summary>
-        void Tick(Role role, FrameClock clock)
+        /// <summary>One frame to each player: the commands gathered (u32 frame, u16 count, each u8 player, u8 command and
+        /// for the commands with a point its u32 x and z). A player whose fight is over or who is gone gets no more; the
+        /// clock ends with its last player.</summary>
+        void Tick(FrameClock clock)
         {
             lock (Lock)
             {
-                if (FightOf(role) != clock.Fight || !clock.Session.Connected)
+                foreach (FramePlayer p in clock.Players.Where(p => FightOf(p.Role) != p.Fight || !p.Session.Connected).ToList())
+                {
+                    clock.Players.Remove(p);
+                    if (mClocks.ContainsKey(p.Role.Id) && mClocks[p.Role.Id] == clock) mClocks.Remove(p.Role.Id);
+                }
+                if (clock.Players.Count == 0)
                 {
                     clock.Timer.Dispose();
-                    if (mClocks.ContainsKey(role.Id) && mClocks[role.Id] == clock) mClocks.Remove(role.Id);
                     return;
                 }
                 clock.Frame++;
                 List<uint[]> commands = clock.Commands.ToList();
                 clock.Commands.Clear();
-                // sent as they are, unlogged: thirty a second
-                clock.Session.SendRaw(new PacketWriter(Sid.ZM_SID_MULTI_PLAYER_FRAME_SYNC).U32((uint)clock.Frame).U16((uint)commands.Count)
+                byte[] frame = new PacketWriter(Sid.ZM_SID_MULTI_PLAYER_FRAME_SYNC).U32((uint)clock.Frame).U16((uint)commands.Count)
                     .Each(commands, (w, c) =>
                     {
                         w.U8(c[0]).U8(c[1]);
                         if (c[1] >= ControlSwipe && c[1] <= ControlRobFlag) w.U32(c[2]).U32(c[3]);
-                    }).ToArray());
+                    }).ToArray();
+                // sent as they are, unlogged: thirty a second
+                foreach (FramePlayer p in clock.Players) p.Session.SendRaw(frame);
             }
         }
 
@@ -89,7 +105,7 @@ namespace ZM.GameServer
                 Log("[game] session " + session.Id + " control command " + command + " outside a multiplayer fight: ignored");
                 return;
             }
-            clock.Commands.Add(new[] { (uint)clock.Player, command, x, z });
+            clock.Commands.Add(new[] { (uint)clock.Players.First(p => p.Role == session.Role).Index, command, x, z });
         }
     }
 }

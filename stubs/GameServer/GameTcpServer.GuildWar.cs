@@ -103,10 +103,10 @@ namespace ZM.GameServer
             List<Role>[] sides = pair.Select(g => g.Members.Select(GuildFighter).ToList()).ToArray();
             fight = new Fight { Level = State.GuildWar.Level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), Sides = sides };
             mFights[role.Id] = fight;
-            StartFrames(session, role, fight);                              // GameTcpServer.BattleFrames.cs
+            StartFrames(new List<GameSession> { session });                // GameTcpServer.BattleFrames.cs
             List<Role> fighters = sides[0].Concat(sides[1]).ToList();
             FrameClock clock = FramesOf(role);
-            clock.Player = fighters.IndexOf(role);
+            clock.Players[0].Index = fighters.IndexOf(role);
             foreach (Role r in fighters.OrderBy(r => r != role)) clock.Commands.Add(new[] { (uint)fighters.IndexOf(r), ControlPlayerEnter, 0u, 0u });
             session.Send(GvgSides(command, guild, start), FightData(role, fight.Level, fight.Seed),
                 new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightGuild).U16(0).U8(0).U8(0).U8(0));

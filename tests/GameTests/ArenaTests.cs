@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 using ZM.GameServer;
@@ -304,7 +306,7 @@ namespace GameTests
         /// <summary>5. The party instances: the city's button (function 24) opens the party panel, an item each instance;
         /// another player's team offers joining it (TEAM_OPERATE ADD), an instance without a team creating one (CREATE);
         /// the team's members show, each may leave; its leader's start (START) starts the team's fight in the instance's
-        /// scene, the team's members its players.</summary>
+        /// scene, the team's members its players, dealt one clock's frames that bring each member's commands to all.</summary>
         [Fact]
         public void PartyInstanceCreateOrJoinATeamAndStart()
         {
@@ -330,17 +332,56 @@ namespace GameTests
                 Assert.True(h.Host.Click(team + "PartyComrade1/BtnItem"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => h.Host.Find(team + "PartyComrade0") == null, 5), Logged(h));
 
-                // create a team of the second instance and start it: the fight of the instance in its scene
+                // create a team of the second instance, 小雪 joins it from her own connection (her client, at the protocol),
+                // and start it: the fight of the instance in its scene, both its players
+                using TcpClient partner = new TcpClient("127.0.0.1", h.GameServer.Port);
+                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Any(s => s.Role == null), 5));
+                lock (h.GameServer.Lock) h.GameServer.Sessions.First(s => s.Role == null).Role = h.GameServer.State.FindRole(281474976710660);
                 Assert.True(h.Host.Click(list + "PartyInstance1/BtnItem"), Logged(h));
                 Assert.True(h.Host.Click("PromptUIRoot/LowCombatPowerTipsPanel(Clone)/BtnContinue"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Active(h, Panels + "party_instance/BtnStart"), 5), Logged(h));
+                Send(partner, 1, ZM_CPID.ZM_CID_TEAM_OPERATE, new byte[] { 2 }.Concat(BitConverter.GetBytes(Game.PlayerData.m_TeamList.m_pTeamList[1].m_i32TeamID)));
+                Assert.True(h.Host.RunUntil(() => Active(h, team + "PartyComrade1"), 5), Logged(h));
                 Assert.True(h.Host.Click(Panels + "party_instance/BtnStart"), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_team_2" && Game.Battle.battleStart, 10), Logged(h));
                 Assert.Equal(ZM_FIGHT_DATA_TYPE.TEAMFIGHT, Game.PlayerData.m_csFightData.m_u32Type);
-                Assert.Equal(new[] { "剑心" }, Game.PlayerData.m_csFightData.m_pcsFightRole.Select(r => r.m_szName).ToArray());
+                Assert.Equal(new[] { "剑心", "小雪" }, Game.PlayerData.m_csFightData.m_pcsFightRole.Select(r => r.m_szName).ToArray());
                 Assert.Equal(1, Me(h).Arena.PartyFights[1]);
+
+                // one clock: every member fights by itself in 剑心's copy (his progress 0 too), 小雪's auto fight command
+                // (player 1) stops hers there, 剑心's (player 0) comes to her in the frames
+                js_ai_role[] roles = csCommon.m_jsSceneControl.m_pRoleArray.Cast<js_ai_role>().ToArray();
+                Assert.All(roles, r => Assert.Equal(1, r.m_blAutoFight));
+                Send(partner, 2, ZM_CPID.ZM_CID_CONTROL_COMMAND, new byte[] { (byte)ZM_CONTROL_COMMAND.AUTO_FIGHT }.Concat(new byte[12]));
+                Assert.True(h.Host.RunUntil(() => roles[1].m_blAutoFight == 0, 5), Logged(h));
+                Assert.Equal(1, roles[0].m_blAutoFight);
+                Assert.True(h.Host.Click("UIRoot/Camera/BtnAutoFight"), Logged(h));
+                List<byte> received = new List<byte>();
+                Assert.True(h.Host.RunUntil(() => Commands(partner, received).Any(c => c[0] == 0 && c[1] == (int)ZM_CONTROL_COMMAND.AUTO_FIGHT), 5), Logged(h));
+                Assert.True(h.Host.RunUntil(() => roles[0].m_blAutoFight == 0, 5), Logged(h));
                 NoExceptions(h);
             }
+        }
+
+        /// <summary>A request of the connection's n-th packet (from 1), framed as the client's encoder frames it.</summary>
+        static void Send(TcpClient c, uint n, ZM_CPID id, IEnumerable<byte> body)
+        {
+            byte[] b = body.ToArray();
+            int r = (int)(n & 15) * 2 + 1;
+            uint x = (uint)id | (uint)(b.Length + 4) << 16, head = (x << r | x >> (32 - r)) + (uint)r;
+            c.GetStream().Write(new[] { (byte)(head >> 8), (byte)(head >> 24), (byte)head, (byte)(head >> 16) }.Concat(b).ToArray());
+        }
+
+        /// <summary>The player index and command of each command in the fight's frames (MULTI_PLAYER_FRAME_SYNC: u32 frame,
+        /// u16 count, each u8 player, u8 command, for SWIPE to ROB_FLAG u32 x, z) the connection has received so far.</summary>
+        static IEnumerable<int[]> Commands(TcpClient c, List<byte> received)
+        {
+            byte[] buffer = new byte[c.Available];
+            received.AddRange(buffer.Take(c.GetStream().Read(buffer, 0, buffer.Length)));
+            for (int pos = 0, size; pos + 4 <= received.Count && (size = received[pos] + received[pos + 1] * 256) <= received.Count - pos; pos += size)
+                if (received[pos + 2] + received[pos + 3] * 256 == (int)ZM_SPID.ZM_SID_MULTI_PLAYER_FRAME_SYNC)
+                    for (int i = pos + 10; i < pos + size; i += received[i + 1] >= 6 && received[i + 1] <= 9 ? 10 : 2)
+                        yield return new int[] { received[i], received[i + 1] };
         }
     }
 }

@@ -2059,7 +2059,7 @@ public class js_ai_role
 
     public void ClickHandlerAutoFight()
     {
-        if (Game.PlayerData.m_csServerConfig.m_i32OpenAutoFight > Game.PlayerData.m_i32MainTaskProgress)
+        if (Game.PlayerData.m_csFightData.m_blMultiPlayer == 0 && Game.PlayerData.m_csServerConfig.m_i32OpenAutoFight > Game.PlayerData.m_i32MainTaskProgress)
         {
             UI.PromptUI.ShowWarning(Game.CSStart.GetTipsInfo(ZM_TIPS_INFO.ZMT_GNKF_zidongzhandou));
             return;

@@ -1364,10 +1364,10 @@ public class csSceneControl {
                     rightBottomPoint = GameObject.Find(csFightData.m_pcsEnemyFightRole[0].m_szRoleBornPoint);
                 }    
 
-                if (m_csStart.m_PlayerData.m_i32MainTaskProgress < m_csStart.m_PlayerData.m_csServerConfig.m_i32OpenCatch) {
+                if (m_blByNet == 0 && m_csStart.m_PlayerData.m_i32MainTaskProgress < m_csStart.m_PlayerData.m_csServerConfig.m_i32OpenCatch) {
                     m_blCatchEnable = false;
                 }
-                if (m_csStart.m_PlayerData.m_i32MainTaskProgress < m_csStart.m_PlayerData.m_csServerConfig.m_i32OpenTumble) {
+                if (m_blByNet == 0 && m_csStart.m_PlayerData.m_i32MainTaskProgress < m_csStart.m_PlayerData.m_csServerConfig.m_i32OpenTumble) {
                     m_blRollEnable = false;
                 }
                             
