@@ -3,7 +3,8 @@
 // the server sends the same frame (ZM_SID_MULTI_PLAYER_FRAME_SYNC) every 33 ms to the players it has a connection of,
 // each carrying the control commands the players sent since the last (ZM_CID_CONTROL_COMMAND: taps, swipes, skills,
 // auto fight), stamped with the sender's player index; the clients advance their fight only by these frames. A
-// player's frames stop when its reward is asked or its connection is gone.
+// player who joins a running fight (a guild war) first gets the frames so far (ZM_SID_MULTI_PLAYER_DATA), then the
+// live ones. A player's frames stop when its reward is asked, it leaves (PLAYER_LEAVE) or its connection is gone.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,15 +19,19 @@ namespace ZM.GameServer
         const uint ControlSwipe = 6, ControlRobFlag = 9, ControlStatistics = 200;
         /// <summary>The frame clock of a multiplayer fight, milliseconds.</summary>
         public int FrameMs = 33;
+        /// <summary>The most bytes of the frames so far in one ZM_SID_MULTI_PLAYER_DATA.</summary>
+        const int ReplayPart = 60000;
 
         /// <summary>A multiplayer fight's frames: who plays it (each player's fight, connection and player index), the
-        /// commands waiting for the next frame.</summary>
+        /// commands waiting for the next frame, the frames so far as a joiner replays them (up to the frame written last).</summary>
         public class FrameClock
         {
             public readonly List<FramePlayer> Players = new List<FramePlayer>();
             public int Frame;
             public readonly List<uint[]> Commands = new List<uint[]>();
             public Timer Timer;
+            public readonly List<byte> Played = new List<byte>();
+            public int PlayedFrame;
         }
 
         public class FramePlayer
@@ -48,15 +53,42 @@ namespace ZM.GameServer
 
         /// <summary>Starts dealing the frames of a multiplayer fight to the connections of the roles that play it (each
         /// in its fight), one clock for all.</summary>
-        void StartFrames(List<GameSession> sessions)
+        FrameClock StartFrames(List<GameSession> sessions)
         {
             FrameClock clock = new FrameClock();
-            foreach (GameSession session in sessions)
-            {
-                clock.Players.Add(new FramePlayer { Role = session.Role, Fight = FightOf(session.Role), Session = session, Index = PlayersOf(session.Role).IndexOf(session.Role) });
-                mClocks[session.Role.Id] = clock;
-            }
+            foreach (GameSession session in sessions) JoinFrames(clock, session, PlayersOf(session.Role).IndexOf(session.Role));
             clock.Timer = new Timer(_ => Tick(clock), null, FrameMs, FrameMs);
+            return clock;
+        }
+
+        /// <summary>The role of the connection (in the clock's fight) plays it as player <paramref name="index"/> from the
+        /// next frame; if the clock runs, it first gets the frames so far (u8 last, the bytes; in parts, the last marked).</summary>
+        void JoinFrames(FrameClock clock, GameSession session, int index)
+        {
+            if (clock.Frame > 0)
+            {
+                List<byte> played = clock.Played.ToList();
+                if (clock.Frame > clock.PlayedFrame) WriteFrames(played, clock.Frame - clock.PlayedFrame, new List<uint[]>());
+                for (int i = 0; i < played.Count; i += ReplayPart)
+                    session.Send(new PacketWriter(Sid.ZM_SID_MULTI_PLAYER_DATA).U8(i + ReplayPart >= played.Count ? 1u : 0u).Bin(played.Skip(i).Take(ReplayPart).ToArray()));
+            }
+            clock.Players.Add(new FramePlayer { Role = session.Role, Fight = FightOf(session.Role), Session = session, Index = index });
+            mClocks[session.Role.Id] = clock;
+        }
+
+        /// <summary>Frames as the replay holds them (csSceneControl.MultiPlayerSync): u8 the frames since the last written,
+        /// u8 count, the commands of the last of them; more than 255 frames first take entries of 255 without commands.</summary>
+        static void WriteFrames(List<byte> to, int frames, List<uint[]> commands)
+        {
+            for (; frames > 255; frames -= 255) to.AddRange(new byte[] { 255, 0 });
+            to.Add((byte)frames);
+            to.Add((byte)commands.Count);
+            foreach (uint[] c in commands)
+            {
+                to.Add((byte)c[0]);
+                to.Add((byte)c[1]);
+                if (c[1] >= ControlSwipe && c[1] <= ControlRobFlag) to.AddRange(BitConverter.GetBytes(c[2]).Concat(BitConverter.GetBytes(c[3])));
+            }
         }
 
         /// <summary>One frame to each player: the commands gathered (u32 frame, u16 count, each u8 player, u8 command and
@@ -79,6 +111,11 @@ namespace ZM.GameServer
                 clock.Frame++;
                 List<uint[]> commands = clock.Commands.ToList();
                 clock.Commands.Clear();
+                if (commands.Count > 0)
+                {
+                    WriteFrames(clock.Played, clock.Frame - clock.PlayedFrame, commands);
+                    clock.PlayedFrame = clock.Frame;
+                }
                 byte[] frame = new PacketWriter(Sid.ZM_SID_MULTI_PLAYER_FRAME_SYNC).U32((uint)clock.Frame).U16((uint)commands.Count)
                     .Each(commands, (w, c) =>
                     {
@@ -91,7 +128,8 @@ namespace ZM.GameServer
         }
 
         /// <summary>cs_encode_packet.ControlCommand: u8 command, then u32 x, z, frame (the guild fight's statistics:
-        /// u32 frames, u8 count, u16 kills and deaths each). The command waits for the fight's next frame.</summary>
+        /// u32 frames, u8 count, u16 kills and deaths each). The command waits for the fight's next frame; a player who
+        /// leaves (PLAYER_LEAVE, the guild war's quit) leaves its fight.</summary>
         [Handles(Cid.ZM_CID_CONTROL_COMMAND)]
         void OnControlCommand(GameSession session, PacketReader request)
         {
@@ -105,7 +143,13 @@ namespace ZM.GameServer
                 Log("[game] session " + session.Id + " control command " + command + " outside a multiplayer fight: ignored");
                 return;
             }
-            clock.Commands.Add(new[] { (uint)clock.Players.First(p => p.Role == session.Role).Index, command, x, z });
+            AddCommand(clock, session.Role, command, x, z);
+            if (command == ControlPlayerLeave) mFights.Remove(session.Role.Id);
+        }
+
+        void AddCommand(FrameClock clock, Role role, uint command, uint x, uint z)
+        {
+            clock.Commands.Add(new[] { (uint)clock.Players.First(p => p.Role == role).Index, command, x, z });
         }
     }
 }

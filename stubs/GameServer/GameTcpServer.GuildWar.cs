@@ -4,8 +4,9 @@
 // both sides' info and, while the war runs, the info that it runs (the city shows the president's entry, function
 // 19). ZM_CID_GUILD_FIGHT_OPERATE (cs_encode_packet.EncodePacketGVGInfo: u8 command) is answered with
 // ZM_SID_ACTIVITY_GUILD_FIGHT_INFO (u8 command, u32 error, the command's fields, as DecodePacketGVGInfo reads
-// them): GVG_JOIN by an officer while the war runs starts the war's fight (its data, the fight answer and the
-// frames, the role entering at the first, then every other fighter), GVG_QUIT leaves it.
+// them): GVG_JOIN by an officer while the war runs joins the war of its guild's pair, one fight played by one clock
+// for all who join it (its data, the fight answer and the frames; every fighter of both guilds enters at its first
+// frame; a member who joins later first gets the frames so far), GVG_QUIT leaves it (PLAYER_LEAVE to the others).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,12 +19,14 @@ namespace ZM.GameServer
         /// <summary>GVG_CHECK_INFO_COMMAND: join, quit, both sides' info, the war runs (GVG_SHOW_JION).</summary>
         const uint GvgJoin = 0, GvgQuit = 1, GvgInfo = 2, GvgRunning = 6;
         /// <summary>ZM_CAMPAIGN_FIGHT_COMMAND.GUILD_FIGHT; ZM_CONTROL_COMMAND.PLAYER_ENTER.</summary>
-        const uint FightGuild = 9, ControlPlayerEnter = 101;
+        const uint FightGuild = 9, ControlPlayerLeave = 100, ControlPlayerEnter = 101;
         /// <summary>The guild position (cs_union_member_info.i32Position) of a knight, the lowest that leads a guild to war.</summary>
         const int PositionKnight = 2;
         /// <summary>cs_packet_gvg_info's errors: not a member of a matched guild (1), the war not running (4), no
         /// right to lead the guild into it (7).</summary>
         const int GvgErrNotMatched = 1, GvgErrIdle = 4, GvgErrNoRight = 7;
+        /// <summary>The wars that run, by the defender of the pair: the clock of the war's fight (GameTcpServer.BattleFrames.cs).</summary>
+        readonly Dictionary<GuildData, FrameClock> mWars = new Dictionary<GuildData, FrameClock>();
 
         /// <summary>The guild's pair in the war: defender and attacker, and the rank fought for (null: not matched).</summary>
         List<GuildData> GuildWarPair(GuildData guild, out int rank)
@@ -87,7 +90,12 @@ namespace ZM.GameServer
             if (command == GvgQuit)
             {
                 if (error == 0 && (fight == null || fight.Sides == null)) error = GvgErrIdle;
-                if (error == 0) mFights.Remove(role.Id);                    // its frames stop (GameTcpServer.BattleFrames.cs)
+                if (error == 0)
+                {
+                    FrameClock clock = FramesOf(role);
+                    if (clock != null) AddCommand(clock, role, ControlPlayerLeave, 0, 0);
+                    mFights.Remove(role.Id);                                // its frames stop (GameTcpServer.BattleFrames.cs)
+                }
                 session.Send(GvgAnswer(command, error));
                 return;
             }
@@ -100,16 +108,19 @@ namespace ZM.GameServer
                 return;
             }
 
-            List<Role>[] sides = pair.Select(g => g.Members.Select(GuildFighter).ToList()).ToArray();
-            fight = new Fight { Level = State.GuildWar.Level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), Sides = sides };
+            FrameClock war;
+            if (mWars.TryGetValue(pair[0], out war) && war.Players.Count > 0) fight = war.Players[0].Fight;
+            else
+            {
+                List<Role>[] sides = pair.Select(g => g.Members.Select(GuildFighter).ToList()).ToArray();
+                fight = new Fight { Level = State.GuildWar.Level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), Sides = sides };
+                mWars[pair[0]] = war = StartFrames(new List<GameSession>());      // GameTcpServer.BattleFrames.cs
+                for (int i = 0; i < sides[0].Count + sides[1].Count; i++) war.Commands.Add(new[] { (uint)i, ControlPlayerEnter, 0u, 0u });
+            }
             mFights[role.Id] = fight;
-            StartFrames(new List<GameSession> { session });                // GameTcpServer.BattleFrames.cs
-            List<Role> fighters = sides[0].Concat(sides[1]).ToList();
-            FrameClock clock = FramesOf(role);
-            clock.Players[0].Index = fighters.IndexOf(role);
-            foreach (Role r in fighters.OrderBy(r => r != role)) clock.Commands.Add(new[] { (uint)fighters.IndexOf(r), ControlPlayerEnter, 0u, 0u });
             session.Send(GvgSides(command, guild, start), FightData(role, fight.Level, fight.Seed),
                 new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightGuild).U16(0).U8(0).U8(0).U8(0));
+            JoinFrames(war, session, fight.Sides[0].Concat(fight.Sides[1]).ToList().IndexOf(role));
         }
     }
 

@@ -358,8 +358,11 @@ namespace GameTests
                 lock (h.GameServer.Lock) other.Role = h.GameServer.State.FindRole(281474976710660);
                 Send(partner, 2, ZM_CPID.ZM_CID_TEAM_OPERATE, new byte[] { 2 }.Concat(BitConverter.GetBytes(Game.PlayerData.m_TeamList.m_pTeamList[1].m_i32TeamID)));
                 Assert.True(h.Host.RunUntil(() => Active(h, team + "PartyComrade1"), 5), Logged(h));
+                // the player leaves at once: the refusal comes as the fight's scene loads, after the party panel's scene is left
                 Assert.True(h.Host.Click(Panels + "party_instance/BtnStart"), Logged(h));
+                Click(h.Host.Find(team + "PartyComrade0/BtnItem"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_team_2" && Game.Battle.battleStart, 10), Logged(h));
+                Assert.Equal((int)PartyErrorCode.ZM_TEAM_ERR_NOT_IN_TEAM, Game.PlayerData.m_TeamOperateAnswer.m_i32Error);
                 Assert.Equal(ZM_FIGHT_DATA_TYPE.TEAMFIGHT, Game.PlayerData.m_csFightData.m_u32Type);
                 Assert.Equal(new[] { "剑心", "小雪" }, Game.PlayerData.m_csFightData.m_pcsFightRole.Select(r => r.m_szName).ToArray());
                 Assert.Equal(1, Me(h).Arena.PartyFights[1]);
@@ -380,7 +383,7 @@ namespace GameTests
         }
 
         /// <summary>A request of the connection's n-th packet (from 1), framed as the client's encoder frames it.</summary>
-        static void Send(TcpClient c, uint n, ZM_CPID id, IEnumerable<byte> body)
+        internal static void Send(TcpClient c, uint n, ZM_CPID id, IEnumerable<byte> body)
         {
             byte[] b = body.ToArray();
             int r = (int)(n & 15) * 2 + 1;
@@ -390,7 +393,7 @@ namespace GameTests
 
         /// <summary>The player index and command of each command in the fight's frames (MULTI_PLAYER_FRAME_SYNC: u32 frame,
         /// u16 count, each u8 player, u8 command, for SWIPE to ROB_FLAG u32 x, z) the connection has received so far.</summary>
-        static IEnumerable<int[]> Commands(TcpClient c, List<byte> received)
+        internal static IEnumerable<int[]> Commands(TcpClient c, List<byte> received)
         {
             byte[] buffer = new byte[c.Available];
             received.AddRange(buffer.Take(c.GetStream().Read(buffer, 0, buffer.Length)));

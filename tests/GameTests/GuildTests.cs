@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 using ZM.GameServer;
@@ -395,14 +397,37 @@ namespace GameTests
             }
         }
 
+        /// <summary>The guild war: one fight for all who join it. 小雪 (a knight of 剑阁, her client at the protocol, a connection
+        /// of her own) joins first and turns her auto fight on; 剑心 joining later replays the war so far behind the loading
+        /// panel, then plays the same war: her role fights by itself in his copy, and his command reaches her frames.</summary>
         [Fact]
         public void ThePresidentsEntryToTheRunningGuildWarStartsItsFightWithTheGuildsMiniChat()
         {
             // the war started a minute ago; 剑阁 (剑心 its president) is matched with the guild ranked next to it
-            using (Harness h = InCity((s, r) => { Guild(s, 0, 2, "阿强"); s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset) % 86400 - 60; }))
+            using (Harness h = InCity((s, r) => { Guild(s, 0, 2, "阿强", "小雪").Members[2].Position = 2; s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset) % 86400 - 60; }))
             {
+                using TcpClient partner = new TcpClient("127.0.0.1", h.GameServer.Port);
+                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Any(s => s.Role == null), 5));
+                Role xiaoxue = h.GameServer.State.FindRole(281474976710660);
+                lock (h.GameServer.Lock) h.GameServer.Sessions.First(s => s.Role == null).Role = xiaoxue;
+                ArenaTests.Send(partner, 1, ZM_CPID.ZM_CID_GUILD_FIGHT_OPERATE, new byte[] { 0 });
+                Assert.True(h.Host.RunUntil(() => h.GameServer.FramesOf(xiaoxue) != null, 5), Logged(h));
+                ArenaTests.Send(partner, 2, ZM_CPID.ZM_CID_CONTROL_COMMAND, new byte[] { (byte)ZM_CONTROL_COMMAND.AUTO_FIGHT }.Concat(new byte[12]));
+                Assert.True(h.Host.RunUntil(() => h.GameServer.FramesOf(xiaoxue).Frame > 30, 5), Logged(h));
+
                 Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton19"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/GVGLoadingPanel(Clone)") != null, 10), Logged(h));
+                Assert.EndsWith("%", Label(h, "PromptUIRoot/GVGLoadingPanel(Clone)/Progress"));
+                Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/GVGLoadingPanel(Clone)") == null, 10), Logged(h));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_guild" && csCommon.m_jsSceneControl != null && csCommon.m_jsSceneControl.m_jsRoleAI != null, 10), Logged(h));
+                Assert.Same(h.GameServer.FightOf(xiaoxue), h.GameServer.FightOf(h.GameServer.State.FindRole(RoleId)));
+                js_ai_role[] roles = csCommon.m_jsSceneControl.m_pMonsterArray.Cast<object>().OfType<js_ai_role>().ToArray();
+                Assert.Equal(1, roles.Single(r => r.m_vTransform.name == "小雪").m_blAutoFight);
+                Assert.Equal(0, csCommon.m_jsSceneControl.m_jsRoleAI.m_blAutoFight);
+                Assert.True(h.Host.Click("UIRoot/Camera/BtnAutoFight"), Logged(h));
+                List<byte> received = new List<byte>();
+                int me = Game.PlayerData.m_csFightData.m_pcsFightRole.Length + Array.FindIndex(Game.PlayerData.m_csFightData.m_pcsEnemyFightRole, r => r.m_szName == "剑心");
+                Assert.True(h.Host.RunUntil(() => ArenaTests.Commands(partner, received).Any(c => c[0] == me && c[1] == (int)ZM_CONTROL_COMMAND.AUTO_FIGHT), 5), Logged(h));
                 Assert.Equal(ZM_FIGHT_DATA_TYPE.GUILDFIGHT, Game.Battle.type);
                 // the guild's mini chat and the war's HUD: 剑阁 attacks the statue the other guild holds
                 Assert.True(Active(h, "UIRoot/Camera/ScreenZeroPoint/MiniChatPanel(Clone)"), h.Host.Show());

@@ -86,6 +86,8 @@ public class PartyInstancePanel : GamePanel
 
     private void OnTeamOperate()
     {
+        //已离开主城(Game.LoadScene → UI.Reset), 面板随场景销毁前不再处理队伍操作的回应
+        if (UI.PromptUI == null) return;
         PublicTipPanel.PartyErrorCodeTip(Game.PlayerData.m_TeamOperateAnswer.m_i32Error);
         OnInstancesUpdate();
         OnTeamMemberUpdate();

@@ -1282,6 +1282,7 @@ public class cs_player_data
     {
         m_csFightData = data;
         m_csFightData.m_blUpdate = true;
+        m_CommandControlArray.Clear();      // 上一场多人战斗结束后剩下的帧不算这一场的
     }
 
     public void UpdateEndFight(cs_end_fight EndFight)
