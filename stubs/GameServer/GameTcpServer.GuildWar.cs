@@ -18,7 +18,7 @@ namespace ZM.GameServer
     {
         /// <summary>GVG_CHECK_INFO_COMMAND: join, quit, both sides' info, the war runs (GVG_SHOW_JION).</summary>
         const uint GvgJoin = 0, GvgQuit = 1, GvgInfo = 2, GvgRunning = 6;
-        /// <summary>ZM_CAMPAIGN_FIGHT_COMMAND.GUILD_FIGHT; ZM_CONTROL_COMMAND.PLAYER_ENTER.</summary>
+        /// <summary>ZM_CAMPAIGN_FIGHT_COMMAND.GUILD_FIGHT; ZM_CONTROL_COMMAND.PLAYER_LEAVE, PLAYER_ENTER.</summary>
         const uint FightGuild = 9, ControlPlayerLeave = 100, ControlPlayerEnter = 101;
         /// <summary>The guild position (cs_union_member_info.i32Position) of a knight, the lowest that leads a guild to war.</summary>
         const int PositionKnight = 2;
