@@ -83,17 +83,24 @@ namespace ZM.GameServer
             for (; frames > 255; frames -= 255) to.AddRange(new byte[] { 255, 0 });
             to.Add((byte)frames);
             to.Add((byte)commands.Count);
+            to.AddRange(CommandBytes(commands));
+        }
+
+        /// <summary>The commands of a frame, live or replayed: each u8 player, u8 command and for the commands with a
+        /// point its u32 x and z.</summary>
+        static IEnumerable<byte> CommandBytes(List<uint[]> commands)
+        {
             foreach (uint[] c in commands)
             {
-                to.Add((byte)c[0]);
-                to.Add((byte)c[1]);
-                if (c[1] >= ControlSwipe && c[1] <= ControlRobFlag) to.AddRange(BitConverter.GetBytes(c[2]).Concat(BitConverter.GetBytes(c[3])));
+                yield return (byte)c[0];
+                yield return (byte)c[1];
+                if (c[1] < ControlSwipe || c[1] > ControlRobFlag) continue;
+                foreach (byte b in BitConverter.GetBytes(c[2]).Concat(BitConverter.GetBytes(c[3]))) yield return b;
             }
         }
 
-        /// <summary>One frame to each player: the commands gathered (u32 frame, u16 count, each u8 player, u8 command and
-        /// for the commands with a point its u32 x and z). A player whose fight is over or who is gone gets no more; the
-        /// clock ends with its last player.</summary>
+        /// <summary>One frame to each player: the commands gathered (u32 frame, u16 count, the commands). A player whose
+        /// fight is over or who is gone gets no more; the clock ends with its last player.</summary>
         void Tick(FrameClock clock)
         {
             lock (Lock)
@@ -117,11 +124,7 @@ namespace ZM.GameServer
                     clock.PlayedFrame = clock.Frame;
                 }
                 byte[] frame = new PacketWriter(Sid.ZM_SID_MULTI_PLAYER_FRAME_SYNC).U32((uint)clock.Frame).U16((uint)commands.Count)
-                    .Each(commands, (w, c) =>
-                    {
-                        w.U8(c[0]).U8(c[1]);
-                        if (c[1] >= ControlSwipe && c[1] <= ControlRobFlag) w.U32(c[2]).U32(c[3]);
-                    }).ToArray();
+                    .Each(CommandBytes(commands), (w, b) => w.U8(b)).ToArray();
                 // sent as they are, unlogged: thirty a second
                 foreach (FramePlayer p in clock.Players) p.Session.SendRaw(frame);
             }
