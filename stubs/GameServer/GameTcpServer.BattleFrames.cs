@@ -23,13 +23,18 @@ namespace ZM.GameServer
         const int ReplayPart = 60000;
 
         /// <summary>A multiplayer fight's frames: who plays it (each player's fight, connection and player index), the
-        /// commands waiting for the next frame, the frames so far as a joiner replays them (up to the frame written last).</summary>
+        /// commands waiting for the next frame, the frames so far as a joiner replays them (up to the frame written last);
+        /// a guild war's clock also holds the fight all play and the end of its time (Unix seconds), till which it runs
+        /// without players. Ended once its timer is stopped.</summary>
         public class FrameClock
         {
             public readonly List<FramePlayer> Players = new List<FramePlayer>();
             public int Frame;
             public readonly List<uint[]> Commands = new List<uint[]>();
             public Timer Timer;
+            public bool Ended;
+            public Fight Fight;
+            public long Until;
             public readonly List<byte> Played = new List<byte>();
             public int PlayedFrame;
         }
@@ -100,7 +105,7 @@ namespace ZM.GameServer
         }
 
         /// <summary>One frame to each player: the commands gathered (u32 frame, u16 count, the commands). A player whose
-        /// fight is over or who is gone gets no more; the clock ends with its last player.</summary>
+        /// fight is over or who is gone gets no more; the clock ends with its last player (a guild war's, at its end).</summary>
         void Tick(FrameClock clock)
         {
             lock (Lock)
@@ -110,9 +115,10 @@ namespace ZM.GameServer
                     clock.Players.Remove(p);
                     if (mClocks.ContainsKey(p.Role.Id) && mClocks[p.Role.Id] == clock) mClocks.Remove(p.Role.Id);
                 }
-                if (clock.Players.Count == 0)
+                if (clock.Players.Count == 0 && DateTimeOffset.UtcNow.ToUnixTimeSeconds() >= clock.Until)
                 {
                     clock.Timer.Dispose();
+                    clock.Ended = true;
                     return;
                 }
                 clock.Frame++;

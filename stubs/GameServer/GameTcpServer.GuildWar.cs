@@ -6,7 +6,8 @@
 // ZM_SID_ACTIVITY_GUILD_FIGHT_INFO (u8 command, u32 error, the command's fields, as DecodePacketGVGInfo reads
 // them): GVG_JOIN by an officer while the war runs joins the war of its guild's pair, one fight played by one clock
 // for all who join it (its data, the fight answer and the frames; every fighter of both guilds enters at its first
-// frame; a member who joins later first gets the frames so far), GVG_QUIT leaves it (PLAYER_LEAVE to the others).
+// frame; a member who joins later, or comes back, first gets the frames so far; a join of a member who plays it
+// already is not answered), GVG_QUIT leaves it (PLAYER_LEAVE to the others). The clock runs while the war's time does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -109,15 +110,16 @@ namespace ZM.GameServer
             }
 
             FrameClock war;
-            if (mWars.TryGetValue(pair[0], out war) && war.Players.Count > 0) fight = war.Players[0].Fight;
-            else
+            if (!mWars.TryGetValue(pair[0], out war) || war.Ended)
             {
                 List<Role>[] sides = pair.Select(g => g.Members.Select(GuildFighter).ToList()).ToArray();
-                fight = new Fight { Level = State.GuildWar.Level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), Sides = sides };
                 mWars[pair[0]] = war = StartFrames(new List<GameSession>());      // GameTcpServer.BattleFrames.cs
+                war.Fight = new Fight { Level = State.GuildWar.Level, Seed = (uint)mSeeds.Next(1, 0x7fffffff), Sides = sides };
+                war.Until = start + State.GuildWar.Time;
                 for (int i = 0; i < sides[0].Count + sides[1].Count; i++) war.Commands.Add(new[] { (uint)i, ControlPlayerEnter, 0u, 0u });
             }
-            mFights[role.Id] = fight;
+            else if (war.Players.Any(p => p.Role == role && p.Fight == fight)) return;     // pressed again: it plays the war already
+            mFights[role.Id] = fight = war.Fight;
             session.Send(GvgSides(command, guild, start), FightData(role, fight.Level, fight.Seed),
                 new PacketWriter(Sid.ZM_SID_CAMPAIGN_FIGHT_ANSWER).U8(FightGuild).U16(0).U8(0).U8(0).U8(0));
             JoinFrames(war, session, fight.Sides[0].Concat(fight.Sides[1]).ToList().IndexOf(role));

@@ -67,6 +67,7 @@ namespace ZM.GameServer
             if (mListener != null) mListener.Stop();
             mListener = null;
             foreach (GameSession s in Sessions) s.Close();
+            lock (Lock) foreach (FrameClock war in mWars.Values) war.Until = 0;     // its guild wars end with it
         }
 
         public void Dispose() { Stop(); }
