@@ -196,6 +196,25 @@ namespace GameTests
         }
     
         [Fact]
+        public void KeptAttackingTheRolesNormalAttackChainsItsSecondAndThirdBlow()
+        {
+            using (Harness h = CityTests.InCity())
+            {
+                Fight(h, 0, 1, "level_1_2");
+                Assert.True(Frames(h, () => Scene().m_pMonsterArray.Count > 0, 300), Logged(h));
+                System.Collections.Generic.List<string> blows = new System.Collections.Generic.List<string>();
+                Assert.True(FightUntil(h, () =>
+                {
+                    cCharacter c = Role().m_Char;
+                    string blow = c.m_pBaseAttr[3] == (int)CHAR_STATE.ATTACK ? c.CharGetAnimationString() : null;
+                    if (blow != null && (blows.Count == 0 || blows.Last() != blow)) blows.Add(blow);
+                    return string.Join(",", blows).Contains("gongji1,gongji2,gongji3");
+                }, 1500), string.Join(",", blows));
+                NoExceptions(h);
+            }
+        }
+
+        [Fact]
         public void AClickRunsThereADoubleClickRollsAndASwipeCharges()
         {
             // rolling and charging are open from main task progress 1
