@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -202,7 +203,7 @@ namespace GameTests
             {
                 Fight(h, 0, 1, "level_1_2");
                 Assert.True(Frames(h, () => Scene().m_pMonsterArray.Count > 0, 300), Logged(h));
-                System.Collections.Generic.List<string> blows = new System.Collections.Generic.List<string>();
+                List<string> blows = new List<string>();
                 Assert.True(FightUntil(h, () =>
                 {
                     cCharacter c = Role().m_Char;
