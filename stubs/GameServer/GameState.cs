@@ -52,7 +52,11 @@ namespace ZM.GameServer
         {
             GameState state = JsonSerializer.Deserialize<GameState>(File.ReadAllText(file), new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip });
             foreach (Account a in state.Accounts)
-                foreach (Role r in a.Roles) r.Account = a;
+                foreach (Role r in a.Roles)
+                {
+                    r.Account = a;
+                    if (r.Logout < 0) r.Logout += DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                }
             return state;
         }
 
@@ -110,6 +114,9 @@ namespace ZM.GameServer
         [JsonPropertyName("money")] public uint Money { get; set; }
         [JsonPropertyName("rmb")] public int Rmb { get; set; }
         [JsonPropertyName("vigor")] public int Vigor { get; set; }
+        /// <summary>The role's last logout, Unix seconds (0: none, or playing); a negative one in the data counts back
+        /// from the server's start.</summary>
+        [JsonPropertyName("logout")] public long Logout { get; set; }
         [JsonPropertyName("weapon")] public string Weapon { get; set; } = "";
         [JsonPropertyName("dress")] public string Dress { get; set; } = "";
         [JsonPropertyName("fashion_weapon")] public string FashionWeapon { get; set; } = "";

@@ -132,6 +132,8 @@ namespace ZM.GameServer
             public List<Role> Players;
             /// <summary>A guild war's two sides, its fight roles and enemy roles (GameTcpServer.GuildWar.cs), null in others.</summary>
             public List<Role>[] Sides;
+            /// <summary>A guild war's side that holds the statue at the end, as its fighters' results tell (0 the defender).</summary>
+            public int Owner;
         }
 
         readonly Dictionary<ulong, Fight> mFights = new Dictionary<ulong, Fight>();
@@ -322,6 +324,7 @@ namespace ZM.GameServer
             if (CaravanFought(session, role, result == 1)) return;             // GameTcpServer.Caravan.cs
             if (fight.God != null) GodDamaged(fight.God, role, (int)damage);    // GameTcpServer.Campaign.cs
             bool won = result == 1;
+            if (fight.Sides != null) fight.Owner = fight.Sides[0].Contains(role) == won ? 0 : 1;
             ArenaFought(session, role, won);                                    // GameTcpServer.Arena.cs
             AdventureFought(session, role, level, won);
             int expOld = role.Exp;

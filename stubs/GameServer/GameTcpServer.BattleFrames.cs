@@ -115,7 +115,9 @@ namespace ZM.GameServer
                     clock.Players.Remove(p);
                     if (mClocks.ContainsKey(p.Role.Id) && mClocks[p.Role.Id] == clock) mClocks.Remove(p.Role.Id);
                 }
-                if (clock.Players.Count == 0 && DateTimeOffset.UtcNow.ToUnixTimeSeconds() >= clock.Until)
+                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                if (clock.Fight != null && now >= clock.Until) GuildWarEnded(clock);   // GameTcpServer.GuildWar.cs
+                if (clock.Players.Count == 0 && now >= clock.Until)
                 {
                     clock.Timer.Dispose();
                     clock.Ended = true;

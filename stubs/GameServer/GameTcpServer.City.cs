@@ -20,10 +20,10 @@ namespace ZM.GameServer
         const uint TaskCommandAccept = 0, TaskCommandSubmit = 1;
         /// <summary>The main task of progress n is task MainTaskFirstId + n.</summary>
         const uint MainTaskFirstId = 1001;
-        /// <summary>ZM_GET_REWARD_COMMAND: month card, rebate, meal.</summary>
-        const uint RewardCommandMonthCard = 7, RewardCommandChargeBack = 8, RewardCommandDailyMeal = 12;
-        /// <summary>ZM_GET_REWARD_TYPE of the answers: main task, month card, rebate, meal.</summary>
-        const uint RewardTypeMainTask = 9, RewardTypeMonthCard = 23, RewardTypeChargeBack = 24, RewardTypeDailyMeal = 38;
+        /// <summary>ZM_GET_REWARD_COMMAND: month card, rebate, vigor getback, meal.</summary>
+        const uint RewardCommandMonthCard = 7, RewardCommandChargeBack = 8, RewardCommandVigorGetback = 10, RewardCommandDailyMeal = 12;
+        /// <summary>ZM_GET_REWARD_TYPE of the answers: main task, month card, rebate, vigor getback, meal.</summary>
+        const uint RewardTypeMainTask = 9, RewardTypeMonthCard = 23, RewardTypeChargeBack = 24, RewardTypeVigorToExp = 32, RewardTypeDailyMeal = 38;
         /// <summary>ZM_PURCHASE_COMMAND.DAILY_MEAL_ADD: an extra snack for a meal.</summary>
         const uint PurchaseDailyMealAdd = 35;
         /// <summary>The client's icon-info item ids (1000 + ZM_ITEM_TYPE): coins, ingots, vigor.</summary>
@@ -34,11 +34,14 @@ namespace ZM.GameServer
         /// <summary>The VIP prerogative (VIPPrerogativeDesc) of the meal's extra snack.</summary>
         const int VipMealAddSnack = 43;
 
-        /// <summary>The city's part of a role's sync at login.</summary>
+        /// <summary>The city's part of a role's sync at login; a role whose last logout lies whole days back is told
+        /// the days whose overflowing vigor it may get back (ZM_SID_VIGOR_TO_EXP: u16 days).</summary>
         List<PacketWriter> CitySync(GameSession session, Role role)
         {
             NewDay(role);
-            return new List<PacketWriter>
+            if (role.Logout > 0) role.City.VigorDays += (int)((DateTimeOffset.UtcNow.ToUnixTimeSeconds() - role.Logout) / 86400);
+            role.Logout = 0;
+            List<PacketWriter> sync = new List<PacketWriter>
             {
                 TaskInfo(role),
                 new PacketWriter(Sid.ZM_SID_PACKAGE_NPC).U16((uint)State.City.Npcs.Count).Each(State.City.Npcs, (w, n) => w.U32(n)),
@@ -49,6 +52,13 @@ namespace ZM.GameServer
                 new PacketWriter(Sid.ZM_SID_PACKAGE_EQUIP_FRAGMENT).U16((uint)role.City.Fragments.Count).U8(0)
                     .Each(Enumerable.Range(0, role.City.Fragments.Count), (w, i) => w.U16((uint)i).U32((uint)role.City.Fragments[i])),
             };
+            if (role.City.VigorDays > 0) sync.Add(VigorGetbackInfo(role));
+            return sync;
+        }
+
+        PacketWriter VigorGetbackInfo(Role role)
+        {
+            return new PacketWriter(Sid.ZM_SID_VIGOR_TO_EXP).U16((uint)role.City.VigorDays);
         }
 
         /// <summary>The server's local time (the time zone of its config): seconds since 1970.</summary>
@@ -204,7 +214,9 @@ namespace ZM.GameServer
         }
 
         /// <summary>A reward (cs_encode_packet.GetReward: u8 command, then u8 index for the meal): the month card's
-        /// ingots once a day while the card lasts, the rebate's ingots once, a meal's vigor in its time. A refusal
+        /// ingots once a day while the card lasts, the rebate's ingots once, a meal's vigor in its time, the vigor of the days
+        /// away (u8 0: got back, a vigor a day for vigor_getback_rmb ingots a day, as the popup says; 1: given up, answered
+        /// by the result answer the city waits for). A refusal
         /// comes as RESULT_ANSWER with the error the client shows (69, 70, 71 for the meal, 5 otherwise).</summary>
         [Handles(Cid.ZM_CID_GET_REWARD)]
         void OnGetReward(GameSession session, PacketReader request)
@@ -242,6 +254,27 @@ namespace ZM.GameServer
                     city.MealsTaken |= 1 << meal;
                     role.Vigor += vigor;
                     session.Send(MealInfo(role), RoleAttrPacket(role), RewardAnswer(RewardTypeDailyMeal, ItemVigor, (uint)vigor));
+                    return;
+                case RewardCommandVigorGetback:
+                    bool pay = request.U8() == 0;
+                    int days = city.VigorDays, cost = pay ? days * State.City.VigorGetbackRmb : 0;
+                    if (days == 0 || role.Rmb < cost)
+                    {
+                        session.Send(Refusal(Cid.ZM_CID_GET_REWARD, days == 0 ? ErrorNotExists : ErrorIngotLack, command));
+                        return;
+                    }
+                    city.VigorDays = 0;
+                    if (!pay)
+                    {
+                        session.Send(VigorGetbackInfo(role), new PacketWriter(Sid.ZM_SID_RESULT_ANSWER).U16((uint)Cid.ZM_CID_GET_REWARD).I32(0).U16(command));
+                        return;
+                    }
+                    role.Rmb -= cost;
+                    role.Vigor += days;
+                    session.Send(VigorGetbackInfo(role), RoleAttrPacket(role), RewardAnswer(RewardTypeVigorToExp, ItemVigor, (uint)days));
+                    return;
+                case RewardCommandGuildFight:
+                    OnGetGuildWarReward(session, role);  // GameTcpServer.GuildWar.cs
                     return;
                 case RewardCommandDailyGuild:
                     OnGetGuildGift(session, role);  // GameTcpServer.Guild.cs
@@ -312,6 +345,8 @@ namespace ZM.GameServer
         [JsonPropertyName("snack_vigor")] public int SnackVigor { get; set; } = 10;
         /// <summary>The ingots the month card gives a day.</summary>
         [JsonPropertyName("month_card_rmb")] public uint MonthCardRmb { get; set; } = 100;
+        /// <summary>The ingots that get back a day away's overflowing vigor.</summary>
+        [JsonPropertyName("vigor_getback_rmb")] public int VigorGetbackRmb { get; set; } = 10;
     }
 
     /// <summary>A meal's time (seconds of the day) and vigor.</summary>
@@ -337,6 +372,8 @@ namespace ZM.GameServer
         [JsonIgnore] public long Day = -1;
         [JsonIgnore] public int MealsTaken;
         [JsonIgnore] public int[] SnacksAdded = new int[0];
+        /// <summary>The whole days away whose overflowing vigor waits to be got back or given up.</summary>
+        [JsonIgnore] public int VigorDays;
         /// <summary>The equipment fragments by the client's fragment index (ZM_SID_PACKAGE_EQUIP_FRAGMENT: one per kind).</summary>
         [JsonPropertyName("fragments")] public List<int> Fragments { get; set; } = new List<int> { 0, 0, 0 };
     }

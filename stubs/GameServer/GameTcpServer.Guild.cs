@@ -46,7 +46,7 @@ namespace ZM.GameServer
             List<PacketWriter> sync = new List<PacketWriter>();
             GuildData guild = GuildOf(role);
             if (guild != null) sync.Add(GuildInfoPacket(guild, role));
-            if (guild != null) sync.AddRange(GuildWarInfo(guild));     // GameTcpServer.GuildWar.cs
+            if (guild != null) sync.AddRange(GuildWarInfo(guild, role));   // GameTcpServer.GuildWar.cs
             sync.Add(GuildSpellPacket(role));
             sync.Add(LevelupInfoPacket(role));
             return sync;
@@ -576,6 +576,9 @@ namespace ZM.GameServer
         [JsonPropertyName("auto_add")] public bool AutoAdd { get; set; }
         [JsonPropertyName("members")] public List<GuildMemberData> Members { get; set; } = new List<GuildMemberData>();
         [JsonPropertyName("applicants")] public List<GuildMemberData> Applicants { get; set; } = new List<GuildMemberData>();
+        /// <summary>The rank the guild holds after its last war, and that war's day (local days since 1970; GameTcpServer.GuildWar.cs).</summary>
+        [JsonIgnore] public int WarRank;
+        [JsonIgnore] public long WarDay = -1;
     }
 
     /// <summary>A guild member or applicant: a role of the server (its level and career are the role's) or another
@@ -605,6 +608,8 @@ namespace ZM.GameServer
         [JsonIgnore] public long Day = -1;
         [JsonIgnore] public int GiftFlag;
         [JsonIgnore] public long QuitDay = -1;
+        /// <summary>The day the role took its guild war's reward.</summary>
+        [JsonIgnore] public long WarRewardDay = -1;
 
         public int SpellLevel(int spell) { return spell < Spells.Count ? Spells[spell] : 0; }
 

@@ -8,6 +8,8 @@
 // for all who join it (its data, the fight answer and the frames; every fighter of both guilds enters at its first
 // frame; a member who joins later, or comes back, first gets the frames so far; a join of a member who plays it
 // already is not answered), GVG_QUIT leaves it (PLAYER_LEAVE to the others). The clock runs while the war's time does.
+// When the time ends, the statue's owner holds the rank fought for and the other guild the next; both guilds' members
+// are told (GVG_END, also at a login that day while its reward, GET_REWARD GUILD_FIGHT, is not taken).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +20,9 @@ namespace ZM.GameServer
     public partial class GameTcpServer
     {
         /// <summary>GVG_CHECK_INFO_COMMAND: join, quit, both sides' info, the war runs (GVG_SHOW_JION).</summary>
-        const uint GvgJoin = 0, GvgQuit = 1, GvgInfo = 2, GvgRunning = 6;
+        const uint GvgJoin = 0, GvgQuit = 1, GvgInfo = 2, GvgEnd = 4, GvgRunning = 6;
+        /// <summary>ZM_GET_REWARD_COMMAND.GUILD_FIGHT and ZM_GET_REWARD_TYPE.ZM_REWARD_TYPE_GUILD_FIGHT.</summary>
+        const uint RewardCommandGuildFight = 6, RewardTypeGuildFight = 20;
         /// <summary>ZM_CAMPAIGN_FIGHT_COMMAND.GUILD_FIGHT; ZM_CONTROL_COMMAND.PLAYER_LEAVE, PLAYER_ENTER.</summary>
         const uint FightGuild = 9, ControlPlayerLeave = 100, ControlPlayerEnter = 101;
         /// <summary>The guild position (cs_union_member_info.i32Position) of a knight, the lowest that leads a guild to war.</summary>
@@ -45,14 +49,52 @@ namespace ZM.GameServer
             return start - State.Config.TimeZoneOffset;
         }
 
-        /// <summary>A member's info at login: both sides of its guild's pair, then whether the war runs.</summary>
-        List<PacketWriter> GuildWarInfo(GuildData guild)
+        /// <summary>A member's info at login: both sides of its guild's pair, then whether the war runs, or that today's
+        /// war ended while its reward is not taken.</summary>
+        List<PacketWriter> GuildWarInfo(GuildData guild, Role role)
         {
             bool running;
             long start = GuildWarStart(out running);
             List<PacketWriter> info = new List<PacketWriter> { GvgSides(GvgInfo, guild, start) };
             if (running) info.Add(GvgAnswer(GvgRunning, 0).U32((uint)start));
+            if (guild.WarDay == LocalNow() / 86400 && role.Guild.WarRewardDay != guild.WarDay) info.Add(GvgAnswer(GvgEnd, 0).U16((uint)guild.WarRank));
             return info;
+        }
+
+        /// <summary>The war's time is over (once a day): the side that holds the statue at the end holds the rank fought
+        /// for, the other the next; the online members of both guilds are told (u16 the rank their guild holds).</summary>
+        void GuildWarEnded(FrameClock clock)
+        {
+            GuildData defender = mWars.Where(w => w.Value == clock).Select(w => w.Key).FirstOrDefault();
+            int rank = 0;
+            List<GuildData> pair = defender == null ? null : GuildWarPair(defender, out rank);
+            long today = LocalNow() / 86400;
+            if (pair == null || defender.WarDay == today) return;
+            pair[clock.Fight.Owner].WarRank = rank;
+            pair[1 - clock.Fight.Owner].WarRank = rank + 1;
+            foreach (GuildData g in pair) g.WarDay = today;
+            foreach (GameSession s in Sessions.Where(s => s.Role != null && pair.Contains(GuildOf(s.Role))))
+                s.Send(GvgAnswer(GvgEnd, 0).U16((uint)GuildOf(s.Role).WarRank));
+        }
+
+        /// <summary>GET_REWARD GUILD_FIGHT: once, the money of the rank the guild holds after today's war. The answer has
+        /// the rank and the rank fought for next, as the client's result texts have it: the holder of rank 1 keeps it,
+        /// another holder fights two ranks up, the other side two ranks down.</summary>
+        void OnGetGuildWarReward(GameSession session, Role role)
+        {
+            GuildData guild = GuildOf(role);
+            long today = LocalNow() / 86400;
+            if (guild == null || guild.WarDay != today || role.Guild.WarRewardDay == today)
+            {
+                session.Send(Refusal(Cid.ZM_CID_GET_REWARD, ErrorNotExists, RewardCommandGuildFight));
+                return;
+            }
+            role.Guild.WarRewardDay = today;
+            int rank = guild.WarRank, next = rank % 2 == 1 ? Math.Max(1, rank - 2) : rank + 1;
+            uint money = State.GuildWar.RewardMoney[Math.Min(rank, State.GuildWar.RewardMoney.Count) - 1];
+            role.Money += money;
+            session.Send(RoleAttrPacket(role), new PacketWriter(Sid.ZM_SID_GET_REWARD_ANSWER).U8(RewardTypeGuildFight).I32(0)
+                .U16((uint)rank).U16((uint)next).U8(1).U32(ItemCoin).U32(money).U8(0));
         }
 
         PacketWriter GvgAnswer(uint command, int error)
@@ -144,6 +186,8 @@ namespace ZM.GameServer
         [JsonPropertyName("scene")] public string Scene { get; set; } = "level_guild";
         [JsonPropertyName("enemy_point")] public string EnemyPoint { get; set; } = "point_g_1";
         [JsonPropertyName("level")] public BattleLevel Level { get; set; } = new BattleLevel { Type = 9, MultiPlayer = true, RolePoint = "point_shou_1" };
+        /// <summary>The money each member gets for the rank its guild holds after the war, from rank 1 (the last for the ranks below).</summary>
+        [JsonPropertyName("reward_money")] public List<uint> RewardMoney { get; set; } = new List<uint> { 5000, 3000, 2000, 1000 };
 
         /// <summary>cs_decode_packet_handle.DecodePacketConfig's guild fight times, in its order.</summary>
         public int[] Times()

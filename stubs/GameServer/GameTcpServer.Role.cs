@@ -112,7 +112,7 @@ namespace ZM.GameServer
                 .U8(0).U8(0).U8(0).U8(0).U8(0).U8(0).U8(0)  // caravan times and limits
                 .Str(State.Campaign.CaravanLevel).Str("").Str("").Str("")  // caravan level, camera corners, born point
                 .U16((uint)State.Campaign.MopUpRmb).U32(0).U32(0).U8(0).U8(0)  // mop-up cost, arena settlement, guild fight reward and scores
-                .U16(0).U8(0).U8(0).U8(0).U8(0)             // vigor get-back cost, QQ VIP bonuses
+                .U16((uint)State.City.VigorGetbackRmb).U8(0).U8(0).U8(0).U8(0)   // vigor get-back cost (GameTcpServer.City.cs), QQ VIP bonuses
                 .U32(0).Str("").Str("")                     // weekly event start, share urls
                 .U8(0);                                     // weekly event notice images (none)
             return w;

@@ -183,11 +183,12 @@ namespace ZM.GameServer
             Close();
         }
 
-        /// <summary>Drops the connection.</summary>
+        /// <summary>Drops the connection: its role logs out.</summary>
         public void Close()
         {
             if (mClosed) return;
             mClosed = true;
+            if (Role != null) Role.Logout = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             try { mSocket.Shutdown(SocketShutdown.Both); } catch (Exception) { }
             mSocket.Close();
             Server.Log("[game] session " + Id + " closed");

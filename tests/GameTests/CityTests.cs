@@ -298,6 +298,26 @@ namespace GameTests
             }
         }
 
+        /// <summary>Three days away: the vigor getback's button, its popup (a vigor a day for 10 ingots a day) and the ingots paid.</summary>
+        [Fact]
+        public void ARoleAwayForDaysGetsItsOverflowingVigorBackForIngots()
+        {
+            using (Harness h = InCity((s, r) => r.Logout = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3 * 86400 - 60))
+            {
+                const string popup = "PromptUIRoot/RewardPopupPanel(Clone)/";
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton114"), string.Join(",", Buttons(h, "TopRightH")));
+                Assert.True(h.Host.RunUntil(() => h.Host.Find(popup) != null, 5), Logged(h));
+                Assert.Equal("体力:[ffff00]3", Label(h, popup + "Container/Reward"));
+                Assert.Equal("是否花费[ffff00]30[-]元宝取回？", Label(h, popup + "Container/BottomDesc"));
+                int rmb = Game.PlayerData.m_i32RMB, vigor = Game.PlayerData.m_i32Vigor;
+                Assert.True(h.Host.Click(popup + "Buttons/Button1"));
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_i32Vigor == vigor + 3, 5), Logged(h));
+                Assert.Equal(rmb - 30, Game.PlayerData.m_i32RMB);
+                Assert.True(h.Host.RunUntil(() => !Buttons(h, "TopRightH").Contains("FunctionButton114"), 5));
+                NoExceptions(h);
+            }
+        }
+
         [Fact]
         public void TheHudsRebateMonthCardAndMealRewardsAreClaimedAndASnackNeedsItsVipLevel()
         {

@@ -397,6 +397,17 @@ namespace GameTests
             }
         }
 
+        /// <summary>小雪's client at the protocol, on the partner connection, joins the guild war.</summary>
+        static Role XiaoxueJoinsTheWar(Harness h, TcpClient partner)
+        {
+            Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Any(s => s.Role == null), 5));
+            Role xiaoxue = h.GameServer.State.FindRole(281474976710660);
+            lock (h.GameServer.Lock) h.GameServer.Sessions.First(s => s.Role == null).Role = xiaoxue;
+            ArenaTests.Send(partner, 1, ZM_CPID.ZM_CID_GUILD_FIGHT_OPERATE, new byte[] { 0 });
+            Assert.True(h.Host.RunUntil(() => h.GameServer.FramesOf(xiaoxue) != null, 5), Logged(h));
+            return xiaoxue;
+        }
+
         /// <summary>The guild war: one fight for all who join it. 小雪 (a knight of 剑阁, her client at the protocol, a connection
         /// of her own) joins first and turns her auto fight on; 剑心 joining later replays the war so far behind the loading
         /// panel, then plays the same war: her role fights by itself in his copy, and his command reaches her frames.</summary>
@@ -407,11 +418,7 @@ namespace GameTests
             using (Harness h = InCity((s, r) => { Guild(s, 0, 2, "阿强", "小雪").Members[2].Position = 2; s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset) % 86400 - 60; }))
             {
                 using TcpClient partner = new TcpClient("127.0.0.1", h.GameServer.Port);
-                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Any(s => s.Role == null), 5));
-                Role xiaoxue = h.GameServer.State.FindRole(281474976710660);
-                lock (h.GameServer.Lock) h.GameServer.Sessions.First(s => s.Role == null).Role = xiaoxue;
-                ArenaTests.Send(partner, 1, ZM_CPID.ZM_CID_GUILD_FIGHT_OPERATE, new byte[] { 0 });
-                Assert.True(h.Host.RunUntil(() => h.GameServer.FramesOf(xiaoxue) != null, 5), Logged(h));
+                Role xiaoxue = XiaoxueJoinsTheWar(h, partner);
                 ArenaTests.Send(partner, 2, ZM_CPID.ZM_CID_CONTROL_COMMAND, new byte[] { (byte)ZM_CONTROL_COMMAND.AUTO_FIGHT }.Concat(new byte[12]));
                 Assert.True(h.Host.RunUntil(() => h.GameServer.FramesOf(xiaoxue).Frame > 30, 5), Logged(h));
 
@@ -433,6 +440,39 @@ namespace GameTests
                 Assert.True(Active(h, "UIRoot/Camera/ScreenZeroPoint/MiniChatPanel(Clone)"), h.Host.Show());
                 Assert.Equal("已击杀敌人:[ffff00]0", Label(h, "UIRoot/Camera/GVGKill/Num"));
                 Assert.True(h.Host.RunUntil(() => Label(h, "UIRoot/Camera/GVGOccupied/CD").StartsWith("离敌方胜利还有:"), 5), h.Host.Show());
+                NoExceptions(h);
+            }
+        }
+
+        /// <summary>The war's time ends while 小雪 plays it: 剑心 in the city loses the war's entry and gets its reward's
+        /// button; the statue stayed with the defender, so 剑阁 (the attacker) holds the rank below it, and its money comes once.</summary>
+        [Fact]
+        public void TheWarsEndBringsItsRewardForTheRankTheGuildHolds()
+        {
+            using (Harness h = InCity((s, r) =>
+            {
+                Guild(s, 0, 2, "小雪").Members[1].Position = 2;
+                s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset) % 86400 - 60;
+                s.GuildWar.Time = 70;
+            }))
+            {
+                using TcpClient partner = new TcpClient("127.0.0.1", h.GameServer.Port);
+                XiaoxueJoinsTheWar(h, partner);
+                Assert.True(Active(h, Hud + "TopRightH/Buttons/FunctionButton19"));
+
+                Assert.True(h.Host.RunUntil(() => Active(h, Hud + "TopRightH/Buttons/FunctionButton107"), 20), Logged(h));
+                Assert.False(Active(h, Hud + "TopRightH/Buttons/FunctionButton19"));
+                int rank = Game.PlayerData.m_kGVGInfo.m_u16VieRank + 1;
+                Assert.Equal(rank, Game.PlayerData.m_kGVGInfo.m_u16SelfRank);
+                uint money = Game.PlayerData.m_u32Money;
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton107"));
+                Assert.True(h.Host.RunUntil(() => h.Host.Find("PromptUIRoot/RewardPopupPanel(Clone)") != null, 5), Logged(h));
+                Assert.Contains("第" + rank + "名", Label(h, "PromptUIRoot/RewardPopupPanel(Clone)/Container/TopDesc"));
+                Assert.Equal(money + 1000, Game.PlayerData.m_u32Money);
+                Assert.True(h.Host.Click("PromptUIRoot/RewardPopupPanel(Clone)/Buttons/Button1"));
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton107"));
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_ResultAnswer.m_i32ErrorCode == 5, 5), Logged(h));
+                Assert.Equal(money + 1000, Game.PlayerData.m_u32Money);
                 NoExceptions(h);
             }
         }
