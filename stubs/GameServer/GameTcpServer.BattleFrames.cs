@@ -115,10 +115,9 @@ namespace ZM.GameServer
                     clock.Players.Remove(p);
                     if (mClocks.ContainsKey(p.Role.Id) && mClocks[p.Role.Id] == clock) mClocks.Remove(p.Role.Id);
                 }
-                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                if (clock.Fight != null && now >= clock.Until) GuildWarEnded(clock);   // GameTcpServer.GuildWar.cs
-                if (clock.Players.Count == 0 && now >= clock.Until)
+                if (clock.Players.Count == 0 && DateTimeOffset.UtcNow.ToUnixTimeSeconds() >= clock.Until)
                 {
+                    if (clock.Fight != null) GuildWarEnded(clock);      // GameTcpServer.GuildWar.cs
                     clock.Timer.Dispose();
                     clock.Ended = true;
                     return;

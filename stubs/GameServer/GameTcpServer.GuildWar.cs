@@ -8,8 +8,9 @@
 // for all who join it (its data, the fight answer and the frames; every fighter of both guilds enters at its first
 // frame; a member who joins later, or comes back, first gets the frames so far; a join of a member who plays it
 // already is not answered), GVG_QUIT leaves it (PLAYER_LEAVE to the others). The clock runs while the war's time does.
-// When the time ends, the statue's owner holds the rank fought for and the other guild the next; both guilds' members
-// are told (GVG_END, also at a login that day while its reward, GET_REWARD GUILD_FIGHT, is not taken).
+// When the time has ended and its last fighter's fight with it, the statue's owner holds the rank fought for and the
+// other guild the next; both guilds' members are told (GVG_END, also at a login that day while its reward,
+// GET_REWARD GUILD_FIGHT, is not taken).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,18 +62,18 @@ namespace ZM.GameServer
             return info;
         }
 
-        /// <summary>The war's time is over (once a day): the side that holds the statue at the end holds the rank fought
-        /// for, the other the next; the online members of both guilds are told (u16 the rank their guild holds).</summary>
+        /// <summary>The war's clock ends (its time over, its fighters' fights done): the side that holds the statue at the
+        /// end holds the rank fought for, the other the next; the online members of both guilds are told (u16 the rank
+        /// their guild holds).</summary>
         void GuildWarEnded(FrameClock clock)
         {
             GuildData defender = mWars.Where(w => w.Value == clock).Select(w => w.Key).FirstOrDefault();
             int rank = 0;
             List<GuildData> pair = defender == null ? null : GuildWarPair(defender, out rank);
-            long today = LocalNow() / 86400;
-            if (pair == null || defender.WarDay == today) return;
+            if (pair == null) return;
             pair[clock.Fight.Owner].WarRank = rank;
             pair[1 - clock.Fight.Owner].WarRank = rank + 1;
-            foreach (GuildData g in pair) g.WarDay = today;
+            foreach (GuildData g in pair) g.WarDay = LocalNow() / 86400;
             foreach (GameSession s in Sessions.Where(s => s.Role != null && pair.Contains(GuildOf(s.Role))))
                 s.Send(GvgAnswer(GvgEnd, 0).U16((uint)GuildOf(s.Role).WarRank));
         }

@@ -444,8 +444,8 @@ namespace GameTests
             }
         }
 
-        /// <summary>The war's time ends while 小雪 plays it: 剑心 in the city loses the war's entry and gets its reward's
-        /// button; the statue stayed with the defender, so 剑阁 (the attacker) holds the rank below it, and its money comes once.</summary>
+        /// <summary>小雪 plays the war and leaves it; when its time ends, 剑心 in the city loses the war's entry and gets its
+        /// reward's button: the statue stayed with the defender, so 剑阁 (the attacker) holds the rank below it, and its money comes once.</summary>
         [Fact]
         public void TheWarsEndBringsItsRewardForTheRankTheGuildHolds()
         {
@@ -458,6 +458,7 @@ namespace GameTests
             {
                 using TcpClient partner = new TcpClient("127.0.0.1", h.GameServer.Port);
                 XiaoxueJoinsTheWar(h, partner);
+                ArenaTests.Send(partner, 2, ZM_CPID.ZM_CID_GUILD_FIGHT_OPERATE, new byte[] { 1 });
                 Assert.True(Active(h, Hud + "TopRightH/Buttons/FunctionButton19"));
 
                 Assert.True(h.Host.RunUntil(() => Active(h, Hud + "TopRightH/Buttons/FunctionButton107"), 20), Logged(h));
