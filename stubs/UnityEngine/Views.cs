@@ -8,9 +8,10 @@
 // A field of an object type takes a path inside the view ("" is the root, "A/B" a child) or
 // "res:Path" (Resources.Load). Public or [SerializeField] object fields still null afterwards get blank
 // placeholders (a child named after the field holding that component), as the editor would have wired
-// them; serialized strings, arrays and lists are never null, as in Unity. An NGUI callback entry (EventDelegate,
-// e.g. in UIButton.onClick or a tween's onFinished) is { "target": path, "method": "Name" }: the component of the
-// object at the path that has the method Name() is called, as NGUI's serialized callbacks are.
+// them, but for a field the view names as null (left empty on purpose); serialized strings, arrays and lists
+// are never null, as in Unity. An NGUI callback entry (EventDelegate, e.g. in UIButton.onClick or a tween's
+// onFinished) is { "target": path, "method": "Name" }: the component of the object at the path that has the
+// method Name() is called, as NGUI's serialized callbacks are.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,7 +58,7 @@ namespace UnityEngine
             List<Pending> pending = new List<Pending>();
             GameObject go = BuildNode(node, parent, pending, null);
             foreach (Pending p in pending) ApplyFields(p.Comp, p.Fields, p.Root);
-            foreach (Pending p in pending) FillPlaceholders(p.Comp, 0, new HashSet<Type>());
+            foreach (Pending p in pending) FillPlaceholders(p.Comp, 0, new HashSet<Type>(), p.Fields);
             return go;
         }
 
@@ -239,8 +240,9 @@ namespace UnityEngine
                     if (IsSerialized(f)) yield return f;
         }
 
-        /// <summary>Gives a view's component what the editor would have wired: blank placeholders.</summary>
-        static void FillPlaceholders(Component comp, int depth, HashSet<Type> chain)
+        /// <summary>Gives a view's component what the editor would have wired: blank placeholders, but for the
+        /// fields its view names as null.</summary>
+        static void FillPlaceholders(Component comp, int depth, HashSet<Type> chain, JsonElement named = default(JsonElement))
         {
             if (!(comp is MonoBehaviour) || depth > 3) return;
             chain = new HashSet<Type>(chain) { comp.GetType() };
@@ -256,6 +258,8 @@ namespace UnityEngine
                     continue;
                 }
                 if (!typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract || (value as Object) != null) continue;
+                JsonElement given;
+                if (named.ValueKind == JsonValueKind.Object && named.TryGetProperty(f.Name, out given) && given.ValueKind == JsonValueKind.Null) continue;
                 if (typeof(Component).IsAssignableFrom(ft) || ft == typeof(GameObject))
                 {
                     if (chain.Contains(ft)) continue;
