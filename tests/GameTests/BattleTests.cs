@@ -216,6 +216,19 @@ namespace GameTests
         }
 
         [Fact]
+        public void AutoFightAloneChainsTheNormalAttacksSecondBlow()
+        {
+            using (Harness h = CityTests.InCity((s, r) => { r.CampaignProgress = 2; r.City.MainTaskProgress = 2; }))
+            {
+                Fight(h, 0, 1, "level_1_2");
+                Assert.True(h.Host.Click(Hud + "BtnAutoFight"), Logged(h));
+                // no taps: the next blow comes within the first's combo window, no QTE click waited for
+                Assert.True(Frames(h, () => Role().m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.ATTACK && Role().m_Char.CharGetAnimationString() == "gongji2", 600), Logged(h));
+                NoExceptions(h);
+            }
+        }
+
+        [Fact]
         public void AClickRunsThereADoubleClickRollsAndASwipeCharges()
         {
             // rolling and charging are open from main task progress 1
