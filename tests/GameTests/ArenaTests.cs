@@ -382,6 +382,34 @@ namespace GameTests
             }
         }
 
+        /// <summary>The team fight of 哥布林营地 played by auto fight alone (剑心 and 星河, whose blow is role3's) reaches its
+        /// result: the bosses' second stage falls too.</summary>
+        [Fact]
+        public void AnAutoOnlyTeamFightReachesItsResult()
+        {
+            using (Harness h = CityTests.InCity())
+            {
+                h.GameServer.FrameMs = 4;
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton24"), Logged(h));
+                h.Host.RunFrames(2);
+                Assert.True(h.Host.Click(Panels + "party_instance/List/ListRoot/PartyInstance0/BtnItem"), Logged(h));
+                Assert.True(h.Host.Click("PromptUIRoot/LowCombatPowerTipsPanel(Clone)/BtnContinue"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Active(h, Panels + "party_instance/BtnStart"), 5), Logged(h));
+                using TcpClient partner = new TcpClient("127.0.0.1", h.GameServer.Port);
+                Assert.True(h.Host.RunUntil(() => h.GameServer.Sessions.Any(s => s.Role == null), 5));
+                GameSession other = h.GameServer.Sessions.First(s => s.Role == null);
+                lock (h.GameServer.Lock) other.Role = h.GameServer.State.FindRole(281474976710700);
+                Send(partner, 1, ZM_CPID.ZM_CID_TEAM_OPERATE, new byte[] { 2 }.Concat(BitConverter.GetBytes(Game.PlayerData.m_TeamList.m_pTeamList[0].m_i32TeamID)));
+                Assert.True(h.Host.RunUntil(() => Active(h, Panels + "party_instance/Viewport/ListRoot/PartyComrade1"), 5), Logged(h));
+                Assert.True(h.Host.Click(Panels + "party_instance/BtnStart"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_team_1" && Game.Battle.battleStart, 10), Logged(h));
+
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_csFightResult.m_i32FightResult.Get() >= 0, 90), Logged(h));
+                Assert.Equal(1, Game.PlayerData.m_csFightResult.m_i32FightResult.Get());
+                NoExceptions(h);
+            }
+        }
+
         /// <summary>A request of the connection's n-th packet (from 1), framed as the client's encoder frames it.</summary>
         internal static void Send(TcpClient c, uint n, ZM_CPID id, IEnumerable<byte> body)
         {
