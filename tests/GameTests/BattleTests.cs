@@ -190,8 +190,10 @@ namespace GameTests
                 h.Host.RunFrames(2);
                 Assert.Equal(1, Role().m_blAutoFight);
                 Assert.Equal("托管中", Label(h, Hud + "BtnAutoFight/Name"));
+                // no taps: the next blow comes within the first's combo window, no QTE click waited for
+                Assert.True(Frames(h, () => Role().m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.ATTACK && Role().m_Char.CharGetAnimationString() == "gongji2", 600), Logged(h));
                 NoExceptions(h);
-                // no taps: the role's AI fights both waves, its blows not broken off by the wolf's
+                // the role's AI fights both waves, its blows not broken off by the wolf's
                 Assert.True(Frames(h, () => Game.PlayerData.m_csFightResult.m_i32FightResult.Get() == 1, 3000), Logged(h));
             }
         }
@@ -211,19 +213,6 @@ namespace GameTests
                     if (blow != null && (blows.Count == 0 || blows.Last() != blow)) blows.Add(blow);
                     return string.Join(",", blows).Contains("gongji1,gongji2,gongji3");
                 }, 1500), string.Join(",", blows));
-                NoExceptions(h);
-            }
-        }
-
-        [Fact]
-        public void AutoFightAloneChainsTheNormalAttacksSecondBlow()
-        {
-            using (Harness h = CityTests.InCity((s, r) => { r.CampaignProgress = 2; r.City.MainTaskProgress = 2; }))
-            {
-                Fight(h, 0, 1, "level_1_2");
-                Assert.True(h.Host.Click(Hud + "BtnAutoFight"), Logged(h));
-                // no taps: the next blow comes within the first's combo window, no QTE click waited for
-                Assert.True(Frames(h, () => Role().m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.ATTACK && Role().m_Char.CharGetAnimationString() == "gongji2", 600), Logged(h));
                 NoExceptions(h);
             }
         }
