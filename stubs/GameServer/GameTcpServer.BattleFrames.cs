@@ -154,6 +154,7 @@ namespace ZM.GameServer
                 return;
             }
             AddCommand(clock, session.Role, command, x, z);
+            if (command == ControlRobFlagSuccess && clock.Fight != null) clock.Fight.Owner = x == 0 ? 0 : 1;   // a guild war's statue robbed
             if (command == ControlPlayerLeave) mFights.Remove(session.Role.Id);
         }
 

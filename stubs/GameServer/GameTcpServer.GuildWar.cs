@@ -2,19 +2,21 @@
 // pairs, the first of a pair (the holder of the rank fought for) defends the statue, the second attacks; the war
 // runs each day the rules name, from their start for their length (server time). At login a guild's member gets
 // both sides' info and, while the war runs, the info that it runs (the city shows the president's entry, function
-// 19). ZM_CID_GUILD_FIGHT_OPERATE (cs_encode_packet.EncodePacketGVGInfo: u8 command) is answered with
+// 19); the members online when it starts get that info then. ZM_CID_GUILD_FIGHT_OPERATE (cs_encode_packet.EncodePacketGVGInfo: u8 command) is answered with
 // ZM_SID_ACTIVITY_GUILD_FIGHT_INFO (u8 command, u32 error, the command's fields, as DecodePacketGVGInfo reads
 // them): GVG_JOIN by an officer while the war runs joins the war of its guild's pair, one fight played by one clock
 // for all who join it (its data, the fight answer and the frames; every fighter of both guilds enters at its first
 // frame; a member who joins later, or comes back, first gets the frames so far; a join of a member who plays it
 // already is not answered), GVG_QUIT leaves it (PLAYER_LEAVE to the others). The clock runs while the war's time does.
-// When the time has ended and its last fighter's fight with it, the statue's owner holds the rank fought for and the
+// When the time has ended and its last fighter's fight with it, the statue's owner (as the fighters' robs,
+// ROB_FLAG_SUCCESS, and results tell; the defender in a war nobody joined) holds the rank fought for and the
 // other guild the next; both guilds' members are told (GVG_END, also at a login that day while its reward,
 // GET_REWARD GUILD_FIGHT, is not taken).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Serialization;
+using System.Threading;
 
 namespace ZM.GameServer
 {
@@ -24,8 +26,9 @@ namespace ZM.GameServer
         const uint GvgJoin = 0, GvgQuit = 1, GvgInfo = 2, GvgEnd = 4, GvgRunning = 6;
         /// <summary>ZM_GET_REWARD_COMMAND.GUILD_FIGHT and ZM_GET_REWARD_TYPE.ZM_REWARD_TYPE_GUILD_FIGHT.</summary>
         const uint RewardCommandGuildFight = 6, RewardTypeGuildFight = 20;
-        /// <summary>ZM_CAMPAIGN_FIGHT_COMMAND.GUILD_FIGHT; ZM_CONTROL_COMMAND.PLAYER_LEAVE, PLAYER_ENTER.</summary>
-        const uint FightGuild = 9, ControlPlayerLeave = 100, ControlPlayerEnter = 101;
+        /// <summary>ZM_CAMPAIGN_FIGHT_COMMAND.GUILD_FIGHT; ZM_CONTROL_COMMAND.ROB_FLAG_SUCCESS (u32 x: the side that robbed
+        /// the statue), PLAYER_LEAVE, PLAYER_ENTER.</summary>
+        const uint FightGuild = 9, ControlRobFlagSuccess = 10, ControlPlayerLeave = 100, ControlPlayerEnter = 101;
         /// <summary>The guild position (cs_union_member_info.i32Position) of a knight, the lowest that leads a guild to war.</summary>
         const int PositionKnight = 2;
         /// <summary>cs_packet_gvg_info's errors: not a member of a matched guild (1), the war not running (4), no
@@ -68,14 +71,49 @@ namespace ZM.GameServer
         void GuildWarEnded(FrameClock clock)
         {
             GuildData defender = mWars.Where(w => w.Value == clock).Select(w => w.Key).FirstOrDefault();
-            int rank = 0;
-            List<GuildData> pair = defender == null ? null : GuildWarPair(defender, out rank);
+            if (defender != null) GuildWarEnded(defender, clock.Fight.Owner);
+        }
+
+        /// <summary>The war of the defender's pair ends with the statue the owner side's (0 the defender).</summary>
+        void GuildWarEnded(GuildData defender, int owner)
+        {
+            int rank;
+            List<GuildData> pair = GuildWarPair(defender, out rank);
             if (pair == null) return;
-            pair[clock.Fight.Owner].WarRank = rank;
-            pair[1 - clock.Fight.Owner].WarRank = rank + 1;
+            pair[owner].WarRank = rank;
+            pair[1 - owner].WarRank = rank + 1;
             foreach (GuildData g in pair) g.WarDay = LocalNow() / 86400;
             foreach (GameSession s in Sessions.Where(s => s.Role != null && pair.Contains(GuildOf(s.Role))))
                 s.Send(GvgAnswer(GvgEnd, 0).U16((uint)GuildOf(s.Role).WarRank));
+        }
+
+        /// <summary>Looks at the war's time each second (from Start): the watch, and whether the war ran at its last look.</summary>
+        Timer mWarWatch;
+        bool mWarRan;
+
+        /// <summary>When the war's time starts, the online members of the matched guilds are told that it runs, as at
+        /// login; when it ends, the war of a pair that nobody joined (no clock of today's war) ends, the statue its defender's.</summary>
+        void WatchGuildWar()
+        {
+            lock (Lock)
+            {
+                bool running;
+                long start = GuildWarStart(out running);
+                if (running == mWarRan) return;
+                mWarRan = running;
+                foreach (GuildData defender in RankedGuilds().Where((g, i) => i % 2 == 0).ToList())
+                {
+                    int rank;
+                    List<GuildData> pair = GuildWarPair(defender, out rank);
+                    FrameClock war;
+                    if (pair == null) continue;
+                    if (running)
+                        foreach (GameSession s in Sessions.Where(s => s.Role != null && pair.Contains(GuildOf(s.Role))))
+                            s.Send(GvgAnswer(GvgRunning, 0).U32((uint)start));
+                    else if (!mWars.TryGetValue(defender, out war) || war.Until != start + State.GuildWar.Time)
+                        GuildWarEnded(defender, 0);
+                }
+            }
         }
 
         /// <summary>GET_REWARD GUILD_FIGHT: once, the money of the rank the guild holds after today's war. The answer has

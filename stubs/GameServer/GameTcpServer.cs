@@ -58,6 +58,7 @@ namespace ZM.GameServer
             Port = ((IPEndPoint)mListener.LocalEndpoint).Port;
             TcpListener listener = mListener;
             new Thread(() => Accept(listener)) { IsBackground = true, Name = "stand-in game server" }.Start();
+            mWarWatch = new Timer(_ => WatchGuildWar(), null, 1000, 1000);      // GameTcpServer.GuildWar.cs
             Log("[game] tcp on 127.0.0.1:" + Port);
         }
 
@@ -66,6 +67,7 @@ namespace ZM.GameServer
         {
             if (mListener != null) mListener.Stop();
             mListener = null;
+            if (mWarWatch != null) mWarWatch.Dispose();
             foreach (GameSession s in Sessions) s.Close();
             lock (Lock) foreach (FrameClock war in mWars.Values) war.Until = 0;     // its guild wars end with it
         }

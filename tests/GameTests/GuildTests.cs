@@ -444,24 +444,23 @@ namespace GameTests
             }
         }
 
-        /// <summary>小雪 plays the war and leaves it; when its time ends, 剑心 in the city loses the war's entry and gets its
-        /// reward's button: the statue stayed with the defender, so 剑阁 (the attacker) holds the rank below it, and its money comes once.</summary>
+        /// <summary>A war nobody joins, 剑心 in the city: at its start the city shows the war's entry, at the end of its time
+        /// it drops the entry and shows the reward's button: the statue stayed with the defender, so 剑阁 (the attacker)
+        /// holds the rank below the one fought for, and its money comes once.</summary>
         [Fact]
-        public void TheWarsEndBringsItsRewardForTheRankTheGuildHolds()
+        public void AWarNobodyJoinsReachesTheOpenCityAndEndsAtItsTimeWithTheRewardForTheRankTheGuildHolds()
         {
-            using (Harness h = InCity((s, r) =>
+            using (Harness h = InCity((s, r) => { Guild(s, 0, 2, "小雪"); s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset + 3600) % 86400; }))
             {
-                Guild(s, 0, 2, "小雪").Members[1].Position = 2;
-                s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset) % 86400 - 60;
-                s.GuildWar.Time = 70;
-            }))
-            {
-                using TcpClient partner = new TcpClient("127.0.0.1", h.GameServer.Port);
-                XiaoxueJoinsTheWar(h, partner);
-                ArenaTests.Send(partner, 2, ZM_CPID.ZM_CID_GUILD_FIGHT_OPERATE, new byte[] { 1 });
-                Assert.True(Active(h, Hud + "TopRightH/Buttons/FunctionButton19"));
-
-                Assert.True(h.Host.RunUntil(() => Active(h, Hud + "TopRightH/Buttons/FunctionButton107"), 20), Logged(h));
+                Assert.False(Active(h, Hud + "TopRightH/Buttons/FunctionButton19"));
+                lock (h.GameServer.Lock)
+                {
+                    GameState s = h.GameServer.State;
+                    s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset + 2) % 86400;
+                    s.GuildWar.Time = 2;
+                }
+                Assert.True(h.Host.RunUntil(() => Active(h, Hud + "TopRightH/Buttons/FunctionButton19"), 10), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Active(h, Hud + "TopRightH/Buttons/FunctionButton107"), 10), Logged(h));
                 Assert.False(Active(h, Hud + "TopRightH/Buttons/FunctionButton19"));
                 int rank = Game.PlayerData.m_kGVGInfo.m_u16VieRank + 1;
                 Assert.Equal(rank, Game.PlayerData.m_kGVGInfo.m_u16SelfRank);
@@ -474,6 +473,37 @@ namespace GameTests
                 Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton107"));
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_ResultAnswer.m_i32ErrorCode == 5, 5), Logged(h));
                 Assert.Equal(money + 1000, Game.PlayerData.m_u32Money);
+                NoExceptions(h);
+            }
+        }
+
+        /// <summary>剑心 (剑阁 attacks) joins the war, robs the statue by taps on it and leaves by the pause menu; when the war's
+        /// time ends, 剑阁 holds the rank fought for.</summary>
+        [Fact]
+        public void AStatueRobbedAndLeftGivesTheRobbersGuildTheRankFoughtFor()
+        {
+            using (Harness h = InCity((s, r) => { Guild(s, 0, 2, "小雪"); s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset) % 86400 - 60; }))
+            {
+                h.GameServer.FrameMs = 4;
+                Role me = h.GameServer.State.FindRole(RoleId);
+                Assert.True(h.Host.Click(Hud + "TopRightH/Buttons/FunctionButton19"), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "level_guild" && csCommon.m_jsSceneControl != null && csCommon.m_jsSceneControl.m_jsRoleAI != null, 10), Logged(h));
+                GameTcpServer.FrameClock war = h.GameServer.FramesOf(me);
+                csGuildFight statue = csCommon.m_jsSceneControl.m_cGuildFight;
+                int frames = 0;
+                Assert.True(h.Host.RunUntil(() =>
+                {
+                    if (statue.m_AiRoleRob == null && frames++ % 20 == 0) Input.Tap(0, Camera.main.WorldToScreenPoint(statue.m_FlagObject.transform.position + Vector3.up));
+                    return statue.m_i32Onwer == 1;
+                }, 20), Logged(h));
+                Assert.True(h.Host.RunUntil(() => war.Fight.Owner == 1, 5), Logged(h));
+                Assert.True(h.Host.Click("UIRoot/Camera/BtnPause"));
+                Assert.True(h.Host.Click("UIRoot/Camera/PausePanel/BtnExitFight"));
+                Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "City" && UI.MainUI != null, 15), Logged(h));
+                lock (h.GameServer.Lock) war.Until = 0;     // the war's time is over
+
+                Assert.True(h.Host.RunUntil(() => Active(h, Hud + "TopRightH/Buttons/FunctionButton107"), 10), Logged(h));
+                Assert.Equal(Game.PlayerData.m_kGVGInfo.m_u16VieRank, Game.PlayerData.m_kGVGInfo.m_u16SelfRank);
                 NoExceptions(h);
             }
         }
