@@ -1,17 +1,17 @@
-// Plain stand-in for the game's servers: the guild war (军团战, GVG). The guilds in ranking order are matched in
-// pairs, the first of a pair (the holder of the rank fought for) defends the statue, the second attacks; the war
-// runs each day the rules name, from their start for their length (server time). At login a guild's member gets
-// both sides' info and, while the war runs, the info that it runs (the city shows the president's entry, function
-// 19); the members online when it starts get that info then. ZM_CID_GUILD_FIGHT_OPERATE
+// Plain stand-in for the game's servers: the guild war (军团战, GVG). The guilds in ranking order are matched in pairs,
+// the first of a pair (the holder of the rank fought for) defends the statue, the second attacks; the war runs each
+// day the rules name, from their start for their length (server time). At login a guild's member gets both sides'
+// info and, while the war runs, the info that it runs (the city shows the president's entry, function 19); the
+// members online when it starts get that info then. ZM_CID_GUILD_FIGHT_OPERATE
 // (cs_encode_packet.EncodePacketGVGInfo: u8 command) is answered with ZM_SID_ACTIVITY_GUILD_FIGHT_INFO (u8 command,
-// u32 error, the command's fields, as DecodePacketGVGInfo reads them): GVG_JOIN by an officer while the war runs joins the war of its guild's pair, one fight played by one clock
-// for all who join it (its data, the fight answer and the frames; every fighter of both guilds enters at its first
-// frame; a member who joins later, or comes back, first gets the frames so far; a join of a member who plays it
-// already is not answered), GVG_QUIT leaves it (PLAYER_LEAVE to the others). The clock runs while the war's time does.
-// When the time has ended and its last fighter's fight with it, the statue's owner (as the fighters' robs,
-// ROB_FLAG_SUCCESS, and results tell; the defender in a war nobody joined) holds the rank fought for and the
-// other guild the next; both guilds' members are told (GVG_END, also at a login that day while its reward,
-// GET_REWARD GUILD_FIGHT, is not taken).
+// u32 error, the command's fields, as DecodePacketGVGInfo reads them): GVG_JOIN by an officer while the war runs
+// joins the war of its guild's pair, one fight played by one clock for all who join it (its data, the fight answer
+// and the frames; every fighter of both guilds enters at its first frame; a member who joins later, or comes back,
+// first gets the frames so far; a join of a member who plays it already is not answered), GVG_QUIT leaves it
+// (PLAYER_LEAVE to the others). The clock runs while the war's time does. When the time has ended and its last
+// fighter's fight with it, the statue's owner (as the fighters' robs, ROB_FLAG_SUCCESS, and results tell; the
+// defender in a war nobody joined) holds the rank fought for and the other guild the next; both guilds' members are
+// told (GVG_END, also at a login that day while its reward, GET_REWARD GUILD_FIGHT, is not taken).
 using System;
 using System.Collections.Generic;
 using System.Linq;
