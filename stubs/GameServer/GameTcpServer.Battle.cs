@@ -132,7 +132,7 @@ namespace ZM.GameServer
             public List<Role> Players;
             /// <summary>A guild war's two sides, its fight roles and enemy roles (GameTcpServer.GuildWar.cs), null in others.</summary>
             public List<Role>[] Sides;
-            /// <summary>A guild war's side that holds the statue at the end, as its fighters' results tell (0 the defender).</summary>
+            /// <summary>A guild war's side that holds the statue at the end, as its fighters' robs and results tell (0 the defender).</summary>
             public int Owner;
         }
 

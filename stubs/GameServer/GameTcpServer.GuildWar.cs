@@ -83,8 +83,13 @@ namespace ZM.GameServer
             pair[owner].WarRank = rank;
             pair[1 - owner].WarRank = rank + 1;
             foreach (GuildData g in pair) g.WarDay = LocalNow() / 86400;
-            foreach (GameSession s in Sessions.Where(s => s.Role != null && pair.Contains(GuildOf(s.Role))))
-                s.Send(GvgAnswer(GvgEnd, 0).U16((uint)GuildOf(s.Role).WarRank));
+            foreach (GameSession s in PairOnline(pair)) s.Send(GvgAnswer(GvgEnd, 0).U16((uint)GuildOf(s.Role).WarRank));
+        }
+
+        /// <summary>The connections of the pair's members who play now.</summary>
+        IEnumerable<GameSession> PairOnline(List<GuildData> pair)
+        {
+            return Sessions.Where(s => s.Role != null && pair.Contains(GuildOf(s.Role)));
         }
 
         /// <summary>Looks at the war's time each second (from Start): the watch, and whether the war ran at its last look.</summary>
@@ -108,8 +113,7 @@ namespace ZM.GameServer
                     FrameClock war;
                     if (pair == null) continue;
                     if (running)
-                        foreach (GameSession s in Sessions.Where(s => s.Role != null && pair.Contains(GuildOf(s.Role))))
-                            s.Send(GvgAnswer(GvgRunning, 0).U32((uint)start));
+                        foreach (GameSession s in PairOnline(pair)) s.Send(GvgAnswer(GvgRunning, 0).U32((uint)start));
                     else if (!mWars.TryGetValue(defender, out war) || war.Until != start + State.GuildWar.Time)
                         GuildWarEnded(defender, 0);
                 }
