@@ -2,7 +2,8 @@
 // objects under them. Nothing is touched here: the host or a test sends an event with Notify (as NGUI
 // does once it found the object), which sets the statics the game reads (the touch, over the UI while
 // the event is sent; the last hit) and sends the message to the object. The host's click presses the object
-// with Press: the mouse goes down on it, and it is the object under the mouse while the mouse stays there.
+// with Press: the mouse goes down on it, and it is the object under the mouse while the mouse stays there and
+// till the mouse's release, even if its click hid it (NGUI's touch keeps the object it pressed).
 using System;
 using UnityEngine;
 
@@ -24,13 +25,20 @@ public class UICamera : MonoBehaviour
     /// <summary>The object whose tooltip is shown (none: the tooltip hides).</summary>
     public static GameObject TipGameObj;
 
-    static GameObject mHovered;
+    static GameObject mHovered, mPressed;
     static Vector3 mHoverPos;
+    static int mPressFrame = -2;
 
-    /// <summary>The object of the UI the mouse is on: the one last pressed (Press), while the mouse stays there.</summary>
+    /// <summary>The object of the UI the mouse is on: the one last pressed (Press), while the mouse stays there. As NGUI's
+    /// touch keeps the object it pressed, that object stays under the mouse till its release, even if its click hid it.</summary>
     public static GameObject hoveredObject
     {
-        get { return mHovered != null && mHovered.activeInHierarchy && Input.mousePosition == mHoverPos ? mHovered : null; }
+        get
+        {
+            // the touch that pressed it: its down frame and the next, its release (Press's tap)
+            if (mPressed != null && (Time.frameCount == mPressFrame || Time.frameCount == mPressFrame + 1)) return mPressed;
+            return mHovered != null && mHovered.activeInHierarchy && Input.mousePosition == mHoverPos ? mHovered : null;
+        }
     }
 
     /// <summary>Whether a touch (or the mouse) is on an object of the UI right now.</summary>
@@ -47,7 +55,7 @@ public class UICamera : MonoBehaviour
         Collider box = go.GetComponent<Collider>();
         if (box == null) box = go.AddComponent<BoxCollider>();
         lastHit = new RaycastHit { collider = box, point = go.transform.position };
-        Input.Tap(0, mHoverPos, down);
+        Input.Tap(0, mHoverPos, () => { mPressed = go; mPressFrame = Time.frameCount; if (down != null) down(); });
     }
 
     /// <summary>Sends an event (OnClick, OnPress with a bool, OnDrag with a Vector2, ...) to an active

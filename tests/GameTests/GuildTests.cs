@@ -478,11 +478,12 @@ namespace GameTests
         }
 
         /// <summary>剑心 (剑阁 attacks) joins the war, robs the statue by taps on it and leaves by the pause menu; when the war's
-        /// time ends, 剑阁 holds the rank fought for.</summary>
+        /// time ends, 剑阁 holds the rank fought for. The war's near end (here its whole time) is warned of once, its time
+        /// label blinking on, and the click on the pause button, which hides it, doesn't walk the role.</summary>
         [Fact]
         public void AStatueRobbedAndLeftGivesTheRobbersGuildTheRankFoughtFor()
         {
-            using (Harness h = InCity((s, r) => { Guild(s, 0, 2, "小雪"); s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset) % 86400 - 60; }))
+            using (Harness h = InCity((s, r) => { Guild(s, 0, 2, "小雪"); s.GuildWar.Start = (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s.Config.TimeZoneOffset) % 86400 - 60; s.GuildWar.NearEnd = s.GuildWar.Time; }))
             {
                 h.GameServer.FrameMs = 4;
                 Role me = h.GameServer.State.FindRole(RoleId);
@@ -491,13 +492,22 @@ namespace GameTests
                 GameTcpServer.FrameClock war = h.GameServer.FramesOf(me);
                 csGuildFight statue = csCommon.m_jsSceneControl.m_cGuildFight;
                 int frames = 0;
+                HashSet<GameObject> warnings = new HashSet<GameObject>();
                 Assert.True(h.Host.RunUntil(() =>
                 {
                     if (statue.m_AiRoleRob == null && frames++ % 20 == 0) Input.Tap(0, Camera.main.WorldToScreenPoint(statue.m_FlagObject.transform.position + Vector3.up));
+                    foreach (Transform t in h.Host.Find("PromptUIRoot").transform)
+                        if (t.name == "TextWarningPanel(Clone)" && t.GetComponentInChildren<UILabel>().text.Contains("战斗即将结束")) warnings.Add(t.gameObject);
                     return statue.m_i32Onwer == 1;
                 }, 20), Logged(h));
                 Assert.True(h.Host.RunUntil(() => war.Fight.Owner == 1, 5), Logged(h));
+                Assert.True(frames > 60 && warnings.Count == 1, frames + " frames, " + warnings.Count + " warnings");
+                Assert.True(h.Host.Find("UIRoot/Camera/GVGLeftTime/Value").GetComponent<TweenColor>().enabled);
+                int Sent() { lock (h.Log) return h.Log.Count(l => l.EndsWith("ZM_CID_CONTROL_COMMAND")); }
+                int sent = Sent();
                 Assert.True(h.Host.Click("UIRoot/Camera/BtnPause"));
+                h.Host.RunFrames(30);
+                Assert.Equal(sent, Sent());
                 Assert.True(h.Host.Click("UIRoot/Camera/PausePanel/BtnExitFight"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "City" && UI.MainUI != null, 15), Logged(h));
                 lock (h.GameServer.Lock) war.Until = 0;     // the war's time is over
