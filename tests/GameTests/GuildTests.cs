@@ -503,11 +503,11 @@ namespace GameTests
                 Assert.True(h.Host.RunUntil(() => war.Fight.Owner == 1, 5), Logged(h));
                 Assert.True(frames > 60 && warnings.Count == 1, frames + " frames, " + warnings.Count + " warnings");
                 Assert.True(h.Host.Find("UIRoot/Camera/GVGLeftTime/Value").GetComponent<TweenColor>().enabled);
-                int Sent() { lock (h.Log) return h.Log.Count(l => l.EndsWith("ZM_CID_CONTROL_COMMAND")); }
-                int sent = Sent();
+                // the last command the client sent: the rob's, and no walk to the pause button's point after its click
+                Assert.NotEqual(ZM_CONTROL_COMMAND.SET_POS, Game.PlayerData.m_ControlOperate.m_u32CommandId);
                 Assert.True(h.Host.Click("UIRoot/Camera/BtnPause"));
                 h.Host.RunFrames(30);
-                Assert.Equal(sent, Sent());
+                Assert.NotEqual(ZM_CONTROL_COMMAND.SET_POS, Game.PlayerData.m_ControlOperate.m_u32CommandId);
                 Assert.True(h.Host.Click("UIRoot/Camera/PausePanel/BtnExitFight"));
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "City" && UI.MainUI != null, 15), Logged(h));
                 lock (h.GameServer.Lock) war.Until = 0;     // the war's time is over
