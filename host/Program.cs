@@ -66,7 +66,8 @@ namespace ZM.Host
                     Console.Write(host.Show());
                     break;
                 case "frames":
-                    waitFrames = words.Length > 1 ? int.Parse(words[1]) : 1;
+                    int frames;
+                    waitFrames = words.Length > 1 ? (int.TryParse(words[1], out frames) && frames >= 0 ? frames : 0) : 1;
                     break;
                 case "click":
                     if (words.Length > 1) host.Click(command.Substring(6).Trim());
