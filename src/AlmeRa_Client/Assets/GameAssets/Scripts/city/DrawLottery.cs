@@ -104,7 +104,8 @@ public class DrawLottery : MonoBehaviour
             return;
         }
 
-        m_kSelectMark.SetActive(false);
+        if (null != m_kSelectMark)
+            m_kSelectMark.SetActive(false);
         m_iStep = 0;
         m_kItemTimes.Clear();
 
@@ -230,7 +231,7 @@ public class DrawLottery : MonoBehaviour
         for (int i = 0; i < m_iTwinkleTimes; i++)
         {
             iIndex = Random.Range(0, m_kLotteryItems.Length);
-            while (iLastIndex == iIndex)
+            while (iLastIndex == iIndex && m_kLotteryItems.Length > 1)
             {
                 iIndex = Random.Range(0, m_kLotteryItems.Length);
             }
@@ -278,6 +279,8 @@ public class DrawLottery : MonoBehaviour
     {
 		m_iResultID = iResult;
         Init();
+        if (m_kItemTimes.Count == 0)
+            return;
         m_blIsDrawing = true;
         m_kTwinkle.transform.localPosition = m_kLotteryItems[m_kItemTimes[m_iStep].m_iIndex].m_kLotteryItem.transform.localPosition;
         m_kTwinkle.SetActive(true);
