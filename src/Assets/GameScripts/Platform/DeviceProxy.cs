@@ -9,7 +9,7 @@ public static class DeviceProxy {
         bool result = false;
         switch (mPlatformType) {
             case DEVICE_TYPES.android:
-                AndroidMediator.IsEmulator();
+                result = AndroidMediator.IsEmulator();
                 break;
             case DEVICE_TYPES.ios:
                 break;
