@@ -44,6 +44,7 @@ public class DemonInviteFriendPanel : GamePanel
     protected override void OnShowPanel()
     {
         CommonCacheUnInit();
+        selectedFriends.Clear();
         ClearItems();
         
         LoadFriendList();
