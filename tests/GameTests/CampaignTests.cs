@@ -341,6 +341,24 @@ namespace GameTests
                 Assert.Equal(30, Game.PlayerData.m_i32RMB);
                 NoExceptions(h);
             }
+            // vigor for two of the five: the run stops at the third with the vigor popup, and the panel's button works again
+            using (Harness h = CityTests.InCity(Progress(2, (s, r) =>
+            {
+                s.Campaign.DemonGods.Clear();
+                r.VipLevel = 3;
+                r.Vigor = 12;
+                s.City.VipOpenLevels[(int)VIPPrerogativeDesc.FreeMopUpInstanceOpenLevel - 22] = 3;
+            })))
+            {
+                OpenMap(h);
+                Assert.True(h.Host.Click(OpenLevel(h, 0, 1) + "Buttons/MopUp/BtnMopUp5Times"));
+                string mopUp = Map + "InstanceMopUpPanel(Clone)/";
+                Assert.True(h.Host.RunUntil(() => Active(h, "PromptUIRoot/PopupPanel"), 20), Logged(h));
+                Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.vigor_lack), Label(h, "PromptUIRoot/PopupPanel/Title"));
+                Assert.Equal(2, Session(h).Requests.Count(r => r == ZM_CPID.ZM_CID_CAMPAIGN_FIGHT));
+                Assert.True(h.Host.Find(mopUp + "Buttons/BtnMopUp").GetComponent<UIButton>().isEnabled);
+                NoExceptions(h);
+            }
         }
     }
 }

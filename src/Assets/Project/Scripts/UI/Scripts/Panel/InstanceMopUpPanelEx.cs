@@ -176,8 +176,10 @@ public class InstanceMopUpPanel : MonoBehaviourEx
         int count = msg.m_puiEquipID.Length + msg.m_puiOtherID.Length;
         if (count < 1)
         {
-            GameUITool.EnableButton(BtnMopUp, BtnName, true);
-            ListRoot.gameObject.SetActive(false);
+            ListRoot.gameObject.SetActive(completeItems.Count > 0);
+            rewardItems = new GameObject[0];
+            number = 0;
+            ItemAnimation();
         }
         else
         {
@@ -333,6 +335,12 @@ public class InstanceMopUpPanel : MonoBehaviourEx
 
     }
 
+    private void StopMopUp()
+    {
+        completeTime = 0;
+        GameUITool.EnableButton(BtnMopUp, BtnName, true);
+    }
+
     public void EquipEvolveClick()
     {
         if (!CheckDemonGodBefall())
@@ -360,6 +368,7 @@ public class InstanceMopUpPanel : MonoBehaviourEx
         if (BattleDataInfo.battledata.m_i32VigorCost > Game.PlayerData.m_i32Vigor)
         {
             UI.PromptUI.ShowPopupPanel(PopupType.VIGOR_LACK);
+            StopMopUp();
             return;
         }
         if ((Game.Battle.type == ZM_FIGHT_DATA_TYPE.ELITE && dbc.m_Table.GetLevelEliteLevelType((uint)BattleDataInfo.bigbattleindex, BattleDataInfo.smallbattleindex) == 1) || (Game.Battle.type == ZM_FIGHT_DATA_TYPE.NORMAL && dbc.m_Table.GetLevelNormalLevelType((uint)BattleDataInfo.bigbattleindex, BattleDataInfo.smallbattleindex) == 1))
@@ -367,12 +376,14 @@ public class InstanceMopUpPanel : MonoBehaviourEx
             if (BattleDataInfo.battledata.m_i32FightNumMax > 0 && BattleDataInfo.battledata.m_i32FightNumMax - BattleDataInfo.battledata.m_i32FightNum < 1)
             {
                 UI.PromptUI.ShowPopup(RewardPopupType.InstanceTimesLack, new ArrayList() { (int)Game.Battle.type, BattleDataInfo.bigbattleindex, BattleDataInfo.smallbattleindex });
+                StopMopUp();
                 return;
             }
         }
         if (Game.PlayerData.m_i32ItemNum >= Game.PlayerData.m_i32ItemGridNum)
         {
             UI.PromptUI.ShowBackpackFullPanel("FromCopy");
+            StopMopUp();
         }
         else if (Game.PlayerData.m_csServerConfig.m_u16MopUpInstanceConsumeRmb > 0 && Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.FreeMopUpInstanceOpenLevel] < 0)
         {
