@@ -612,7 +612,10 @@ public class csSkill
 			
 			if(m_iFramesOffset == 0)
 			{
-				SkillPlayIn(vjsAiRole,vjsAiRole.m_vTransform,pMonsterArray,1);
+				if(SkillPlayIn(vjsAiRole,vjsAiRole.m_vTransform,pMonsterArray,1) == 0)
+				{
+					m_blPlay = 0;
+				}
 			}
 			
 			return 0;
