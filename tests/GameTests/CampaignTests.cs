@@ -322,12 +322,11 @@ namespace GameTests
                 NoExceptions(h);
             }
 
-            // VIP 3 opens free mop-ups and mop-ups without three stars: five at once, no ingots
+            // VIP 3 opens free mop-ups (mop-ups without three stars stay closed, as shipped): five at once, no ingots
             using (Harness h = CityTests.InCity(Progress(2, (s, r) =>
             {
                 s.Campaign.DemonGods.Clear();
                 r.VipLevel = 3;
-                s.City.VipOpenLevels[(int)VIPPrerogativeDesc.Exempt3StarsMopUpInstanceOpenLevel - 22] = 3;
                 s.City.VipOpenLevels[(int)VIPPrerogativeDesc.FreeMopUpInstanceOpenLevel - 22] = 3;
             })))
             {

@@ -568,7 +568,7 @@ public class StartFightPanel : MonoBehaviour
         {
             UI.PromptUI.ShowBackpackFullPanel("FromCopy");
         }
-        else if (Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.Exempt3StarsMopUpInstanceOpenLevel] < 0)
+        else if (Game.PlayerData.m_csServerConfig.m_u16MopUpInstanceConsumeRmb > 0 && Game.PlayerData.VipPrerogative.Prerogatives[Game.PlayerData.m_i32VipLevel, (int)VIPPrerogativeDesc.FreeMopUpInstanceOpenLevel] < 0)
         {
             UI.PromptUI.ShowPopupPanel(PopupType.INSTANCE_MOP_UP_CONSUME, Remove);
         }
