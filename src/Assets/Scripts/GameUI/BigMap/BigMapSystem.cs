@@ -202,10 +202,10 @@ public class BigMapSystem : MonoBehaviour
 			mInitPrePos = false;
 			//右负
 			mPrePos.x = - (pos.x - mPrePos.x) / rate + mMapCamera.transform.localPosition.x;
-			//上负
-			mPrePos.y = mMapCamera.transform.localPosition.y;
 			//下正
 			mPrePos.z = - (pos.y - mPrePos.y) / rate + mMapCamera.transform.localPosition.z;
+			//上负
+			mPrePos.y = mMapCamera.transform.localPosition.y;
 			MapCameraPosUpdate(MapCameraPos(mCameraRight, mPrePos));
 		}
 		mInitPrePos = false;
@@ -337,10 +337,11 @@ public class BigMapSystem : MonoBehaviour
 		}
 		
 		//设置镜头的第一次停留点
-		float z =  mBarrierPoints[mIndex - 1].transform.position.z - 30;
+		int lastIndex = Mathf.Max(mIndex - 1, 0);
+		float z =  mBarrierPoints[lastIndex].transform.position.z - 30;
 		z = z < leftBottom.y ? leftBottom.y : z;
 		z = z > rightTop.y ? rightTop.y : z;
-		Vector3 pos = MapCameraPos (rightTop.x, new Vector3 (mBarrierPoints [mIndex - 1].transform.position.x, mMapCamera.transform.localPosition.y, z));
+		Vector3 pos = MapCameraPos (rightTop.x, new Vector3 (mBarrierPoints [lastIndex].transform.position.x, mMapCamera.transform.localPosition.y, z));
         mCameraRight = pos.x;
 		MapCameraPosUpdate(pos);
 	}
