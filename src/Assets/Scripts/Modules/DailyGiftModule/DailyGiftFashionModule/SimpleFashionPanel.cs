@@ -88,7 +88,7 @@ public class SimpleFashionPanel : GamePanel
 
     private void FashionListUpdate()
     {
-        if (m_kListRoot.childCount < kSortList.Count)
+        if (m_kCommonCache == null && m_kListRoot.childCount < kSortList.Count)
 		{
 			ClearFashionList();
 			InitFashionListParam();
