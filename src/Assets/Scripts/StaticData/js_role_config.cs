@@ -203,6 +203,26 @@ public class js_role_config : MonoBehaviour
 		vjsRoleConfig.m_SkillSetDirEffect = m_SkillSetDirEffect;
 		
 		vjsRoleConfig.m_pAttackList = m_pAttackList;
+		vjsRoleConfig.m_pi32Attack1Next = m_pi32Attack1Next;
+		vjsRoleConfig.m_pi32Attack2Next = m_pi32Attack2Next;
+		vjsRoleConfig.m_pi32Attack3Next = m_pi32Attack3Next;
+		vjsRoleConfig.m_pi32Attack4Next = m_pi32Attack4Next;
+		vjsRoleConfig.m_pi32Attack5Next = m_pi32Attack5Next;
+		vjsRoleConfig.m_pi32Attack6Next = m_pi32Attack6Next;
+		vjsRoleConfig.m_pi32Attack7Next = m_pi32Attack7Next;
+		vjsRoleConfig.m_pi32Attack8Next = m_pi32Attack8Next;
+		
+		vjsRoleConfig.m_i32SpecialAttackIndex = m_i32SpecialAttackIndex;
+		vjsRoleConfig.m_pSpecialAttackList = m_pSpecialAttackList;
+		vjsRoleConfig.m_pSpecialAttack2List = m_pSpecialAttack2List;
+		vjsRoleConfig.m_pSpecialAttack3List = m_pSpecialAttack3List;
+		vjsRoleConfig.m_pSpecialAttack4List = m_pSpecialAttack4List;
+		vjsRoleConfig.m_pSpecialAttack5List = m_pSpecialAttack5List;
+		vjsRoleConfig.m_pSpecialAttack6List = m_pSpecialAttack6List;
+		vjsRoleConfig.m_pSpecialAttack7List = m_pSpecialAttack7List;
+		vjsRoleConfig.m_pSpecialAttack8List = m_pSpecialAttack8List;
+		vjsRoleConfig.m_pSpecialAttack9List = m_pSpecialAttack9List;
+		vjsRoleConfig.m_pSpecialAttack10List = m_pSpecialAttack10List;
 		
 		vjsRoleConfig.m_pSmokeList = m_pSmokeList;
 		
@@ -245,6 +265,10 @@ public class js_role_config : MonoBehaviour
 		
 		vjsRoleConfig.m_BoneWeaponHorseIndex = m_BoneWeaponHorseIndex;
 		vjsRoleConfig.m_pBoneWeaponHorse01NameList = m_pBoneWeaponHorse01NameList;
+		
+		vjsRoleConfig.m_pHittedPointNameList = m_pHittedPointNameList;
+		vjsRoleConfig.m_pCollidePointNameList = m_pCollidePointNameList;
+		vjsRoleConfig.m_fCollideRadius = m_fCollideRadius;
 		
 		vjsRoleConfig.m_fRoleRollMoveStep = m_fRoleRollMoveStep;
 		vjsRoleConfig.m_fRoleChargeMoveStep = m_fRoleChargeMoveStep;
@@ -296,6 +320,13 @@ public class js_role_config : MonoBehaviour
 		//复制角色关联技能的音效
 		vjsRoleConfig.m_pacRoll = m_pacRoll;	
 		vjsRoleConfig.m_pi32acStartFrameRoll = m_pi32acStartFrameRoll;
+
+		vjsRoleConfig.m_pacWin = m_pacWin;	
+		vjsRoleConfig.m_pi32acStartFrameWin = m_pi32acStartFrameWin;
+		vjsRoleConfig.m_pacWinLevelup = m_pacWinLevelup;	
+		vjsRoleConfig.m_pi32acStartFrameWinLevelup = m_pi32acStartFrameWinLevelup;
+		vjsRoleConfig.m_pacWinOut = m_pacWinOut;	
+		vjsRoleConfig.m_pi32acStartFrameWinOut = m_pi32acStartFrameWinOut;
 
 
 		//最后出来
