@@ -87,6 +87,10 @@ public class EquipEvolveDetail : GamePanel
                 ? Game.PlayerData.m_MainChar.m_pEquip[mEquipIndex] : Game.PlayerData.m_pItem[mEquipIndex];
             EvolveSuccess(itemData);
         }
+        else if (answer.m_u32CID == 51u)
+        {
+            GameUITool.EnableButton(BtnEvolve, EvolveBtnName, true);
+        }
         MaterialGuideUpdate();
     }
 
