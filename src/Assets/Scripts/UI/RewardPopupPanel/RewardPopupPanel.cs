@@ -473,7 +473,7 @@ public class RewardPopupPanel : MonoBehaviour
 		int rowCount = itemIDs.Length > 4 ? 5 : itemIDs.Length;
 		for(int i = 0, count = itemIDs.Length; i < count; i++)
 		{
-			CreateItemIcon(rowCount, i, prefab, itemIDs[i], -1, (uint)itemCounts[i], null, starLevels == null ? 0 : starLevels[i]);
+			CreateItemIcon(rowCount, i, prefab, itemIDs[i], -1, (uint)itemCounts[i], null, starLevels == null || i >= starLevels.Length ? 0 : starLevels[i]);
 		}
 	}
 

@@ -70,7 +70,7 @@ public class EmailPopupPanel : MonoBehaviour
                 item.transform.localPosition = tempVector3;
                 item.transform.localScale = Vector3.one;
                 ItemIcons tempItemIcons = item.GetComponent<ItemIcons>();
-                InitItemsIcon(tempItemIcons, email.m_pu32ItemId[i], email.m_pi32ItemNum[i], email.m_pi32ItemStar[i]);
+                InitItemsIcon(tempItemIcons, email.m_pu32ItemId[i], email.m_pi32ItemNum[i], email.m_pi32ItemStar == null ? 0 : email.m_pi32ItemStar[i]);
                 item.GetComponent<BoxCollider>().enabled = false;
 
                 tempMinY = Mathf.Min(tempMinY, (int)tempVector3.y);
@@ -89,7 +89,7 @@ public class EmailPopupPanel : MonoBehaviour
                 item.transform.localPosition = tempVector3;
                 item.transform.localScale = Vector3.one;
                 ItemIcons tempItemIcons = item.GetComponent<ItemIcons>();
-                InitItemsIcon(tempItemIcons, email.m_pu32ItemId[i], email.m_pi32ItemNum[i], email.m_pi32ItemStar[i]);
+                InitItemsIcon(tempItemIcons, email.m_pu32ItemId[i], email.m_pi32ItemNum[i], email.m_pi32ItemStar == null ? 0 : email.m_pi32ItemStar[i]);
                 item.GetComponent<BoxCollider>().enabled = false;
 
                 tempMinY = Mathf.Min(tempMinY, (int)tempVector3.y);
