@@ -169,7 +169,10 @@ public static class config
                 if (((string)languageNode).Equals("auto"))
                 {
                     string sysLang = DeviceProxy.getCurrentSystemlanguage(currentDevice);
-                    defaultNode = jsonConfig[sysLang];
+                    if (((System.Collections.IDictionary)jsonConfig).Contains(sysLang))
+                    {
+                        defaultNode = jsonConfig[sysLang];
+                    }
                 }
                 else
                 {
