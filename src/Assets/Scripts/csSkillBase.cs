@@ -147,7 +147,10 @@ public class csSkillBase
                 Transform tTransform;
 
                 tTransform = m_cEffect.m_vEffectInst.transform.FindChild(m_SubObjectName[i]);
-                tTransform.gameObject.SetActive(true);
+                if (tTransform)
+                {
+                    tTransform.gameObject.SetActive(true);
+                }
                 m_cEffect.MoveEffect(m_vTransform.position, m_vTransform.rotation);
                 if(tTransform)
                 {
@@ -174,14 +177,18 @@ public class csSkillBase
             {
                 if (pMonsterArray.Count > 0)
                 {
-                    GameObject tGameObject = pMonsterArray[0] as GameObject;
+                    js_ai_role tRole = pMonsterArray[0] as js_ai_role;
+                    GameObject tGameObject = (tRole != null) ? tRole.m_vTransform.gameObject : pMonsterArray[0] as GameObject;
 
                     for (i = 0; i < m_pDestPos.Length; i++)
                     {
                         m_pDestPos[i].x = tGameObject.transform.position.x;
                         m_pDestPos[i].y = tGameObject.transform.position.y;
                         m_pDestPos[i].z = tGameObject.transform.position.z;
-                        m_pSubObject[i].transform.LookAt(tGameObject.transform);
+                        if (m_pSubObject[i])
+                        {
+                            m_pSubObject[i].transform.LookAt(tGameObject.transform);
+                        }
                     }
                 }
             }
