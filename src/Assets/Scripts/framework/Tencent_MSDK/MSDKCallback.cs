@@ -12,6 +12,7 @@ public class MSDKCallback : MonoBehaviour
 	public static MSDKDefines.OnShareNotify onShare;
 	public static bool isLogin;
 	private static bool isWaitingForLoginTimeout;
+	private Coroutine loginTimeoutCoroutine;
 
 	public static MSDKDefines.OnLoginNotify onLogin = null;
 	
@@ -22,7 +23,8 @@ public class MSDKCallback : MonoBehaviour
 		if (!isLogin) { return;}
 		
 		SetWaitingForLoginTimeout(true);
-		StartCoroutine(WaitForLoginCompleted(5));
+		if (loginTimeoutCoroutine != null) { StopCoroutine(loginTimeoutCoroutine); }
+		loginTimeoutCoroutine = StartCoroutine(WaitForLoginCompleted(5));
 	}
 	#endregion
 	
@@ -173,6 +175,7 @@ public class MSDKCallback : MonoBehaviour
 	{
 		isLogin = false;
 		SetWaitingForLoginTimeout(false);
+		if (loginTimeoutCoroutine != null) { StopCoroutine(loginTimeoutCoroutine); loginTimeoutCoroutine = null; }
 		
 		MSDKDefines.OnLoginNotify callback = onLogin;
 		onLogin = null;
@@ -253,6 +256,7 @@ public class MSDKCallback : MonoBehaviour
 	private IEnumerator WaitForLoginCompleted(int seconds)
 	{
 		yield return new WaitForSeconds(seconds);
+		loginTimeoutCoroutine = null;
 		
 		isLogin = false;
 		SetWaitingForLoginTimeout(false);
