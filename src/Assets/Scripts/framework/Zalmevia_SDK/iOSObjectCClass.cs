@@ -44,7 +44,7 @@ public class iOSObjectCClass {
 		switch (typeof(ReturnType).ToString()) {
 		case "System.Int32":
 		case "System.Int64":
-			returnValue = (ReturnType)(System.Object)_IntMethod(funcName, paramsJson);
+			returnValue = (ReturnType)System.Convert.ChangeType(_IntMethod(funcName, paramsJson), typeof(ReturnType));
 			break;
 			
 		case "System.Boolean":
@@ -70,7 +70,7 @@ public class iOSObjectCClass {
 				if (i > 0) {
 						paramsJson += ",";
 				}
-				paramsJson = paramsJson + "\"" + "arg" + i + "\"" + ":" + "\"" + GetItemString(obj) +"\"";
+				paramsJson = paramsJson + "\"" + "arg" + i + "\"" + ":" + "\"" + EscapeJson(GetItemString(obj)) +"\"";
 				i ++;
 			}
 			paramsJson +="}"; 
@@ -79,6 +79,27 @@ public class iOSObjectCClass {
 		}
 		Debuger.Log(paramsJson);
 		return paramsJson;
+	}
+
+	private static string EscapeJson(string s) {
+		StringBuilder sb = new StringBuilder();
+		foreach (char c in s) {
+			switch (c) {
+			case '"': sb.Append("\\\""); break;
+			case '\\': sb.Append("\\\\"); break;
+			case '\n': sb.Append("\\n"); break;
+			case '\r': sb.Append("\\r"); break;
+			case '\t': sb.Append("\\t"); break;
+			default:
+				if (c < ' ') {
+					sb.AppendFormat("\\u{0:x4}", (int)c);
+				} else {
+					sb.Append(c);
+				}
+				break;
+			}
+		}
+		return sb.ToString();
 	}
 
 	static string GetItemString(object item) {
