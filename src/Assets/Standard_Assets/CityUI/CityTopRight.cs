@@ -558,6 +558,11 @@ public class CityTopRightH : MonoBehaviourEx
 
     public Vector3 SubFunctionMoveDest()
     {
+        if (mSubFunMoveTo < 0)
+        {
+            m_kScale = _anim.transform.localPosition + gameObject.transform.localPosition + gameObject.transform.parent.localPosition;
+            return m_kScale;
+        }
         m_kScale = 
             m_kFunctionBtns[mSubFunMoveTo].transform.localPosition + 
             m_kFunctionBtns[mSubFunMoveTo].transform.parent.localPosition + 

@@ -95,6 +95,11 @@ public class CityBottomRightH : MonoBehaviourEx
     //取得子按钮移动的目标坐标
     public Vector3 SubFunctionMoveDest()
     {
+        if (mSubFunMoveTo < 0)
+        {
+            m_kScale = _anim.transform.localPosition + transform.localPosition + transform.parent.localPosition;
+            return m_kScale;
+        }
         m_kScale = m_kFunctionBtns[mSubFunMoveTo].transform.localPosition
             + m_kFunctionBtns[mSubFunMoveTo].transform.parent.localPosition 
             + transform.localPosition 
