@@ -222,6 +222,12 @@ public class cs_mesh_braker_base
 				continue;
 			}
 
+			if (t_VisableMesh == null)
+			{
+				t_VisableMesh = t_NoVisableMesh;
+				continue;
+			}
+
 			Mesh[] t_Temp = CombineMeshs( t_VisableMesh, t_NoVisableMesh );
 			DestoryMeshList(t_VisableMesh);
 			t_VisableMesh = null;
@@ -357,7 +363,10 @@ public class cs_mesh_braker_base
 		m_pCombine = null;
 		m_pCombine2 = null;
 
-		m_Vector2Braker.UnInit();
+		if (m_Vector2Braker != null)
+		{
+			m_Vector2Braker.UnInit();
+		}
 	}
 	
 	public void Init(GameObject vMonster,  GameObject vMonster2, string[] pBoneNormal, string[] pBonedead01, string[] pBonedead02, string[] pBonedead03, string[] pBonedead04)
