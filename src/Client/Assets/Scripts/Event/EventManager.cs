@@ -53,6 +53,9 @@ class EventManager
 	//派发中需要删除的方法清单 
 	private System.Collections.Generic.HashSet<uint> mDelEvents = new System.Collections.Generic.HashSet<uint>();
 	
+	//派发中需要删除的方法对象清单 
+	private System.Collections.Generic.List<KeyValuePair<uint, EventObject>> mDelObjects = new System.Collections.Generic.List<KeyValuePair<uint, EventObject>>();
+	
 	/// <summary>
 	/// 注册事件 
 	/// </summary>
@@ -201,6 +204,7 @@ class EventManager
 				if( head.eventObject.method.Equals(eventObject.method) )
 				{
 					mDelEvents.Add(eventType);
+					mDelObjects.Add(new KeyValuePair<uint, EventObject>(eventType, eventObject));
 				}
 
 				//存在下一个优先级 
@@ -283,6 +287,8 @@ class EventManager
 		if( head.eventObject != null )
 		{
 			mDispatching = true;
+			try
+			{
 			do
 			{
 				//存在派发队列里 
@@ -310,8 +316,13 @@ class EventManager
 				}
 				break;
 			} while (true);
-			mExecutes.Clear();
-			mDispatching = false;
+			}
+			finally
+			{
+				mExecutes.Clear();
+				mDispatching = false;
+				ProcessDelEvents();
+			}
 		}
 	}
 
@@ -339,6 +350,8 @@ class EventManager
 		if( head.eventObject != null )
 		{
 			mDispatching = true;
+			try
+			{
 			do
 			{
 				//存在派发队列里 
@@ -366,8 +379,13 @@ class EventManager
 				}
 				break;
 			} while (true);
-			mExecutes.Clear();
-			mDispatching = false;
+			}
+			finally
+			{
+				mExecutes.Clear();
+				mDispatching = false;
+				ProcessDelEvents();
+			}
 		}
 	}
 
@@ -393,6 +411,8 @@ class EventManager
 		if (head.eventObject != null)
 		{
 			mDispatching = true;
+			try
+			{
 			do
 			{
 				//存在派发队列里 
@@ -420,8 +440,13 @@ class EventManager
 				}
 				break;
 			} while (true);
-			mExecutes.Clear();
-			mDispatching = false;
+			}
+			finally
+			{
+				mExecutes.Clear();
+				mDispatching = false;
+				ProcessDelEvents();
+			}
 		}
 	}
 
@@ -445,6 +470,8 @@ class EventManager
 		if( head.eventObject != null )
 		{
 			mDispatching = true;
+			try
+			{
 			do
 			{
 				//存在派发队列里 
@@ -472,8 +499,29 @@ class EventManager
 				}
 				break;
 			} while (true);
-			mExecutes.Clear();
-			mDispatching = false;
+			}
+			finally
+			{
+				mExecutes.Clear();
+				mDispatching = false;
+				ProcessDelEvents();
+			}
+		}
+	}
+
+	//派发结束后执行派发中记录的删除 
+	void ProcessDelEvents()
+	{
+		if( mDelObjects.Count == 0 )
+		{
+			return;
+		}
+		List<KeyValuePair<uint, EventObject>> dels = new List<KeyValuePair<uint, EventObject>>(mDelObjects);
+		mDelObjects.Clear();
+		mDelEvents.Clear();
+		foreach( KeyValuePair<uint, EventObject> del in dels )
+		{
+			RemoveListener<EventObject, EventList>(del.Key, mEvents, del.Value);
 		}
 	}
 
