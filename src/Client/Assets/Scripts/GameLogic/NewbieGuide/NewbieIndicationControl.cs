@@ -71,6 +71,11 @@ public class NewbieIndicationControl : MonoBehaviour
 	/// </summary>
 	private int mSpeed = 3;
 	
+	/// <summary>
+	/// 是否正向结束位置移动 
+	/// </summary>
+	private bool mToEnd = true;
+	
 	#region property
 	
 	/// <summary>
@@ -138,22 +143,22 @@ public class NewbieIndicationControl : MonoBehaviour
 				break;
 			case NewbieIndicationDirections.Left:
 				name = "spr_left";
-				mArrow.localScale = new Vector3(-1, 1, 1);
+				if( null != mArrow ) mArrow.localScale = new Vector3(-1, 1, 1);
 				break;
 				
 			case NewbieIndicationDirections.Right:
                 name = "spr_right";
-                mArrow.localScale = new Vector3(-1, 1, 1);
+                if( null != mArrow ) mArrow.localScale = new Vector3(-1, 1, 1);
 				break;
 				
 			case NewbieIndicationDirections.Up:
                 name = "spr_up";
-                mArrow.localScale = new Vector3(1, 1, 1);
+                if( null != mArrow ) mArrow.localScale = new Vector3(1, 1, 1);
 				break;
 				
 			case NewbieIndicationDirections.Down:
                 name = "spr_down";
-                mArrow.localScale = new Vector3(-1, 1, 1);
+                if( null != mArrow ) mArrow.localScale = new Vector3(-1, 1, 1);
 				break;
 		}
 		
@@ -195,15 +200,23 @@ public class NewbieIndicationControl : MonoBehaviour
 		if( mIsVisible  && mDirection != NewbieIndicationDirections.None)
 		{
 			Vector3 pos = transform.localPosition;
-			if( System.Math.Abs((double)(pos.x - mStartPosition.x)) < 0.1 && System.Math.Abs ( (double) (pos.y - mStartPosition.y )) < 0.1 )
+			if( mToEnd )
 			{
 				Vector3 p = transform.localPosition;
 				transform.localPosition = Vector3.Lerp( p , mEndPosition , Time.deltaTime * mSpeed);
+				if( System.Math.Abs((double)(pos.x - mEndPosition.x)) < 0.1 && System.Math.Abs ( (double) (pos.y - mEndPosition.y )) < 0.1 )
+				{
+					mToEnd = false;
+				}
 			}
 			else
 			{
 				Vector3 p = transform.localPosition;
 				transform.localPosition = Vector3.Lerp( p , mStartPosition , Time.deltaTime * mSpeed);
+				if( System.Math.Abs((double)(pos.x - mStartPosition.x)) < 0.1 && System.Math.Abs ( (double) (pos.y - mStartPosition.y )) < 0.1 )
+				{
+					mToEnd = true;
+				}
 			}
 		}
 		else
