@@ -12,6 +12,7 @@ namespace GameFrameWork
 		public string stampType  = null;
 		public Socket socketObj  = null;
 		public SocketError error = SocketError.Success;
+		public int bytes = 0;
 		
 		public static void Set(out CNetHostEventArgs e, string t, Socket s, SocketError r)
 		{
@@ -114,8 +115,11 @@ namespace GameFrameWork
 			CNetHostEventArgs e;
 			try
 			{
+				System.Net.Sockets.SocketError err;
+				int n = socket_to.EndSend( ar, out err );
 				CNetHostEventArgs.Set( out e , "SendAsync", GameClient.NetManager.Instance.getRemoteHost().getSocket(),
-				                      System.Net.Sockets.SocketError.Success );
+				                      err );
+				e.bytes = n;
 				SendHandler( this, e );
 			}catch{}
 		}
@@ -125,8 +129,15 @@ namespace GameFrameWork
 			CNetHostEventArgs e;
 			try
 			{
+				System.Net.Sockets.SocketError err;
+				int n = socket_to.EndReceive( ar, out err );
+				if( n == 0 && err == System.Net.Sockets.SocketError.Success && socket_to.SocketType == System.Net.Sockets.SocketType.Stream )
+				{
+					err = System.Net.Sockets.SocketError.Disconnecting;
+				}
 				CNetHostEventArgs.Set( out e , "RecvAsync", GameClient.NetManager.Instance.getRemoteHost().getSocket(),
-				                      System.Net.Sockets.SocketError.Success );
+				                      err );
+				e.bytes = n;
 				ConnectedHandler( this, e );
 			}catch{}
 		}
