@@ -123,6 +123,11 @@ public class GameModel : MonoBehaviour
         {
             CreateItemEffect("effect_cen_" + (effectType - 6));
         }
+        else
+        {
+            GameUITool.DestroyImmediate(mItemEffect);
+            mItemEffect = null;
+        }
     }
 
     public void CreateItemEffect(string effectName)
