@@ -249,7 +249,7 @@ public class PanelCultivateDetail:GamePanel
 		
 		// list 已经根据经验大小排序了
 		list = ListSortObject.Sort(list);
-		int exp = Mathf.CeilToInt(iRemainExp);
+		int exp = Mathf.CeilToInt(iRemainExp + equipExp);
 		cMaterialEquipResult result = null;
 		cMaterialEquipResult backup = null;
 		int myResult;
@@ -309,7 +309,7 @@ public class PanelCultivateDetail:GamePanel
 				continue;
 			}
 			// 如果这个玩意更合适
-			if (totalExpCache + runestone.m_uiHoldExp <= i32ExpNeed)
+			if (totalExpCache < i32ExpNeed && totalExpCache + runestone.m_uiHoldExp <= i32ExpNeedMax)
 			{
 				totalExpCache += (int)runestone.m_uiHoldExp;
 				array[count] = leftMaterials[a].positionIndex;
