@@ -98,6 +98,8 @@ public class PanelEquipDetail : GamePanel
             itemIcon.EquipMaterialInit(itemData.m_u32ID);
             CreateEquipModel(dbc.m_Table.GetEquipMaterialPrefabName(itemData.m_u32ID), dbc.m_Table.GetEquipMaterialPrefabSubName(itemData.m_u32ID), dbc.m_Table.GetEquipMaterialShineType(itemData.m_u32ID));
             evolutionTarget.SetActive(false);
+            m_kRunestoneAttr.transform.parent.gameObject.SetActive(false);
+            m_kRunestoneInlayed.gameObject.SetActive(false);
         }
         else
         {
@@ -340,6 +342,14 @@ public class PanelEquipDetail : GamePanel
 
             m_kRunestoneInlayed.spriteName = dbc.m_Table.GetRunestoneIcon(info.m_uiID);
             m_kRunestoneInlayed.gameObject.SetActive(true);
+        }
+        else
+        {
+            m_kRunestoneName.text = string.Empty;
+            m_kRunestoneAttr.text = string.Empty;
+            m_kCultivatedMark.SetActive(false);
+            m_kRunestoneAttr.transform.parent.gameObject.SetActive(false);
+            m_kRunestoneInlayed.gameObject.SetActive(false);
         }
     }
     
