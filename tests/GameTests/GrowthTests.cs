@@ -89,7 +89,7 @@ namespace GameTests
                 h.Host.RunFrames(1);
                 Click(h, P + "horse/Tabs/Tab1");
                 Assert.Equal(Dynamic(DynamicTextType.HorseAdvvancePanel_advance_pill, "3"), Label(h, P + "horse_advance/PillNum"));
-                Assert.False(Active(h, P + "horse_advance/BtnAdvance"));
+                Assert.True(Active(h, P + "horse_advance/BtnAdvance"));
                 Click(h, P + "horse_advance/BtnAutoAdvance");
                 Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_csHorse.m_u32ID == 3002, 10), Logged(h));
                 Assert.Equal(3, Sent(h, ZM_CPID.ZM_CID_HORSE_OPERATE));

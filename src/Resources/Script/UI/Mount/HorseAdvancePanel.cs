@@ -223,7 +223,7 @@ public class HorseAdvancePanel : GamePanel
             {
                 OpenAutoAdvenceLabel.text = string.Empty;
                 AutoAdvanceName.transform.parent.gameObject.SetActive(true);
-                BtnAdvance.gameObject.SetActive(false);
+                BtnAdvance.gameObject.SetActive(true);
             }
         }
         else
