@@ -61,6 +61,7 @@ public class HorseInfoPanel : GamePanel
                 continue;
             }
 
+            SpellIcons[i].gameObject.SetActive(true);
             string spriteName = tabel.GetPassiveSkillIcon(spellList[i].m_u32Id);
             if (spellList[i].m_i32State == 2)
             {
