@@ -98,7 +98,7 @@ public class BattleResultPanel : GamePanel {
                     BottomDesc.text = Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.BattleResultPanel_kill_demon_with_friend);
                     m_LabelDamage.text = Game.PlayerData.m_csFightResult.m_i32Damage.Get().ToString();
                     m_LabelDamage.transform.parent.gameObject.SetActive(true);
-                    if ( BattleDataInfo.evilown.m_u16DemonGodType != 0 ) {
+                    if ( BattleDataInfo.evilown == null || BattleDataInfo.evilown.m_u16DemonGodType != 0 ) {
                         // 邀请按钮只有对战邪神的战斗才有
                         if ( BattleDataInfo.evilown != null ) {
                             if ( BattleDataInfo.evilown.m_szFinder == Game.PlayerData.m_szRoleName ) {
@@ -127,7 +127,7 @@ public class BattleResultPanel : GamePanel {
                     TopDesc1.text = Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.BattleResultPanel_demon_you_damage);
                     m_LabelDamage.text = Game.PlayerData.m_csFightResult.m_i32Damage.Get().ToString();
                     m_LabelDamage.transform.parent.gameObject.SetActive(true);
-                    if ( BattleDataInfo.evilown.m_u16DemonGodType != 0 ) {
+                    if ( BattleDataInfo.evilown == null || BattleDataInfo.evilown.m_u16DemonGodType != 0 ) {
                         // 邀请按钮只有对战邪神的战斗才有
                         if ( BattleDataInfo.evilown != null ) {
                             if ( BattleDataInfo.evilown.m_szFinder == Game.PlayerData.m_szRoleName ) {
