@@ -45,7 +45,7 @@ public class ItemDetail : MonoBehaviour
         if (itemData.m_u16CultivateIndex > 0)
         {
             CultivateMark.transform.localPosition = new Vector3(CultivateMark.transform.localPosition.x, 15 - (itemData.m_u16CultivateIndex - 1) * 25, CultivateMark.transform.localPosition.z);
-            GameUITool.SetActive(CultivateMark, false);
+            GameUITool.SetActive(CultivateMark, true);
         }
         else
         {
