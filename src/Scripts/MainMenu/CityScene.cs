@@ -21,7 +21,7 @@ public class js_main_city : MonoBehaviourEx
 	private ArrayList				m_OtherRoleArray;
     private GameObject[]            m_pBornPoint = new GameObject[30];
     private GameObject              m_BornPoint = null;
-	private npc_inst[]				m_pNpcList = null;
+	private npc_inst[]				m_pNpcList = new npc_inst[0];
 	private ArrayList				m_TaskArray;
 	private js_main_city_role		m_MainCityRole;
 	private float					m_fBorderLeft = -32.0f;
