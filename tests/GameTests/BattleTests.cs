@@ -193,8 +193,9 @@ namespace GameTests
                 // no taps: the next blow comes within the first's combo window, no QTE click waited for
                 Assert.True(Frames(h, () => Role().m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.ATTACK && Role().m_Char.CharGetAnimationString() == "gongji2", 600), Logged(h));
                 NoExceptions(h);
-                // the role's AI fights both waves, its blows not broken off by the wolf's
-                Assert.True(Frames(h, () => Game.PlayerData.m_csFightResult.m_i32FightResult.Get() == 1, 3000), Logged(h));
+                // the role's AI fights both waves, its blows not broken off by the wolf's, and charges at an enemy near
+                bool charged = false;
+                Assert.True(Frames(h, () => (charged |= Role().m_Char.m_pBaseAttr[3] == (int)CHAR_STATE.CHARGE) && Game.PlayerData.m_csFightResult.m_i32FightResult.Get() == 1, 3000), Logged(h));
             }
         }
     

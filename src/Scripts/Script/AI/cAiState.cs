@@ -716,12 +716,14 @@ public partial class cAiState
 			if (vFrames - this.m_i32LastSkillEnableFrame > 300 && (vFrames - this.m_iStartFrames & 3) == 0 && this.m_csAiCommand.m_FnGetEnemyNum(8f) > 4 && this.m_csAiCommand.m_FnCastSkillEnable(3) != 0)
 			{
 				this.m_i32LastSkillEnableFrame = vFrames;
+				this.m_AiStateMachineId.Set(177);
 				this.InitAiState();
 				return this.m_pFnGenerator(vFrames);
 			}
 			if (vFrames - this.m_i32LastSkillEnableFrame > 300 && (vFrames - this.m_iStartFrames & 3) == 0 && this.m_csAiCommand.m_FnGetEnemyNum(6f) > 0 && this.m_csAiCommand.m_FnCastChargeEnable(0) != 0)
 			{
 				this.m_i32LastSkillEnableFrame = vFrames;
+				this.m_AiStateMachineId.Set(178);
 				Transform transform = this.m_csAiCommand.m_FnGetTransform();
 				this.m_AiCommand.m_DestPos = transform.position;
 				this.m_AiCommand.m_DestPos.x = this.m_AiCommand.m_DestPos.x + transform.forward.x * 5f;
