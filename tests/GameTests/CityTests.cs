@@ -113,6 +113,7 @@ namespace GameTests
                 Assert.Equal(new[] { "FunctionButton12", "FunctionButton6", "FunctionButton7", "FunctionButton8" }, Buttons(h, "BottomRightV"));
                 Assert.Equal(new[] { "FunctionButton36" }, Buttons(h, "TopRightV"));
                 Assert.Equal(new[] { "FunctionButton38", "FunctionButton5" }, Buttons(h, "TopLeftV"));
+                Assert.Equal(new[] { -45f, -135f }, new[] { "FunctionButton38", "FunctionButton5" }.Select(b => h.Host.Find("UIRoot/UICamera/MainUI/TopLeftV/" + b).transform.localPosition.y));   // one under the other
                 Assert.Equal("坐骑", Label(h, "UIRoot/UICamera/MainUI/BottomRightH/Buttons/FunctionButton2/Title/Name"));
                 NoExceptions(h);
             }

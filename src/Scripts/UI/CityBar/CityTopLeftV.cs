@@ -83,7 +83,7 @@ public class CityTopLeftV : MonoBehaviour
             if (i % layoutVo.maxButtonCount == 0)
                 column++;
             GameObject temp = gArray[i];
-            temp.transform.localPosition = new Vector3(0, layoutVo.buttonSize.y * column - layoutVo.buttonSize.y / 2, 0);
+            temp.transform.localPosition = new Vector3(layoutVo.buttonSize.x * column, -layoutVo.buttonSize.y * (i % layoutVo.maxButtonCount) - layoutVo.buttonSize.y / 2, 0);
         }
     }
     #endregion 
