@@ -400,7 +400,7 @@ public class PanelUpgradeDetail : GamePanel
         for (int idx = 0; idx < materials.Length; idx++)
         {
             icons = materials[idx];
-            if (hitInfo.collider.name == icons.name)
+            if (icons != null && hitInfo.collider.name == icons.name)
             {
                 btn = icons.GetComponent<ButtonCallBack>();
                 return int.Parse(btn.parameter);
