@@ -157,6 +157,17 @@ namespace GameTests
                 Assert.Equal(24, h.GameServer.State.Guilds.Count);
                 NoExceptions(h);
             }
+
+            // every guild recruits: the filter's first page is as long as the whole list's, and it still shows
+            using (Harness h = InCity((s, r) => s.Guilds.ForEach(g => g.AutoAdd = true)))
+            {
+                string list = Panels + "guild_list/";
+                Assert.True(h.Host.Click(GuildButton));
+                Assert.True(h.Host.RunUntil(() => Active(h, list + "List/ListRoot/UnionListBar7"), 5), Logged(h));
+                Assert.True(h.Host.Click(list + "BtnFilter"));
+                Assert.True(h.Host.RunUntil(() => Active(h, list + "BtnFilter/Mask") && Active(h, list + "List/ListRoot/UnionListBar7"), 5), Logged(h));
+                NoExceptions(h);
+            }
         }
 
         [Fact]

@@ -21,6 +21,7 @@ public class GuildList : GamePanel
     private cs_union_list_base joinOrApplyGuild;
     private GameObject unionListbarItem;
     bool m_bIsFilter;
+    bool m_bFilterChanged;
 	
 	void Update()
 	{
@@ -99,8 +100,9 @@ public class GuildList : GamePanel
 	            case (uint)NET_ASK_COMMAND_GUILD.ZAC_GUILD_COMMAND_UPDATEUNIONLIST:
 	            {
                     if (Game.PlayerData.m_UnionList == null) break;
-					if(m_kGuildList.Count != Game.PlayerData.m_UnionList.m_kGuildList.Count)
+					if(m_bFilterChanged || m_kGuildList.Count != Game.PlayerData.m_UnionList.m_kGuildList.Count)
 	                {
+                        m_bFilterChanged = false;
                         UpdateGuildList(m_bIsFilter);
 	                }
 	            }
@@ -415,6 +417,7 @@ public class GuildList : GamePanel
         m_kListRoot.parent.transform.localPosition = new Vector3(m_kListRoot.parent.transform.localPosition.x, 0, m_kListRoot.parent.transform.localPosition.z);
         m_kListRoot.parent.GetComponent<UIScrollView>().panel.clipOffset = new Vector2(0f, 0f);
         m_kListRoot.parent.GetComponent<UIScrollView>().DisableSpring();
+        m_bFilterChanged = true;
         CommonCacheUnInit();
                 
         if (m_bIsFilter)
