@@ -12,6 +12,7 @@ public class ValueDisplay : MonoBehaviour
     public void DisplayHurt( List<GameObject> kValueDisplays, HurtValueType type, string parameter )
     {
         m_kValueDisplays = kValueDisplays;
+        RestoreScales();
         switch ( type )
         {
             case HurtValueType.Damage:                         //伤害
@@ -70,6 +71,7 @@ public class ValueDisplay : MonoBehaviour
     public void DisplayBless( List<GameObject> kValueDisplays, BlessValueType type, string parameter )
     {
         m_kValueDisplays = kValueDisplays;
+        RestoreScales();
         switch ( type )
         {
             case BlessValueType.Increase:                       //战力增加
@@ -150,4 +152,17 @@ public class ValueDisplay : MonoBehaviour
     private TweenPosition[] m_aOriginalPositions;
     private TweenPosition[] m_aTweenPositions;
     private Vector3 m_kValuePos;
+
+    //复用时先还原模板的缩放,暴击的放大不留给之后的数值
+    private void RestoreScales()
+    {
+        m_aOriginalScales = m_kValueDisplays[ 0 ].GetComponent<ValueDisplay>().m_kLabelValue.GetComponents<TweenScale>();
+        m_aTweenScales = this.GetComponentsInChildren<TweenScale>();
+        for ( int i = 0; i < m_aTweenScales.Length && i < m_aOriginalScales.Length; i++ )
+        {
+            m_aTweenScales[ i ].from = m_aOriginalScales[ i ].from;
+            m_aTweenScales[ i ].to = m_aOriginalScales[ i ].to;
+            m_aTweenScales[ i ].Sample( 1f, true );
+        }
+    }
 }
