@@ -66,7 +66,23 @@ public class FileRequest
         catch(Exception ex)
         {
             Debuger.Log(ex.Message);
-            this.SetHttpFailure(HttpStatusCode.NotFound);
+            if (mRequest != null)
+            {
+                this.SetHttpFailure(HttpStatusCode.NotFound);
+            }
+            else
+            {
+                EventNotification callback = mEventHandler;
+                mEventHandler = null;
+                if (callback != null)
+                {
+                    Singleton<ThreadEventDispatcher>.Instance.AddEvent(new Callback(()=>
+                        {
+                            callback(EventType.HTTP_ERROR, HttpStatusCode.NotFound, mUserData, null);
+                        }
+                        ));
+                }
+            }
             ThreadLog.SaveThreadLog ("HttpGet", 3, "File:FileRequest method:HttpGet seek:3");
             return;
         }
