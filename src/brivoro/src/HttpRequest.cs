@@ -15,6 +15,8 @@ public class HttpRequest
         public Stream CurrentStream;
         public byte[] ContentBuffer = new byte[64 * 1024];
         public string Content = string.Empty;
+        public Decoder ContentDecoder = Encoding.UTF8.GetDecoder();
+        public char[] CharBuffer = new char[Encoding.UTF8.GetMaxCharCount(64 * 1024)];
         public int ContentLength;
         public float Progress;
     }
@@ -55,6 +57,10 @@ public class HttpRequest
             task.Request.AllowAutoRedirect = true;
             task.Request.Proxy = null;
             task.Request.Method = "GET";
+            lock (mLockObject)
+            {
+                mCurrentTask = task;
+            }
             task.Request.BeginGetResponse(new AsyncCallback(GetResponseCallback), task);
         }
         catch (Exception ex)
@@ -71,6 +77,7 @@ public class HttpRequest
         {
             if (mCurrentTask != null)
             {
+                mCurrentTask.OnCompleted = null;
                 mCurrentTask.Request.Abort();
             }
             mCurrentTask = null;
@@ -97,10 +104,12 @@ public class HttpRequest
                 if (responseStream != null)
                 {
                     byte[] contentBuffer = new byte[64 * 1024];
+                    Decoder decoder = Encoding.UTF8.GetDecoder();
+                    char[] charBuffer = new char[Encoding.UTF8.GetMaxCharCount(contentBuffer.Length)];
                     int bytesRead = responseStream.Read(contentBuffer, 0, contentBuffer.Length);
                     while (bytesRead > 0)
                     {
-                        ret += Encoding.UTF8.GetString(contentBuffer, 0, bytesRead);
+                        ret += new string(charBuffer, 0, decoder.GetChars(contentBuffer, 0, bytesRead, charBuffer, 0));
                         bytesRead = responseStream.Read(contentBuffer, 0, contentBuffer.Length);
                     }
 
@@ -191,7 +200,7 @@ public class HttpRequest
             {
                 task.Progress = task.Content.Length / task.ContentLength;
             }
-            task.Content += Encoding.UTF8.GetString(task.ContentBuffer, 0, bytesRead);
+            task.Content += new string(task.CharBuffer, 0, task.ContentDecoder.GetChars(task.ContentBuffer, 0, bytesRead, task.CharBuffer, 0));
             task.CurrentStream.BeginRead(task.ContentBuffer, 0, task.ContentBuffer.Length, new AsyncCallback(GetReadCallback), task);
         }
     }
