@@ -106,7 +106,10 @@ public class cs_reconnect_handler
         Game.CSStart.m_network.Close();
 
         if (null == UI.PromptUI)
+        {
+            mIsHandling = false;
             return;
+        }
 
         var popup = UI.PromptUI.ShowPopupPanel(title, message, delegate()
         {
