@@ -2405,7 +2405,7 @@ public class js_ai_role
 		    {
 		        if (i <= 2)
 		        {
-					m_i32CatchCombSystemIndex = m_vjsSceneControl.m_Random.GetRandom(3);
+					m_i32CatchCombSystemIndex = m_vjsSceneControl.m_Random.GetRandom(Math.Min(3, m_pcCatchCombSystem.Length));
 		        }
 		        else
 		        {
@@ -3162,7 +3162,10 @@ public class js_ai_role
 		break;
 		}
 
-		m_Char.m_u32FightProb.Set((int)pConfig.m_u32FightProb[m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.LEVEL]]);
+		if (pConfig != null)
+		{
+			m_Char.m_u32FightProb.Set((int)pConfig.m_u32FightProb[m_Char.m_pBaseAttr[(int)CHAR_ATTR_TYPE.LEVEL]]);
+		}
 
 		//普通攻击技能
 
