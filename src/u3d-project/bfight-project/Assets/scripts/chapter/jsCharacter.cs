@@ -1283,7 +1283,7 @@ public class cCharacter
         {
             int i32HorseFrames = m_i32HorseFrames.Get();
             i32HorseFrames--;
-            if (i32HorseFrames <= 0)
+            if (i32HorseFrames <= 0 && m_aiRole.m_AiInput != null)
             {
                 m_aiRole.m_AiInput.m_AiCommandID = AI_COMMAND.HORSE_DOWN;
             }
