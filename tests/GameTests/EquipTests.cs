@@ -101,7 +101,7 @@ namespace GameTests
             return go != null && go.activeInHierarchy;
         }
 
-        /// <summary>Job 1: wearing a god-seal sword from the bag completes the blue suit (the suit effect plays and the
+        /// <summary>Wearing a god-seal sword from the bag completes the blue suit (the suit effect plays and the
         /// suit's name shows); taking it off empties the slot again and puts the sword back in the bag.</summary>
         [Fact]
         public void WearingAndTakingOffEquipmentChangesTheSlotsAndTheSuit()
@@ -141,7 +141,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Job 2: the detail of the bag's sword shows its level and attributes and where it drops (a path
+        /// <summary>The detail of the bag's sword shows its level and attributes and where it drops (a path
         /// opens the level's start panel); opened on an evolve material (the fourth argument, the slot), the detail's
         /// tree makes fine gold of ore and hide (MATERIAL_MAKE) and composes dragon scale of its fragments.</summary>
         [Fact]
@@ -186,7 +186,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Job 3: the worn sword's evolve detail: its material is placed through the material popup (INLAY),
+        /// <summary>The worn sword's evolve detail: its material is placed through the material popup (INLAY),
         /// then it evolves into the steel sword (EQUIP_EVOLUTION) and gains a star with a star stone (EQUIP_STAR_UP).</summary>
         [Fact]
         public void EvolvingPlacesTheMaterialThenEvolvesAndRaisesAStar()
@@ -219,7 +219,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Job 4: levelling the worn armour up: choosing exp potions previews the level it reaches, the
+        /// <summary>Levelling the worn armour up: choosing exp potions previews the level it reaches, the
         /// level-up takes the potions and coins; with too few coins the coin popup shows instead, and a potion
         /// the player has none of offers to buy it.</summary>
         [Fact]
@@ -261,7 +261,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Job 5: inlaying a runestone into the worn sword and taking it off again (GOD_SEAL_OPERATE 0, 4); the
+        /// <summary>Inlaying a runestone into the worn sword and taking it off again (GOD_SEAL_OPERATE 0, 4); the
         /// armour, for which the bag has no runestone, shows the code's runestone popup.</summary>
         [Fact]
         public void RunestonesAreInlaidAndRemovedAndTheirLackIsShown()
@@ -295,7 +295,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Job 6: selling materials (ITEM_SELL): the chosen ore goes for its price.</summary>
+        /// <summary>Selling materials (ITEM_SELL): the chosen ore goes for its price.</summary>
         [Fact]
         public void SellingMaterialsGivesTheirPrice()
         {
@@ -313,7 +313,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Job 7: composing dragon scale from eight of its ten fragments and two universal ones: refused below
+        /// <summary>Composing dragon scale from eight of its ten fragments and two universal ones: refused below
         /// the VIP level that allows universal fragments (the option to use them first is hidden), composed from it.</summary>
         [Fact]
         public void ComposingWithUniversalFragmentsNeedsTheVipLevel()
@@ -344,7 +344,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Job 8: decomposing the bag's sword (coins) deals five cards; changing one costs ingots and flips
+        /// <summary>Decomposing the bag's sword (coins) deals five cards; changing one costs ingots and flips
         /// it; taking the fragments gives the sword's universal fragments and those of the cards' combination.</summary>
         [Fact]
         public void DecomposingDealsCardsChangesOneAndGivesTheFragments()
@@ -376,7 +376,7 @@ namespace GameTests
             }
         }
 
-        /// <summary>Job 9: the suit panel lists the suits the worn god-seal pieces reach; handing in the ogre task reveals
+        /// <summary>The suit panel lists the suits the worn god-seal pieces reach; handing in the ogre task reveals
         /// its steel sword (equip_quest_gain), whose button leads to the worn equipment; the bag's items list with
         /// their levels.</summary>
         [Fact]
