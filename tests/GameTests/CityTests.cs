@@ -322,7 +322,8 @@ namespace GameTests
         [Fact]
         public void TheHudsRebateMonthCardAndMealRewardsAreClaimedAndASnackNeedsItsVipLevel()
         {
-            using (Harness h = InCity((s, r) => { At(s, Lunch); r.VipLevel = 2; r.City.MonthCardDays = 30; r.City.ChargeBackRmb = 200; }))
+            using (Harness h = InCity((s, r) => { At(s, Lunch); r.VipLevel = 2; r.City.MonthCardDays = 30; r.City.ChargeBackRmb = 200; },
+                c => c.Replace("\"use_data_eye\": false", "\"use_data_eye\": true")))
             {
                 Role role = h.GameServer.State.FindRole(RoleId);
                 // the rebate and the month card share a place: the rebate first, then the card
@@ -341,6 +342,9 @@ namespace GameTests
                 Assert.Equal(Singleton<LanguageWrapper>.Instance.ChangePopupPanelText(PopupPanelTextType.month_card_reward), Label(h, "PromptUIRoot/RewardPopupPanel(Clone)/Back/TitleRoot/Title"));
                 Assert.Equal(330, Game.PlayerData.m_i32RMB);
                 Assert.Equal(29u, role.City.MonthCardDays);
+                // the analytics hear both ingot gains with their sources
+                Assert.Contains("DCCoin.gain " + Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.dataeye_29) + " rmb 200 230", DCAgent.Records);
+                Assert.Contains("DCCoin.gain " + Singleton<LanguageWrapper>.Instance.ChangeDynamicText(DynamicTextType.dataeye_28) + " rmb 100 330", DCAgent.Records);
                 Assert.True(h.Host.Click("PromptUIRoot/RewardPopupPanel(Clone)/Buttons/Button1"));
                 Assert.True(h.Host.RunUntil(() => !Buttons(h, "TopRightH").Contains("FunctionButton110"), 5));
 

@@ -295,18 +295,23 @@ namespace GameTests
             }
         }
 
-        /// <summary>Selling materials (ITEM_SELL): the chosen ore goes for its price.</summary>
+        /// <summary>Selling materials (ITEM_SELL): the auto-selected white potions (the quick-sell rank 0) and the
+        /// chosen ore go for their price.</summary>
         [Fact]
         public void SellingMaterialsGivesTheirPrice()
         {
-            using (Harness h = InCity(r => r.Equip.Materials = Materials((4, 3))))
+            using (Harness h = InCity(r => r.Equip.Materials = Materials((0, 2), (4, 3))))
             {
                 OpenEquip(h);
                 Tab(h, "equip", "TabSale", "equip_sale");
+                Assert.True(h.Host.Click(Panels + "equip_sale/AutoSelect"), Logged(h));
+                Assert.Equal("已选择装备:[ffff00]2", Label(h, Panels + "equip_sale/Selected"));
+                Assert.Contains("20", Label(h, Panels + "equip_sale/CoinGet"));
                 ClickListItem(h, "equip_sale/List/ListRoot", "4");
-                Assert.Contains("60", Label(h, Panels + "equip_sale/CoinGet"));
+                Assert.Contains("80", Label(h, Panels + "equip_sale/CoinGet"));
                 Assert.True(h.Host.Click(Panels + "equip_sale/BtnSale"), Logged(h));
-                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_u32Money == 52060u, 5), Logged(h));
+                Assert.True(h.Host.RunUntil(() => Game.PlayerData.m_u32Money == 52080u, 5), Logged(h));
+                Assert.Equal(0, dbc.m_Table.GetEquipMaterialCount(30001));
                 Assert.Equal(0, dbc.m_Table.GetEquipMaterialCount(30005));
                 Assert.Equal(0, h.Host.Find(Panels + "equip_sale/List/ListRoot").transform.childCount);
                 NoExceptions(h);

@@ -290,6 +290,9 @@ namespace GameTests
                 GameActivityItem[] rewards = h.Host.Find(Panels + "activity_cumulative_online_7_days/Scroll/ListRoot").GetComponentsInChildren<GameActivityItem>();
                 Assert.Equal(new[] { true, true, false }, rewards.Select(r => r.BtnItem.gameObject.activeSelf));
                 Assert.Equal("[ffbb00]在线10分钟", rewards[0].ItemName.text);
+                ItemIcons vigorIcon = rewards[1].ListRoot2.GetChild(1).GetComponent<ItemIcons>();     // 30 vigor beside the potions
+                Assert.Equal(dbc.m_Table.GetIconInfoIcon(1004), vigorIcon.Icon.spriteName);
+                Assert.Equal("30", vigorIcon.StackNum.text);
                 Click(rewards[1].BtnItem.gameObject);
                 Assert.True(h.Host.RunUntil(() => rewards[1].ReceivedMark.gameObject.activeSelf, 5), Logged(h));
                 Assert.Equal(110, Game.PlayerData.m_i32Vigor);

@@ -99,7 +99,8 @@ namespace GameTests
                 h.Host.Start();
                 Assert.True(h.Host.RunUntil(() => Application.loadedLevelName == "Login", 20));
                 Assert.False(Directory.Exists(cache));
-                Assert.Equal(32, PlayerPrefs.GetString("asset_bundle_update_flag").Length);
+                byte[] list = System.Text.Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(h.Persistent, "data", "assets", "bundle", "asset_list.json")));
+                Assert.Equal(System.Convert.ToHexString(System.Security.Cryptography.MD5.HashData(list)).ToLowerInvariant(), PlayerPrefs.GetString("asset_bundle_update_flag"));
                 Assert.NotNull(cs_asset_bundle.m_UiBundle.Load("LoginUIRoot", typeof(GameObject)));
 
                 // the same list again: the cache stays

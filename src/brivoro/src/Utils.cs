@@ -45,8 +45,8 @@ public class Utils
             byte data = hash[i];
             int lo = data & 15;
             int hi = (data >> 4) & 15;
-            char c0 = _hexElements[lo];
-            char c1 = _hexElements[hi];
+            char c0 = _hexElements[hi];
+            char c1 = _hexElements[lo];
             md5 += c0;
             md5 += c1;
         }

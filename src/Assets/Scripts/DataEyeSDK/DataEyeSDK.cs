@@ -565,6 +565,13 @@ public class DataEyeSDK
                 DCEvent.onEvent("soul_sacrifice");
                 break;
         }
+
+        cs_get_reward_answer rewardAnswer = Game.PlayerData.m_GetRewardAnswer;
+        for (int i = 0; rewardAnswer.m_i32ErrorCode == 0 && i < rewardAnswer.m_puiIconInfoID.Length; i++)
+        {
+            if (dbc.m_Table.GetIconInfoType(rewardAnswer.m_puiIconInfoID[i]) == ZM_ITEM_TYPE.GOLD_INGOT)
+                DCCoin.gain(szGetCondition, "rmb", rewardAnswer.m_piIconInfoCount[i], Game.PlayerData.m_i32RMB);
+        }
     }
 
     /// <summary>

@@ -152,7 +152,7 @@ public class PanelEquipSale : GamePanel
 	{
 		for(int i = 0; i < showList.Count; i++)
 		{
-			if(Game.PlayerData.m_pItem[showList[i].positionIndex].m_i32SellSortIndex <= Game.PlayerData.m_csServerConfig.m_i32QuickSellSort)
+			if(dbc.m_Table.GetEquipMaterialColor((uint)showList[i].positionIndex) <= Game.PlayerData.m_csServerConfig.m_i32QuickSellSort)
 				return true;
 		}
 
@@ -262,13 +262,12 @@ public class PanelEquipSale : GamePanel
 		{
 			for(int i = 0; i < showList.Count; i++)
 			{
-				if(Game.PlayerData.m_pItem[showList[i].positionIndex].m_i32SellSortIndex > Game.PlayerData.m_csServerConfig.m_i32QuickSellSort)
+				if(dbc.m_Table.GetEquipMaterialColor((uint)showList[i].positionIndex) > Game.PlayerData.m_csServerConfig.m_i32QuickSellSort)
 					showList[i].m_bState = false;
 				else
 				{
 					showList[i].m_bState = true;
-					cs_item_data itemData = Game.PlayerData.m_pItem[showList[i].positionIndex];
-                   saleItemIndexs[showList[i].positionIndex] = itemData.m_i32Count;
+                   saleItemIndexs[showList[i].positionIndex] = dbc.m_Table.GetEquipMaterialCount((uint)showList[i].positionIndex);
 				}
 			}
 
@@ -276,7 +275,7 @@ public class PanelEquipSale : GamePanel
 			foreach(string key in listItems.Keys)
 			{
 				toggles = listItems[key].GetComponentsInChildren<UIToggle>();
-                if(Game.PlayerData.m_pItem[int.Parse(key)].m_i32SellSortIndex > Game.PlayerData.m_csServerConfig.m_i32QuickSellSort)
+                if(dbc.m_Table.GetEquipMaterialColor(uint.Parse(key)) > Game.PlayerData.m_csServerConfig.m_i32QuickSellSort)
 				{
 					toggles[0].value = false;
 					toggles[1].value = false;

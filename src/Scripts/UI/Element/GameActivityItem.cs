@@ -367,6 +367,9 @@ public class GameActivityItem : MonoBehaviour
             case ZM_ITEM_TYPE.SoulItem:
                 itemIcon.BaseSoulItemInit(itemInfo.ItemID, false, itemInfo.ItemCount, true);
                 break;
+            case ZM_ITEM_TYPE.IconInfo:
+                itemIcon.IconInfoInit(itemInfo.ItemID, false, true, itemInfo.ItemCount, true);
+                break;
         }
     }
 

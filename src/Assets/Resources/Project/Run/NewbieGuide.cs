@@ -136,7 +136,7 @@ public class NewbieGuide
         }
         mParagraph.IndicationObject = null;
         mParagraph.ClearIcon();
-        UIManager.HideUI(UIInfo.NewbieGuideTips);
+        NewbieGuideManager.GetInstance().ClearGuideIcon();
         mParagraph = null;
     }
 }

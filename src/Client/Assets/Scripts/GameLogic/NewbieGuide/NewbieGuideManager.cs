@@ -64,7 +64,7 @@ public class NewbieGuideManager
 	/// </summary>
 	public void ClearGuideIcon()
 	{
-		UIManager.ShowUI( UIInfo.NewbieGuideTips );
+		UIManager.HideUI( UIInfo.NewbieGuideTips );
 	}
 	#endregion
 
